@@ -1,0 +1,972 @@
+using System;
+using System.Drawing;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using System.Media;
+using System.Resources;
+using System.Threading;
+using System.IO.Ports;
+using BRAVIRA;
+using System.Net;
+using System.Net.Sockets;
+
+namespace DNPStack
+{
+    public partial class MainForm : Form
+    {
+        private void GotAMessage(ref MsgReturn_t mr, bool FromMessagesFile)
+        {
+            int i, j, k, n, index, n1, n2;
+            int IIN = 0;
+            int p1, len;
+            int ExpansionCount = XCycle;
+            bool MasterWasUsed;
+            bool EOtherWhiteSpace = false;
+            String s1, s2;
+            String TimeString;
+            string OctetSpace = " ";
+            string NotApplicable = "";
+            DateTime currentTime = SomeNow();
+
+            int TotalMessageWidth = CharactersPerMLine();
+            if (showOctetDetailsChecked)
+            {
+                mWidth = TotalMessageWidth * 3 / 4;
+                CharactersForRawData = TotalMessageWidth - mWidth - 1;
+            }
+            else
+            {
+                mWidth = TotalMessageWidth - 1;
+                CharactersForRawData = 10;
+            }
+            TimeString = (mr.MessageTime.Length == 0) ?
+                ("[" + currentTime.ToString("dd-MMM-yyyy HH:mm:ss.fff") + "] ") :
+                mr.MessageTime;
+            SavedMessages[SavedMessagesHead].TimeRecordedString = TimeString;
+            SavedMessages[SavedMessagesHead].Rtb.Clear();
+            SavedMessages[SavedMessagesHead].FirstIndexIntoRichTextBox = M.TextLength;
+
+            if ((mr.DataLinkMessage[3] & 0x80) == 0)
+            {
+                newLine = "\n  ";
+                MasterWasUsed = false;
+                s2 = " OUTSTATION " + TimeString;
+                HeaderFore = MainTitleBack = Color.Black;
+                HeaderBack = Color.LightBlue;
+                MainTitleFore = Color.White;
+                MainTitleBack = Color.Blue;
+
+                if ((mr.DLFunction & 0x4F) == 0x43)
+                {
+                    ProcessForcedConfirmAckErrors(true);
+                }
+            }
+            else
+            {
+                newLine = "\n  ";
+                MasterWasUsed = true;
+                s2 = " MASTER " + TimeString;
+                HeaderFore = Color.Black;
+                HeaderBack = Color.LightGreen;
+                MainTitleFore = Color.White;
+                MainTitleBack = Color.Green;
+            }
+            switch (mr.MessageOrigination)
+            {
+                case MessageOrigination_e.TCP:
+                    s2 = s2 + "[TCP]";
+                    break;
+                case MessageOrigination_e.UDP:
+                    s2 = s2 + "[UDP]";
+                    break;
+            }
+
+            if (BlackWhite.Checked)
+            {
+                HeaderBack = Color.LightGray;
+                HeaderFore = Color.Black;
+                MainTitleBack = ((mr.DataLinkMessage[3] & 0x80) == 0) ?
+                    Color.DarkGray : Color.Black;
+                MainTitleFore = Color.White;
+                BodyFore = Color.Black;
+                BodyBack = Color.White;
+                PlainTextFore = Color.Black;
+                PlainTextBack = Color.White;
+            }
+
+            BodyFore = PlainTextFore = Color.Black;
+            BodyBack = PlainTextBack = Color.White;
+            SecondaryHeaderFore = HeaderFore;
+            SecondaryHeaderBack = HeaderBack;
+            ErrorFore = Color.Red;
+            ErrorBack = Color.LightGray;
+            s2 += ": " + dnp.DeduceMessageName(mr);
+
+            n = SavedMessages[SavedMessagesHead].Rtb.Text.Length;
+            DisplayHeaderString(s2, mWidth, MainTitleBack, MainTitleFore);
+            SetTextColor(MainTitleBack, MainTitleFore, n, true);
+
+            DisplayHeaderString(" DATA LINK Frame Octets (" + mr.DataLinkLength.ToString() + ")",
+                mWidth, HeaderBack, HeaderFore);
+
+            if (MasterWasUsed)
+                MDLCount++;
+            else
+                ODLCount++;
+
+            if (mr.ErrorCount > 0)
+            {
+                if (MasterWasUsed)
+                    MERRCount++;
+                else
+                    OERRCount++;
+            }
+
+            if (mr.ApplicationLength > 0)
+            {
+                if (MasterWasUsed)
+                    MAPPCount++;
+                else
+                    OAPPCount++;
+            }
+
+            SavedMessages[SavedMessagesHead].DataLinkSize = mr.DataLinkLength;
+            Buffer.BlockCopy(mr.DataLinkMessage, 0, SavedMessages[SavedMessagesHead].DataLink, 0,
+                             mr.DataLinkLength);
+
+            if (MessagesFileOpenForWriting && SaveMessages.Checked && (FromMessagesFile == false))
+            {
+                WriteToMessagesSaveFile(MessagesFileWriter, ref SavedMessages[SavedMessagesHead]);
+            }
+
+            while (true)
+            {
+                if (ShowDLChecked)
+                {
+                    index = 31;
+                    if (mWidth > 196 + newLine.Length) // screen is wider than default
+                        index = 63;
+                    n = SavedMessages[SavedMessagesHead].Rtb.Text.Length;
+                    n1 = 0;
+                    if (n1 < mr.ErrorCount)
+                        n2 = mr.Errors[n1++].offset;
+                    else
+                        n2 = -1;
+
+                    j = 8;
+                    i = 0;
+                    for (; i < mr.DataLinkLength; i++)
+                    {
+                        if ((i & index) == 0)
+                        {
+                            if (i != 0)
+                            {
+                                WriteToCommView(ref OctetSpace);
+                                OctetSpace = " ";
+                            }
+
+                            WriteToCommView(ref newLine);
+                            CurrentColumn = 0;
+                        }
+
+                        switch (j--)
+                        {
+                            case 0:
+                                WriteToCommView("{");
+                                if (i == n2)
+                                    EOtherWhiteSpace = true;
+                                OctetSpace = "}";
+                                break;
+                            case -2:
+                                j = 15;
+                                if (mr.DataLinkLength - i <= 17)
+                                    j = mr.DataLinkLength - i - 3;
+                                WriteToCommView(ref OctetSpace);
+                                OctetSpace = " ";
+                                EOtherWhiteSpace = false;
+                                break;
+                            default:
+                                WriteToCommView(" ");
+                                break;
+                        }
+                        if ((i == n2)  || (EOtherWhiteSpace))
+                        {
+                            SetTextColor(BodyBack, BodyFore, n, false);
+                            n = SavedMessages[SavedMessagesHead].Rtb.Text.Length;
+                            WriteToCommView(mr.DataLinkMessage[i].ToString("X2"));
+                            SetTextColor(ErrorBack, ErrorFore, n, false);
+                            n = SavedMessages[SavedMessagesHead].Rtb.Text.Length;
+                            if (i == n2)
+                            {
+                                if (n1 < mr.ErrorCount)
+                                    n2 = mr.Errors[n1++].offset;
+                                else
+                                    n2 = -1;
+                            }
+                        }
+                        else
+                        {
+                            WriteToCommView(mr.DataLinkMessage[i].ToString("X2"));
+                        }
+                    }
+                    if ((i & index) == 0)
+                        WriteToCommView("}");
+                    else
+                        WriteToCommView("}".PadRight((index + 1 - (i & index)) * 3 + 1));
+                    SetTextColor(BodyBack, BodyFore, n, false);
+                }
+                s2 = " " + "Function".PadRight(25)
+                + "Length".PadRight(8)
+                + "Control".PadRight(30)
+                + "Source".PadRight(8)
+                + "Destination".PadRight(8);
+
+                DisplayHeaderString(s2, mWidth, SecondaryHeaderBack, SecondaryHeaderFore);
+                s2 = " " + dnp.DataLinkFunctionName(ref mr).PadRight(25)
+                + mr.DataLinkMessage[2].ToString().PadRight(8)
+                + dnp.DataLinkControlText(ref mr).PadRight(30)
+                + broadcastAddressOrNot(mr.Source).PadRight(8)
+                + broadcastAddressOrNot(mr.Destination).PadRight(8);
+
+                DisplayHeaderString(s2, mWidth, BodyBack, BodyFore);
+                i = mr.Destination & 0xFFFF;
+                if (i == 0xFFFC && DeviceCount == 1)
+                    mr.Destination = (short)OutstationDevice[0].address;
+                j = mr.DataLinkMessage[3];
+                GotSomeOutstationMessage(mr.Source);
+
+                if (mr.TransportLength <= 0)
+                {
+                    switch ((DataLinkFunctionCodes)(j & 0x4F))
+                    {
+                        case DataLinkFunctionCodes.PRM0_Nack:
+                            bool temp = MessageActive;
+                            RequestResponseTimer = WaitingForDataLinkAck = 0;
+                            if (temp && ((j & 0x80) == 0))
+                                DataLinkOnlyResponse(1, mr.Source);
+                            MessageActive = false;
+                            if ((MessageActive == false) && (ActiveMessageIndex >= 0))
+                                TransmitInfo[ActiveMessageIndex].active = false;
+                            break;
+
+                        case DataLinkFunctionCodes.PRM0_Ack:
+                            switch (dnp.operationalMode)
+                            {
+                                case onlineMode.Master_Mode:
+                                case onlineMode.Connect_Mode:
+                                case onlineMode.DualEndpointAsMaster_Mode:
+                                    if ((j & 0x80) == 0)
+                                        WaitingForDataLinkAck = 0;
+                                    break;
+
+                                case onlineMode.Outstation_Mode:
+                                case onlineMode.DualEndpointAsOutstation_Mode:
+                                    if ((j & 0x80) > 0)
+                                        WaitingForDataLinkAck = 0;
+                                    break;
+
+                            }
+                            break;
+
+                        case DataLinkFunctionCodes.PRM1_Request_Link_Status:
+                            DataLinkOnlyResponse((int)(j & 0x4F), mr.Source);
+                            break;
+
+
+                    }
+
+                    if ((mr.DataLinkMessage[3] & 0x4F) != (byte)DataLinkFunctionCodes.PRM0_Nack)
+                    {
+                        if (MessageActive && ((j & 0x80) == 0))
+                        {
+                            if (RequestIsOnlyDataLink)
+                            {
+                                RequestResponseTimer = 0;
+                                MessageActive = false;
+                                if (ActiveMessageIndex >= 0)
+                                    TransmitInfo[ActiveMessageIndex].active = false;
+                            }
+                            DataLinkOnlyResponse((int)(j & 0x4F), mr.Source);
+                        }
+                    }
+
+                    if (mr.IsRequest == false)
+                    {
+                        ResponseForScript(ref mr, ExpansionCount, false, -1, 100);
+                    }
+
+                    break;
+                }
+
+                WriteToCommView(ref newLine);
+                CurrentColumn = 0;
+                n = SavedMessages[SavedMessagesHead].Rtb.Text.Length;
+                s2 = " Transport: " + dnp.TransportHeadertext(mr.TransportHeader);
+                WriteToCommView(ref s2, mWidth);
+                SetTextColor(BodyBack, BodyFore, n, false);
+                
+                // only the Outstation should increment the transport counter
+                if (MasterWasUsed == false)
+                {
+                    if ((mr.TransportHeader & 0x40) != 0)
+                        XCycle = (XCycle + 1) & (0x40000000 - 1);
+                }
+
+                if (mr.ApplicationLength <= 0)
+                    break;
+                
+                if (ShowAPChecked)
+                {
+                    index = 31;
+                    if (mWidth > 196 + newLine.Length) // screen is wider than default
+                        index = 63;
+                    s2 = " APPLICATION Layer Octets (" + mr.ApplicationLength.ToString() + ") - CRCs Removed";
+                    DisplayHeaderString(s2, mWidth, HeaderBack, HeaderFore);
+                    n = SavedMessages[SavedMessagesHead].Rtb.Text.Length;
+                    i = 0;
+                    for (; i < mr.ApplicationLength; i++)
+                    {
+                        if ((i & index) == 0)
+                        {
+                            if (i == 0)
+                                WriteToCommView(newLine + " ");
+                            else
+                                WriteToCommView("  " + newLine + " ");
+                            CurrentColumn = 0;
+                        }
+                        WriteToCommView(" " + mr.ApplicationMessage[i].ToString("X2"));
+                    }
+                    if ((i & index) != 0)
+                        WriteToCommView(" ".PadRight((index + 1 - (i & index)) * 3 + 2));
+                    else
+                        WriteToCommView("  ");
+                    SetTextColor(BodyBack, BodyFore, n, false);
+                }
+                else
+                {
+                    s2 = " APPLICATION Layer";
+                    DisplayHeaderString(s2, mWidth, HeaderBack, HeaderFore);
+                }
+
+                n = SavedMessages[SavedMessagesHead].Rtb.Text.Length;
+                s2 = " Function".PadRight(20);
+                s2 += "Control".PadRight(21);
+                if (!dnp.AreSet(mr.DataLinkMessage[3], 0x80))
+                    s2 += "Internal Indications";
+
+                DisplayHeaderString(s2, mWidth, SecondaryHeaderBack, SecondaryHeaderFore);
+                n = SavedMessages[SavedMessagesHead].Rtb.Text.Length;
+                n1 = 0;
+
+                switch (dnp.isFreeze((ApplicationFunction)mr.ApplicationMessage[1]))
+                {
+                    case FreezeType.Global:
+                        TrendFreeze(-1);
+                        break;
+
+                    case FreezeType.Local:
+                        if (dnp.AreSet(mr.DLFunction, 0x80))
+                            TrendFreeze(mr.Destination);
+                        break;
+                }
+
+                s2 = (" " + dnp.ApplicationFuntionCodeName(mr.ApplicationMessage[1])).PadRight(20);
+                s1 = dnp.ApplicationControlOctettext(mr.ApplicationMessage[0]).PadRight(20);
+                if (s1.Length >= 20)
+                {
+                    for ( i = 19; i >=0; i--)
+                        if ( s1.Substring(i, 1).CompareTo(" ") == 0)
+                            break;
+                    s2 += s1.Substring(0, i).PadRight(20);
+                    s1 = s1.Substring(i+1, s1.Length-i-1);
+                }
+                else
+                {
+                    s2 += s1.PadRight(20);
+                    s1 = "";
+                }
+
+                if ((mr.DataLinkMessage[3] & 0x80) == 0)
+                {
+                    bool skipDecoding = false;
+
+                    IIN = mr.ApplicationMessage[2] & 0xFF | ((mr.ApplicationMessage[3] & 0xFF) << 8);
+                    s2 += po.IINText(IIN);
+                    k = 4;
+                    if (dnp.AreSet(IIN, 0x80))          // Restart detected
+                    {
+                        skipDecoding = DetectedDeviceRestart(mr.Source);
+                    }
+                    if (skipDecoding == false && dnp.AreSet(IIN, 0x10)) // need time
+                    {
+                        int MasterIndex = OutstationIndexForAddress(mr.Source);
+                        if (MasterIndex >= 0)
+                        {
+                            if ((TransmitInfo[OutstationsForMaster[MasterIndex].IndexForLANTimeSync].active == false)
+                                && (TransmitInfo[OutstationsForMaster[MasterIndex].IndexForSerialTimeSync].active == false))
+                            {
+                                DetectedNeedTime(mr.Source);
+                            }
+                        }
+                    }
+                }
+                else
+                {
+                    k = 2;
+                }
+                DisplayHeaderString(s2, mWidth, BodyBack, BodyFore);
+                if (s1.Length > 0)
+                {
+                    s2 = " ".PadRight(20) + s1.PadRight(20);
+                    DisplayHeaderString(s2, mWidth, BodyBack, BodyFore);
+                }
+                n1 = ShowRawData(ref mr.ApplicationMessage, n1, k);
+
+                APointWasShown = true;
+                if (mr.ErrorCount == 0)
+                {
+                    len = k - 1;
+
+                    while ((k < mr.ApplicationLength) && (k > len))
+                    {
+                        bool DoAllObjectAtOnce = false;
+                        len = k;
+                        k = po.GetObjectAndRange(ref mr.ApplicationMessage, k, mr.ApplicationLength,
+                                                    ref ObjInfo, mr.AppFunction, ref DoAllObjectAtOnce);
+                        if ( k >= 0 )
+                        {
+                            if (APointWasShown)
+                            {
+                                s2 = " " + "Object".PadRight(29)
+                                + "Variation".PadRight(30)
+                                + "Qualifier".PadRight(30);
+
+                                DisplayHeaderString(s2, mWidth, HeaderBack, HeaderFore);
+                                APointWasShown = false;
+                            }
+                            s2 = " " + (((int)(ObjInfo.DNPObject)).ToString() + ":" + ObjInfo.ObjectText).PadRight(29);
+                            s2 += (ObjInfo.variation.ToString() + ":" + ObjInfo.VariationText).PadRight(30);
+                            s2 = s2 + "0x" + (((int)ObjInfo.qualifier).ToString("X2")) + ":" + ObjInfo.QualifierAndRangeText;
+                            DisplayHeaderString(s2, mWidth, BodyBack, BodyFore);
+                            n1 = ShowRawData(ref mr.ApplicationMessage, n1, k);
+                        }
+
+                        if (ObjInfo.ObjectCount <= 0)
+                            continue;
+
+                        bool TimeDisplayed = true;
+                        bool EvenLine = true;
+                        APointWasShown = true;
+                        if (ObjInfo.DNPObject == ObjectTypes.Authentication)
+                            s2 = SeparatorString + "Seq".PadRight(6)
+                            + "Value".PadRight(15)
+                            + "Flags".PadRight(25);
+                        else
+                            s2 = SeparatorString + "Index".PadRight(6)
+                            + "Value".PadRight(15)
+                            + "Flags".PadRight(25);
+
+                        if (!ObjInfo.DoesNotHaveTime)
+                        {
+                            s2 += "Time".PadRight(27);
+                        }
+                        len = s2.Length;
+                        index = mWidth / len;
+                        if (index <= 0)
+                            index = 1;
+                        if (index > 1)
+                        {
+                            s1 = s2;
+                            i = 1;
+                            for (; i < index; i++)
+                                s2 += s1;
+                        }
+                        DisplayHeaderString(s2, mWidth, SecondaryHeaderBack, SecondaryHeaderFore);
+                        p1 = 0;
+                        WriteToCommView(ref newLine);
+                        CurrentColumn = 0;
+
+                        while (ObjInfo.ObjectCount > 0)
+                        {
+                            i = po.GetPointInfo(mr.ApplicationMessage, k, mr.ApplicationLength, ref ObjInfo, ref PInfo);
+                            if (ObjInfo.qualifier == ApplicationQualifierCodes.CountOfObjects)
+                            {
+                                if (ObjInfo.countOfObjectsSize > 0)
+                                    k += ObjInfo.countOfObjectsSize;
+                                else
+                                    k = mr.ApplicationLength;
+                            }
+                            else
+                                k = i;
+                            if (k < 0)
+                                break;
+                            if (ObjInfo.DNPObject == ObjectTypes.Common_time_of_occurrence)
+                            {
+                                ShowChangeEvents(mr.Outstation, ref TimeString, ref ObjInfo, PInfo.pBinary[0].index, ref PInfo.pText.timeText, ref NotApplicable, ref NotApplicable, true);
+                            }
+                            if (DoAllObjectAtOnce)
+                            {
+                                ShowChangeEvents(mr.Outstation, ref TimeString, ref ObjInfo, 
+                                    PInfo.pBinary[0].index, 
+                                    ref PInfo.pText.timeText,
+                                    ref PInfo.pText.flagText,
+                                    ref PInfo.pText.valueText,
+                                    DoAllObjectAtOnce);
+                            }
+                            s2 = SeparatorString + PInfo.pText.indexText.PadRight(6) + PInfo.pText.valueText.PadRight(15)
+                                + PInfo.pText.flagText.PadRight(25);
+                            if (!ObjInfo.DoesNotHaveTime)
+                            {
+                                s2 += PInfo.pText.timeText.PadRight(27);
+                            }
+                            n = SavedMessages[SavedMessagesHead].Rtb.Text.Length;
+                            WriteToCommView(ref s2, len);
+
+                            EvenLine = !EvenLine;
+
+                            SavedMessages[SavedMessagesHead].Rtb.BackColor = Color.White;
+                            
+                            if ((++p1) >= index)
+                            {
+                                if (showOctetDetailsChecked)
+                                    n1 = ShowRawData(ref mr.ApplicationMessage, n1, k);
+                                WriteToCommView(ref newLine);
+                                EvenLine = TimeDisplayed = !TimeDisplayed;
+                                CurrentColumn = 0;
+                                p1 = 0;
+                            }
+                            if (PInfo.pText.PointCount <= 1)
+                            {
+                                if ((mr.AppFunction == ApplicationFunction.Operate) ||
+                                    (mr.AppFunction == ApplicationFunction.Direct_Operate) ||
+                                    (mr.AppFunction == ApplicationFunction.Direct_Operate_NR))
+                                {
+                                    int pointIndex;
+                                    switch (ObjInfo.DNPObject)
+                                    {
+                                        case ObjectTypes.Binary_output_command:
+                                            pointIndex = findPointIndex(FindDeviceIndex(mr.Outstation, false), PInfo.pBinary[0].index, OutstationSimulationPointTypes.OutSimCROB);
+                                            if (pointIndex >= 0)
+                                            {
+                                                int t1 = 0;
+                                                if (PInfo.pBinary[0].value == 3)
+                                                    t1 = 1;
+                                                PointInfo[pointIndex].LastValueSent = t1;
+                                            }
+                                            break;
+                                        case ObjectTypes.Analog_output:
+                                            pointIndex = findPointIndex(FindDeviceIndex(mr.Outstation, false), PInfo.pBinary[0].index, OutstationSimulationPointTypes.OutSimAnalogOutput);
+                                            if (pointIndex >= 0)
+                                            {
+                                                PointInfo[pointIndex].LastValueSent = PInfo.pBinary[0].value;
+                                            }
+                                            break;
+                                    }
+                                }
+                                if ((AddPoint(mr.Outstation, ObjInfo.DNPObject, PInfo.pBinary[0].index,
+                                    ref PInfo.pText.valueText, ref PInfo.pText.flagText, ref PInfo.pText.timeText,
+                                    PInfo.pBinary[0].value,
+                                    ExpansionCount, PInfo.pBinary[0].value)) && (DoAllObjectAtOnce == false))
+                                {
+                                    ShowChangeEvents(mr.Outstation, ref TimeString, ref ObjInfo, PInfo.pBinary[0].index, 
+                                        ref PInfo.pText.timeText,
+                                        ref PInfo.pText.flagText,
+                                        ref PInfo.pText.valueText,
+                                        DoAllObjectAtOnce);
+                                }
+                            }
+                            else
+                            {
+                                for (i = 0; i < PInfo.pText.PointCount; i++)
+                                {
+                                    s1 = PInfo.pBinary[i].value.ToString();
+                                    if ((AddPoint(mr.Outstation, ObjInfo.DNPObject, PInfo.pBinary[i].index,
+                                        ref s1, ref PInfo.pText.flagText, ref PInfo.pText.timeText,
+                                            PInfo.pBinary[i].value,
+                                            ExpansionCount, PInfo.pBinary[i].value)) && (DoAllObjectAtOnce == false))
+                                    {
+                                        ShowChangeEvents(mr.Outstation, ref TimeString, ref ObjInfo, 
+                                            PInfo.pBinary[i].index, ref NotApplicable, ref NotApplicable, ref s1,
+                                            DoAllObjectAtOnce);
+                                    }
+                                }
+                            }
+                        }
+
+                        if (showOctetDetailsChecked && p1 >= 1)
+                        {
+                            n1 = ShowRawData(ref mr.ApplicationMessage, n1, k);
+                        }
+                    }
+
+                }
+                if (dnp.IsUnsolicitedMessage(ref mr))
+                {
+                    if ((((dnp.operationalMode == onlineMode.Master_Mode)
+                             || (dnp.operationalMode == onlineMode.Connect_Mode)
+                             || (dnp.operationalMode == onlineMode.DualEndpointAsMaster_Mode)))
+                        && (dnp.AreSet(mr.ApplicationHeader, 0x20) && (mr.ErrorCount <= 0)))
+                        SendApplicationConfirm(ref mr);
+                }
+                else if (RequestResponseTimer > 0)
+                {
+                    if (((mr.DataLinkMessage[3] & 0x80) == 0))   // only if awaiting a request
+                    {
+                        if (dnp.AreSet(mr.TransportHeader, 0x80))
+                        {
+                            if (dnp.AreSet(mr.ApplicationHeader, 0x20) && (mr.ErrorCount <= 0))
+                                SendApplicationConfirm(ref mr);
+                            if (dnp.AreSet(mr.ApplicationHeader, 0x40))
+                            {
+                                RequestResponseTimer = 0;
+                                if (mr.IsRequest == false)
+                                {
+                                    ResponseForScript(ref mr, ExpansionCount, false, IIN, 101);
+                                }
+                                CheckForContinuation(ref mr.ApplicationMessage, mr.ApplicationLength, mr.Source, IIN);
+                                PossiblyExpandTimeoutForScript();
+                            }
+                            else
+                            {
+                                RequestResponseTimer = TimeoutPeriod;
+                            }
+                        }
+                        else
+                        {
+                            RequestResponseTimer = TimeoutPeriod;
+                        }
+                    }
+                }
+
+                break;      // need the while here for a convenient break
+            }
+
+            if (mr.ErrorCount != 0)
+            {
+                s2 = " Errors Detected: " + mr.ErrorCount.ToString();
+                DisplayHeaderString(s2, mWidth, PlainTextBack, ErrorFore);
+                s1 = "     ";
+                i = 0;
+                for (; i < mr.ErrorCount; i++)
+                {
+                    WriteToCommView(ref newLine);
+                    CurrentColumn = 0;
+                    s2 = s1 + mr.Errors[i].code.ToString()
+                        + " at octet " + (mr.Errors[i].offset + 1).ToString();
+                    DisplayHeaderString(s2, mWidth, PlainTextBack, ErrorFore);
+                }
+            }
+
+            WriteToCommView("\n");
+
+            if (ScrollM.Checked)
+            {
+                M.Select(M.TextLength, 0);
+                SavedMessages[SavedMessagesHead].Rtb.Select(0, SavedMessages[SavedMessagesHead].Rtb.TextLength);
+                M.SelectedRtf = SavedMessages[SavedMessagesHead].Rtb.SelectedRtf;
+                SavedMessages[SavedMessagesHead].LastIndexIntoRichTextBox = M.TextLength - 1;
+                SavedMessages[SavedMessagesHead].Shown = true;
+                SavedMessagesShown++;
+            }
+
+            IncrementMessagesHead(FromMessagesFile);
+
+            UpdateMessageCounts();
+
+            FinalizeMessageDisplay(FromMessagesFile);
+
+            if (ScriptMessage.Length > 0)
+                InsertScriptMessage(false, true);
+
+            PossiblyExpandTimeoutForScript();
+
+            Thread.Sleep(1);
+        }
+
+        public void PossiblyExpandTimeoutForScript()
+        {
+            if ((ActiveMessageIndex >= 0) && (MessageActive == false)
+                && (TransmitInfo[ActiveMessageIndex].RealType == MessagesToSendRequestType.Script))
+            {
+                int n = TransmitInfo[ActiveMessageIndex].Script.NextToProcess;
+                if (TransmitInfo[ActiveMessageIndex].Script.NextToProcess < TransmitInfo[ActiveMessageIndex].Script.ScriptEntries)
+                {
+                    if (TransmitInfo[ActiveMessageIndex].Script.ScriptCommands[n].ScriptType == ScriptType_e.Verify)
+                    {
+                        MessageActive = true;
+                        RequestResponseTimer = TimeoutPeriod;
+                    }
+                }
+            }
+        }
+
+        private void InsertScriptMessage(bool FromMessagesFile, bool ChangeColor)
+        {
+            Color MessageColor;
+            if (ChangeColor)
+                MessageColor = (ScriptSuccess) ? Color.Yellow : Color.Pink;
+            else
+                MessageColor = Color.White;
+
+            DateTime currentTime = SomeNow();
+            SavedMessages[SavedMessagesHead].TimeRecordedString =
+                "[" + currentTime.ToString("dd-MMM-yyyy HH:mm:ss.fff") + "] ";
+            SavedMessages[SavedMessagesHead].Rtb.Clear();
+            SavedMessages[SavedMessagesHead].FirstIndexIntoRichTextBox = M.TextLength;
+
+            CurrentColumn = 1;
+            SavedMessages[SavedMessagesHead].DataLinkSize = 0;
+            WriteToCommView("\n");
+
+            if ((FromMessagesFile == false) && (ScriptSuccess == false))
+                ScriptMessage = "Error: " + ScriptMessage;
+            DisplayHeaderString(ScriptMessage, ScriptMessage.Length, MessageColor, Color.Black);
+            WriteToCommView("\n");
+
+            if (ScrollM.Checked)
+            {
+                M.Select(M.TextLength, 0);
+                SavedMessages[SavedMessagesHead].Rtb.Select(0, SavedMessages[SavedMessagesHead].Rtb.TextLength);
+                M.SelectedRtf = SavedMessages[SavedMessagesHead].Rtb.SelectedRtf;
+                SavedMessages[SavedMessagesHead].LastIndexIntoRichTextBox = M.TextLength - 1;
+                SavedMessages[SavedMessagesHead].Shown = true;
+                SavedMessagesShown++;
+            }
+
+            IncrementMessagesHead(false);
+
+            FinalizeMessageDisplay(FromMessagesFile);
+            ChangeEvents.AppendText(ScriptMessage + '\n');
+
+            ScriptMessage = "";
+
+        }
+
+        private void FinalizeMessageDisplay(bool FromMessagesFile)
+        {
+            int n, kt1;
+            int lastIndex = 0, firstIndex = 0;
+            if (ScrollM.Checked && (FromMessagesFile == false))
+            {
+                if (MessagesForm.Visible)
+                {
+                    M.Select(M.Text.Length, 0);
+                    M.ScrollToCaret();
+                }
+
+                if (M.Focused)
+                    MasterDLLabel.Focus();
+
+                if (SavedMessagesShown > 30)
+                {
+                    n = SavedMessagesHead - 1 - 15;
+                    if (n < 0)
+                        n += 100;
+                    if (SavedMessages[n].Shown)
+                    {
+                        lastIndex = SavedMessages[n].LastIndexIntoRichTextBox;
+                        while (true)
+                        {
+                            SavedMessages[n].Shown = false;
+                            SavedMessagesShown--;
+                            if (n == 0)
+                                kt1 = 99;
+                            else
+                                kt1 = n - 1;
+                            if ((SavedMessages[kt1].Shown == false) || (n == SavedMessagesTail))
+                                break;
+                            n = kt1;
+                        }
+                        firstIndex = SavedMessages[n].FirstIndexIntoRichTextBox;
+                        kt1 = lastIndex - firstIndex + 1;
+                        M.Select(firstIndex, kt1);
+                        M.SelectedText = "";
+                        n = SavedMessagesHead - 1;
+                        if (n < 0)
+                            n += 100;
+                        while (SavedMessages[n].Shown)
+                        {
+                            SavedMessages[n].FirstIndexIntoRichTextBox -= kt1;
+                            SavedMessages[n].LastIndexIntoRichTextBox -= kt1;
+                            if (n == 0)
+                                n = 99;
+                            else
+                                n--;
+                        }
+                        if (ScrollM.Checked)
+                        {
+                            M.Select(M.Text.Length, 0);
+                            M.ScrollToCaret();
+                        }
+                    }
+                }
+
+            }
+            if (FromMessagesFile == true)
+            {
+                M.Select(M.Text.Length, 0);
+                M.ScrollToCaret();
+            }
+
+        }
+
+        private int ConvertTextToInt32(String str)
+        {
+            int n = 0;
+            char c;
+            int i = 0;
+            bool IsNegative = false;
+
+            for (i=0; i < str.Length; i++)
+            {
+                c = str[i];
+                if (c       == '-')
+                    IsNegative = true;
+                else if ( ( c >= '0' ) && ( c <= '9' ) )
+                {
+                    n = n*10 + (int)(c-'0');
+                }
+                else if ( c == '.')
+                    break;
+            }
+
+            if (IsNegative)
+                return(0-n);
+
+            return n;
+            
+        }
+
+        private int GetPacketValue(ref byte[] msg, int index, int length)
+        {
+            int n = 0;
+            int j, k, i;
+            i = length * 8;
+            for (j = 0; j < length; j++)
+            {
+                i -= 8;
+                k = msg[j + index] << i;
+                n |= k;
+            }
+            return n;
+        }
+
+        private int ipaddressFromString( String PortText)
+        {
+            int addr = 0;
+            int accumulator = 0;
+
+            for (int i = 0; i < PortText.Length; i++)
+            {
+                if ((PortText[i] >= '0') && (PortText[i] <= '9'))
+                {
+                    accumulator = accumulator * 10 + PortText[i] - '0';
+                    continue;
+                }
+
+                if (PortText[i] == '.')
+                {
+                    addr = (addr << 8) + accumulator;
+                    accumulator = 0;
+                }
+            }
+
+            return (addr << 8) + accumulator;
+        }
+
+        private int discardPacket( ref byte [] Msg, int ThisPacketLength, int bytesInMsg)
+        {
+            int newBytesInMsg = bytesInMsg - ThisPacketLength;
+
+            if (newBytesInMsg <= 0)
+                return 0;
+
+            for (int i = ThisPacketLength; i < bytesInMsg; i++)
+                Msg[i - ThisPacketLength] = Msg[i];
+
+            return newBytesInMsg;
+        }
+
+        private bool SetupListen(ref Socket listenSocket, int ListenPort)
+        {
+            IPAddress[] ipHostInfo;
+            IPAddress thisOne;
+            int i;
+            ipHostInfo = Dns.GetHostEntry(Dns.GetHostName()).AddressList;
+
+            for (i = 0; i < ipHostInfo.Length; i++)
+            {
+                if (ipHostInfo[i].AddressFamily == AddressFamily.InterNetwork)
+                {
+                    thisOne = ipHostInfo[i];
+                    listenSocket = new Socket(thisOne.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
+
+                    listenSocket.Blocking = false;
+                    IPEndPoint ipLocalEndPoint = new IPEndPoint(ipHostInfo[i], ListenPort);
+                    listenSocket.Bind(ipLocalEndPoint);
+                    listenSocket.Listen(1);
+                    ConnectionListeningMode = ConnectionListeningState.Waiting;
+                    return true;
+                }
+            }
+            ConnectionListeningMode = ConnectionListeningState.Inactive;
+            return false;
+        }
+
+        private bool IsDataLinkConfirm(ref MessagesToTransmit_t msg)
+        {
+            if (msg.length <= 3)
+                return false;
+
+            int n = msg.Data[3] & (byte)0x4F;
+            switch (dnp.operationalMode)
+            {
+                case onlineMode.Outstation_Mode:
+                case onlineMode.DualEndpointAsOutstation_Mode:
+                    return ShouldWeWaitForMaster(n);
+
+                case onlineMode.Master_Mode:
+                default:
+                    break;
+            }
+            return (n == 0x43);
+
+        }
+
+ #region Windows
+ 
+        private string getLocalIpAddress()
+        {
+            IPAddress[] ipHostInfo;
+            int i;
+            ipHostInfo = Dns.GetHostEntry(Dns.GetHostName()).AddressList;
+
+            for (i = 0; i < ipHostInfo.Length; i++)
+            {
+                if (ipHostInfo[i].AddressFamily == AddressFamily.InterNetwork)
+                {
+                    return ipHostInfo[i].ToString();
+                }
+            }
+            return "";
+        }
+
+        private String WhoShouldIConnectTo()
+        {
+            switch (dnp.operationalMode)
+            {
+                case onlineMode.Master_Mode:
+                case onlineMode.Connect_Mode:
+                    return OutstationIPAddress.Text;
+
+                case onlineMode.DualEndpointAsOutstation_Mode:
+                    return MasterIPAddress.Text;
+               
+            }
+            return null;
+        }
+
+        #endregion
+    }
+}
