@@ -519,7 +519,7 @@ public class DNP3
             Isrequest = false;
             switch ((CROB_variations)RangeSpecifier)
                 {
-                case CROB_variations.Crob:
+                case CROB_variations.Command:
                 case CROB_variations.Crob_event:
                 ExtraBytes = 11;
                 break;

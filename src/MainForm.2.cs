@@ -353,9 +353,9 @@ namespace DNPStack
 						{
 							case ApplicationFunction.Write:
 							case ApplicationFunction.Freeze:
-							case ApplicationFunction.Freeze_NoAck:
-							case ApplicationFunction.Freeze_AndClear:
-							case ApplicationFunction.Freeze_AndClear_NoAck:
+							case ApplicationFunction.Freeze_NR:
+							case ApplicationFunction.Freeze_Clear:
+							case ApplicationFunction.Freeze_Clear_NR:
 							case ApplicationFunction.Record_Current_Time:
 								for (Index = 0; Index < DeviceCount; Index++)
 								{

@@ -15,16 +15,12 @@ namespace DNPStack
     using System.Xml.Schema;
     using System.Xml.Serialization;
 
-    using static DNPStack.LicenseHandling;
-    using static DNPStack.Utilities;
-    using static DNPStack.ResultCode_e;
-
     public partial class MainForm : Form
     {
         #region private class variables
 
-        private CSVParseState Ps = CSVParseState.inBlank;
-        private CSVLastWord Lw = CSVLastWord.none;
+        private CSVParseState Ps = CSVParseState.Starting;
+        private CSVLastWord Lw = CSVLastWord.NotSignificant;
 
         private StreamReader sr = null;
         public bool MessagesFileOpenForWriting = false;
@@ -136,14 +132,14 @@ namespace DNPStack
         public uint SecCodeC;
         public uint SecCodeD;
         public uint productKeyCodes;
-        private LicenseStatus_e LStatus = LicenseStatus_e.LicenseOnDiskInvalid;
+        private LicenseStatus_e LStatus = LicenseStatus_e.Uniniitlaized;
         public int USBCheckCountdown = 0;
         public bool LicenseOnUSBDrive = false;
 
         private string ConnectedFromString;
         private bool ConnectedFromStringHasChanged = false;
 
-        private ConnectionListeningState ConnectionListeningMode = ConnectionListeningState.NoConnection;
+        private ConnectionListeningState ConnectionListeningMode = ConnectionListeningState.Inactive;
 
         private int WaitingForDataLinkAck;
         private int TotalAvailableWidth;

@@ -31,8 +31,8 @@ namespace DNPStack
             //--
             //-- First do Frozen Counters
             //--
-            i = OutstationDevice[deviceIndex].LowestIndexIntoPointArray[(int)OutstationSimulationPointTypes.Counter_froz_change_w_time];
-            while (i <= OutstationDevice[deviceIndex].HighestIndexIntoPointArray[(int)OutstationSimulationPointTypes.Counter_froz_change_w_time])
+            i = OutstationDevice[deviceIndex].LowestIndexIntoPointArray[(int)OutstationSimulationPointTypes.OutSimFrozen];
+            while (i <= OutstationDevice[deviceIndex].HighestIndexIntoPointArray[(int)OutstationSimulationPointTypes.OutSimFrozen])
             {                
 
                 if (--MaximumObjectsThisTime <= 0)
@@ -142,7 +142,7 @@ namespace DNPStack
                 {
                     LastPointTypeUsed = PointInfo[i].pointType;
                     // Add the header
-                    OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)ObjectTypes.Ana_input_dbnd;
+                    OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)ObjectTypes.Analog_deadband;
                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 0x01;
                     PointType = PointInfo[i].DNPIndex;
                     Range = OutstationDevice[deviceIndex].LastDNPPointIndexThisResponse[(int)OutstationSimulationPointTypes.AnalogDeadband];
@@ -699,7 +699,7 @@ namespace DNPStack
             }
 
             AddDeviceAttributeStart(deviceIndex, Attribute);
-            OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)Device_Attribute_Data_Types.Unsigned_integer;
+            OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)Device_Attribute_type.UINT_Attribute;
 
             byte numOctets = 0;
             if (value <= 255)

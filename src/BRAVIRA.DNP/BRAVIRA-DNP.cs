@@ -705,12 +705,12 @@ namespace DNPStack
             double.TryParse(PointNameDataGrid[PointNameDataGridEngMaxIndex, Row].Value.ToString(), out PointNameInfo[Row].max);
             double.TryParse(PointNameDataGrid[PointNameDataGridEngMinIndex, Row].Value.ToString(), out PointNameInfo[Row].min);
             PointNameInfo[Row].SortKey = ComputeSortKey(PointNameInfo[Row].OutstationAddress, (ObjectTypes)ObjType, PointNameInfo[Row].PointAddress);
-            if (ObjType == (int)ObjectTypes.Anlg_Outst)
+            if (ObjType == (int)ObjectTypes.Analog_input)
             {
                 PointNameInfo[Row].StateValueInfoPresent = PointNameDataGrid[PointNameDataGridEUIndex, Row].Value.ToString() != ""
                         && (PointNameInfo[Row].max > PointNameInfo[Row].min);
             }
-            else if (ObjType == (int)ObjectTypes.Cntr_Outst)
+            else if (ObjType == (int)ObjectTypes.Running_counter)
             {
                 PointNameInfo[Row].StateValueInfoPresent = false;
             }

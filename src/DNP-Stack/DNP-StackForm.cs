@@ -562,7 +562,7 @@ namespace DNPStack
 
         public bool ShouldWeWaitForMaster(int controlByte)
         {
-            if (controlByte == (int)DataLinkFunctionCodes.RESET_LINK_STATES
+            if (controlByte == (int)DataLinkFunctionCodes.PRM1_ResetLink
                     || controlByte == (int)DataLinkFunctionCodes.UNSOLICITED_RESPONSE)
                 return true;
             return false;
@@ -579,7 +579,7 @@ namespace DNPStack
                 for (i = 0; i < DeviceCount; i++)
                 {
                     dnp.CreateDNPHeader(TransmitMessageIndex.User,
-                        (byte)DataLinkFunctionCodes.RESET_LINK_STATES,
+                        (byte)DataLinkFunctionCodes.PRM1_ResetLink,
                         (short)OutstationDevice[i].address, (short)masterDestination);
                     dnp.TransmitMessage(TransmitMessageIndex.User,
                             determineCRCError(), MessageOrigination_e.Unknown);
@@ -600,7 +600,7 @@ namespace DNPStack
                             determineCRCError(), MessageOrigination_e.Unknown);
                     OutstationDevice[i].FCBToSend = 0;
                     // We need to wait for a response....
-                    OutstationDevice[i].UnsolicitedCountdown = (int)ApplicationTimeouts.UNSOLICITED_RETRY_TIME;
+                    OutstationDevice[i].UnsolicitedCountdown = (int)OutstationDeviceEquates.UnsolicitedResponseTimeout;
                     OutstationDevice[i].UnsolicitedRetryCount = 0;
                 }
             }
@@ -641,12 +641,12 @@ namespace DNPStack
 
                 OutstationDevice[index].WaitingForApplicationConfirmForSolicitedEvents = false;
                 OutstationDevice[index].WaitingForApplicationConfirmForUnsolicitedEvents = false;
-                OutstationDevice[index].TimeSyncCountdown = (int)ApplicationTimeouts.TIME_SYNC_MINIMUM_TIME;
+                OutstationDevice[index].TimeSyncCountdown = (int)OutstationDeviceEquates.TimeSyncRefreshPeriod;
                 OutstationDevice[index].UnsolicitedCountdown = OutstationDevice[index].ColdRestartCountdown = 0;
 
                 OutstationDevice[index].GotResetLink = false;
                 OutstationDevice[index].SentResetLink = false;
-                OutstationDevice[index].FCBToSend = OutstationDevice[index].ExpectedFCB = (int)FunctionControl_e.FCB;
+                OutstationDevice[index].FCBToSend = OutstationDevice[index].ExpectedFCB = (int)DataLinkControls.FCB;
                 OutstationDevice[index].GotBroadcast = false;
                 OutstationDevice[index].NeedConfirmForBroadcast = false;
                 OutstationDevice[index].SentBroadcastIIN = false;
@@ -719,9 +719,9 @@ namespace DNPStack
         {
             byte dlFunctionCode;
             if(ConfirmedUserData.Checked == true)
-                dlFunctionCode = (byte)((int)ApplicationLayerFunctionCodes.CONFIRMED_USER_DATA | OutstationDevice[deviceIndex].FCBToSend);
+                dlFunctionCode = (byte)((int)DataLinkFunctionCodes.PRM1_Confirmed_User_Data | OutstationDevice[deviceIndex].FCBToSend);
             else
-                dlFunctionCode = (int)DataLinkFunctionCodes.OCTETS;// not confirmed user data. just octets
+                dlFunctionCode = (int)DataLinkFunctionCodes.PRM1_Unconfirmed_User_Data;// not confirmed user data. just octets
             return dlFunctionCode;
         }
         public void buildNullResponse(ref MsgReturn_t mr, ApplicationIIN ErrorIIN, int deviceIndex)
@@ -731,7 +731,7 @@ namespace DNPStack
             OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] =
                 (byte)((byte)mr.ApplicationHeader);
             OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] =
-                (byte)ApplicationLayerFunctionCodes.RESPONSE;
+                (byte)ApplicationFunction.Response;
 
             if (OutstationDevice[deviceIndex].Restart)
                 iin |= (int)ApplicationIIN.Device_Restart;
@@ -740,17 +740,17 @@ namespace DNPStack
             if (OutstationDevice[deviceIndex].GotBroadcast)
             {
                 OutstationDevice[deviceIndex].SentBroadcastIIN = true;
-                iin |= (int)ApplicationIIN.ANYBROADCAST_YES;
+                iin |= (int)ApplicationIIN.Broadcast;
                 if (OutstationDevice[deviceIndex].NeedConfirmForBroadcast)
-                   OutstationDevice[deviceIndex].LastApplicationMessage[0] |= (byte)ApplicationLayerQualifiers.CON;
+                   OutstationDevice[deviceIndex].LastApplicationMessage[0] |= (byte)ApplicationHeader_enum.CON;
             }
             iin |= (int)ErrorIIN;
             if (OutstationDevice[deviceIndex].ClassEvents[(int)ApplicationQualifierCodes.Class_1] > 0)
-                iin |= (int)ApplicationIIN.Class_1_events;
+                iin |= (int)ApplicationIIN.Class_1;
             if (OutstationDevice[deviceIndex].ClassEvents[(int)ApplicationQualifierCodes.Class_2] > 0)
-                iin |= (int)ApplicationIIN.Class_2_events;
+                iin |= (int)ApplicationIIN.Class_2;
             if (OutstationDevice[deviceIndex].ClassEvents[(int)ApplicationQualifierCodes.Class_3] > 0)
-                iin |= (int)ApplicationIIN.Class_3_events;
+                iin |= (int)ApplicationIIN.Class_3;
                 
             AddIntToAppMessage(iin, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, 
                     ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
@@ -796,9 +796,9 @@ namespace DNPStack
             int iin = 0;
             OutstationDevice[deviceIndex].LastUnsolicitedMessageLength = 0;
             OutstationDevice[deviceIndex].LastUnsolicitedMessage[OutstationDevice[deviceIndex].LastUnsolicitedMessageLength++] =
-                    (byte)((int)ApplicationLayerQualifiers.FIR_FIN | OutstationDevice[deviceIndex].UnsolicitedSequence);
+                    (byte)((int)(ApplicationHeader_enum.FIR | ApplicationHeader_enum.FIN) | OutstationDevice[deviceIndex].UnsolicitedSequence);
             OutstationDevice[deviceIndex].LastUnsolicitedMessage[OutstationDevice[deviceIndex].LastUnsolicitedMessageLength++] =
-                (byte)ApplicationLayerFunctionCodes.UNSOLICITED_RESPONSE;
+                (byte)ApplicationFunction.Unsolicited_Response;
             if (OutstationDevice[deviceIndex].Restart)
                 iin |= (int)ApplicationIIN.Device_Restart;
             if (OutstationDevice[deviceIndex].TimeSync)
@@ -806,7 +806,7 @@ namespace DNPStack
             iin |= (int)AddUserRequestedIINs();
 
             AddIntToAppMessage(iin, 2, ref OutstationDevice[deviceIndex].LastUnsolicitedMessage, ref OutstationDevice[deviceIndex].LastUnsolicitedMessageLength);
-            dnp.CreateDNPHeader(TransmitMessageIndex.User, (byte)DataLinkFunctionCodes.OCTETS, (short)OutstationDevice[deviceIndex].address, (short)masterDestination);
+            dnp.CreateDNPHeader(TransmitMessageIndex.User, (byte)DataLinkFunctionCodes.PRM1_Unconfirmed_User_Data, (short)OutstationDevice[deviceIndex].address, (short)masterDestination);
         }
 
         public void AddBytesToAppMessage(byte[] val, int count, ref byte[] Message, ref int MLength)

@@ -7,7 +7,6 @@ using System.Media;
 using System.Resources;
 using System.Threading;
 using System.IO.Ports;
-using BRAVIRA;
 using System.Net;
 using System.Net.Sockets;
 

@@ -1,9 +1,5 @@
 namespace DNPStack {
-    public class MainForm : System.Windows.Forms.Form {
-        private System.Windows.Forms.RadioButton ssnone;
-        private System.Windows.Forms.RadioButton ss2;
-        private System.Windows.Forms.RadioButton ss3;
-        private System.Windows.Forms.RadioButton ssframe;
+    public partial class MainForm : System.Windows.Forms.Form {
         private OutstationDeviceInformation[] OutstationDevice;
         private Device_Attribute_Variations[] Supported_Device_Attribute_Variations;
 

@@ -393,19 +393,19 @@ namespace DNPStack
 			OutstationCounter16Bit.Checked = true;
 			StaticDNPObjectType[(int)OutstationSimulationPointTypes.OutSimAnalog] = ObjectTypes.Analog_input;
 			StaticDNPObjectType[(int)OutstationSimulationPointTypes.OutSimBinary] = ObjectTypes.Binary_input;
-			StaticDNPObjectType[(int)OutstationSimulationPointTypes.OutSimDoubleBit] = ObjectTypes.Double_input;
+			StaticDNPObjectType[(int)OutstationSimulationPointTypes.OutSim2BitBinary] = ObjectTypes.Double_input;
 			StaticDNPObjectType[(int)OutstationSimulationPointTypes.OutSimCounter] = ObjectTypes.Running_counter;
-			StaticDNPObjectType[(int)OutstationSimulationPointTypes.OutSimFrozenCounter] = ObjectTypes.Frozen_counter;
-			StaticDNPObjectType[(int)OutstationSimulationPointTypes.OutSimAO] = ObjectTypes.Analog_output_status;
-			StaticDNPObjectType[(int)OutstationSimulationPointTypes.OutSimBO] = ObjectTypes.Binary_output_status;
+			StaticDNPObjectType[(int)OutstationSimulationPointTypes.OutSimFrozen] = ObjectTypes.Frozen_counter;
+			StaticDNPObjectType[(int)OutstationSimulationPointTypes.OutSimAnalogOutput] = ObjectTypes.Analog_output_status;
+			StaticDNPObjectType[(int)OutstationSimulationPointTypes.OutSimCROB] = ObjectTypes.Binary_output_status;
 
 			EventDNPObjectType[(int)OutstationSimulationPointTypes.OutSimAnalog] = ObjectTypes.Analog_input_event;
 			EventDNPObjectType[(int)OutstationSimulationPointTypes.OutSimBinary] = ObjectTypes.Binary_input_event;
-			EventDNPObjectType[(int)OutstationSimulationPointTypes.OutSimDoubleBit] = ObjectTypes.Double_input_event;
+			EventDNPObjectType[(int)OutstationSimulationPointTypes.OutSim2BitBinary] = ObjectTypes.Double_input_event;
 			EventDNPObjectType[(int)OutstationSimulationPointTypes.OutSimCounter] = ObjectTypes.Running_counter_event;
-			EventDNPObjectType[(int)OutstationSimulationPointTypes.OutSimFrozenCounter] = ObjectTypes.Frozen_counter_event;
-			EventDNPObjectType[(int)OutstationSimulationPointTypes.OutSimAO] = ObjectTypes.Analog_output_event;
-			EventDNPObjectType[(int)OutstationSimulationPointTypes.OutSimBO] = ObjectTypes.Binary_output_status_event;
+			EventDNPObjectType[(int)OutstationSimulationPointTypes.OutSimFrozen] = ObjectTypes.Frozen_counter_event;
+			EventDNPObjectType[(int)OutstationSimulationPointTypes.OutSimAnalogOutput] = ObjectTypes.Analog_output_event;
+			EventDNPObjectType[(int)OutstationSimulationPointTypes.OutSimCROB] = ObjectTypes.Binary_output_status_event;
 
 
 			for (int deviceNum = 0; deviceNum < 10; deviceNum++)
@@ -426,7 +426,7 @@ namespace DNPStack
 				OutstationDevice[deviceNum].TimeOFRecordCurrentTime = SomeNow();
 				InitAllEventQueues(deviceNum, true);
 			}
-			for (int i = 0; i < (int)OutstationSimulationPointTypes.OutSimMaxPointTypes; i++)
+			for (int i = 0; i < (int)OutstationSimulationPointTypes.OutSimPointTypes; i++)
 				RTUPointType.Items.Add(OutstationSimulationPointNames[i]);
 			RTUSimulation.RowsAdded += Outstation_RowsAdded;
 			RTUSimulation.CurrentCellDirtyStateChanged += RTUSimulationDirtyEvent;
@@ -476,7 +476,7 @@ namespace DNPStack
 			Button CancelButton = new Button();
 			ComboBox pointTypeCtrl = new ComboBox();
 
-			for (i = 0; i < (int)OutstationSimulationPointTypes.OutSimMaxPointTypes; i++)
+			for (i = 0; i < (int)OutstationSimulationPointTypes.OutSimPointTypes; i++)
 			{
 				pointTypeCtrl.Items.Add(OutstationSimulationPointNames[i]);
 			}
@@ -564,10 +564,10 @@ namespace DNPStack
 						OutstationDevice[RTU].LowestIndexIntoPointArray[ind] = OutstationDevice[RTU].LowestDNPIndex[ind] = 65536;
 						OutstationDevice[RTU].HighestIndexIntoPointArray[ind] = OutstationDevice[RTU].HighestDNPIndex[ind] = -1;
 					}
-					OutstationDevice[RTU].LowestIndexIntoPointArray[(int)OutstationSimulationPointTypes.OutSimMaxPointTypes - 1] = i;  // initialize with first point of each RTU
+					OutstationDevice[RTU].LowestIndexIntoPointArray[(int)OutstationSimulationPointTypes.OutSimPointTypes - 1] = i;  // initialize with first point of each RTU
 					LastType = -1;
 				}
-				OutstationDevice[RTU].HighestIndexIntoPointArray[(int)OutstationSimulationPointTypes.OutSimMaxPointTypes - 1] = i;  // initialize with final point of each RTU
+				OutstationDevice[RTU].HighestIndexIntoPointArray[(int)OutstationSimulationPointTypes.OutSimPointTypes - 1] = i;  // initialize with final point of each RTU
 				NewType = (int)PointInfo[i].pointType;
 				if (LastType != NewType)
 				{   // then this is a new type, so initialize the data fields for it
@@ -582,10 +582,10 @@ namespace DNPStack
 			}
 			for (RTU = 0; RTU < DeviceCount; ++RTU)
 			{
-				OutstationDevice[RTU].LowestIndexIntoPointArray[(int)OutstationSimulationPointTypes.OutSimFrozenCounter] = OutstationDevice[RTU].LowestIndexIntoPointArray[(int)OutstationSimulationPointTypes.OutSimCounter];
-				OutstationDevice[RTU].HighestIndexIntoPointArray[(int)OutstationSimulationPointTypes.OutSimFrozenCounter] = OutstationDevice[RTU].HighestIndexIntoPointArray[(int)OutstationSimulationPointTypes.OutSimCounter];
-				OutstationDevice[RTU].LowestDNPIndex[(int)OutstationSimulationPointTypes.OutSimFrozenCounter] = OutstationDevice[RTU].LowestDNPIndex[(int)OutstationSimulationPointTypes.OutSimCounter];
-				OutstationDevice[RTU].HighestDNPIndex[(int)OutstationSimulationPointTypes.OutSimFrozenCounter] = OutstationDevice[RTU].HighestDNPIndex[(int)OutstationSimulationPointTypes.OutSimCounter];
+				OutstationDevice[RTU].LowestIndexIntoPointArray[(int)OutstationSimulationPointTypes.OutSimFrozen] = OutstationDevice[RTU].LowestIndexIntoPointArray[(int)OutstationSimulationPointTypes.OutSimCounter];
+				OutstationDevice[RTU].HighestIndexIntoPointArray[(int)OutstationSimulationPointTypes.OutSimFrozen] = OutstationDevice[RTU].HighestIndexIntoPointArray[(int)OutstationSimulationPointTypes.OutSimCounter];
+				OutstationDevice[RTU].LowestDNPIndex[(int)OutstationSimulationPointTypes.OutSimFrozen] = OutstationDevice[RTU].LowestDNPIndex[(int)OutstationSimulationPointTypes.OutSimCounter];
+				OutstationDevice[RTU].HighestDNPIndex[(int)OutstationSimulationPointTypes.OutSimFrozen] = OutstationDevice[RTU].HighestDNPIndex[(int)OutstationSimulationPointTypes.OutSimCounter];
 			}
 		}
 		private void Outstation_RowsAdded(object sender, System.EventArgs e)
@@ -616,7 +616,7 @@ namespace DNPStack
 		{
 			int i;
 
-			for (i = 0; i < (int)OutstationSimulationPointTypes.OutSimMaxPointTypes; ++i)
+			for (i = 0; i < (int)OutstationSimulationPointTypes.OutSimPointTypes; ++i)
 			{
 				if (name == (OutstationSimulationPointNames[i]))
 				{

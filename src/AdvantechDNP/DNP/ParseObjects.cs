@@ -140,20 +140,20 @@ namespace DNPStack
             else
             {
                 lStr = " ";
-                if (IsSet(data, (int)Iin_Bits.Broadcast)) lStr += "Broadcast ";
-                if (IsSet(data, (int)Iin_Bits.Class_1)) lStr += "Class_1 ";
-                if (IsSet(data, (int)Iin_Bits.Class_2)) lStr += "Class_2 ";
-                if (IsSet(data, (int)Iin_Bits.Class_3)) lStr += "Class_3 ";
-                if (IsSet(data, (int)Iin_Bits.Need_Time)) lStr += "Need_Time ";
-                if (IsSet(data, (int)Iin_Bits.Local_Control)) lStr += "Local_Control ";
-                if (IsSet(data, (int)Iin_Bits.Device_Trouble)) lStr += "Device_Trouble ";
-                if (IsSet(data, (int)Iin_Bits.Restart)) lStr += "Restart ";
-                if (IsSet(data, (int)Iin_Bits.Bad_Func_Code)) lStr += "Bad_Func_Code ";
-                if (IsSet(data, (int)Iin_Bits.Object_Unknown)) lStr += "Object_Unknown ";
-                if (IsSet(data, (int)Iin_Bits.Parm_Error)) lStr += "Parm_Error ";
-                if (IsSet(data, (int)Iin_Bits.Buf_Overflow)) lStr += "Buf_Overflow ";
-                if (IsSet(data, (int)Iin_Bits.Already_Executing)) lStr += "Already_Executing ";
-                if (IsSet(data, (int)Iin_Bits.Config_Corrupt)) lStr += "Config_Corrupt ";
+                if (IsSet(data, (int)ApplicationIIN.Broadcast)) lStr += "Broadcast ";
+                if (IsSet(data, (int)ApplicationIIN.Class_1)) lStr += "Class_1 ";
+                if (IsSet(data, (int)ApplicationIIN.Class_2)) lStr += "Class_2 ";
+                if (IsSet(data, (int)ApplicationIIN.Class_3)) lStr += "Class_3 ";
+                if (IsSet(data, (int)ApplicationIIN.Need_time)) lStr += "Need_Time ";
+                if (IsSet(data, (int)ApplicationIIN.Local_Control)) lStr += "Local_Control ";
+                if (IsSet(data, (int)ApplicationIIN.Device_Trouble)) lStr += "Device_Trouble ";
+                if (IsSet(data, (int)ApplicationIIN.Device_Restart)) lStr += "Restart ";
+                if (IsSet(data, (int)ApplicationIIN.No_Func_Code_Support)) lStr += "Bad_Func_Code ";
+                if (IsSet(data, (int)ApplicationIIN.Object_Unknown)) lStr += "Object_Unknown ";
+                if (IsSet(data, (int)ApplicationIIN.Parameter_Error)) lStr += "Parm_Error ";
+                if (IsSet(data, (int)ApplicationIIN.Buffer_Overflow)) lStr += "Buf_Overflow ";
+                if (IsSet(data, (int)ApplicationIIN.Already_Executing)) lStr += "Already_Executing ";
+                if (IsSet(data, (int)ApplicationIIN.Config_Corrupt)) lStr += "Config_Corrupt ";
             }
             return lStr;
         }
@@ -345,7 +345,7 @@ namespace DNPStack
                case File_Variations.Transport:
                case File_Variations.Transport_Status:
                case File_Variations.Descriptor:
-               case File_Variations.Specification:
+               case File_Variations.Specification_string:
                case File_Variations.Text_String:
                case File_Variations.Text_String_with_Time: return ((File_Variations)(obj.variation)).ToString();
                default: return "Unknown";
@@ -465,7 +465,7 @@ namespace DNPStack
 
                     obj.range1 = GetInt(ref data, ref index, length, 1);
                     obj.ObjectCount = obj.range1;
-                    if (obj.DNPObject == ObjectTypes.No_Object && obj.variation == 0xFF)
+                    if (obj.DNPObject == ObjectTypes.NoObject && obj.variation == 0xFF)
                     {
                         index += 2;
                         obj.ObjectCount = data[index++] / 2;
@@ -765,15 +765,15 @@ namespace DNPStack
                 lStr += "*Offline";
             if (IsSet(flag, (int)Analog_flag_bits.Restart))
                 lStr += ", Restart";
-            if (IsSet(flag, (int)Analog_flag_bits.Comm_Lost))
+            if (IsSet(flag, (int)Analog_flag_bits.CommLost))
                 lStr += ", Comm Lost";
-            if (IsSet(flag, (int)Analog_flag_bits.Remote_Forced))
+            if (IsSet(flag, (int)Analog_flag_bits.RemoteForced))
                 lStr += ", Remote Forced";
-            if (IsSet(flag, (int)Analog_flag_bits.Local_Forced))
+            if (IsSet(flag, (int)Analog_flag_bits.LocalForced))
                 lStr += ", Local Forced";
-            if (IsSet(flag, (int)Analog_flag_bits.Overrange))
+            if (IsSet(flag, (int)Analog_flag_bits.OverRange))
                 lStr += ", Overrange";
-            if (IsSet(flag, (int)Analog_flag_bits.Ref_Error))
+            if (IsSet(flag, (int)Analog_flag_bits.ReferenceError))
                 lStr += ", Ref Error";
             return lStr;
         }
@@ -786,11 +786,11 @@ namespace DNPStack
                 lStr += "*Offline";
             if (IsSet(flag, (int)Counter_flag_bits.Restart))
                 lStr += ", Restart";
-            if (IsSet(flag, (int)Counter_flag_bits.Comm_Lost))
+            if (IsSet(flag, (int)Counter_flag_bits.CommLost))
                 lStr += ", Comm Lost";
-            if (IsSet(flag, (int)Counter_flag_bits.Remote_Forced))
+            if (IsSet(flag, (int)Counter_flag_bits.RemoteForced))
                 lStr += ", Remote Forced";
-            if (IsSet(flag, (int)Counter_flag_bits.Local_Forced))
+            if (IsSet(flag, (int)Counter_flag_bits.LocalForced))
                 lStr += ", Local Forced";
             if (IsSet(flag, (int)Counter_flag_bits.Rollover))
                 lStr += ",Rollover";
@@ -857,13 +857,13 @@ namespace DNPStack
                 lStr = "*Offline";
             if (IsSet(data, (int)Binary_flag_bits.Restart))
                 lStr += ", Restart";
-            if (IsSet(data, (int)Binary_flag_bits.Comm_Lost))
+            if (IsSet(data, (int)Binary_flag_bits.CommLost))
                 lStr += ", Comm Lost";
-            if (IsSet(data, (int)Binary_flag_bits.Remote_Forced))
+            if (IsSet(data, (int)Binary_flag_bits.RemoteForced))
                 lStr += ", Remote Forced";
-            if (IsSet(data, (int)Binary_flag_bits.Local_Forced))
+            if (IsSet(data, (int)Binary_flag_bits.LocalForced))
                 lStr += ", Local Forced";
-            if (IsSet(data, (int)Binary_flag_bits.Chatter))
+            if (IsSet(data, (int)Binary_flag_bits.ChatterFilter))
                 lStr += ", Chatter";
 
             return lStr;

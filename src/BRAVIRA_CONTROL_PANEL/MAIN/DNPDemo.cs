@@ -8,6 +8,7 @@ using DNPStack;
 
 public enum Analog_deadband_variations
 {
+    Any_variation = 0,
     NoFlag_16_bit = 1,
     NoFlag_32_bit = 2,
     NoFlag_float = 3
@@ -26,6 +27,7 @@ public enum Analog_flag_bits
 
 public enum Analog_input_event_variations
 {
+    Any_variation = 0,
     No_time_32_bit = 1,
     No_time_16_bit = 2,
     Time_32_bit = 3,
@@ -38,6 +40,7 @@ public enum Analog_input_event_variations
 
 public enum Analog_input_variations
 {
+    Any_variation = 0,
     Flag_32_bit = 1,
     Flag_16_bit = 2,
     NoFlag_32_bit = 3,
@@ -48,6 +51,7 @@ public enum Analog_input_variations
 
 public enum Analog_output_status_variations
 {
+    Any_variation = 0,
     Flag_32_bit = 1,
     Flag_16_bit = 2,
     Flag_float = 3,
@@ -153,6 +157,10 @@ public struct ApplicationMessageToTransmit_t
 
 public enum ApplicationQualifierCodes
 {
+    Last_Qual_Code = 3, // SCAFFOLD
+    Class_3 = 2, // SCAFFOLD
+    Class_2 = 1, // SCAFFOLD
+    Class_1 = 0, // SCAFFOLD
     StartStop1Octet = 0x00,
     StartStop2Octets = 0x01,
     StartStop4Octets = 0x02,
@@ -168,6 +176,7 @@ public enum ApplicationQualifierCodes
 
 public enum Authentication_variations
 {
+    Any_variation = 0,
     Challenge = 1,
     Reply = 2,
     Aggressive_request = 3,
@@ -198,6 +207,7 @@ public enum Binary_flag_bits
 
 public enum Binary_input_event_variations
 {
+    Any_variation = 0,
     With_flags = 1,
     With_time = 2,
     With_relative_time = 3
@@ -205,6 +215,7 @@ public enum Binary_input_event_variations
 
 public enum Binary_input_variations
 {
+    Any_variation = 0,
     Packed = 1,
     With_flags = 2
 }
@@ -229,6 +240,8 @@ public enum CROB_mask_bits
 
 public enum CROB_variations
 {
+    Crob_event = 100, // SCAFFOLD
+    Any_variation = 0,
     Command = 1,
     Pattern_control_block = 2,
     Pattern_mask = 3
@@ -272,6 +285,7 @@ public enum Counter_flag_bits
 
 public enum Counter_variations
 {
+    Any_variation = 0,
     Flag_32_bit = 1,
     Flag_16_bit = 2,
     Flag_32_bit_delta = 3,
@@ -312,6 +326,7 @@ public enum DataLinkControls
 
 public enum DataLinkFunctionCodes
 {
+    UNSOLICITED_RESPONSE = 256, // SCAFFOLD
     PRM1_ResetLink = 0x40,
     PRM1_TestLink = 0x42,
     PRM1_Confirmed_User_Data = 0x43,
@@ -487,6 +502,9 @@ public enum File_Type
 
 public enum File_Variations
 {
+    Text_String_with_Time = 251, // SCAFFOLD
+    Text_String = 250, // SCAFFOLD
+    Any_variation = 0,
     Identifier = 1,
     Authentication = 2,
     Command = 3,
@@ -513,6 +531,7 @@ public enum FreezeType
 
 public enum Frozen_counter_variations
 {
+    Any_variation = 0,
     Flag_32_bit = 1,
     Flag_16_bit = 2,
     Flag_32_bit_delta = 3,
@@ -669,6 +688,7 @@ public struct ObjectAndRange_t
 
 public enum ObjectTypes
 {
+    Nothing = -1, // SCAFFOLD
     Device_attribute = 0,
     Binary_input = 1,
     Binary_input_event = 2,
@@ -764,6 +784,7 @@ public enum SpecialValues_e
 
 public enum Time_and_date_variations
 {
+    Any_variation = 0,
     Absolute_time = 1,
     Absolute_time_and_interval = 2,
     Absolute_time_at_last_recorded_time = 3,
@@ -864,6 +885,7 @@ public struct binaryPointInfo_t
 
 public enum common_time_of_occurence_variations
 {
+    Any_variation = 0,
     Synchronized = 1,
     Unsynchronized = 2
 }
@@ -914,6 +936,7 @@ public struct textPointInfo_t
 
 public enum time_delay_variations
 {
+    Any_variation = 0,
     Coarse = 1,
     Fine = 2
 }
@@ -1136,6 +1159,8 @@ namespace DNPStack
 
     public enum OutstationSimulationPointTypes
     {
+        OutSimStatic = 10, // SCAFFOLD
+        AnalogDeadband = 9, // SCAFFOLD
         OutSimBinary = 0,
         OutSim2BitBinary = 1,
         OutSimCounter = 2,

@@ -153,13 +153,13 @@ namespace DNPStack
                         switch (mr.RecObjType[0])
                         {
                             case ObjectTypes.File_control:
-                                if (oar.variation == (byte)File_Group70_Variations.File_transport)
+                                if (oar.variation == (byte)File_Variations.Transport)
                                 {
                                     // just echo back what they say
                                     buildNullResponse(ref mr, (ApplicationIIN)0, deviceIndex);
                                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)ObjectTypes.File_control;
-                                    OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)File_Group70_Variations.File_transport_status;
-                                    OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)ApplicationQualifierCodes.Index2OCtetsWithQuanitityOf1HasTransportStatus;
+                                    OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)File_Variations.Transport_Status;
+                                    OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)ApplicationQualifierCodes.CountOfObjects;
                                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 1;
                                     AddIntToAppMessage(9, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                                     for (value = 0; value < 8; value++)
@@ -317,7 +317,7 @@ namespace DNPStack
                     break;
                 case ApplicationFunction.Close_file:
                 #region Close
-                    if (!((mr.RecObjType[0] == ObjectTypes.File_control) && (mr.RecObjVariation[0] == (byte)File_Group70_Variations.File_command_status)))
+                    if (!((mr.RecObjType[0] == ObjectTypes.File_control) && (mr.RecObjVariation[0] == (byte)File_Variations.Command_Status)))
                     {
                         SendNullResponse(ref mr, ApplicationIIN.Parameter_Error, deviceIndex);
                         return;
@@ -327,8 +327,8 @@ namespace DNPStack
                     fileVariation4 = po.ConvertByteToFileVar4(mr.ApplicationMessage, 8, 13);
                     buildNullResponse(ref mr, (ApplicationIIN)0, deviceIndex);
                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)ObjectTypes.File_control;
-                    OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)File_Group70_Variations.File_command_status;
-                    OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)ApplicationQualifierCodes.Index2OCtetsWithQuanitityOf1HasTransportStatus;
+                    OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)File_Variations.Command_Status;
+                    OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)ApplicationQualifierCodes.CountOfObjects;
                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 1;
                     AddIntToAppMessage(13, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                     AddIntToAppMessage((int)fileVariation4.FileHandle, 4, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
@@ -356,7 +356,7 @@ namespace DNPStack
                         SendNullResponse(ref mr, ApplicationIIN.No_Func_Code_Support, deviceIndex);
                         return;
                     }
-                    if (!((mr.RecObjType[0] == ObjectTypes.File_control) && (mr.RecObjVariation[0] == (byte)File_Group70_Variations.File_specification_information)))
+                    if (!((mr.RecObjType[0] == ObjectTypes.File_control) && (mr.RecObjVariation[0] == (byte)File_Variations.Descriptor)))
                     {
                         SendNullResponse(ref mr, ApplicationIIN.Parameter_Error, deviceIndex);
                         return;
@@ -375,8 +375,8 @@ namespace DNPStack
                     {
                         FileAttributes attr = File.GetAttributes(fileNamePath);
                         OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)ObjectTypes.File_control;
-                        OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)File_Group70_Variations.File_specification_information;
-                        OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)ApplicationQualifierCodes.Index2OCtetsWithQuanitityOf1HasTransportStatus;
+                        OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)File_Variations.Descriptor;
+                        OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)ApplicationQualifierCodes.CountOfObjects;
                         OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 1;
                         AddIntToAppMessage((Int32)(fileVariation7.FileNameStringOffset + fileVariation7.FileNameStringSize), 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                         AddIntToAppMessage((int)fileVariation7.FileNameStringOffset, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
@@ -411,8 +411,8 @@ namespace DNPStack
                     else
                     {                      
                         OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)ObjectTypes.File_control;
-                        OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)File_Group70_Variations.File_command_status;
-                        OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)ApplicationQualifierCodes.Index2OCtetsWithQuanitityOf1HasTransportStatus;
+                        OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)File_Variations.Command_Status;
+                        OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)ApplicationQualifierCodes.CountOfObjects;
                         OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 1;
                         AddIntToAppMessage((Int32)13, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                         for (value = 0; value < 10; value++)
@@ -436,7 +436,7 @@ namespace DNPStack
                         return;
                     }
 
-                    if (!((mr.RecObjType[0] == ObjectTypes.File_control) && (mr.RecObjVariation[0] == (byte)File_Group70_Variations.File_command)))
+                    if (!((mr.RecObjType[0] == ObjectTypes.File_control) && (mr.RecObjVariation[0] == (byte)File_Variations.Command)))
                     {
                         SendNullResponse(ref mr, ApplicationIIN.Parameter_Error, deviceIndex);
                         return;
@@ -451,8 +451,8 @@ namespace DNPStack
                     }
                     buildNullResponse(ref mr, (ApplicationIIN)0, deviceIndex);
                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)ObjectTypes.File_control;
-                    OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)File_Group70_Variations.File_command_status;
-                    OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)ApplicationQualifierCodes.Index2OCtetsWithQuanitityOf1HasTransportStatus;
+                    OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)File_Variations.Command_Status;
+                    OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)ApplicationQualifierCodes.CountOfObjects;
                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 1;
                     AddIntToAppMessage(13, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                     AddIntToAppMessage(1, 4, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
@@ -969,7 +969,7 @@ namespace DNPStack
                         Boolean lastRead = false;
 
                         po.GetObjectAndRangeBinaryValues(ref mr.ApplicationMessage, appDatIndex, mr.ApplicationLength, ref oar, mr.AppFunction);
-                        if ((oar.qualifier != ApplicationQualifierCodes.CountOfObjects) || (oar.countOfObjectsSize < 8) || (oar.variation != (byte)File_Group70_Variations.File_transport))
+                        if ((oar.qualifier != ApplicationQualifierCodes.CountOfObjects) || (oar.countOfObjectsSize < 8) || (oar.variation != (byte)File_Variations.Transport))
                         {
                             SendNullResponse(ref mr, ApplicationIIN.Parameter_Error, deviceIndex);
                             return;
@@ -1012,7 +1012,7 @@ namespace DNPStack
                         }
                         if (retStatus == File_Status_Code.Success)
                         {
-                            OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)File_Group70_Variations.File_transport;
+                            OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)File_Variations.Transport;
                             OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 0x5B;
                             OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 1;
                             AddIntToAppMessage(8 + (int)bytesRead, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
@@ -1026,7 +1026,7 @@ namespace DNPStack
                         }
                         else
                         {
-                            OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)File_Group70_Variations.File_transport_status;
+                            OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)File_Variations.Transport_Status;
                             OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 0x5B;
                             OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 1;
                             AddIntToAppMessage(9, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
