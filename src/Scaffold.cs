@@ -228,10 +228,6 @@ namespace DNPStack
         // ---- end (d) ----
 
         // ---- group (e) ----
-        private string MessagesFileShortName;
-        private void SaveRememberedFiles(ref string FileName) { }
-        private void WriteToMessagesSaveFile(StreamWriter Writer, ref SavedMessages_t Message) { }
-        private void loadCMSGFile(string FileName) { }
         // ---- end (e) ----
 
         // ---- group (f) ----
@@ -264,9 +260,6 @@ namespace DNPStack
 
         // ---- group (g) ----
         private ToolTip tp;
-        private void SetPointSizes(int PointSize) { }
-        private void SetTimeCoordinates() { }
-        private void SetTimeZoneName() { }
         // ---- end (g) ----
 
         // ---- group (h) ----

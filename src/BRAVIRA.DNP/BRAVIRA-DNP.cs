@@ -101,6 +101,13 @@ namespace DNPStack
             DrawDNPPanelBorders();
         }
 
+        // the time of day and its zone stay at the main window's top right corner
+        private void SetTimeCoordinates()
+        {
+            TimeOfDay.Location = new Point(ClientSize.Width - TimeOfDay.Width - 10, TimeOfDay.Location.Y);
+            LocalOrUTCLabel.Location = new Point(TimeOfDay.Location.X - LocalOrUTCLabel.Width - 5, TimeOfDay.Location.Y);
+        }
+
         private void toolStripStatusLabel1_Click(object sender, EventArgs e)
         {
             ShowOutstationForm(true);

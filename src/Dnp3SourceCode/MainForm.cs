@@ -417,7 +417,7 @@ namespace DNPStack {
 					case '\\':
 						if (!sr.EndOfStream) c = (char)sr.Read();
 						if (doingString) {
-							if (c != '\\') newStr.Append('\\');
+							if (c != '\\' && c != ':') newStr.Append('\\');
 							newStr.Append(c);
 						}
 						continue;

@@ -297,7 +297,7 @@ namespace DNPStack {
                     Use16Bit.Checked = true;
                     break;
                 case "UseAny":
-                    UseFloat.Checked = true;
+                    UseAny.Checked = true;
                     break;
                 case "Master":
                     getString(jdsfileDescriptor, ref file);

@@ -1,15 +1,19 @@
 using System;
+using System.IO;
+using System.Windows.Forms;
 
 namespace DNPStack
 {
 	public partial class MainForm : System.Windows.Forms.Form
 	{
+		private string MessagesFileShortName = "";
+
 		public void SaveConfigFile(string fname)
 		{
 			using (System.IO.StreamWriter cfile = System.IO.File.CreateText(fname))
 			{
 				if (UseTCPOnly.Checked)  {
-					cfile.Write("<UseTCPOnly");
+					cfile.Write("<UseTCPOnly>");
 				}
 
 				if (UseSerial.Checked)  {
@@ -265,7 +269,7 @@ namespace DNPStack
 				if (Use16Bit.Checked)  {
 					cfile.Write("<Use16Bit>");
 				}
-				if (UseFloat.Checked)  {
+				if (UseAny.Checked)  {
 					cfile.Write("<UseAny>");
 				}
 				cfile.WriteLine(" ");
@@ -644,6 +648,245 @@ namespace DNPStack
 				return;
 			
 			loadCMSGFile(openFileDialog1.FileName);
+		}
+
+		private void loadCMSGFile(string FileName)
+		{
+			StreamReader Reader;
+			string line, TimeString, FirstTime = "", LastTime = "";
+			string[] Octets;
+			byte[] msg;
+			int i, ShownSize = 0;
+			DateTime Time;
+			MsgReturn_t Rtn;
+
+			try
+			{
+				Reader = File.OpenText(FileName);
+			}
+			catch
+			{
+				MessageBox.Show("Cannot open " + FileName);
+				return;
+			}
+			MessagesFileShortName = Path.GetFileName(FileName);
+			MFTooLarge.Visible = false;
+			dnp.Reinitialize();
+			M.Clear();
+			ShowMessagesForm(true);
+
+			// each line: the time GotAMessage stamped, then the frame's octets in hex
+			while ((line = Reader.ReadLine()) != null)
+			{
+				i = line.IndexOf(']');
+				if (!line.StartsWith("[") || (i < 0))
+					continue;
+				TimeString = line.Substring(0, i + 1) + " ";
+				LastTime = line.Substring(1, i - 1);
+				if (FirstTime == "")
+					FirstTime = LastTime;
+				Time = DTFromString(line);
+				if ((ApplyStartTimeFilter.Checked && (Time < StartTimeFilter.Value)) || (ApplyEndTimeFilter.Checked && (Time > EndTimeFilter.Value)))
+					continue;
+				ShownSize += line.Length;
+				if (ShownSize > (int)misc_parameters.LargestSizeFromMessagesFile)
+				{
+					MFTooLarge.Visible = true;
+					continue;
+				}
+				Octets = line.Substring(i + 1).Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+				msg = new byte[Octets.Length];
+				for (i = 0; i < Octets.Length; i++)
+					msg[i] = Convert.ToByte(Octets[i], 16);
+				if (dnp.ProcessInputStream(Messages_enum.ReceiveA, ref msg, msg.Length, TimeString, MessageOrigination_e.Serial))
+				{
+					Rtn = dnp.GetLastMessage();
+					GotAMessage(ref Rtn, true);
+				}
+			}
+			Reader.Close();
+			DateRange.Text = FirstTime + " - " + LastTime;
+		}
+
+		private void WriteToMessagesSaveFile(StreamWriter Writer, ref SavedMessages_t Message)
+		{
+			Writer.Write(Message.TimeRecordedString.TrimEnd());
+			for (int i = 0; i < Message.DataLinkSize; i++)
+			{
+				Writer.Write(" " + Message.DataLink[i].ToString("X2"));
+			}
+			Writer.WriteLine();
+		}
+
+		private void specifyNameToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			saveFileDialog1.FileName = MessagesFileShortName;
+			saveFileDialog1.DefaultExt = "cmsg";
+			saveFileDialog1.AddExtension = true;
+			saveFileDialog1.Filter = "BRAVIRA Messages | *.cmsg";
+			if (saveFileDialog1.ShowDialog() != DialogResult.OK)
+				return;
+			SaveMessages.Checked = false;
+			MessagesFileName.Text = saveFileDialog1.FileName;
+			MessagesFileShortName = Path.GetFileName(saveFileDialog1.FileName);
+		}
+
+		private void EnableSavedMessagesToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			SaveMessages.Checked = !SaveMessages.Checked;
+		}
+
+		// the SaveMessages box opens and closes the messages file
+		private void SaveMessagesCheckChanged(object sender, EventArgs e)
+		{
+			if (MessagesFileOpenForWriting)
+			{
+				MessagesFileOpenForWriting = false;
+				MessagesFileWriter.Close();
+			}
+			if (SaveMessages.Checked)
+			{
+				if (MessagesFileName.Text == "")
+					specifyNameToolStripMenuItem_Click(sender, e);
+				try
+				{
+					MessagesFileWriter = File.AppendText(MessagesFileName.Text);
+					MessagesFileWriter.AutoFlush = true;
+					MessagesFileOpenForWriting = true;
+				}
+				catch
+				{
+					MessageBox.Show("Cannot open " + MessagesFileName.Text);
+					SaveMessages.Checked = false;
+				}
+			}
+			EnableSavedMessagesToolStripMenuItem.Checked = MessagesFileOpenForWriting;
+		}
+
+		private void newToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			InitEverything();
+			ConfigFileName.Text = "";
+		}
+
+		private void openToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			openFileDialog1.FileName = "";
+			openFileDialog1.DefaultExt = "cfg";
+			openFileDialog1.AddExtension = true;
+			openFileDialog1.Filter = "BRAVIRA Configuration | *.cfg";
+			if (openFileDialog1.ShowDialog() == DialogResult.OK)
+				LoadConfFile(openFileDialog1.FileName);
+		}
+
+		private void saveToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			if (ConfigFileName.Text == "")
+				saveAsToolStripMenuItem_Click(sender, e);
+			else
+				SaveConfigFile(ConfigFileName.Text);
+		}
+
+		private void saveAsToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			saveFileDialog1.FileName = ConfigFileName.Text;
+			saveFileDialog1.DefaultExt = "cfg";
+			saveFileDialog1.AddExtension = true;
+			saveFileDialog1.Filter = "BRAVIRA Configuration | *.cfg";
+			if (saveFileDialog1.ShowDialog() == DialogResult.OK)
+				SaveConfigFile(saveFileDialog1.FileName);
+		}
+
+		private void fileListNamesToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			LoadConfFile(((ToolStripMenuItem)sender).Text);
+		}
+
+		private void exitToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			Close();
+		}
+
+		// The remembered files are kept, newest first, in RememberedFiles.txt in the Documents folder
+		private void SaveRememberedFiles(ref string FileName)
+		{
+			string Folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), DocumentsFolderName);
+			int i;
+
+			ConfigFileName.Text = FileName;
+			for (i = 0; i < fileListNamesToolStripMenuItem.Length - 1; i++)
+			{
+				if (fileListNamesToolStripMenuItem[i].Text == FileName)
+					break;
+			}
+			for (; i > 0; i--)
+			{
+				fileListNamesToolStripMenuItem[i].Text = fileListNamesToolStripMenuItem[i - 1].Text;
+			}
+			fileListNamesToolStripMenuItem[0].Text = FileName;
+			foreach (ToolStripMenuItem Item in fileListNamesToolStripMenuItem)
+			{
+				Item.Available = (Item.Text != "");
+			}
+			try
+			{
+				Directory.CreateDirectory(Folder);
+				File.WriteAllLines(Path.Combine(Folder, "RememberedFiles.txt"), Array.ConvertAll(fileListNamesToolStripMenuItem, Item => Item.Text));
+			}
+			catch
+			{
+			}
+		}
+
+		private void SetPointSizes(int PointSize)
+		{
+			if (PointSize < (int)misc_parameters.MinPointSize)
+				PointSize = (int)misc_parameters.MinPointSize;
+			else if (PointSize > (int)misc_parameters.MaxPointSize)
+				PointSize = (int)misc_parameters.MaxPointSize;
+			FontSize.Text = PointSize.ToString();
+			M.Font = new System.Drawing.Font(M.Font.FontFamily, PointSize);
+			ChangeEvents.Font = new System.Drawing.Font(ChangeEvents.Font.FontFamily, PointSize);
+			PointView.Font = new System.Drawing.Font(PointView.Font.FontFamily, PointSize);
+		}
+
+		private void FontSizeLeave(object sender, EventArgs e)
+		{
+			SetPointSizes(ConvertTextToInt32(FontSize.Text));
+		}
+
+		private void SetTimeZoneName()
+		{
+			LocalOrUTCLabel.Text = UseUTCTime.Checked ? "UTC" : TimeZoneInfo.Local.StandardName;
+		}
+
+		// called by the constructor: the File menu's own items and the remembered files
+		private void InitFileMenu()
+		{
+			newToolStripMenuItem.Click += new EventHandler(newToolStripMenuItem_Click);
+			openToolStripMenuItem.Click += new EventHandler(openToolStripMenuItem_Click);
+			saveToolStripMenuItem.Click += new EventHandler(saveToolStripMenuItem_Click);
+			saveAsToolStripMenuItem.Click += new EventHandler(saveAsToolStripMenuItem_Click);
+			exitToolStripMenuItem.Click += new EventHandler(exitToolStripMenuItem_Click);
+			specifyNameToolStripMenuItem.Click += new EventHandler(specifyNameToolStripMenuItem_Click);
+			EnableSavedMessagesToolStripMenuItem.Click += new EventHandler(EnableSavedMessagesToolStripMenuItem_Click);
+			SaveMessages.CheckedChanged += new EventHandler(SaveMessagesCheckChanged);
+			FontSize.Leave += new EventHandler(FontSizeLeave);
+			foreach (ToolStripMenuItem Item in fileListNamesToolStripMenuItem)
+			{
+				Item.Click += new EventHandler(fileListNamesToolStripMenuItem_Click);
+				Item.Available = false;
+			}
+			string RememberedFiles = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), DocumentsFolderName, "RememberedFiles.txt");
+			if (File.Exists(RememberedFiles))
+			{
+				string[] Names = File.ReadAllLines(RememberedFiles);
+				for (int i = 0; (i < Names.Length) && (i < fileListNamesToolStripMenuItem.Length); i++)
+				{
+					fileListNamesToolStripMenuItem[i].Text = Names[i];
+					fileListNamesToolStripMenuItem[i].Available = (Names[i] != "");
+				}
+			}
 		}
 	}
 }
