@@ -5,12 +5,28 @@ namespace DNPStack.Tests
 {
     public class StartTests
     {
+        private static readonly string[] ChildWindows = { "ConfigForm", "DNPForm", "MasterForm", "OutstationForm", "MessagesForm", "ChangeEventsForm", "PointViewForm", "TrendForm" };
+
         [Fact]
-        public void MainFormCanBeCreated()
+        public void StartShowsTheMainWindowWithItsChildWindowsAndTheViewMenuShowsOne()
         {
-            using (Form form = Harness.NewMainForm())
+            using (Form main = Harness.NewMainForm())
             {
-                Assert.NotNull(form);
+                main.Show();
+                Application.DoEvents();
+                foreach (string name in ChildWindows)
+                {
+                    Assert.NotNull(Harness.Get<Form>(main, name));
+                }
+                Form master = Harness.Get<Form>(main, "MasterForm");
+                Assert.False(master.Visible);
+
+                Harness.Get<ToolStripMenuItem>(main, "masterConfigToolStripMenuItem").PerformClick();
+                Assert.True(master.Visible);
+                Assert.True(Harness.Get<ToolStripStatusLabel>(main, "MasterStatusLabel").Visible);
+
+                Harness.Get<ToolStripMenuItem>(main, "masterConfigToolStripMenuItem").PerformClick();
+                Assert.False(master.Visible);
             }
         }
     }
