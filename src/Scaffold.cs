@@ -178,7 +178,6 @@ namespace DNPStack
         private bool ShowDLChecked;
         private bool APointWasShown;
         private int LeftDown;
-        private TextBox LastSearchString;
         private string broadcastAddressOrNot(short Address) { return ""; }
         private void DisplayHeaderString(string Text, int Width, Color Back, Color Fore) { }
         private void IncrementMessagesHead(bool FromMessagesFile) { }
@@ -192,7 +191,6 @@ namespace DNPStack
         // ---- end (c) ----
 
         // ---- group (d) ----
-        private DataGridView PointNameDataGrid;
         private PointNameInfo_t[] PointNameInfo;
         private TrendLinkage_t[] Trendlinkage;
         private ObjectTypes[] PointObjectTypes;
@@ -219,11 +217,6 @@ namespace DNPStack
         private TextBox[] TrendOutstationText;
         private TextBox[] TrendIndexText;
         private ComboBox[] TrendPointTypeCombo;
-        private RadioButton PointTypeAnalog;
-        private RadioButton PointTypeBinary;
-        private RadioButton PointTypeCounter;
-        private RadioButton PointTypeDouble;
-        private GroupBox PointTypeGroupBox;
         private void OCPEH(object sender, PaintEventArgs e) { }
         // ---- end (d) ----
 
@@ -263,7 +256,6 @@ namespace DNPStack
         // ---- end (f) ----
 
         // ---- group (g) ----
-        private ToolTip tp;
         private void SetPointSizes(int PointSize) { }
         private void SetTimeCoordinates() { }
         private void SetTimeZoneName() { }
