@@ -704,16 +704,19 @@ namespace DNPStack
             // 
             this.UndockMasterConfigToolStripMenuItem.Name = "UndockMasterConfigToolStripMenuItem";
             this.UndockMasterConfigToolStripMenuItem.Text = "Master Station Configuration";
+            this.UndockMasterConfigToolStripMenuItem.Click += new System.EventHandler(this.UndockMasterConfigToolStripMenuItem_Click);
             // 
             // UndockOutstationConfigToolStripMenuItem
             // 
             this.UndockOutstationConfigToolStripMenuItem.Name = "UndockOutstationConfigToolStripMenuItem";
             this.UndockOutstationConfigToolStripMenuItem.Text = "Outstation Configuration";
+            this.UndockOutstationConfigToolStripMenuItem.Click += new System.EventHandler(this.UndockOutstationConfigToolStripMenuItem_Click);
             // 
             // UndockCommunicationToolStripMenuItem
             // 
             this.UndockCommunicationToolStripMenuItem.Name = "UndockCommunicationToolStripMenuItem";
             this.UndockCommunicationToolStripMenuItem.Text = "Communication Messages";
+            this.UndockCommunicationToolStripMenuItem.Click += new System.EventHandler(this.UndockCommunicationToolStripMenuItem_Click);
             // 
             // UndockChangeEventsToolStripMenuItem
             // 
@@ -725,11 +728,13 @@ namespace DNPStack
             // 
             this.UndockPointDataToolStripMenuItem.Name = "UndockPointDataToolStripMenuItem";
             this.UndockPointDataToolStripMenuItem.Text = "Point Data";
+            this.UndockPointDataToolStripMenuItem.Click += new System.EventHandler(this.UndockPointDataToolStripMenuItem_Click);
             // 
             // UndockTrendToolStripMenuItem
             // 
             this.UndockTrendToolStripMenuItem.Name = "UndockTrendToolStripMenuItem";
             this.UndockTrendToolStripMenuItem.Text = "Trend";
+            this.UndockTrendToolStripMenuItem.Click += new System.EventHandler(this.UndockTrendToolStripMenuItem_Click);
             // 
             // dockToolStripMenuItem
             // 
@@ -747,16 +752,19 @@ namespace DNPStack
             // 
             this.DockMasterConfigToolStripMenuItem.Name = "DockMasterConfigToolStripMenuItem";
             this.DockMasterConfigToolStripMenuItem.Text = "Master Station Configuration";
+            this.DockMasterConfigToolStripMenuItem.Click += new System.EventHandler(this.DockMasterConfigToolStripMenuItem_Click);
             // 
             // DockOutstationConfigToolStripMenuItem
             // 
             this.DockOutstationConfigToolStripMenuItem.Name = "DockOutstationConfigToolStripMenuItem";
             this.DockOutstationConfigToolStripMenuItem.Text = "Outstation Configuration";
+            this.DockOutstationConfigToolStripMenuItem.Click += new System.EventHandler(this.DockOutstationConfigToolStripMenuItem_Click);
             // 
             // DockCommunicationToolStripMenuItem
             // 
             this.DockCommunicationToolStripMenuItem.Name = "DockCommunicationToolStripMenuItem";
             this.DockCommunicationToolStripMenuItem.Text = "Communication Messages";
+            this.DockCommunicationToolStripMenuItem.Click += new System.EventHandler(this.DockCommunicationToolStripMenuItem_Click);
             // 
             // DockChangeEventsToolStripMenuItem
             // 
@@ -768,11 +776,13 @@ namespace DNPStack
             // 
             this.DockPointDataToolStripMenuItem.Name = "DockPointDataToolStripMenuItem";
             this.DockPointDataToolStripMenuItem.Text = "Point Data";
+            this.DockPointDataToolStripMenuItem.Click += new System.EventHandler(this.DockPointDataToolStripMenuItem_Click);
             // 
             // DockTrendToolStripMenuItem
             // 
             this.DockTrendToolStripMenuItem.Name = "DockTrendToolStripMenuItem";
             this.DockTrendToolStripMenuItem.Text = "Trend";
+            this.DockTrendToolStripMenuItem.Click += new System.EventHandler(this.DockTrendToolStripMenuItem_Click);
             // 
             // PageTab
             // 

@@ -136,6 +136,71 @@ namespace DNPStack
             ShowTrendForm(!TrendToolStripMenuItem.Checked);
         }
 
+        private void UndockMasterConfigToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            UndockOneForm(ref MasterForm, ref MasterStatusLabel, ref DockMasterConfigToolStripMenuItem, ref UndockMasterConfigToolStripMenuItem);
+        }
+
+        private void UndockOutstationConfigToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            UndockOneForm(ref OutstationForm, ref OutstationStatusLabel, ref DockOutstationConfigToolStripMenuItem, ref UndockOutstationConfigToolStripMenuItem);
+        }
+
+        private void UndockCommunicationToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            UndockOneForm(ref MessagesForm, ref MessagesStatusLabel, ref DockCommunicationToolStripMenuItem, ref UndockCommunicationToolStripMenuItem);
+        }
+
+        private void UndockPointDataToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            UndockOneForm(ref PointViewForm, ref PointDataStatusLabel, ref DockPointDataToolStripMenuItem, ref UndockPointDataToolStripMenuItem);
+        }
+
+        private void UndockTrendToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            UndockOneForm(ref TrendForm, ref TrendStatusLabel, ref DockTrendToolStripMenuItem, ref UndockTrendToolStripMenuItem);
+        }
+
+        private void DockMasterConfigToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (DockOneForm(ref MasterForm, ref DockMasterConfigToolStripMenuItem, ref UndockMasterConfigToolStripMenuItem))
+            {
+                CascadeWindows();
+            }
+        }
+
+        private void DockOutstationConfigToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (DockOneForm(ref OutstationForm, ref DockOutstationConfigToolStripMenuItem, ref UndockOutstationConfigToolStripMenuItem))
+            {
+                CascadeWindows();
+            }
+        }
+
+        private void DockCommunicationToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (DockOneForm(ref MessagesForm, ref DockCommunicationToolStripMenuItem, ref UndockCommunicationToolStripMenuItem))
+            {
+                CascadeWindows();
+            }
+        }
+
+        private void DockPointDataToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (DockOneForm(ref PointViewForm, ref DockPointDataToolStripMenuItem, ref UndockPointDataToolStripMenuItem))
+            {
+                CascadeWindows();
+            }
+        }
+
+        private void DockTrendToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (DockOneForm(ref TrendForm, ref DockTrendToolStripMenuItem, ref UndockTrendToolStripMenuItem))
+            {
+                CascadeWindows();
+            }
+        }
+
         public bool DockOneForm(ref Form frm, ref ToolStripMenuItem ForDocking, ref ToolStripMenuItem ForUndocking)
         {
             // sets the form to be inside the BRAVIRA-DNP GUI
