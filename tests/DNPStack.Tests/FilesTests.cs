@@ -1,0 +1,238 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace DNPStack.Tests
+{
+    public class FilesTests : IDisposable
+    {
+        const BindingFlags NonPublic = BindingFlags.Instance | BindingFlags.NonPublic;
+        readonly string folder = Path.Combine(Path.GetTempPath(), "FilesTests" + Guid.NewGuid().ToString("N"));
+
+        public FilesTests() { Directory.CreateDirectory(folder); }
+        public void Dispose() { Directory.Delete(folder, true); }
+
+        // a main window whose remembered files go to the temp folder
+        Form NewForm()
+        {
+            Form form = Harness.NewMainForm();
+            Harness.Set(form, "DocumentsFolderName", folder);
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+
+        static T C<T>(Form form, string name) { return Harness.Get<T>(form, name); }
+
+        // runs job, closing each message box it shows; returns their texts; any other dialog fails the test
+        static List<string> Answering(Action job)
+        {
+            var messages = new List<string>();
+            Form answered = null;
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                if (dialog == null || dialog == answered)
+                    return;
+                answered = dialog;
+                FieldInfo text = dialog.GetType().GetField("msgbox_text", NonPublic);
+                messages.Add(text == null ? "unexpected dialog " + dialog.Text : (string)text.GetValue(dialog));
+                dialog.Close();
+            };
+            timer.Start();
+            try { job(); }
+            finally { timer.Dispose(); }
+            return messages;
+        }
+
+        // frames made by the program's own link layer: a master's read, an outstation's response, a reset link
+        static List<byte[]> Frames()
+        {
+            var frames = new List<byte[]>();
+            var link = new DNP3();
+            foreach (var f in new[] { new { c = 0xC4, s = 1, d = 4, app = new byte[] { 0xC0, 0x01, 0x3C, 0x01, 0x06 } },
+                                      new { c = 0x44, s = 4, d = 1, app = new byte[] { 0xC0, 0x81, 0x00, 0x00, 0x01, 0x02, 0x00, 0x00, 0x01, 0x01, 0x81 } },
+                                      new { c = 0xC0, s = 1, d = 4, app = new byte[0] } })
+            {
+                byte[] app = f.app;
+                link.CreateDNPHeader(TransmitMessageIndex.User, (byte)f.c, (short)f.s, (short)f.d);
+                link.AddApplicationData(TransmitMessageIndex.User, ref app, app.Length);
+                link.TransmitMessage(TransmitMessageIndex.User, false, MessageOrigination_e.TCP);
+                MessagesToTransmit_t t = link.GetMasterTransmitMessage();
+                frames.Add(t.Data.Take(t.length).ToArray());
+            }
+            return frames;
+        }
+
+        static Dictionary<string, string> Snapshot(Form form)
+        {
+            var values = new Dictionary<string, string>();
+            foreach (string name in new[] { "OpenConfig", "DNPPanel" })
+                foreach (Control c in All(C<Control>(form, name)))
+                    if (c is CheckBox || c is RadioButton || c is TextBox)
+                        values[name + "." + c.Name] = c is CheckBox ? ((CheckBox)c).Checked.ToString() : c is RadioButton ? ((RadioButton)c).Checked.ToString() : c.Text;
+            foreach (string name in new[] { "MessagesToSend", "RTUSimulation" })
+            {
+                DataGridView grid = C<DataGridView>(form, name);
+                values[name] = string.Join("|", grid.Rows.Cast<DataGridViewRow>().SelectMany(r => r.Cells.Cast<DataGridViewCell>().Select(c => "" + c.Value)));
+            }
+            foreach (string name in new[] { "MasterForm", "OutstationForm", "MessagesForm", "TrendForm" })
+            {
+                Form w = C<Form>(form, name);
+                values[name] = w.Bounds + " " + w.Visible;
+            }
+            return values;
+        }
+
+        static IEnumerable<Control> All(Control c)
+        {
+            return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
+        }
+
+        [Fact]
+        public void SavedSetUpComesBackAfterNewThroughTheRememberedFile()
+        {
+            string file = Path.Combine(folder, "setup.cfg");
+            using (Form form = NewForm())
+            {
+                C<TextBox>(form, "MasterIPAddress").Text = "127.0.0.1";
+                C<TextBox>(form, "OutstationDNPAdrs").Text = "7";
+                C<RadioButton>(form, "UseAny").Checked = true;
+                C<CheckBox>(form, "Unsolicited").Checked = true;
+                C<TextBox>(form, "FileReadWriteLocationtextBox").Text = @"C:\Data\DNP";
+                C<TextBox>(form, "FontSize").Text = "11";
+                Harness.Call(form, "FontSizeLeave", null, EventArgs.Empty);
+                DataGridView points = C<DataGridView>(form, "RTUSimulation");
+                int row = points.Rows.Add();
+                points["OutstationAdrs", row].Value = "7";
+                points["RTUPointType", row].Value = "Binary Input";
+                points["RTUPointIndex", row].Value = "3";
+                C<Form>(form, "MasterForm").Visible = true;
+                C<Form>(form, "MasterForm").Location = new System.Drawing.Point(30, 40);
+                Application.DoEvents();
+                Dictionary<string, string> saved = Snapshot(form);
+
+                C<TextBox>(form, "ConfigFileName").Text = file;
+                Assert.Equal(new[] { "Configuration saved to " + file }, Answering(() => C<ToolStripMenuItem>(form, "saveToolStripMenuItem").PerformClick()));
+                Assert.Equal(new[] { file }, File.ReadAllLines(Path.Combine(folder, "RememberedFiles.txt")));
+
+                C<ToolStripMenuItem>(form, "newToolStripMenuItem").PerformClick();
+                Assert.Equal("", C<TextBox>(form, "ConfigFileName").Text);
+                Assert.Equal(0, points.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
+
+                ToolStripMenuItem remembered = C<ToolStripMenuItem[]>(form, "fileListNamesToolStripMenuItem")[0];
+                Assert.Equal(file, remembered.Text);
+                Assert.Empty(Answering(() => remembered.PerformClick()));
+                Application.DoEvents();
+                Dictionary<string, string> loaded = Snapshot(form);
+                Assert.Equal(saved.Where(kv => loaded[kv.Key] != kv.Value), new KeyValuePair<string, string>[0]);
+                Assert.Equal(11f, C<RichTextBox>(form, "M").Font.Size);
+                Assert.Equal(file, C<TextBox>(form, "ConfigFileName").Text);
+            }
+        }
+
+        [Fact]
+        public void SetUpThatCannotBeOpenedSaysSoAndFontSizeStaysInItsRange()
+        {
+            using (Form form = NewForm())
+            {
+                string missing = Path.Combine(folder, "missing.cfg");
+                Assert.Equal(new[] { "Cannot open " + missing }, Answering(() => Harness.Call(form, "LoadConfFile", missing)));
+                Harness.Call(form, "SetPointSizes", 20);
+                Assert.Equal("12", C<TextBox>(form, "FontSize").Text);
+                Harness.Call(form, "SetPointSizes", 2);
+                Assert.Equal(8f, C<RichTextBox>(form, "M").Font.Size);
+            }
+        }
+
+        static void Receive(Form form, byte[] frame, string time)
+        {
+            DNP3 dnp = C<DNP3>(form, "dnp");
+            Assert.True(dnp.ProcessInputStream(Messages_enum.ReceiveA, ref frame, frame.Length, time, MessageOrigination_e.TCP));
+            Harness.Call(form, "GotAMessage", dnp.GetLastMessage(), false);
+        }
+
+        [Fact]
+        public void MessagesFileKeepsEachFrameWithItsTimeAndLoadsBackWholeOrFromAStartTime()
+        {
+            string file = Path.Combine(folder, "frames.cmsg");
+            string[] times = { "[10-Dec-2026 10:00:00.000]", "[10-Dec-2026 10:00:10.000]", "[10-Dec-2026 10:00:20.000]" };
+            List<byte[]> frames = Frames();
+            using (Form form = NewForm())
+            {
+                C<TextBox>(form, "MessagesFileName").Text = file;
+                C<ToolStripMenuItem>(form, "EnableSavedMessagesToolStripMenuItem").PerformClick();
+                Assert.True(C<CheckBox>(form, "SaveMessages").Checked);
+                for (int i = 0; i < 3; i++)
+                    Receive(form, frames[i], times[i] + " ");
+                C<ToolStripMenuItem>(form, "EnableSavedMessagesToolStripMenuItem").PerformClick();
+                Assert.False((bool)form.GetType().GetField("MessagesFileOpenForWriting").GetValue(form));
+                Receive(form, frames[0], times[0] + " ");
+            }
+            string[] lines = File.ReadAllLines(file);
+            Assert.Equal(3, lines.Length);
+            Assert.Equal(times[1] + " " + BitConverter.ToString(frames[1]).Replace('-', ' '), lines[1]);
+
+            using (Form form = NewForm())
+            {
+                RichTextBox m = C<RichTextBox>(form, "M");
+                Harness.Call(form, "loadCMSGFile", file);
+                Assert.All(times, t => Assert.Contains(t, m.Text));
+                Assert.Equal("10-Dec-2026 10:00:00.000 - 10-Dec-2026 10:00:20.000", C<Label>(form, "DateRange").Text);
+                Assert.False(C<Label>(form, "MFTooLarge").Visible);
+
+                C<CheckBox>(form, "ApplyStartTimeFilter").Checked = true;
+                C<DateTimePicker>(form, "StartTimeFilter").Value = new DateTime(2026, 12, 10, 10, 0, 5);
+                Harness.Call(form, "loadCMSGFile", file);
+                Assert.DoesNotContain(times[0], m.Text);
+                Assert.Contains(times[1], m.Text);
+                Assert.Contains(times[2], m.Text);
+            }
+        }
+
+        [Fact]
+        public void ConverterReadsBinaryAndHexTextCapturesAndRefusesAFileWithoutFrames()
+        {
+            List<byte[]> frames = Frames();
+            string binary = Path.Combine(folder, "capture.bin"), text = Path.Combine(folder, "capture.txt"), none = Path.Combine(folder, "none.txt");
+            File.WriteAllBytes(binary, new byte[] { 0x00, 0x05, 0x17 }.Concat(frames.SelectMany(f => f)).ToArray());
+            File.WriteAllLines(text, new[] { "capture of 3 frames" }.Concat(frames.Select(f => "rx: " + BitConverter.ToString(f).Replace('-', ' '))));
+            File.WriteAllText(none, "no frames here\n05 63 00\n");
+            using (Form form = NewForm())
+            {
+                foreach (var capture in new[] { new { file = binary, type = "BinaryFile" }, new { file = text, type = "TextFile" } })
+                {
+                    object[] args = { capture.file, 0 };
+                    object type = Harness.Call(form, "NonBRAVIRAFileType", args);
+                    Assert.Equal(capture.type, type.ToString());
+                    Assert.Equal(1, args[1]);
+                    using (FileStream stream = new FileStream(capture.file, FileMode.Open, FileAccess.Read))
+                    {
+                        var read = new List<byte[]>();
+                        object[] next = { stream, 1, new byte[65536], type };
+                        int count;
+                        while ((count = (int)Harness.Call(form, "GetNextNonBRAVIRAFileMessage", next)) > 0)
+                            read.Add(((byte[])next[2]).Take(count).ToArray());
+                        Assert.Equal(frames, read);
+                    }
+                }
+                Assert.Equal("NotDNPFile", Harness.Call(form, "NonBRAVIRAFileType", none, 0).ToString());
+            }
+        }
+
+        [Fact]
+        public void ImportOtherFileRefusesWithoutALicence()
+        {
+            using (Form form = NewForm())
+            {
+                Assert.Equal(new[] { "No valid license found. Request a license from the \"File and Configuration\" menu" },
+                    Answering(() => C<ToolStripMenuItem>(form, "OtherFileToolStripMenuItem").PerformClick()));
+            }
+        }
+    }
+}
