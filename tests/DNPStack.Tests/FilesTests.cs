@@ -76,7 +76,7 @@ namespace DNPStack.Tests
                 foreach (Control c in All(C<Control>(form, name)))
                     if (c is CheckBox || c is RadioButton || c is TextBox)
                         values[name + "." + c.Name] = c is CheckBox ? ((CheckBox)c).Checked.ToString() : c is RadioButton ? ((RadioButton)c).Checked.ToString() : c.Text;
-            foreach (string name in new[] { "MessagesToSend", "RTUSimulation" })
+            foreach (string name in new[] { "MessagesToSend", "RTUSimulation", "PointNameDataGrid" })
             {
                 DataGridView grid = C<DataGridView>(form, name);
                 values[name] = string.Join("|", grid.Rows.Cast<DataGridViewRow>().SelectMany(r => r.Cells.Cast<DataGridViewCell>().Select(c => "" + c.Value)));
@@ -86,6 +86,7 @@ namespace DNPStack.Tests
                 Form w = C<Form>(form, name);
                 values[name] = w.Bounds + " " + w.Visible;
             }
+            values["Trend"] = string.Join("|", C<TextBox[]>(form, "TrendNameText").Select(t => t.Text));
             return values;
         }
 
@@ -112,6 +113,8 @@ namespace DNPStack.Tests
                 points["OutstationAdrs", row].Value = "7";
                 points["RTUPointType", row].Value = "Binary Input";
                 points["RTUPointIndex", row].Value = "3";
+                C<DataGridView>(form, "PointNameDataGrid").Rows.Add("7", "Binary", "3", "Breaker", "", "", "", "Open", "Closed");
+                C<TextBox[]>(form, "TrendNameText")[0].Text = "Breaker";
                 C<Form>(form, "MasterForm").Visible = true;
                 C<Form>(form, "MasterForm").Location = new System.Drawing.Point(30, 40);
                 Application.DoEvents();
