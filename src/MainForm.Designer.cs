@@ -16,6 +16,7 @@ namespace DNPStack
         {
             InitializeComponent();
             // ---- start-up ----
+            FindMessagesToSendColumns();
             InitForms();
             InitTrend();
             InitPointView();

@@ -136,6 +136,24 @@ namespace DNPStack
 			}
 		}
 
+		private void FindMessagesToSendColumns()
+		{
+			SendColumnIndex = FindMessagesToSendColumn("Send");
+			PeriodColumnIndex = FindMessagesToSendColumn("Period");
+			DestColumnIndex = FindMessagesToSendColumn("Dest");
+			RequestTypeColumnIndex = FindMessagesToSendColumn("RequestType");
+			RequestDetailColumnIndex = FindMessagesToSendColumn("RequestDetail");
+			VarColumnIndex = FindMessagesToSendColumn("Var");
+			QualifierColumnIndex = FindMessagesToSendColumn("Qualifier");
+			Range1ColumnIndex = FindMessagesToSendColumn("Range1");
+			Range2ColumnIndex = FindMessagesToSendColumn("Range2");
+			IndexColumnIndex = FindMessagesToSendColumn("Index");
+			CROBColumnIndex = FindMessagesToSendColumn("CROB");
+			ValColumnIndex = FindMessagesToSendColumn("Value");
+			AgainColumnIndex = FindMessagesToSendColumn("Again");
+			ContinuationColumnIndex = FindMessagesToSendColumn("Continuation");
+		}
+
 		public void SetMessagesToSendColumnWidth()
 		{
 			int totalWidth, RequestWidth, desiredColumnWidth, minWidthOfStretchableColumns;
