@@ -235,31 +235,6 @@ namespace DNPStack
         // ---- end (e) ----
 
         // ---- group (f) ----
-        private string DocumentsFolderName;
-        private string LicenseFileName;
-        private string RevisionHistoryFileName;
-        private string LicenseFile1;
-        private string LicenseFile2;
-        private string LicenseFilePath1;
-        private string LicenseFilePath2;
-        private string USBDeviceID;
-        private string USBDriveLetter;
-        private string USBModel;
-        private string USBSerialNumber;
-        private string USBSignature;
-        private string USBUUID;
-        private byte[] USBMacAddress;
-        private DateTime ValidStartDate;
-        private DateTime ValidEndDate;
-        private void CalculateAFakeMacAddress(ref byte[] MacAdrs, string Seed) { }
-        private void CalculateEncryptionKey(byte[] MacAdrs) { }
-        private int GetNthUSBFlashDriver(int Index) { return 0; }
-        private string getSysInfo() { return ""; }
-        private bool IsUSBStillThere() { return false; }
-        private int LoadLicenseOnUSB(int Index) { return 0; }
-        private string MacToString(byte[] MacAdrs) { return ""; }
-        private int ShowAdapters(ref byte[] MacAdrs, int AdapterIndex) { return 0; }
-        private bool VirtualAdapter(string Description) { return false; }
         // ---- end (f) ----
 
         // ---- group (g) ----

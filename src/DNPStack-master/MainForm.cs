@@ -11,6 +11,14 @@ namespace DNPStack
 {
     public partial class MainForm : Form
     {
+        private string DocumentsFolderName = "BRAVIRA";
+        private string LicenseFileName = "BRAVIRALicense.txt";
+        private string RevisionHistoryFileName = "RevisionHistory.txt";
+        private string LicenseFile1, LicenseFile2, LicenseFilePath1, LicenseFilePath2;
+        private string USBDeviceID, USBDriveLetter, USBModel, USBSerialNumber, USBSignature, USBUUID;
+        private byte[] USBMacAddress = new byte[6];
+        private DateTime ValidStartDate, ValidEndDate;
+
         bool ByteArraysAreEqual(byte[] A, byte[] B)
         {
             int pos = A.Length;
@@ -93,6 +101,75 @@ namespace DNPStack
 
         }
 
+        // a machine identifier read through WMI; empty where the machine cannot answer
+        string getSysInfo()
+        {
+            string Info = "";
+
+            try
+            {
+                ManagementObjectSearcher products = new ManagementObjectSearcher("SELECT UUID FROM Win32_ComputerSystemProduct");
+                foreach (ManagementObject product in products.Get())
+                    Info += Convert.ToString(product["UUID"]);
+            }
+            catch
+            {
+            }
+            return Info;
+        }
+
+        // derive a 6 byte address from a text (FNV-1a hash), for licences not tied to an Ethernet adapter
+        void CalculateAFakeMacAddress(ref byte[] MacAdrs, string Seed)
+        {
+            uint Hash = 2166136261;
+
+            MacAdrs = new byte[6];
+            for (int i = 0; i < 6; i++)
+            {
+                foreach (char c in Seed)
+                    Hash = (Hash ^ c) * 16777619;
+                MacAdrs[i] = (byte)(Hash >> 8);
+            }
+        }
+
+        string MacToString(byte[] MacAdrs)
+        {
+            return BitConverter.ToString(MacAdrs);
+        }
+
+        bool VirtualAdapter(string Description)
+        {
+            string D = Description.ToLower();
+
+            foreach (string Word in new string[] { "virtual", "vmware", "vmnet", "vbox", "hyper-v", "tap", "tun", "loopback", "pseudo", "vpn", "docker", "veth" })
+            {
+                if (D.Contains(Word))
+                    return true;
+            }
+            return false;
+        }
+
+        // find the first physical (non-wireless) Ethernet adapter from AdapterIndex on. Returns its index, or -1 if there is none
+        int ShowAdapters(ref byte[] MacAdrs, int AdapterIndex)
+        {
+            NetworkInterface[] adapters = NetworkInterface.GetAllNetworkInterfaces();
+
+            for (int i = AdapterIndex; i < adapters.Length; i++)
+            {
+                byte[] Adrs = adapters[i].GetPhysicalAddress().GetAddressBytes();
+                if (Adrs.Length != 6 || VirtualAdapter(adapters[i].Description) ||
+                    (adapters[i].NetworkInterfaceType != NetworkInterfaceType.Ethernet && adapters[i].NetworkInterfaceType != NetworkInterfaceType.GigabitEthernet))
+                    continue;
+
+                MacAdrs = Adrs;
+                return i;
+            }
+
+            if (AdapterIndex == 0)
+                LStatus = LicenseStatus_e.NeedAnEthernetAdapter;
+            return -1;
+        }
+
 
         void FindAndOpenUSBLicense()
         {
@@ -109,6 +186,69 @@ namespace DNPStack
             LicenseOnUSBDrive = (LStatus == LicenseStatus_e.LicenseValidOnUSBDrive);
         }
 
+        // read the license on the Index'th USB flash drive. Returns the index of the next drive, or -1 if there is no such drive
+        int LoadLicenseOnUSB(int Index)
+        {
+            if (GetNthUSBFlashDriver(Index) < 0)
+                return -1;
+
+            CalculateFakeUSBMacAddress();
+            CalculateEncryptionCode(ref USBMacAddress);
+            ReadLicenseFile(USBDriveLetter + "BRAVIRALicense.txt");
+            return Index + 1;
+        }
+
+        // find the Index'th drive letter on a USB disk and note its drive. Returns Index, or -1 if there is none (or no WMI)
+        int GetNthUSBFlashDriver(int Index)
+        {
+            int n = 0;
+
+            try
+            {
+                ManagementObjectSearcher drives = new ManagementObjectSearcher("SELECT * FROM Win32_DiskDrive WHERE InterfaceType='USB'");
+                foreach (ManagementObject drive in drives.Get())
+                {
+                    foreach (ManagementObject partition in drive.GetRelated("Win32_DiskPartition"))
+                    {
+                        foreach (ManagementObject disk in partition.GetRelated("Win32_LogicalDisk"))
+                        {
+                            if (n++ != Index)
+                                continue;
+
+                            USBDeviceID = Convert.ToString(drive["PNPDeviceID"]);
+                            USBModel = Convert.ToString(drive["Model"]);
+                            USBSerialNumber = Convert.ToString(drive["SerialNumber"]).Trim();
+                            USBSignature = Convert.ToString(drive["Signature"]);
+                            USBUUID = Convert.ToString(disk["VolumeSerialNumber"]);
+                            USBDriveLetter = Convert.ToString(disk["DeviceID"]) + @"\";
+                            return Index;
+                        }
+                    }
+                }
+            }
+            catch
+            {
+            }
+            return -1;
+        }
+
+        bool IsUSBStillThere()
+        {
+            try
+            {
+                ManagementObjectSearcher drives = new ManagementObjectSearcher("SELECT * FROM Win32_DiskDrive WHERE InterfaceType='USB'");
+                foreach (ManagementObject drive in drives.Get())
+                {
+                    if (Convert.ToString(drive["SerialNumber"]).Trim() == USBSerialNumber && Convert.ToString(drive["Signature"]) == USBSignature)
+                        return true;
+                }
+            }
+            catch
+            {
+            }
+            return false;
+        }
+
         public void InitSecurity()
         {
             int adapterIndex = 0;
@@ -119,6 +259,7 @@ namespace DNPStack
             LicenseFile1 = System.IO.Path.Combine(Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), DocumentsFolderName, LicenseFileName);
             LicenseFile2 = System.IO.Path.Combine(Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), DocumentsFolderName, LicenseFileName);
 
+            ProgramLocation = Application.StartupPath;
             LStatus = LicenseStatus_e.Uniniitlaized;
 
             // See if you can find a license on a USB flash drive. If so, no need to check for an Ethernet adapter to generate a key
@@ -134,7 +275,7 @@ namespace DNPStack
                     if (adapterIndex++ < 0)
                         break;
 
-                    CalculateEncryptionKey(MacAdrs);
+                    CalculateEncryptionCode(ref MacAdrs);
 
                     LoadLicense();
                     LicenseValidUntil.Text = LicenseStatusToString();
@@ -147,7 +288,7 @@ namespace DNPStack
             StreamReader datain;
             string linein;
 
-            string FullName = ProgramLocation + @"\" + RevisionHistoryFileName;
+            string FullName = System.IO.Path.Combine(ProgramLocation, RevisionHistoryFileName);
 
             if (!System.IO.File.Exists(FullName))
                 return;
@@ -168,6 +309,12 @@ namespace DNPStack
                 M.AppendText("\n");
             }
             return;
+        }
+
+        void RevisionHistory_Click(object sender, System.EventArgs e)
+        {
+            ReadRevsionHistory();
+            ShowMessagesForm(true);
         }
 
         public string LicenseFlagsToText()
@@ -692,7 +839,7 @@ namespace DNPStack
             while (LStatus != LicenseStatus_e.LicenseValid)
             {
                 adapterIndex = ShowAdapters(ref MacAdrs, adapterIndex);
-                if (adapterIndex < 0)
+                if (adapterIndex++ < 0)
                     break;
 
                 CalculateEncryptionCode(ref MacAdrs);
@@ -710,7 +857,7 @@ namespace DNPStack
                 while (LStatus != LicenseStatus_e.LicenseValidOnUSBDrive)
                 {
                     adapterIndex = GetNthUSBFlashDriver(adapterIndex);
-                    if (adapterIndex < 0)
+                    if (adapterIndex++ < 0)
                         break;
 
                     if (ReadLicenseFile(openFileDialog1.FileName))
@@ -980,7 +1127,7 @@ namespace DNPStack
             SD.SelectedPath = System.IO.Path.Combine(Environment.GetFolderPath(System.Environment.SpecialFolder.Personal));
             if (SD.ShowDialog() == DialogResult.OK)
             {
-                Info = SD.SelectedPath + "\\" + Info;
+                Info = System.IO.Path.Combine(SD.SelectedPath, Info);
                 if (System.IO.File.Exists(Info))
                 {
                     try
