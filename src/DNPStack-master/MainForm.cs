@@ -166,7 +166,10 @@ namespace DNPStack
             }
 
             if (AdapterIndex == 0)
+            {
                 LStatus = LicenseStatus_e.NeedAnEthernetAdapter;
+                LicenseValidUntil.Text = LicenseStatusToString();
+            }
             return -1;
         }
 
