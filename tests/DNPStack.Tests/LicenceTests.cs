@@ -184,7 +184,7 @@ namespace DNPStack.Tests
             string file = Path.Combine(Path.GetDirectoryName(typeof(DNP3).Assembly.Location), "RevisionHistory.txt");
             Harness.Get<RichTextBox>(Main, "M").Clear();
 
-            Harness.Get<Button>(Main, "RevisionHistory").PerformClick();
+            Harness.Call(Main, "RevisionHistory_Click", null, EventArgs.Empty);
 
             Assert.Equal(File.ReadAllText(file).Replace("\r", ""), Text("M"));
             Assert.True(Harness.Get<Form>(Main, "MessagesForm").Visible);
