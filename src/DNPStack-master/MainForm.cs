@@ -262,7 +262,7 @@ namespace DNPStack
             LicenseFile1 = System.IO.Path.Combine(Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), DocumentsFolderName, LicenseFileName);
             LicenseFile2 = System.IO.Path.Combine(Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), DocumentsFolderName, LicenseFileName);
 
-            ProgramLocation = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
+            ProgramLocation = System.IO.Path.GetDirectoryName(new Uri(System.Reflection.Assembly.GetExecutingAssembly().CodeBase).LocalPath);
             LStatus = LicenseStatus_e.Uniniitlaized;
 
             // See if you can find a license on a USB flash drive. If so, no need to check for an Ethernet adapter to generate a key

@@ -17,10 +17,10 @@ namespace DNPStack.Tests
 
         public LicenceTests()
         {
-            Directory.CreateDirectory(Temp);
             Main = Harness.NewMainForm();
             Main.Show();
             Application.DoEvents();
+            Directory.CreateDirectory(Temp);
         }
 
         public void Dispose()
@@ -181,7 +181,7 @@ namespace DNPStack.Tests
         [Fact]
         public void RevisionHistoryShowsTheFileBesideTheProgram()
         {
-            string file = Path.Combine(Path.GetDirectoryName(typeof(DNP3).Assembly.Location), "RevisionHistory.txt");
+            string file = Path.Combine(Path.GetDirectoryName(new Uri(typeof(DNP3).Assembly.CodeBase).LocalPath), "RevisionHistory.txt");
             Harness.Get<RichTextBox>(Main, "M").Clear();
 
             Harness.Call(Main, "RevisionHistory_Click", null, EventArgs.Empty);
