@@ -1896,6 +1896,7 @@ namespace DNPStack
             this.RevisionHistory.Name = "RevisionHistory";
             this.RevisionHistory.Size = new System.Drawing.Size(120, 25);
             this.RevisionHistory.Text = "Revision History";
+            this.RevisionHistory.Click += new System.EventHandler(this.RevisionHistory_Click);
             // 
             // LicenseValidUntil
             // 
