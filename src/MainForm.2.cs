@@ -877,6 +877,8 @@ namespace DNPStack
 			return null;
 		}
 
+		private string DNSAdapter;
+
 		private void FillAdapterComboBox(ref System.Windows.Forms.ComboBox AdapterComboBox)
 		{
 			AdapterComboBox.Items.Clear();

@@ -78,6 +78,15 @@ namespace DNPStack
             MessagesForm.Controls.Add(cb);
             cb.Anchor = AnchorStyles.Left | AnchorStyles.Top;
             cb.Location = new System.Drawing.Point(X, Y);
+            cb.CheckedChanged += new EventHandler(MessagesCheckBoxChanged);
+        }
+
+        // GotAMessage reads what to show from these, not from the boxes
+        private void MessagesCheckBoxChanged(object sender, EventArgs e)
+        {
+            ShowDLChecked = ShowDL.Checked;
+            ShowAPChecked = ShowApp.Checked;
+            showOctetDetailsChecked = ShowOctet.Checked;
         }
         #endregion
 

@@ -144,6 +144,23 @@ namespace DNPStack
 					TrendPointInfo[w].y = topY+10;
 				}
 		}
+		private Label[] NameLabel = new Label[(int)TrendEquates.number];
+		private Label[] OutstationLabel = new Label[(int)TrendEquates.number];
+		private Label[] IndexLabel = new Label[(int)TrendEquates.number];
+		private Label[] PointTypeLabel = new Label[(int)TrendEquates.number];
+		private Label[] HighValueLabel = new Label[(int)TrendEquates.number];
+		private Label[] LowValueLabel = new Label[(int)TrendEquates.number];
+		private Label TimeDurationLabel = new Label();
+		private TextBox[] TrendNameText = new TextBox[(int)TrendEquates.number];
+		private TextBox[] TrendOutstationText = new TextBox[(int)TrendEquates.number];
+		private TextBox[] TrendIndexText = new TextBox[(int)TrendEquates.number];
+		private ComboBox[] TrendPointTypeCombo = new ComboBox[(int)TrendEquates.number];
+		private Color[] TrendColor = new Color[(int)TrendEquates.number];
+		private int SamplesUntilPlot;
+		private int xAdjustment;
+		/* the trend point type combo: entry 0 is no point, then the types TrendValue plots */
+		private ObjectTypes[] PointObjectTypes = { ObjectTypes.Nothing, ObjectTypes.Binary_input, ObjectTypes.Double_input, ObjectTypes.Frozen_counter, ObjectTypes.Analog_input };
+		private string[] PointTypeNames = { "None", "Binary", "Double Binary", "Frozen Counter", "Analog" };
 		public void InitTrend()
 		{
 			int i,w;
@@ -511,7 +528,7 @@ namespace DNPStack
         public void TrendOneSecondTick()
         {
             int i, TrendSample;
-            if (++TrendSecond >= SecondsPerSample)
+            if (++TrendSecond >= (int)TrendEquates.SecondsPerSample)
             {
                 for (i = 0; i < 4; i++)
                 {

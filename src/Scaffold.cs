@@ -24,24 +24,9 @@ namespace DNPStack
     // ---- end (b) types ----
 
     // ---- group (c) types ----
-    public enum SearchDirection
-    {
-        Up,
-        Down,
-    }
     // ---- end (c) types ----
 
     // ---- group (d) types ----
-    public struct TrendLinkage_t
-    {
-        public bool Attempted;
-        public int index;
-        public long PointSortKey;
-        public Color TrendColor;
-        public int LastValue;
-        public int Cycle;
-        public int ScriptValue;
-    }
     // ---- end (d) types ----
 
     // ---- group (e) types ----
@@ -127,8 +112,6 @@ namespace DNPStack
     public partial class MainForm
     {
         // ---- group (a) ----
-        private DNP3 dnp;
-        private ParseObjects po;
         private OutstationPointInformation[] PointInfo;
         private ObjectTypes[] StaticDNPObjectType;
         private ObjectTypes[] EventDNPObjectType;
@@ -172,59 +155,16 @@ namespace DNPStack
         // ---- end (b) ----
 
         // ---- group (c) ----
-        private SavedMessages_t[] SavedMessages;
-        private string newLine;
-        private string SeparatorString;
-        private bool ShowDLChecked;
-        private bool APointWasShown;
-        private int LeftDown;
         private TextBox LastSearchString;
-        private string broadcastAddressOrNot(short Address) { return ""; }
-        private void DisplayHeaderString(string Text, int Width, Color Back, Color Fore) { }
-        private void IncrementMessagesHead(bool FromMessagesFile) { }
-        private void ResetStatistics() { }
-        private void SetTextColor(Color Back, Color Fore, int Start, bool Bold) { }
-        private int ShowRawData(ref byte[] Data, int Start, int End) { return 0; }
-        private void UpdateMessageCounts() { }
-        private void WriteToCommView(string Text) { }
-        private void WriteToCommView(ref string Text) { }
-        private void WriteToCommView(ref string Text, int Width) { }
         // ---- end (c) ----
 
         // ---- group (d) ----
         private DataGridView PointNameDataGrid;
-        private PointNameInfo_t[] PointNameInfo;
-        private TrendLinkage_t[] Trendlinkage;
-        private ObjectTypes[] PointObjectTypes;
-        private string[] PointTypeNames;
-        private string NameForAnalogs;
-        private string NameForBinaries;
-        private string NameForCounters;
-        private string NameForDoubles;
-        private string NameForUnused;
-        private int LastAddedOutstationAddress;
-        private int LastAddedPointIndex;
-        private Color[] TrendColor;
-        private int SamplesUntilPlot;
-        private const int SecondsPerSample = 5;
-        private int xAdjustment;
-        private Label[] NameLabel;
-        private Label[] OutstationLabel;
-        private Label[] IndexLabel;
-        private Label[] PointTypeLabel;
-        private Label[] HighValueLabel;
-        private Label[] LowValueLabel;
-        private Label TimeDurationLabel;
-        private TextBox[] TrendNameText;
-        private TextBox[] TrendOutstationText;
-        private TextBox[] TrendIndexText;
-        private ComboBox[] TrendPointTypeCombo;
         private RadioButton PointTypeAnalog;
         private RadioButton PointTypeBinary;
         private RadioButton PointTypeCounter;
         private RadioButton PointTypeDouble;
         private GroupBox PointTypeGroupBox;
-        private void OCPEH(object sender, PaintEventArgs e) { }
         // ---- end (d) ----
 
         // ---- group (e) ----
@@ -276,8 +216,6 @@ namespace DNPStack
         // ---- end (h) ----
 
         // ---- group (i) ----
-        private string DNSAdapter;
-        private DateTime SomeNow() { return DateTime.Now; }
         // ---- end (i) ----
 
     }

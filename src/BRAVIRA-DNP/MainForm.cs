@@ -8,6 +8,14 @@ namespace DNPStack
 {
     public partial class MainForm : System.Windows.Forms.Form
     {
+        // paints the box around the outstation address to use when the CSV file has none
+        private void OCPEH(object sender, PaintEventArgs e)
+        {
+            GroupBox GB = sender as GroupBox;
+            e.Graphics.Clear(GB.BackColor);
+            ControlPaint.DrawBorder(e.Graphics, GB.ClientRectangle, Color.Blue, ButtonBorderStyle.Solid);
+        }
+
         private void ButtonImportClicked(object sender, EventArgs e)
         {
             int x, x0, x1;

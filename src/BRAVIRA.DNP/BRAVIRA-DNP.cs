@@ -753,7 +753,7 @@ namespace DNPStack
         private int PointNameIndex(Int64 SortKey)
         {
             int Begin = 0;
-            int End = PointView.Rows.Count - 1;
+            int End = PointNameDataGrid.Rows.Count - 1;
             PointNameInsertHere++;
             if (PointNameInsertHere < Begin || PointNameInsertHere > End)
             {

@@ -14,6 +14,20 @@ namespace DNPStack
 {
     public partial class MainForm : Form
     {
+        private DNP3 dnp = new DNP3();
+        private ParseObjects po = new ParseObjects();
+        private SavedMessages_t[] SavedMessages = Enumerable.Range(0, (int)misc_parameters.NumberOfSavedMessages)
+            .Select(i => new SavedMessages_t { Rtb = new RichTextBox(), DataLink = new byte[(int)TransportFrames_enum.MaxSize] }).ToArray();
+        private string newLine = "\n  ";
+        private string SeparatorString = "  ";
+        private bool ShowDLChecked = false;
+        private bool APointWasShown;
+
+        private DateTime SomeNow()
+        {
+            return UseUTCTime.Checked ? DateTime.UtcNow : DateTime.Now;
+        }
+
         private void GotAMessage(ref MsgReturn_t mr, bool FromMessagesFile)
         {
             int i, j, k, n, index, n1, n2;
@@ -808,6 +822,110 @@ namespace DNPStack
                 M.ScrollToCaret();
             }
 
+        }
+
+        private void WriteToCommView(string Text)
+        {
+            WriteToCommView(ref Text);
+        }
+
+        private void WriteToCommView(ref string Text)
+        {
+            if (SavedMessages[SavedMessagesHead].Rtb.TextLength == 0)
+                SavedMessages[SavedMessagesHead].Rtb.Font = M.Font;
+            SavedMessages[SavedMessagesHead].Rtb.AppendText(Text);
+            CurrentColumn = Text.EndsWith("\n") ? 0 : CurrentColumn + Text.Length;
+        }
+
+        private void WriteToCommView(ref string Text, int Width)
+        {
+            string s = Text.PadRight(Width);
+            WriteToCommView(ref s);
+        }
+
+        // a header line: starts a new line unless at its start, the text padded to Width, in its colours
+        private void DisplayHeaderString(string Text, int Width, Color Back, Color Fore)
+        {
+            if (CurrentColumn > 0)
+            {
+                WriteToCommView(ref newLine);
+                CurrentColumn = 0;
+            }
+            int n = SavedMessages[SavedMessagesHead].Rtb.TextLength;
+            WriteToCommView(ref Text, Width);
+            SetTextColor(Back, Fore, n, false);
+        }
+
+        private void SetTextColor(Color Back, Color Fore, int Start, bool Bold)
+        {
+            RichTextBox Rtb = SavedMessages[SavedMessagesHead].Rtb;
+            Rtb.Select(Start, Rtb.TextLength - Start);
+            Rtb.SelectionBackColor = Back;
+            Rtb.SelectionColor = Fore;
+            Rtb.SelectionFont = new Font(Rtb.Font, Bold ? FontStyle.Bold : FontStyle.Regular);
+            Rtb.Select(Rtb.TextLength, 0);
+        }
+
+        // the octets Data[Start..End) to the right of the decoded text, when octet details are shown
+        private int ShowRawData(ref byte[] Data, int Start, int End)
+        {
+            if (!showOctetDetailsChecked)
+                return End;
+            int n = SavedMessages[SavedMessagesHead].Rtb.TextLength;
+            for (; Start < End; Start++)
+            {
+                if (CurrentColumn + 3 > mWidth + CharactersForRawData)
+                {
+                    WriteToCommView(ref newLine);
+                    CurrentColumn = 0;
+                }
+                if (CurrentColumn < mWidth)
+                    WriteToCommView("".PadRight(mWidth - CurrentColumn));
+                WriteToCommView(" " + Data[Start].ToString("X2"));
+            }
+            SetTextColor(PlainTextBack, PlainTextFore, n, false);
+            return End;
+        }
+
+        private void IncrementMessagesHead(bool FromMessagesFile)
+        {
+            SavedMessagesHead = (SavedMessagesHead + 1) % (int)misc_parameters.NumberOfSavedMessages;
+            if (SavedMessagesHead == SavedMessagesTail)
+                SavedMessagesTail = (SavedMessagesTail + 1) % (int)misc_parameters.NumberOfSavedMessages;
+            if (FromMessagesFile && SavedMessages[SavedMessagesHead].Shown)
+            {
+                // messages read from a file are never trimmed from M, so the one overwritten here stops being tracked
+                SavedMessages[SavedMessagesHead].Shown = false;
+                SavedMessagesShown--;
+            }
+        }
+
+        private void UpdateMessageCounts()
+        {
+            if (OldMDLCount != MDLCount)
+                MasterDLText.Text = (OldMDLCount = MDLCount).ToString();
+            if (OldMAPPCount != MAPPCount)
+                MasterAppText.Text = (OldMAPPCount = MAPPCount).ToString();
+            if (OldMERRCount != MERRCount)
+                MasterErrorText.Text = (OldMERRCount = MERRCount).ToString();
+            if (OldODLCount != ODLCount)
+                OutstationDLText.Text = (OldODLCount = ODLCount).ToString();
+            if (OldOAPPCount != OAPPCount)
+                OutstationAppText.Text = (OldOAPPCount = OAPPCount).ToString();
+            if (OldOERRCount != OERRCount)
+                OutstationErrorText.Text = (OldOERRCount = OERRCount).ToString();
+        }
+
+        private void ResetStatistics()
+        {
+            MDLCount = MAPPCount = MERRCount = ODLCount = OAPPCount = OERRCount = 0;
+        }
+
+        private string broadcastAddressOrNot(short Address)
+        {
+            if ((ushort)Address >= 0xFFFD)
+                return "Broadcast";
+            return ((ushort)Address).ToString();
         }
 
         private int ConvertTextToInt32(String str)

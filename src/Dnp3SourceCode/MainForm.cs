@@ -330,6 +330,7 @@ namespace DNPStack {
 				CM.Show(Control.MousePosition);
 			}
 		}
+		private int LeftDown;
 		private void MMouseDown(object sender, MouseEventArgs e) {
 			if (e.Button == System.Windows.Forms.MouseButtons.Left) {
 				LeftDown = e.Y;

@@ -502,8 +502,6 @@ public enum File_Type
 
 public enum File_Variations
 {
-    Text_String_with_Time = 251, // SCAFFOLD
-    Text_String = 250, // SCAFFOLD
     Any_variation = 0,
     Identifier = 1,
     Authentication = 2,
@@ -513,6 +511,8 @@ public enum File_Variations
     Transport_Status = 6,
     Descriptor = 7,
     Specification_string = 8,
+    Text_String = 10,
+    Text_String_with_Time = 11,
     SizeOfVariation3WithoutFileName = 26,
     SizeOfVariation4 = 13,
     SizeOfVariation5WithoutData = 8,
@@ -688,7 +688,7 @@ public struct ObjectAndRange_t
 
 public enum ObjectTypes
 {
-    Nothing = -1, // SCAFFOLD
+    Nothing = -1,
     Device_attribute = 0,
     Binary_input = 1,
     Binary_input_event = 2,
@@ -769,6 +769,12 @@ struct SavedMessages_t
     public RichTextBox Rtb;
     public string TimeRecordedString;
     public byte[] DataLink;
+}
+
+public enum SearchDirection
+{
+    Up,
+    Down
 }
 
 public enum Security_statistics_events_variations
@@ -854,6 +860,17 @@ public struct TrendPoint_t
     public bool OKToPlot;
     public bool ForceChange;
     public int[] Values;
+}
+
+public struct TrendLinkage_t
+{
+    public bool Attempted;
+    public int index;
+    public long PointSortKey;
+    public System.Drawing.Color TrendColor;
+    public int LastValue;
+    public int Cycle;
+    public int ScriptValue;
 }
 
 public enum USBUseCode_e

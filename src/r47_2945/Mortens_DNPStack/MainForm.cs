@@ -7,6 +7,9 @@ namespace DNPStack
 {
     public partial class MainForm : Form
     {
+        private TrendLinkage_t[] Trendlinkage = new TrendLinkage_t[2500]; // one per point view row
+        private PointNameInfo_t[] PointNameInfo = new PointNameInfo_t[2500]; // one per point name row
+
         // add a point to the point view
         // if the point name is in the list, we insert the name.  the column is originally
         // not there so we must add it with a minimum size
@@ -417,6 +420,15 @@ namespace DNPStack
 
 
         // ##### point name events  ##### 
+
+        // the point types in the point name grid; FixPointTypeDataGrid knows each by its first letter
+        private string NameForAnalogs = "Analog";
+        private string NameForBinaries = "Binary";
+        private string NameForCounters = "Counter";
+        private string NameForDoubles = "Double Binary";
+        private string NameForUnused = "Unused";
+        private int LastAddedOutstationAddress;
+        private int LastAddedPointIndex;
 
         private void HideColumnClicked(object sender, EventArgs e)
         {
