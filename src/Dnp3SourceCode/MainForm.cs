@@ -256,7 +256,7 @@ namespace DNPStack {
 			if (Direction == SearchDirection.Down) 
 				 Result = M.Find(LastSearchString.Text, Loc, RichTextBoxFinds.None);
 			else 
-				Result = M.Find(LastSearchString.Text, Loc, RichTextBoxFinds.Reverse);
+				Result = M.Find(LastSearchString.Text, 0, M.SelectionStart, RichTextBoxFinds.Reverse);
 
 			if (Result >= 0) {
 				M.Select(Result, LastSearchString.Text.Length);
