@@ -116,7 +116,7 @@ namespace DNPStack
 
         private int MDLCount, MAPPCount, MERRCount, ODLCount, OAPPCount, OERRCount, LargestSize, Adjustment, OldMDLCount, OldMAPPCount, OldMERRCount, OldODLCount, OldOAPPCount, OldOERRCount;
         private ObjectAndRange_t ObjInfo;
-        private pointInfo_t PInfo;
+        private pointInfo_t PInfo = new pointInfo_t { pBinary = new binaryPointInfo_t[8] }; // a packed object gives up to 8 points at once
 
         private bool RecoverMessages = false;
 
