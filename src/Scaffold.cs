@@ -155,16 +155,9 @@ namespace DNPStack
         // ---- end (b) ----
 
         // ---- group (c) ----
-        private TextBox LastSearchString;
         // ---- end (c) ----
 
         // ---- group (d) ----
-        private DataGridView PointNameDataGrid;
-        private RadioButton PointTypeAnalog;
-        private RadioButton PointTypeBinary;
-        private RadioButton PointTypeCounter;
-        private RadioButton PointTypeDouble;
-        private GroupBox PointTypeGroupBox;
         // ---- end (d) ----
 
         // ---- group (e) ----
@@ -203,7 +196,6 @@ namespace DNPStack
         // ---- end (f) ----
 
         // ---- group (g) ----
-        private ToolTip tp;
         private void SetPointSizes(int PointSize) { }
         private void SetTimeCoordinates() { }
         private void SetTimeZoneName() { }
