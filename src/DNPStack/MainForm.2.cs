@@ -32,7 +32,7 @@ namespace DNPStack
         {
             int i, j, k, n, index, n1, n2;
             int IIN = 0;
-            int p1, len;
+            int p1, len, width;
             int ExpansionCount = XCycle;
             bool MasterWasUsed;
             bool EOtherWhiteSpace = false;
@@ -484,8 +484,8 @@ namespace DNPStack
                         {
                             s2 += "Time".PadRight(27);
                         }
-                        len = s2.Length;
-                        index = mWidth / len;
+                        width = s2.Length;
+                        index = mWidth / width;
                         if (index <= 0)
                             index = 1;
                         if (index > 1)
@@ -534,7 +534,7 @@ namespace DNPStack
                                 s2 += PInfo.pText.timeText.PadRight(27);
                             }
                             n = SavedMessages[SavedMessagesHead].Rtb.Text.Length;
-                            WriteToCommView(ref s2, len);
+                            WriteToCommView(ref s2, width);
 
                             EvenLine = !EvenLine;
 
