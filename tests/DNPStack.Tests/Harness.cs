@@ -2,6 +2,10 @@ using System;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Xunit;
+
+// Windows Forms under Mono takes one form at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace DNPStack.Tests
 {
