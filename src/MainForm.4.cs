@@ -66,6 +66,32 @@ namespace DNPStack
             public bool active, pending, once, responseExpected, broadcast, enabled, OKToReinit, OnDemand;
             public Script_s Script;
         }
+        public enum ScriptType_e { Send, Verify };
+        public enum ScriptIINCheck_e { Ignore, Set, Clear };
+        public enum SetOrReset_e { Undefined, Set, Reset };
+        public enum VariableActions_e { Undefined, Store };
+        public enum VariableComparisons_e { Undefined, Equal, NotEqual, Greater, Less };
+        public struct ScriptCommand_s
+        {
+            public ScriptType_e ScriptType;
+            public int Value, CROBValue, CROBIndex, Index, Variation, Range1, Range2, OutstationAddress, IINMask, FCBState, VariableIndex;
+            public DataLinkFunctionCodes DLFuncCode;
+            public ApplicationFunction ApFuncCode;
+            public ApplicationQualifierCodes Qualifier;
+            public ObjectTypes ObjectType, OtherAllowedObjectType;
+            public bool SuccessDefined, FailureDefined, IndexIsVariable, ValueIsVariable, InThisMessage, TimeoutOK, TimeoutRequired, ConfirmedUserData, ChangeUserData, ChangeFCBBit;
+            public VariableComparisons_e VariableComparison;
+            public VariableActions_e VariableAction;
+            public string AlternateLogMessage, LogMessage;
+            public ScriptIINCheck_e ScriptIINCheck;
+            public SetOrReset_e DIR, PRM, FCV, FCB;
+        }
+        public struct Script_s
+        {
+            public int NextToProcess, ScriptEntries;
+            public ScriptCommand_s[] ScriptCommands;
+            public int[] Variables;
+        }
         public void TrendFreeze(int outstation)
 		{
 			for (int i = 0; i < 4; i++)

@@ -34,6 +34,8 @@ namespace DNPStack
         public int TransmitStructureActiveSize = 0;
         public bool RequestIsOnlyDataLink = false;
         public bool MessageActive = false;
+        private string ScriptMessage = "";
+        private bool ScriptSuccess = false;
 
         public int AgainColumnIndex = 0;
         public int PeriodColumnIndex = 0;

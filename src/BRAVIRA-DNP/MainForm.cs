@@ -659,6 +659,155 @@ namespace DNPStack
             ++Index;
             return true;
         }
+        // reads the script file of a Script row into TransmitInfo[Index].Script: one "{Send}" or "{Verify}" entry a line,
+        // followed by "[Field=Value]" items that set the ScriptCommand_s field of that name
+        public bool LoadScript(int Index, string FileName)
+        {
+            string Token = "", TokenValue = "";
+            bool NewEntry = false;
+            int i, n = 0;
+            try
+            {
+                string[] Lines = File.ReadAllLines(Path.Combine(FileReadWriteLocationtextBox.Text, FileName));
+                TransmitInfo[Index].Script.ScriptCommands = new ScriptCommand_s[Lines.Length];
+                TransmitInfo[Index].Script.Variables = new int[100];
+                TransmitInfo[Index].Script.NextToProcess = TransmitInfo[Index].Script.ScriptEntries = 0;
+                foreach (string Line in Lines)
+                {
+                    string Str = Line;
+                    i = 0;
+                    while (GetNextToken(ref Str, ref i, ref Token, ref TokenValue, ref NewEntry))
+                    {
+                        if (NewEntry)
+                        {
+                            n = TransmitInfo[Index].Script.ScriptEntries++;
+                            InitScriptEntry(ref TransmitInfo[Index].Script.ScriptCommands[n], TransmitInfo[Index].OutstationAddress);
+                            TransmitInfo[Index].Script.ScriptCommands[n].ScriptType = (ScriptType_e)Enum.Parse(typeof(ScriptType_e), Token.Trim(), true);
+                        }
+                        else
+                        {
+                            SetScriptField(ref TransmitInfo[Index].Script.ScriptCommands[n], Token.Trim(), TokenValue);
+                        }
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                ScriptSuccess = false;
+                ScriptMessage = "Script " + FileName + ": " + e.Message;
+                InsertScriptMessage(false, true);
+                return false;
+            }
+            return true;
+        }
+        private void SetScriptField(ref ScriptCommand_s CommandEntry, string Token, string TokenValue)
+        {
+            object Entry = CommandEntry;
+            System.Reflection.FieldInfo Field = typeof(ScriptCommand_s).GetField(Token);
+            if (Field == null)
+            {
+                throw new Exception("unknown token " + Token);
+            }
+            if (Field.FieldType == typeof(int))
+                Field.SetValue(Entry, ConvertTextToInt32(TokenValue));
+            else if (Field.FieldType == typeof(bool))
+                Field.SetValue(Entry, bool.Parse((TokenValue.Length == 0) ? "true" : TokenValue.Trim()));
+            else if (Field.FieldType == typeof(string))
+                Field.SetValue(Entry, TokenValue);
+            else
+                Field.SetValue(Entry, Enum.Parse(Field.FieldType, TokenValue.Trim(), true));
+            CommandEntry = (ScriptCommand_s)Entry;
+        }
+        // runs the next entry of the script of row Index: a Send entry is sent, a Verify entry waits for the next
+        // response (ResponseForScript). Returns false when the script has no entry left.
+        public bool RunScript(int Index)
+        {
+            int n = TransmitInfo[Index].Script.NextToProcess;
+            ActiveMessageIndex = Index;
+            if (n >= TransmitInfo[Index].Script.ScriptEntries)
+            {
+                return false;
+            }
+            if (TransmitInfo[Index].Script.ScriptCommands[n].ScriptType == ScriptType_e.Send)
+            {
+                SendScriptEntry(ref TransmitInfo[Index].Script.ScriptCommands[n], TransmitInfo[Index].Script.Variables);
+                TransmitInfo[Index].Script.NextToProcess++;
+            }
+            MessageActive = true;
+            RequestResponseTimer = TimeoutPeriod;
+            return true;
+        }
+        private void SendScriptEntry(ref ScriptCommand_s sc, int[] Variables)
+        {
+            byte[] Ap = new byte[(int)ApplicationFragments_enum.MaxSize];
+            int Length = 0;
+            int Size;
+            int Index = sc.IndexIsVariable ? Variables[sc.Index] : sc.Index;
+            int Value = sc.ValueIsVariable ? Variables[sc.Value] : sc.Value;
+            ApplicationQualifierCodes Qualifier = (sc.Qualifier == ApplicationQualifierCodes.Invalid) ? ApplicationQualifierCodes.All : sc.Qualifier;
+            int Control = (sc.DLFuncCode != DataLinkFunctionCodes.Undefined) ? (int)sc.DLFuncCode
+                : (int)(((sc.ChangeUserData) ? sc.ConfirmedUserData : ConfirmedUserData.Checked)
+                    ? DataLinkFunctionCodes.PRM1_Confirmed_User_Data : DataLinkFunctionCodes.PRM1_Unconfirmed_User_Data);
+
+            Control |= 0x80;   // DIR: from the master
+            if (((Control & 0x0F) == 2) || ((Control & 0x0F) == 3))
+                Control |= 0x10;   // FCV: test link states and confirmed user data
+            Control = ScriptBit(ScriptBit(ScriptBit(ScriptBit(Control, 0x80, sc.DIR), 0x40, sc.PRM), 0x10, sc.FCV), 0x20, sc.FCB);
+            dnp.CreateDNPHeader(TransmitMessageIndex.User, (byte)Control, (short)ConvertTextToInt32(MasterDNPAdrs.Text), (short)sc.OutstationAddress);
+            if (((Control & 0x0F) == 3) || ((Control & 0x0F) == 4))
+            {
+                Ap[Length++] = (byte)(0xC0 | (MasterApplicationSeqNumberToSend++ & 0x0F));
+                Ap[Length++] = (byte)sc.ApFuncCode;
+                if (sc.ObjectType != ObjectTypes.NoObject)
+                {
+                    Ap[Length++] = (byte)sc.ObjectType;
+                    Ap[Length++] = (byte)((sc.Variation == Int32.MaxValue) ? 0 : sc.Variation);
+                    Ap[Length++] = (byte)Qualifier;
+                    switch (Qualifier)
+                    {
+                        case ApplicationQualifierCodes.StartStop1Octet:
+                        case ApplicationQualifierCodes.StartStop2Octets:
+                        case ApplicationQualifierCodes.StartStop4Octets:
+                            Size = 1 << (int)Qualifier;
+                            AddIntToAppMessage(sc.Range1, Size, ref Ap, ref Length);
+                            AddIntToAppMessage(sc.Range2, Size, ref Ap, ref Length);
+                            break;
+                        case ApplicationQualifierCodes.Count1Octet:
+                        case ApplicationQualifierCodes.Count2Octets:
+                        case ApplicationQualifierCodes.Count4Octets:
+                            AddIntToAppMessage(sc.Range1, 1 << ((int)Qualifier - 7), ref Ap, ref Length);
+                            break;
+                        case ApplicationQualifierCodes.List1Octet:
+                        case ApplicationQualifierCodes.List2Octets:
+                            Size = (Qualifier == ApplicationQualifierCodes.List1Octet) ? 1 : 2;
+                            AddIntToAppMessage(1, Size, ref Ap, ref Length);
+                            AddIntToAppMessage(Index, Size, ref Ap, ref Length);
+                            if (sc.ObjectType == ObjectTypes.Binary_output_command)
+                            {
+                                Ap[Length++] = (byte)sc.CROBValue;  // control code
+                                Ap[Length++] = 1;                   // count
+                                AddIntToAppMessage(0, 9, ref Ap, ref Length);   // on time, off time, status
+                            }
+                            else if (sc.ObjectType == ObjectTypes.Analog_output)
+                            {
+                                AddIntToAppMessage(Value, (sc.Variation == 2) ? 2 : 4, ref Ap, ref Length);
+                                Ap[Length++] = 0;                   // status
+                            }
+                            break;
+                    }
+                }
+                dnp.AddApplicationData(TransmitMessageIndex.User, ref Ap, Length);
+            }
+            dnp.TransmitMessage(TransmitMessageIndex.User, determineCRCError(), MessageOrigination_e.Unknown);
+        }
+        private int ScriptBit(int Control, int Bit, SetOrReset_e Setting)
+        {
+            if (Setting == SetOrReset_e.Set)
+                return Control | Bit;
+            if (Setting == SetOrReset_e.Reset)
+                return Control & ~Bit;
+            return Control;
+        }
 
     }
 }

@@ -700,6 +700,68 @@ namespace DNPStack
             }
         }
 
+        private void ResponseForScript(ref MsgReturn_t mr, int ExpansionCount, bool TimedOut, int IIN, int Caller)
+        {
+            int Row = 0;
+            if ((ActiveMessageIndex < 0) || (TransmitInfo[ActiveMessageIndex].RealType != MessagesToSendRequestType.Script))
+                return;
+            int n = TransmitInfo[ActiveMessageIndex].Script.NextToProcess;
+            if ((n >= TransmitInfo[ActiveMessageIndex].Script.ScriptEntries)
+                || (TransmitInfo[ActiveMessageIndex].Script.ScriptCommands[n].ScriptType != ScriptType_e.Verify))
+                return;
+            ScriptCommand_s sc = TransmitInfo[ActiveMessageIndex].Script.ScriptCommands[n];
+            int[] Variables = TransmitInfo[ActiveMessageIndex].Script.Variables;
+            TransmitInfo[ActiveMessageIndex].Script.NextToProcess++;
+
+            if (TimedOut)
+                ScriptSuccess = sc.TimeoutOK || sc.TimeoutRequired;
+            else
+            {
+                // Caller 100 is a data link only response: it has no application layer
+                ScriptSuccess = !sc.TimeoutRequired
+                    && ((sc.DLFuncCode == DataLinkFunctionCodes.Undefined) || ((mr.DataLinkMessage[3] & 0x4F) == (int)sc.DLFuncCode))
+                    && ((sc.ApFuncCode == ApplicationFunction.Undefined) || ((Caller != 100) && (mr.AppFunction == sc.ApFuncCode)))
+                    && ((sc.ObjectType == ObjectTypes.NoObject) || ((Caller != 100)
+                        && ((Array.IndexOf(mr.RecObjType, sc.ObjectType, 0, mr.RecObjectTypeCount) >= 0)
+                            || (Array.IndexOf(mr.RecObjType, sc.OtherAllowedObjectType, 0, mr.RecObjectTypeCount) >= 0))));
+                if (sc.ScriptIINCheck == ScriptIINCheck_e.Set)
+                    ScriptSuccess &= (IIN >= 0) && ((IIN & sc.IINMask) == sc.IINMask);
+                else if (sc.ScriptIINCheck == ScriptIINCheck_e.Clear)
+                    ScriptSuccess &= (IIN >= 0) && ((IIN & sc.IINMask) == 0);
+
+                if ((sc.VariableComparison != VariableComparisons_e.Undefined) || (sc.VariableAction != VariableActions_e.Undefined))
+                {
+                    // the point's value as the point view last saw it
+                    bool Found = FindPointInPointView(ComputeSortKey(sc.OutstationAddress, sc.ObjectType,
+                        sc.IndexIsVariable ? Variables[sc.Index] : sc.Index), ref Row)
+                        && ((sc.InThisMessage == false) || (Trendlinkage[Row].Cycle == ExpansionCount));
+                    int Value = sc.ValueIsVariable ? Variables[sc.Value] : sc.Value;
+                    switch (sc.VariableComparison)
+                    {
+                        case VariableComparisons_e.Equal:
+                            ScriptSuccess &= Found && (Trendlinkage[Row].ScriptValue == Value);
+                            break;
+                        case VariableComparisons_e.NotEqual:
+                            ScriptSuccess &= Found && (Trendlinkage[Row].ScriptValue != Value);
+                            break;
+                        case VariableComparisons_e.Greater:
+                            ScriptSuccess &= Found && (Trendlinkage[Row].ScriptValue > Value);
+                            break;
+                        case VariableComparisons_e.Less:
+                            ScriptSuccess &= Found && (Trendlinkage[Row].ScriptValue < Value);
+                            break;
+                    }
+                    if (Found && (sc.VariableAction == VariableActions_e.Store))
+                        Variables[sc.VariableIndex] = Trendlinkage[Row].ScriptValue;
+                }
+            }
+            ScriptMessage = (ScriptSuccess) ? sc.LogMessage : sc.AlternateLogMessage;
+            if ((ScriptSuccess == false) && (ScriptMessage.Length == 0))
+                ScriptMessage = "Script entry " + (n + 1).ToString() + " failed";
+            if (TimedOut && (ScriptMessage.Length > 0))
+                InsertScriptMessage(false, true);
+        }
+
         private void InsertScriptMessage(bool FromMessagesFile, bool ChangeColor)
         {
             Color MessageColor;
