@@ -148,27 +148,6 @@ namespace DNPStack
         // ---- end (a) ----
 
         // ---- group (b) ----
-        private int ActiveMessageIndex;
-        private TransmitStructure_s[] TransmitInfo;
-        private OutstationsForMaster_t[] OutstationsForMaster;
-        private MessagesToSendInfo_t[] MessagesToSendInfo;
-        private string[] OldMessagesToSendRequestName;
-        private string[] QualifierSelections;
-        private string LinkedText;
-        private int TimeoutPeriod;
-        private void BreakApartRequest(string RequestName, int Row) { }
-        private void CheckForContinuation(ref byte[] ApplicationMessage, int ApplicationLength, short Source, int IIN) { }
-        private void CreateNewMessage(MessagesToSendRequestType RequestType, int Period, string SendText, QualifierStructures_e Qualifier, int Value) { }
-        private void DataLinkOnlyResponse(int DLFunction, short Source) { }
-        private int FindQualifierIndexByName(string Name) { return 0; }
-        private void FixRangeFields(int Row, int QualifierIndex, int MsgIndex) { }
-        private void GotSomeOutstationMessage(short Source) { }
-        private void InitBottomRow(int Row) { }
-        private int MessagesToSendRequestIndex(string RequestName) { return 0; }
-        private int OutstationIndexForAddress(short Address) { return 0; }
-        private string RebuildRequestName(int Row) { return ""; }
-        private void SendApplicationConfirm(ref MsgReturn_t mr) { }
-        private void setVariation(bool Recalculate = false) { }
         // ---- end (b) ----
 
         // ---- group (c) ----

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Management;
+using System.IO;
 
 
 namespace DNPStack
@@ -225,7 +226,7 @@ namespace DNPStack
 					// check to see if qualifier is legal for this Request type
 					// if not, then automatically change it to AllObjects. 
 					int codes = MessagesToSendInfo[msgIndex].PermissibleQualifierCodes;
-					if (!dnp.AreSet(codes, 1 << qualifierIndex))
+					if (!dnp.AreSet(codes, 1 << (qualifierIndex - 1)))
 					{   // this is an illegal qualifier selection for this Request Type, so
 						// revert it to "all objects"
 						int val = 0;
@@ -344,6 +345,1105 @@ namespace DNPStack
 		private void RecalculateVariations_EventHandler(object sender, EventArgs e)
 		{
 			setVariation(true); 
+		}
+
+		///////////////////// MASTER REQUESTS /////////////////
+
+		private int ActiveMessageIndex = -1;
+		private TransmitStructure_s[] TransmitInfo;
+		private OutstationsForMaster_t[] OutstationsForMaster = new OutstationsForMaster_t[(int)Outstation_e.max];
+		private MessagesToSendInfo_t[] MessagesToSendInfo = new MessagesToSendInfo_t[57];
+		private string[] OldMessagesToSendRequestName = new string[57];
+		private string[] QualifierSelections = { "N/A", "All Points", "Start-Stop", "Count", "Point Index", "Variable" };	// by QualifierStructures_e
+		private string LinkedText = "Linked";
+		private int TimeoutPeriod = (int)MasterConstants_e.timeout;
+		private DateTime RequestSentTime;
+		private byte[] CROBCodes = { 0, 0x01, 0x04, 0x03, 0x03, 0x04 };	// by CROBIndex_e: Momentary pulses on, Trip latches off, Close latches on
+		private const int FileBlockSize = 230;
+
+		// the Master window's request table, its edit menu, its right-click menu and its Again buttons
+		public void initMasterStation()
+		{
+			int A = (int)QualifiersAllowed_e.All, SS = (int)QualifiersAllowed_e.StartStop, C = (int)QualifiersAllowed_e.Count;
+			int P = (int)QualifiersAllowed_e.OnePoint, V = (int)QualifiersAllowed_e.Variable;
+
+			AgainColumnIndex = MessagesToSend.Columns["Again"].Index;
+			PeriodColumnIndex = MessagesToSend.Columns["Period"].Index;
+			SendColumnIndex = MessagesToSend.Columns["Send"].Index;
+			RequestDetailColumnIndex = MessagesToSend.Columns["RequestDetail"].Index;
+			RequestTypeColumnIndex = MessagesToSend.Columns["RequestType"].Index;
+			QualifierColumnIndex = MessagesToSend.Columns["Qualifier"].Index;
+			Range1ColumnIndex = MessagesToSend.Columns["Range1"].Index;
+			Range2ColumnIndex = MessagesToSend.Columns["Range2"].Index;
+			DestColumnIndex = MessagesToSend.Columns["Dest"].Index;
+			ValColumnIndex = MessagesToSend.Columns["Value"].Index;
+			IndexColumnIndex = MessagesToSend.Columns["Index"].Index;
+			CROBColumnIndex = MessagesToSend.Columns["CROB"].Index;
+			VarColumnIndex = MessagesToSend.Columns["Var"].Index;
+			ContinuationColumnIndex = MessagesToSend.Columns["Continuation"].Index;
+
+			SetMessageInfo(0, "", DisplayTypeClass_e.Other, MergeClass_e.DoNotShow, 0);
+			SetMessageInfo(MessagesToSendRequestType.ResetLink, "LINK Reset Link", DisplayTypeClass_e.DataLink, MergeClass_e.None, 0);
+			SetMessageInfo(MessagesToSendRequestType.TestLinkStates, "LINK Test Link States", DisplayTypeClass_e.DataLink, MergeClass_e.None, 0);
+			SetMessageInfo(MessagesToSendRequestType.RequestLinkStatus, "LINK Request Link Status", DisplayTypeClass_e.DataLink, MergeClass_e.None, 0);
+			SetMessageInfo(MessagesToSendRequestType.Class1230, "READ Class 1 2 3 0", DisplayTypeClass_e.Class, MergeClass_e.Read, A);
+			SetMessageInfo(MessagesToSendRequestType.Class123, "READ Class 1 2 3", DisplayTypeClass_e.Class, MergeClass_e.Read, A | C);
+			SetMessageInfo(MessagesToSendRequestType.Class0, "READ Class 0", DisplayTypeClass_e.Class, MergeClass_e.Read, A);
+			SetMessageInfo(MessagesToSendRequestType.Class1, "READ Class 1", DisplayTypeClass_e.Class, MergeClass_e.Read, A | C);
+			SetMessageInfo(MessagesToSendRequestType.Class2, "READ Class 2", DisplayTypeClass_e.Class, MergeClass_e.Read, A | C);
+			SetMessageInfo(MessagesToSendRequestType.Class3, "READ Class 3", DisplayTypeClass_e.Class, MergeClass_e.Read, A | C);
+			SetMessageInfo(MessagesToSendRequestType.ReadAnalogs, "READ Analog Inputs", DisplayTypeClass_e.Read, MergeClass_e.Read, A | SS | C | P);
+			SetMessageInfo(MessagesToSendRequestType.ReadBinary, "READ Binary Inputs", DisplayTypeClass_e.Read, MergeClass_e.Read, A | SS | C | P);
+			SetMessageInfo(MessagesToSendRequestType.ReadDoubleBinary, "READ Double Bit Inputs", DisplayTypeClass_e.Read, MergeClass_e.Read, A | SS | C | P);
+			SetMessageInfo(MessagesToSendRequestType.ReadCounter, "READ Counters", DisplayTypeClass_e.Read, MergeClass_e.Read, A | SS | C | P);
+			SetMessageInfo(MessagesToSendRequestType.ReadFrozenCounter, "READ Frozen Counters", DisplayTypeClass_e.Read, MergeClass_e.Read, A | SS | C | P);
+			SetMessageInfo(MessagesToSendRequestType.ReadBinaryOutputStatus, "READ Binary Output Status", DisplayTypeClass_e.Read, MergeClass_e.Read, A | SS | C | P);
+			SetMessageInfo(MessagesToSendRequestType.ReadAnalogOutputStatus, "READ Analog Output Status", DisplayTypeClass_e.Read, MergeClass_e.Read, A | SS | C | P);
+			SetMessageInfo(MessagesToSendRequestType.ReadAnalogEvents, "READ Analog Events", DisplayTypeClass_e.Read, MergeClass_e.Read, A | C);
+			SetMessageInfo(MessagesToSendRequestType.ReadBinaryEvents, "READ Binary Events", DisplayTypeClass_e.Read, MergeClass_e.Read, A | C);
+			SetMessageInfo(MessagesToSendRequestType.ReadDoubleBinaryEvents, "READ Double Bit Events", DisplayTypeClass_e.Read, MergeClass_e.Read, A | C);
+			SetMessageInfo(MessagesToSendRequestType.ReadCounterEvents, "READ Counter Events", DisplayTypeClass_e.Read, MergeClass_e.Read, A | C);
+			SetMessageInfo(MessagesToSendRequestType.ReadFrozenCounterEvents, "READ Frozen Counter Events", DisplayTypeClass_e.Read, MergeClass_e.Read, A | C);
+			SetMessageInfo(MessagesToSendRequestType.ReadAnalogDeadbands, "READ Analog Deadbands", DisplayTypeClass_e.Read, MergeClass_e.Read, A | SS | P);
+			SetMessageInfo(MessagesToSendRequestType.ReadAllDeviceAttributes, "READ All Device Attributes", DisplayTypeClass_e.Read, MergeClass_e.Read, A);
+			SetMessageInfo(MessagesToSendRequestType.ReadOctetString, "READ Octet Strings", DisplayTypeClass_e.Read, MergeClass_e.Read, A | SS);
+			SetMessageInfo(MessagesToSendRequestType.WriteAnalogDeadbands, "WRITE Analog Deadband Values", DisplayTypeClass_e.Other, MergeClass_e.None, SS);
+			SetMessageInfo(MessagesToSendRequestType.Freeze, "FREEZE Counters Now", DisplayTypeClass_e.Freeze, MergeClass_e.None, A | SS);
+			SetMessageInfo(MessagesToSendRequestType.FreezeAndClear, "FREEZE Counters and Clear", DisplayTypeClass_e.Freeze, MergeClass_e.None, A | SS);
+			SetMessageInfo(MessagesToSendRequestType.FreezeAtExactTime, "FREEZE Counters at Time", DisplayTypeClass_e.Freeze, MergeClass_e.None, A);
+			SetMessageInfo(MessagesToSendRequestType.BroadcastFreeze, "FREEZE Broadcast Counters", DisplayTypeClass_e.Freeze, MergeClass_e.None, A);
+			SetMessageInfo(MessagesToSendRequestType.BroadcastFreezeAndClear, "FREEZE Broadcast Counters and Clear", DisplayTypeClass_e.Freeze, MergeClass_e.None, A);
+			SetMessageInfo(MessagesToSendRequestType.BroadcastFreezeAtExactTime, "FREEZE Broadcast Counters at Time", DisplayTypeClass_e.Freeze, MergeClass_e.None, A);
+			SetMessageInfo(MessagesToSendRequestType.SerialTimeSync, "TIME Serial Sync", DisplayTypeClass_e.Time, MergeClass_e.None, 0);
+			SetMessageInfo(MessagesToSendRequestType.LANTimeSync, "TIME LAN Sync", DisplayTypeClass_e.Time, MergeClass_e.None, 0);
+			SetMessageInfo(MessagesToSendRequestType.BinarySBO, "CONTROL Binary SBO", DisplayTypeClass_e.Control, MergeClass_e.SBO, P);
+			SetMessageInfo(MessagesToSendRequestType.BinaryDirect, "CONTROL Binary Direct Operate", DisplayTypeClass_e.Control, MergeClass_e.Direct, P);
+			SetMessageInfo(MessagesToSendRequestType.BinaryDirectNoAck, "CONTROL Binary Direct Operate No Ack", DisplayTypeClass_e.Control, MergeClass_e.DirectNoack, P);
+			SetMessageInfo(MessagesToSendRequestType.BinarySelect, "CONTROL Binary Select", DisplayTypeClass_e.Control, MergeClass_e.SelectOnly, P);
+			SetMessageInfo(MessagesToSendRequestType.BinaryOperate, "CONTROL Binary Operate", DisplayTypeClass_e.Control, MergeClass_e.OperateOnly, P);
+			SetMessageInfo(MessagesToSendRequestType.AnalogSBO, "CONTROL Analog SBO", DisplayTypeClass_e.Control, MergeClass_e.SBO, P);
+			SetMessageInfo(MessagesToSendRequestType.AnalogDirect, "CONTROL Analog Direct Operate", DisplayTypeClass_e.Control, MergeClass_e.Direct, P);
+			SetMessageInfo(MessagesToSendRequestType.AnalogDirectNoAck, "CONTROL Analog Direct Operate No Ack", DisplayTypeClass_e.Control, MergeClass_e.DirectNoack, P);
+			SetMessageInfo(MessagesToSendRequestType.AnalogSelect, "CONTROL Analog Select", DisplayTypeClass_e.Control, MergeClass_e.SelectOnly, P);
+			SetMessageInfo(MessagesToSendRequestType.AnalogOperate, "CONTROL Analog Operate", DisplayTypeClass_e.Control, MergeClass_e.OperateOnly, P);
+			SetMessageInfo(MessagesToSendRequestType.EnableUnsolicited, "UNSOLICITED Enable", DisplayTypeClass_e.Other, MergeClass_e.None, 0);
+			SetMessageInfo(MessagesToSendRequestType.DisableUnsolicited, "UNSOLICITED Disable", DisplayTypeClass_e.Other, MergeClass_e.None, 0);
+			SetMessageInfo(MessagesToSendRequestType.ClearIIN, "WRITE Clear Restart IIN", DisplayTypeClass_e.Other, MergeClass_e.None, 0);
+			SetMessageInfo(MessagesToSendRequestType.ReadFile, "FILE Read", DisplayTypeClass_e.File, MergeClass_e.None, V);
+			SetMessageInfo(MessagesToSendRequestType.WriteFile, "FILE Write", DisplayTypeClass_e.File, MergeClass_e.None, V);
+			SetMessageInfo(MessagesToSendRequestType.AppendFile, "FILE Append", DisplayTypeClass_e.File, MergeClass_e.None, V);
+			SetMessageInfo(MessagesToSendRequestType.DeleteFile, "FILE Delete", DisplayTypeClass_e.File, MergeClass_e.None, V);
+			SetMessageInfo(MessagesToSendRequestType.ReadDirectory, "FILE Read Directory", DisplayTypeClass_e.File, MergeClass_e.None, V);
+			SetMessageInfo(MessagesToSendRequestType.GetFileInformation, "FILE Get Information", DisplayTypeClass_e.File, MergeClass_e.None, V);
+			SetMessageInfo(MessagesToSendRequestType.ColdRestart, "RESTART Cold", DisplayTypeClass_e.Other, MergeClass_e.None, 0);
+			SetMessageInfo(MessagesToSendRequestType.ColdRestartBroadcast, "RESTART Cold Broadcast", DisplayTypeClass_e.Other, MergeClass_e.None, 0);
+			SetMessageInfo(MessagesToSendRequestType.AssignClass, "ASSIGN Class", DisplayTypeClass_e.Other, MergeClass_e.None, A | SS);
+			SetMessageInfo(MessagesToSendRequestType.Script, "SCRIPT Run Script", DisplayTypeClass_e.Script, MergeClass_e.None, 0);
+
+			insertMessageAboveToolStripMenuItem.Click += new EventHandler(insertMessageAboveToolStripMenuItem_Click);
+			insertMessageBelowToolStripMenuItem.Click += new EventHandler(insertMessageBelowToolStripMenuItem_Click);
+			copyMessageToolStripMenuItem.Click += new EventHandler(copyMessageToolStripMenuItem_Click);
+			pasteMessageToolStripMenuItem.Click += new EventHandler(pasteMessageToolStripMenuItem_Click);
+			deleteMessageToolStripMenuItem.Click += new EventHandler(deleteMessageToolStripMenuItem_Click);
+			newRequestTypeToolStripMenuItem.Click += new EventHandler(newRequestTypeToolStripMenuItem_Click);
+			ChangeVariationToolStripMenuItem.Click += new EventHandler(ChangeVariationToolStripMenuItem_Click);
+			ChangeQualifierToolStripMenuItem.Click += new EventHandler(ChangeQualifierToolStripMenuItem_Click);
+			linkMessageToolStripMenuItem.Click += new EventHandler(linkMessageToolStripMenuItem_Click);
+			unlinkMessageToolStripMenuItem.Click += new EventHandler(unlinkMessageToolStripMenuItem_Click);
+			MessagesToSend.CellMouseUp += MessagesToSendMouseUp;
+			MessagesToSend.CellContentClick += MessagesToSendAgainClick;
+			// a changed request list, or a new start as master, makes the next second rebuild TransmitInfo
+			MessagesToSend.CellValueChanged += MessagesToSendChanged;
+			MessagesToSend.RowsAdded += MessagesToSendChanged;
+			MessagesToSend.RowsRemoved += MessagesToSendChanged;
+			masterToolStripMenuItem.Click += MessagesToSendChanged;
+			connectToolStripMenuItem.Click += MessagesToSendChanged;
+		}
+
+		private void SetMessageInfo(MessagesToSendRequestType Type, string Name, DisplayTypeClass_e DisplayTypeClass, MergeClass_e MergeClass, int PermissibleQualifierCodes)
+		{
+			MessagesToSendInfo[(int)Type].Name = Name;
+			MessagesToSendInfo[(int)Type].DisplayTypeClass = DisplayTypeClass;
+			MessagesToSendInfo[(int)Type].MergeClass = MergeClass;
+			MessagesToSendInfo[(int)Type].PermissibleQualifierCodes = PermissibleQualifierCodes;
+			OldMessagesToSendRequestName[(int)Type] = Name.Substring(Name.IndexOf(' ') + 1);	// older settings files kept the request without its type
+		}
+
+		private string MessageCell(int Row, int Column)
+		{
+			return (MessagesToSend[Column, Row].Value == null) ? "" : MessagesToSend[Column, Row].Value.ToString();
+		}
+
+		private int CurrentMessageRow()
+		{
+			return (MessagesToSend.CurrentCell == null) ? 0 : MessagesToSend.CurrentCell.RowIndex;
+		}
+
+		private void BreakApartRequest(string RequestName, int Row)
+		{
+			int space = RequestName.IndexOf(' ');
+
+			if (MessageCell(Row, ContinuationColumnIndex) != "1")
+				MessagesToSend[RequestTypeColumnIndex, Row].Value = (space < 0) ? RequestName : RequestName.Substring(0, space);
+			MessagesToSend[RequestDetailColumnIndex, Row].Value = (space < 0) ? "" : RequestName.Substring(space + 1);
+		}
+
+		private string RebuildRequestName(int Row)
+		{
+			if (MessageCell(Row, RequestTypeColumnIndex) == LinkedText)
+				return ConvertOldStringNames(MessageCell(Row, RequestDetailColumnIndex));
+			return (MessageCell(Row, RequestTypeColumnIndex) + " " + MessageCell(Row, RequestDetailColumnIndex)).Trim();
+		}
+
+		private int MessagesToSendRequestIndex(string RequestName)
+		{
+			for (int i = 0; i < 57; i++)
+			{
+				if (MessagesToSendInfo[i].Name == RequestName)
+					return i;
+			}
+			return -1;
+		}
+
+		private int FindQualifierIndexByName(string Name)
+		{
+			return Array.IndexOf(QualifierSelections, Name);
+		}
+
+		private int FirstPermittedQualifier(int codes)
+		{
+			int val = 0;
+
+			while ((codes != 0) && ((codes & (1 << val)) == 0))
+				val++;
+			return (codes == 0) ? 0 : val + 1;
+		}
+
+		private void SetRangeCell(int Row, int Column, bool Used, string Default)
+		{
+			if (!Used)
+				MessagesToSend[Column, Row].Value = "";
+			else if (MessageCell(Row, Column) == "")
+				MessagesToSend[Column, Row].Value = Default;
+		}
+
+		private void FixRangeFields(int Row, int QualifierIndex, int MsgIndex)
+		{
+			QualifierStructures_e q = (QualifierStructures_e)QualifierIndex;
+
+			SetRangeCell(Row, Range1ColumnIndex, (q == QualifierStructures_e.StartStop) || (q == QualifierStructures_e.Count), (q == QualifierStructures_e.Count) ? "1" : "0");
+			SetRangeCell(Row, Range2ColumnIndex, q == QualifierStructures_e.StartStop, "0");
+			SetRangeCell(Row, IndexColumnIndex, q == QualifierStructures_e.PointIndex, "0");
+			if ((MsgIndex >= (int)MessagesToSendRequestType.BinarySBO) && (MsgIndex <= (int)MessagesToSendRequestType.BinaryOperate) && (MessageCell(Row, CROBColumnIndex) == ""))
+				MessagesToSend[CROBColumnIndex, Row].Value = CROBIndex_e.Close.ToString();
+		}
+
+		private void InitBottomRow(int Row)
+		{
+			MessagesToSend[VarColumnIndex, Row].Value = "";
+			MessagesToSend[DestColumnIndex, Row].Value = OutstationDNPAdrs.Text;
+			MessagesToSend[RequestDetailColumnIndex, Row].Value = "";
+			MessagesToSend[RequestTypeColumnIndex, Row].Value = "";
+			MessagesToSend[PeriodColumnIndex, Row].Value = "2";
+			MessagesToSend[SendColumnIndex, Row].Value = "Disabled";
+			MessagesToSend[QualifierColumnIndex, Row].Value = QualifierSelections[0];
+			MessagesToSend[Range1ColumnIndex, Row].Value = "";
+			MessagesToSend[Range2ColumnIndex, Row].Value = "";
+			MessagesToSend[ValColumnIndex, Row].Value = "";
+			MessagesToSend[IndexColumnIndex, Row].Value = "";
+			MessagesToSend[ContinuationColumnIndex, Row].Value = "0";
+		}
+
+		private void CreateNewMessage(MessagesToSendRequestType RequestType, int Period, string SendText, QualifierStructures_e Qualifier, int Value)
+		{
+			int row = MessagesToSend.Rows.Add();
+
+			InitBottomRow(row);
+			BreakApartRequest(MessagesToSendInfo[(int)RequestType].Name, row);
+			MessagesToSend[PeriodColumnIndex, row].Value = Period.ToString();
+			MessagesToSend[SendColumnIndex, row].Value = SendText;
+			MessagesToSend[QualifierColumnIndex, row].Value = QualifierSelections[(int)Qualifier];
+			MessagesToSend[(Qualifier == QualifierStructures_e.PointIndex) ? IndexColumnIndex : ValColumnIndex, row].Value = Value.ToString();
+			FixRangeFields(row, (int)Qualifier, (int)RequestType);
+		}
+
+		private int SizedVariation(int v32, int v16, int vFloat)
+		{
+			return UseAny.Checked ? 0 : (Use16Bit.Checked ? v16 : (UseFloat.Checked ? vFloat : v32));
+		}
+
+		// the variation a request asks for, from the Request Variation and analog size choices; -1 where the request has none to choose
+		private int RequestVariation(MessagesToSendRequestType Type)
+		{
+			bool time = VWithTime.Checked || VWithRelativeTime.Checked;
+
+			if (VAny.Checked && (MessagesToSendInfo[(int)Type].DisplayTypeClass == DisplayTypeClass_e.Read) && (Type != MessagesToSendRequestType.ReadAllDeviceAttributes))
+				return 0;
+			switch (Type)
+			{
+				case MessagesToSendRequestType.ReadAnalogs:
+					return VNoFlags.Checked ? SizedVariation(3, 4, 5) : SizedVariation(1, 2, 5);
+				case MessagesToSendRequestType.ReadAnalogEvents:
+					return time ? SizedVariation(3, 4, 7) : SizedVariation(1, 2, 5);
+				case MessagesToSendRequestType.ReadAnalogOutputStatus:
+					return SizedVariation(1, 2, 3);
+				case MessagesToSendRequestType.ReadAnalogDeadbands:
+					return SizedVariation(2, 1, 3);
+				case MessagesToSendRequestType.ReadCounter:
+					return VNoFlags.Checked ? SizedVariation(5, 6, 5) : SizedVariation(1, 2, 1);
+				case MessagesToSendRequestType.ReadFrozenCounter:
+					return VNoFlags.Checked ? SizedVariation(9, 10, 9) : (time ? SizedVariation(5, 6, 5) : SizedVariation(1, 2, 1));
+				case MessagesToSendRequestType.ReadCounterEvents:
+				case MessagesToSendRequestType.ReadFrozenCounterEvents:
+					return time ? SizedVariation(5, 6, 5) : SizedVariation(1, 2, 1);
+				case MessagesToSendRequestType.ReadBinary:
+				case MessagesToSendRequestType.ReadDoubleBinary:
+				case MessagesToSendRequestType.ReadBinaryOutputStatus:
+					return VWithFlags.Checked ? 2 : 1;
+				case MessagesToSendRequestType.ReadBinaryEvents:
+				case MessagesToSendRequestType.ReadDoubleBinaryEvents:
+					return VWithTime.Checked ? 2 : (VWithRelativeTime.Checked ? 3 : 1);
+				case MessagesToSendRequestType.ReadAllDeviceAttributes:
+					return (int)Device_Attribute_Variations.All_Attributes;
+				case MessagesToSendRequestType.ReadOctetString:
+					return 0;
+				case MessagesToSendRequestType.WriteAnalogDeadbands:
+					return UseFloat.Checked ? 3 : (Use16Bit.Checked ? 1 : 2);
+			}
+			if ((Type >= MessagesToSendRequestType.BinarySBO) && (Type <= MessagesToSendRequestType.BinaryOperate))
+				return 1;
+			if ((Type >= MessagesToSendRequestType.AnalogSBO) && (Type <= MessagesToSendRequestType.AnalogOperate))
+				return UseFloat.Checked ? 3 : (Use16Bit.Checked ? 2 : 1);
+			return -1;
+		}
+
+		private void setVariation(bool Recalculate = false)
+		{
+			int v;
+
+			for (int row = 0; row < MessagesToSend.Rows.Count; row++)
+			{
+				if (Recalculate || (MessageCell(row, VarColumnIndex) == ""))
+				{
+					v = RequestVariation((MessagesToSendRequestType)Math.Max(0, MessagesToSendRequestIndex(RebuildRequestName(row))));
+					MessagesToSend[VarColumnIndex, row].Value = (v < 0) ? "" : v.ToString();
+				}
+			}
+		}
+
+		private int OutstationIndexForAddress(short Address)
+		{
+			for (int i = 0; i < OutstationsInUse; i++)
+			{
+				if (OutstationsForMaster[i].Address == Address)
+					return i;
+			}
+			return -1;
+		}
+
+		private void GotSomeOutstationMessage(short Source)
+		{
+			int outStation = OutstationIndexForAddress(Source);
+
+			if (outStation >= 0)
+				OutstationsForMaster[outStation].KeepAliveTimer = ConvertTextToInt32(KeepAliveTimer.Text);
+		}
+
+		// a forced error of the DNP3 Parameters window: always, once (then never again), or once in a while
+		private bool ForcedError(RadioButton Always, RadioButton Once, RadioButton Occasionally, RadioButton Never)
+		{
+			if (Always.Checked)
+				return true;
+			if (Once.Checked)
+			{
+				Never.Checked = true;
+				Once.Checked = false;
+				return true;
+			}
+			if (Occasionally.Checked && (--EverySoOften <= 0))
+			{
+				EverySoOften = (int)misc_parameters.OccasionalErrorFrequency;
+				return true;
+			}
+			return false;
+		}
+
+		// confirmed user data carries FCV and the FCB that alternates for each outstation
+		private byte MasterDataLinkFunction(int outStation, int Function)
+		{
+			byte dl;
+
+			if ((outStation < 0) || ((Function == (int)DataLinkFunctionCodes.PRM1_Confirmed_User_Data) && !ConfirmedUserData.Checked))
+				return (byte)((int)DataLinkControls.DIR | (int)DataLinkFunctionCodes.PRM1_Unconfirmed_User_Data);
+			dl = (byte)((int)DataLinkControls.DIR | (int)DataLinkControls.FCV | Function | OutstationsForMaster[outStation].FCBState);
+			OutstationsForMaster[outStation].FCBState ^= (int)DataLinkControls.FCB;
+			return dl;
+		}
+
+		private void SendApplicationConfirm(ref MsgReturn_t mr)
+		{
+			byte[] confirm = new byte[2];
+
+			if (ForcedError(NoApplConfirmErrorAlways, NoApplConfirmErrorOnce, NoApplConfirmErrorOccasionally, NoApplConfirmErrorNever))
+				return;
+			confirm[0] = (byte)(0xC0 | (mr.ApplicationHeader & 0x1F));	// the response's sequence, and UNS for an unsolicited response
+			confirm[1] = (byte)ApplicationFunction.Confirm;
+			dnp.CreateDNPHeader(TransmitMessageIndex.User, MasterDataLinkFunction(OutstationIndexForAddress(mr.Source), (int)DataLinkFunctionCodes.PRM1_Confirmed_User_Data), mr.Destination, mr.Source);
+			dnp.AddApplicationData(TransmitMessageIndex.User, ref confirm, 2);
+			dnp.TransmitMessage(TransmitMessageIndex.User, determineCRCError(), mr.MessageOrigination);
+		}
+
+		private void DataLinkOnlyResponse(int DLFunction, short Source)
+		{
+			int outStation = OutstationIndexForAddress(Source);
+
+			if (outStation < 0)
+				return;
+			switch (DLFunction)
+			{
+				case (int)DataLinkFunctionCodes.PRM0_Nack:	// the outstation wants the link reset before more confirmed user data
+					TransmitInfo[OutstationsForMaster[outStation].IndexForResetLink].pending = true;
+					break;
+				case (int)DataLinkFunctionCodes.PRM1_Request_Link_Status:
+					dnp.CreateDNPHeader(TransmitMessageIndex.User, (byte)((int)DataLinkControls.DIR | (int)DataLinkFunctionCodes.PRM0_link_status), (short)ConvertTextToInt32(MasterDNPAdrs.Text), Source);
+					dnp.TransmitMessage(TransmitMessageIndex.User, determineCRCError(), MessageOrigination_e.Unknown);
+					break;
+			}
+		}
+
+		private ApplicationQualifierCodes QualifierCode(QualifierStructures_e Qualifier, int Range1, int Range2)
+		{
+			switch (Qualifier)
+			{
+				case QualifierStructures_e.StartStop:
+					return (Range2 > 255) ? ApplicationQualifierCodes.StartStop2Octets : ApplicationQualifierCodes.StartStop1Octet;
+				case QualifierStructures_e.Count:
+					return (Range1 > 255) ? ApplicationQualifierCodes.Count2Octets : ApplicationQualifierCodes.Count1Octet;
+				case QualifierStructures_e.PointIndex:
+					return (Range1 > 255) ? ApplicationQualifierCodes.List2Octets : ApplicationQualifierCodes.List1Octet;
+				case QualifierStructures_e.Variable:
+					return ApplicationQualifierCodes.CountOfObjects;
+			}
+			return ApplicationQualifierCodes.All;
+		}
+
+		// object header: group, variation, qualifier and its range (a point index is one object of a list, Range1 is the size of a 0x5B object)
+		private void AddObjectHeader(ref byte[] Data, ref int Length, ObjectTypes Obj, int Variation, ApplicationQualifierCodes Qualifier, int Range1, int Range2)
+		{
+			Data[Length++] = (byte)Obj;
+			Data[Length++] = (byte)Variation;
+			Data[Length++] = (byte)Qualifier;
+			switch (Qualifier)
+			{
+				case ApplicationQualifierCodes.StartStop1Octet:
+				case ApplicationQualifierCodes.StartStop2Octets:
+					AddIntToAppMessage(Range1, (int)Qualifier + 1, ref Data, ref Length);
+					AddIntToAppMessage(Range2, (int)Qualifier + 1, ref Data, ref Length);
+					break;
+				case ApplicationQualifierCodes.Count1Octet:
+				case ApplicationQualifierCodes.Count2Octets:
+					AddIntToAppMessage(Range1, (int)Qualifier - 6, ref Data, ref Length);
+					break;
+				case ApplicationQualifierCodes.List1Octet:
+					AddIntToAppMessage(1, 1, ref Data, ref Length);
+					AddIntToAppMessage(Range1, 1, ref Data, ref Length);
+					break;
+				case ApplicationQualifierCodes.List2Octets:
+					AddIntToAppMessage(1, 2, ref Data, ref Length);
+					AddIntToAppMessage(Range1, 2, ref Data, ref Length);
+					break;
+				case ApplicationQualifierCodes.CountOfObjects:
+					AddIntToAppMessage(1, 1, ref Data, ref Length);
+					AddIntToAppMessage(Range1, 2, ref Data, ref Length);
+					break;
+			}
+		}
+
+		private void AddTime(ref byte[] Data, ref int Length, DateTime Time)
+		{
+			AddBytesToAppMessage(dnp.TimeToDNPTIme(ref Time), 6, ref Data, ref Length);
+		}
+
+		// file command (g70v3: open or delete) or file information (g70v7) naming a file of the outstation's read/write folder
+		private void AddFileCommand(ref byte[] Data, ref int Length, string Name, int Variation, int Mode, int Size)
+		{
+			int header = (Variation == (int)File_Variations.Descriptor) ? 20 : 26;
+
+			AddObjectHeader(ref Data, ref Length, ObjectTypes.File_control, Variation, ApplicationQualifierCodes.CountOfObjects, header + Name.Length, 0);
+			AddIntToAppMessage(header, 2, ref Data, ref Length);
+			AddIntToAppMessage(Name.Length, 2, ref Data, ref Length);
+			if (Variation == (int)File_Variations.Descriptor)
+			{
+				AddIntToAppMessage((int)File_Type.Simple, 16, ref Data, ref Length);
+			}
+			else
+			{
+				AddIntToAppMessage(0, 12, ref Data, ref Length);	// time of creation, permissions, authentication key
+				AddIntToAppMessage(Size, 4, ref Data, ref Length);
+				AddIntToAppMessage(Mode, 2, ref Data, ref Length);
+				AddIntToAppMessage(FileBlockSize, 2, ref Data, ref Length);
+				AddIntToAppMessage(1, 2, ref Data, ref Length);
+			}
+			foreach (char c in Name)
+				Data[Length++] = (byte)c;
+		}
+
+		private void CloseMasterFile(int outStation)
+		{
+			if ((outStation >= 0) && (OutstationsForMaster[outStation].fs != null))
+			{
+				OutstationsForMaster[outStation].fs.Close();
+				OutstationsForMaster[outStation].fs = null;
+			}
+		}
+
+		// rebuilds the requests from the Master window: per outstation the requests the program makes itself, then one per row
+		private void InitTransmitInfo()
+		{
+			int row, i, o, q, rows = MessagesToSend.Rows.Count;
+			short adrs;
+			string send;
+			MessagesToSendRequestType[] own = { MessagesToSendRequestType.ResetLink, MessagesToSendRequestType.ClearIIN, MessagesToSendRequestType.SerialTimeSync,
+				MessagesToSendRequestType.LANTimeSync, MessagesToSendRequestType.DisableUnsolicited, MessagesToSendRequestType.EnableUnsolicited, MessagesToSendRequestType.StatusOfLink };
+
+			OutstationsInUse = 0;
+			for (row = -1; row < rows; row++)
+			{
+				adrs = (short)ConvertTextToInt32((row < 0) ? OutstationDNPAdrs.Text : MessageCell(row, DestColumnIndex));
+				if ((OutstationIndexForAddress(adrs) < 0) && (OutstationsInUse < (int)Outstation_e.max))
+				{
+					OutstationsForMaster[OutstationsInUse] = new OutstationsForMaster_t();
+					OutstationsForMaster[OutstationsInUse].KeepAliveTimer = ConvertTextToInt32(KeepAliveTimer.Text);
+					OutstationsForMaster[OutstationsInUse++].Address = adrs;
+				}
+			}
+			TransmitStructureActiveSize = OutstationsInUse * own.Length + rows;
+			TransmitInfo = new TransmitStructure_s[TransmitStructureActiveSize];
+			for (i = 0; i < OutstationsInUse * own.Length; i++)
+			{
+				TransmitInfo[i].RealType = TransmitInfo[i].TransmitType = own[i % own.Length];
+				TransmitInfo[i].OutstationAddress = OutstationsForMaster[i / own.Length].Address;
+				TransmitInfo[i].MessagesToSendRow = -1;
+			}
+			for (o = 0; o < OutstationsInUse; o++)
+			{
+				i = o * own.Length;
+				OutstationsForMaster[o].IndexForResetLink = i;
+				OutstationsForMaster[o].IndexForClearRestart = i + 1;
+				OutstationsForMaster[o].IndexForSerialTimeSync = i + 2;
+				OutstationsForMaster[o].IndexForLANTimeSync = i + 3;
+				OutstationsForMaster[o].IndexForDisableUnsolicited = i + 4;
+				OutstationsForMaster[o].IndexForEnableUnsolicited = i + 5;
+				OutstationsForMaster[o].IndexForStatusOfLink = i + 6;
+				TransmitInfo[i].pending = ConfirmedUserData.Checked;
+				TransmitInfo[i + 4].pending = Unsolicited.Checked;
+			}
+			NumberOfStartupMessages = 0;
+			for (row = 0; row < rows; row++)
+			{
+				i = OutstationsInUse * own.Length + row;
+				send = MessageCell(row, SendColumnIndex);
+				TransmitInfo[i].RealType = TransmitInfo[i].TransmitType = (MessagesToSendRequestType)Math.Max(0, MessagesToSendRequestIndex(RebuildRequestName(row)));
+				TransmitInfo[i].MessagesToSendRow = row;
+				TransmitInfo[i].OutstationAddress = (short)ConvertTextToInt32(MessageCell(row, DestColumnIndex));
+				TransmitInfo[i].period = ConvertTextToInt32(MessageCell(row, PeriodColumnIndex));
+				TransmitInfo[i].enabled = (send != "Disabled") && (TransmitInfo[i].RealType != 0);
+				TransmitInfo[i].once = (send == "Once");
+				TransmitInfo[i].OnDemand = (send == "On Demand");
+				TransmitInfo[i].pending = TransmitInfo[i].enabled && TransmitInfo[i].once;
+				TransmitInfo[i].countdown = (TransmitInfo[i].once) ? 0 : Math.Max(TransmitInfo[i].period, 1);
+				TransmitInfo[i].Continuation = (MessageCell(row, ContinuationColumnIndex) == "1");
+				TransmitInfo[i].OKToReinit = TransmitInfo[i].pending && (MessagesToSendInfo[(int)TransmitInfo[i].RealType].MergeClass == MergeClass_e.Read);
+				TransmitInfo[i].broadcast = MessagesToSendInfo[(int)TransmitInfo[i].RealType].Name.Contains("Broadcast");
+				TransmitInfo[i].responseExpected = !TransmitInfo[i].broadcast && (MessagesToSendInfo[(int)TransmitInfo[i].RealType].MergeClass != MergeClass_e.DirectNoack);
+				TransmitInfo[i].index = ConvertTextToInt32(MessageCell(row, IndexColumnIndex));
+				q = Math.Max(0, FindQualifierIndexByName(MessageCell(row, QualifierColumnIndex)));
+				TransmitInfo[i].range1 = (q == (int)QualifierStructures_e.PointIndex) ? TransmitInfo[i].index : ConvertTextToInt32(MessageCell(row, Range1ColumnIndex));
+				TransmitInfo[i].range2 = ConvertTextToInt32(MessageCell(row, Range2ColumnIndex));
+				TransmitInfo[i].qualifier = QualifierCode((QualifierStructures_e)q, TransmitInfo[i].range1, TransmitInfo[i].range2);
+				TransmitInfo[i].value = ConvertTextToInt32(MessageCell(row, ValColumnIndex));
+				float.TryParse(MessageCell(row, ValColumnIndex), out TransmitInfo[i].FloatValue);
+				foreach (CROBIndex_e c in Enum.GetValues(typeof(CROBIndex_e)))
+				{
+					if (RemoveBlanksAndConvertToLower(c.ToString()) == RemoveBlanksAndConvertToLower(MessageCell(row, CROBColumnIndex)))
+						TransmitInfo[i].CROB = (int)c;
+				}
+				if (TransmitInfo[i].OKToReinit)
+					NumberOfStartupMessages++;
+			}
+			initialNumberOfStartupMessages = NumberOfStartupMessages;
+			ActiveMessageIndex = -1;
+			MessageActive = false;
+			RequestResponseTimer = 0;
+		}
+
+		// builds and queues the frame of a request, or of the next step of a request made of several
+		private void SendMasterRequest(int Index)
+		{
+			byte[] ad = new byte[(int)ApplicationFragments_enum.MaxApplFragmentSize];
+			int n = 2, i, v = 0, step = TransmitInfo[Index].step;
+			short master = (short)ConvertTextToInt32(MasterDNPAdrs.Text), dest = (short)TransmitInfo[Index].OutstationAddress;
+			int o = OutstationIndexForAddress(dest);
+			string name = "";
+			ApplicationFunction func = ApplicationFunction.Read;
+			MessagesToSendRequestType rt = TransmitInfo[Index].RealType;
+
+			ActiveMessageIndex = Index;
+			TransmitInfo[Index].pending = false;
+			TransmitInfo[Index].active = MessageActive = true;
+			RequestIsOnlyDataLink = false;
+			RequestResponseTimer = TimeoutPeriod;
+			if (step == 0)
+				RequestSentTime = SomeNow();
+			if (TransmitInfo[Index].MessagesToSendRow >= 0)
+			{
+				v = ConvertTextToInt32(MessageCell(TransmitInfo[Index].MessagesToSendRow, VarColumnIndex));
+				name = MessageCell(TransmitInfo[Index].MessagesToSendRow, ValColumnIndex);
+			}
+			if (TransmitInfo[Index].broadcast)
+				dest = (short)(BFFFD.Checked ? 0xFFFD : (BFFFE.Checked ? 0xFFFE : 0xFFFF));
+
+			switch (rt)
+			{
+				case MessagesToSendRequestType.ResetLink:
+				case MessagesToSendRequestType.TestLinkStates:
+				case MessagesToSendRequestType.RequestLinkStatus:
+				case MessagesToSendRequestType.StatusOfLink:
+					RequestIsOnlyDataLink = true;
+					i = (int)DataLinkControls.DIR | (int)DataLinkFunctionCodes.PRM1_Request_Link_Status;
+					if (rt == MessagesToSendRequestType.ResetLink)
+					{
+						i = (int)DataLinkControls.DIR | (int)DataLinkFunctionCodes.PRM1_ResetLink;
+						if (o >= 0)
+							OutstationsForMaster[o].FCBState = (int)DataLinkControls.FCB;
+					}
+					if (rt == MessagesToSendRequestType.TestLinkStates)
+						i = MasterDataLinkFunction(o, (int)DataLinkFunctionCodes.PRM1_TestLink);
+					dnp.CreateDNPHeader(TransmitMessageIndex.User, (byte)i, master, dest);
+					dnp.TransmitMessage(TransmitMessageIndex.User, determineCRCError(), MessageOrigination_e.Unknown);
+					return;
+				case MessagesToSendRequestType.Script:
+					// Script rows are handed to the script runner here (issue "Scripting"): TransmitInfo[Index].Script
+					MasterRequestDone(Index);
+					return;
+			}
+
+			switch (MessagesToSendInfo[(int)rt].DisplayTypeClass)
+			{
+				case DisplayTypeClass_e.Class:
+					name = (rt == MessagesToSendRequestType.Class1230) ? "2341" : ((rt == MessagesToSendRequestType.Class123) ? "234" : (rt - MessagesToSendRequestType.Class0 + 1).ToString());
+					foreach (char c in name)
+						AddObjectHeader(ref ad, ref n, ObjectTypes.Class_data, c - '0', TransmitInfo[Index].qualifier, TransmitInfo[Index].range1, TransmitInfo[Index].range2);
+					break;
+
+				case DisplayTypeClass_e.Read:
+					ObjectTypes[] readObjects = { ObjectTypes.Analog_input, ObjectTypes.Binary_input, ObjectTypes.Double_input, ObjectTypes.Running_counter, ObjectTypes.Frozen_counter,
+						ObjectTypes.Binary_output_status, ObjectTypes.Analog_output_status, ObjectTypes.Analog_input_event, ObjectTypes.Binary_input_event, ObjectTypes.Double_input_event,
+						ObjectTypes.Running_counter_event, ObjectTypes.Frozen_counter_event, ObjectTypes.Analog_deadband, ObjectTypes.Device_attribute, ObjectTypes.Octet_string };
+					TransmitInfo[Index].obj = readObjects[rt - MessagesToSendRequestType.ReadAnalogs];
+					AddObjectHeader(ref ad, ref n, TransmitInfo[Index].obj, v, TransmitInfo[Index].qualifier, TransmitInfo[Index].range1, TransmitInfo[Index].range2);
+					break;
+
+				case DisplayTypeClass_e.Control:
+					switch (MessagesToSendInfo[(int)rt].MergeClass)
+					{
+						case MergeClass_e.SBO:
+							func = (step == 0) ? ApplicationFunction.Select : ApplicationFunction.Operate;
+							break;
+						case MergeClass_e.Direct:
+							func = ApplicationFunction.Direct_Operate;
+							break;
+						case MergeClass_e.DirectNoack:
+							func = ApplicationFunction.Direct_Operate_NR;
+							break;
+						case MergeClass_e.SelectOnly:
+							func = ApplicationFunction.Select;
+							break;
+						default:
+							func = ApplicationFunction.Operate;
+							break;
+					}
+					if (rt <= MessagesToSendRequestType.BinaryOperate)
+					{	// CROB: control code, count, on time (the Value column, ms), off time, status
+						AddObjectHeader(ref ad, ref n, ObjectTypes.Binary_output_command, 1, TransmitInfo[Index].qualifier, TransmitInfo[Index].index, 0);
+						ad[n++] = CROBCodes[TransmitInfo[Index].CROB];
+						ad[n++] = 1;
+						AddIntToAppMessage(TransmitInfo[Index].value, 4, ref ad, ref n);
+						AddIntToAppMessage(0, 5, ref ad, ref n);
+					}
+					else
+					{
+						AddObjectHeader(ref ad, ref n, ObjectTypes.Analog_output, v, TransmitInfo[Index].qualifier, TransmitInfo[Index].index, 0);
+						AddIntToAppMessage((v == 3) ? RealFloatToInt(TransmitInfo[Index].FloatValue) : TransmitInfo[Index].value, (v == 2) ? 2 : 4, ref ad, ref n);
+						ad[n++] = 0;
+					}
+					break;
+
+				case DisplayTypeClass_e.Freeze:
+					ApplicationFunction[] freezes = { ApplicationFunction.Freeze, ApplicationFunction.Freeze_Clear, ApplicationFunction.Freeze_At_Time,
+						ApplicationFunction.Freeze_NR, ApplicationFunction.Freeze_Clear_NR, ApplicationFunction.Freeze_at_Time_NR };
+					func = freezes[rt - MessagesToSendRequestType.Freeze];
+					if ((func == ApplicationFunction.Freeze_At_Time) || (func == ApplicationFunction.Freeze_at_Time_NR))
+					{	// freeze the Value column's seconds from now, once
+						AddObjectHeader(ref ad, ref n, ObjectTypes.Time_and_date, (int)Time_and_date_variations.Absolute_time_and_interval, ApplicationQualifierCodes.Count1Octet, 1, 0);
+						AddTime(ref ad, ref n, SomeNow().AddSeconds(TransmitInfo[Index].value));
+						AddIntToAppMessage(0, 4, ref ad, ref n);
+					}
+					AddObjectHeader(ref ad, ref n, ObjectTypes.Running_counter, 0, TransmitInfo[Index].qualifier, TransmitInfo[Index].range1, TransmitInfo[Index].range2);
+					break;
+
+				case DisplayTypeClass_e.Time:
+					if (step == 0)
+					{	// serial: measure the delay; LAN: have the outstation record the time this request leaves
+						func = (rt == MessagesToSendRequestType.SerialTimeSync) ? ApplicationFunction.Delay_Measure : ApplicationFunction.Record_Current_Time;
+					}
+					else
+					{
+						func = ApplicationFunction.Write;
+						AddObjectHeader(ref ad, ref n, ObjectTypes.Time_and_date, (rt == MessagesToSendRequestType.SerialTimeSync) ? 1 : 3, ApplicationQualifierCodes.Count1Octet, 1, 0);
+						AddTime(ref ad, ref n, (rt == MessagesToSendRequestType.SerialTimeSync) ? SomeNow().AddMilliseconds(TransmitInfo[Index].value) : RequestSentTime);
+					}
+					break;
+
+				case DisplayTypeClass_e.File:
+					if ((rt == MessagesToSendRequestType.DeleteFile) || (rt == MessagesToSendRequestType.GetFileInformation))
+					{
+						func = (rt == MessagesToSendRequestType.DeleteFile) ? ApplicationFunction.Delete_file : ApplicationFunction.Get_File_Info;
+						AddFileCommand(ref ad, ref n, name, (rt == MessagesToSendRequestType.DeleteFile) ? (int)File_Variations.Command : (int)File_Variations.Descriptor, 0, 0);
+					}
+					else if (step == 0)
+					{	// open the outstation's file, and the local one in the read/write folder
+						OutstationsForMaster[o].ReadingDirectory = (rt == MessagesToSendRequestType.ReadDirectory);
+						OutstationsForMaster[o].fm = (rt == MessagesToSendRequestType.WriteFile) ? File_Operational_Mode.Write :
+							((rt == MessagesToSendRequestType.AppendFile) ? File_Operational_Mode.Append : File_Operational_Mode.Read);
+						CloseMasterFile(o);
+						try
+						{
+							if (!OutstationsForMaster[o].ReadingDirectory)
+								OutstationsForMaster[o].fs = (OutstationsForMaster[o].fm == File_Operational_Mode.Read) ?
+									File.Create(Path.Combine(FileReadWriteLocationtextBox.Text, name)) : File.OpenRead(Path.Combine(FileReadWriteLocationtextBox.Text, name));
+						}
+						catch (Exception ex)
+						{
+							MessageBox.Show(ex.Message);
+							MasterRequestDone(Index);
+							return;
+						}
+						func = ApplicationFunction.Open_File;
+						AddFileCommand(ref ad, ref n, name, (int)File_Variations.Command, (int)OutstationsForMaster[o].fm,
+							(OutstationsForMaster[o].fs == null || OutstationsForMaster[o].fm == File_Operational_Mode.Read) ? 0 : (int)OutstationsForMaster[o].fs.Length);
+					}
+					else if (step == (int)MasterConstants_e.StepToCloseFile)
+					{
+						func = ApplicationFunction.Close_file;
+						AddObjectHeader(ref ad, ref n, ObjectTypes.File_control, (int)File_Variations.Command_Status, ApplicationQualifierCodes.CountOfObjects, 13, 0);
+						AddIntToAppMessage(OutstationsForMaster[o].FileHandle, 4, ref ad, ref n);
+						AddIntToAppMessage(0, 9, ref ad, ref n);
+					}
+					else if (OutstationsForMaster[o].fm == File_Operational_Mode.Read)
+					{
+						AddObjectHeader(ref ad, ref n, ObjectTypes.File_control, (int)File_Variations.Transport, ApplicationQualifierCodes.CountOfObjects, 8, 0);
+						AddIntToAppMessage(OutstationsForMaster[o].FileHandle, 4, ref ad, ref n);
+						AddIntToAppMessage(step - 1, 4, ref ad, ref n);
+					}
+					else
+					{	// the next block of the local file; the last one says so
+						byte[] block = new byte[FileBlockSize];
+						func = ApplicationFunction.Write;
+						i = OutstationsForMaster[o].fs.Read(block, 0, FileBlockSize);
+						AddObjectHeader(ref ad, ref n, ObjectTypes.File_control, (int)File_Variations.Transport, ApplicationQualifierCodes.CountOfObjects, 8 + i, 0);
+						AddIntToAppMessage(OutstationsForMaster[o].FileHandle, 4, ref ad, ref n);
+						AddIntToAppMessage((step - 1) | ((OutstationsForMaster[o].fs.Position == OutstationsForMaster[o].fs.Length) ? int.MinValue : 0), 4, ref ad, ref n);
+						AddBytesToAppMessage(block, i, ref ad, ref n);
+					}
+					break;
+
+				default:
+					switch (rt)
+					{
+						case MessagesToSendRequestType.WriteAnalogDeadbands:
+							func = ApplicationFunction.Write;
+							AddObjectHeader(ref ad, ref n, ObjectTypes.Analog_deadband, v, TransmitInfo[Index].qualifier, TransmitInfo[Index].range1, TransmitInfo[Index].range2);
+							for (i = TransmitInfo[Index].range1; i <= TransmitInfo[Index].range2; i++)
+								AddIntToAppMessage((v == 3) ? RealFloatToInt(TransmitInfo[Index].FloatValue) : TransmitInfo[Index].value, (v == 1) ? 2 : 4, ref ad, ref n);
+							break;
+						case MessagesToSendRequestType.EnableUnsolicited:
+						case MessagesToSendRequestType.DisableUnsolicited:
+							func = (rt == MessagesToSendRequestType.EnableUnsolicited) ? ApplicationFunction.Enable_Unsolicited : ApplicationFunction.Disable_Unsolicited;
+							for (i = 2; i <= 4; i++)
+								AddObjectHeader(ref ad, ref n, ObjectTypes.Class_data, i, ApplicationQualifierCodes.All, 0, 0);
+							if ((o >= 0) && (func == ApplicationFunction.Enable_Unsolicited))
+								OutstationsForMaster[o].EnableUnsolicitedSent = true;
+							break;
+						case MessagesToSendRequestType.ClearIIN:
+							func = ApplicationFunction.Write;
+							AddObjectHeader(ref ad, ref n, ObjectTypes.Internal_indications, 1, ApplicationQualifierCodes.StartStop1Octet, (int)ApplicationIINIndex.Device_Restart_index, (int)ApplicationIINIndex.Device_Restart_index);
+							ad[n++] = 0;
+							break;
+						case MessagesToSendRequestType.ColdRestart:
+						case MessagesToSendRequestType.ColdRestartBroadcast:
+							func = ApplicationFunction.Cold_Restart;
+							if (o >= 0)
+								OutstationsForMaster[o].LastSentWasRestart = true;
+							break;
+						case MessagesToSendRequestType.AssignClass:
+							// the Value column's class to the inputs of the row's range
+							func = ApplicationFunction.Assign_Class;
+							AddObjectHeader(ref ad, ref n, ObjectTypes.Class_data, TransmitInfo[Index].value + 1, ApplicationQualifierCodes.All, 0, 0);
+							foreach (ObjectTypes ot in new ObjectTypes[] { ObjectTypes.Binary_input, ObjectTypes.Double_input, ObjectTypes.Running_counter, ObjectTypes.Analog_input })
+								AddObjectHeader(ref ad, ref n, ot, 0, TransmitInfo[Index].qualifier, TransmitInfo[Index].range1, TransmitInfo[Index].range2);
+							break;
+					}
+					break;
+			}
+
+			ad[0] = (byte)((int)ApplicationHeader_enum.FIR | (int)ApplicationHeader_enum.FIN | MasterApplicationSeqNumberToSend);
+			ad[1] = (byte)func;
+			if (!ForcedError(DoNotIncrementApplSeqAlways, DoNotIncrementApplSeqOnce, DoNotIncrementApplSeqOccasionally, DoNotIncrementApplSeqNever))
+				MasterApplicationSeqNumberToSend = (byte)((MasterApplicationSeqNumberToSend + 1) & (int)ApplicationHeader_enum.SEQ);
+			TransmitInfo[Index].ApFuncCode = func;
+			TransmitInfo[Index].DLFuncCode = (TransmitInfo[Index].broadcast) ? (short)MasterDataLinkFunction(-1, 0) : (short)MasterDataLinkFunction(o, (int)DataLinkFunctionCodes.PRM1_Confirmed_User_Data);
+			dnp.CreateDNPHeader(TransmitMessageIndex.User, (byte)TransmitInfo[Index].DLFuncCode, master, dest);
+			dnp.AddApplicationData(TransmitMessageIndex.User, ref ad, n);
+			dnp.TransmitMessage(TransmitMessageIndex.User, determineCRCError(), MessageOrigination_e.Unknown);
+			if (!TransmitInfo[Index].responseExpected && (TransmitInfo[Index].MessagesToSendRow >= 0))
+				MasterRequestDone(Index);
+		}
+
+		// the request has ended; a row linked to it goes at once
+		private void MasterRequestDone(int Index)
+		{
+			TransmitInfo[Index].active = MessageActive = false;
+			TransmitInfo[Index].step = 0;
+			RequestResponseTimer = 0;
+			if ((Index + 1 < TransmitStructureActiveSize) && TransmitInfo[Index + 1].Continuation)
+				SendMasterRequest(Index + 1);
+		}
+
+		private int ActiveRequest()
+		{
+			for (int i = 0; i < TransmitStructureActiveSize; i++)
+			{
+				if (TransmitInfo[i].active)
+					return i;
+			}
+			return -1;
+		}
+
+		// a file transfer answered: true when it has a next step (the next block, or the close after the last block read)
+		private bool FileTransferContinues(ref byte[] Msg, int Length, int Index, int outStation)
+		{
+			int status = -1, step = TransmitInfo[Index].step;
+			bool last = false;
+
+			if ((Length >= 19) && (Msg[4] == (byte)ObjectTypes.File_control))
+			{
+				switch ((File_Variations)Msg[5])
+				{
+					case File_Variations.Command_Status:
+						OutstationsForMaster[outStation].FileHandle = Msg[10] | (Msg[11] << 8) | (Msg[12] << 16) | (Msg[13] << 24);
+						status = Msg[22];
+						break;
+					case File_Variations.Transport_Status:
+						status = Msg[18];
+						break;
+					case File_Variations.Transport:
+						status = 0;
+						last = dnp.AreSet(Msg[17], 0x80);
+						if (OutstationsForMaster[outStation].fs != null)
+							OutstationsForMaster[outStation].fs.Write(Msg, 18, Length - 18);
+						break;
+				}
+			}
+			if (OutstationsForMaster[outStation].fm != File_Operational_Mode.Read)
+				last = (OutstationsForMaster[outStation].fs.Position == OutstationsForMaster[outStation].fs.Length);
+			if ((status == 0) && (step != (int)MasterConstants_e.StepToCloseFile))
+			{
+				TransmitInfo[Index].step = (step > 0 && last) ? (int)MasterConstants_e.StepToCloseFile : step + 1;
+				if ((step == 0) || !last || (OutstationsForMaster[outStation].fm == File_Operational_Mode.Read))
+					return true;
+			}
+			CloseMasterFile(outStation);
+			return false;
+		}
+
+		private void CheckForContinuation(ref byte[] ApplicationMessage, int ApplicationLength, short Source, int IIN)
+		{
+			int a = ActiveRequest(), outStation = OutstationIndexForAddress(Source);
+			bool ok = (IIN & (int)(ApplicationIIN.No_Func_Code_Support | ApplicationIIN.Object_Unknown | ApplicationIIN.Parameter_Error)) == 0;
+
+			if (!MessageActive || (a < 0) || (outStation < 0))
+				return;
+			switch (TransmitInfo[a].RealType)
+			{
+				case MessagesToSendRequestType.BinarySBO:
+				case MessagesToSendRequestType.AnalogSBO:
+					if (ok && (TransmitInfo[a].step == 0) && (ApplicationLength > 4) && (ApplicationMessage[ApplicationLength - 1] == (byte)ControlStatusCodes.Success))
+					{
+						TransmitInfo[a].step = 1;
+						SendMasterRequest(a);
+						return;
+					}
+					break;
+				case MessagesToSendRequestType.SerialTimeSync:
+				case MessagesToSendRequestType.LANTimeSync:
+					if (ok && (TransmitInfo[a].step == 0))
+					{
+						if ((ApplicationLength >= 10) && (ApplicationMessage[4] == (byte)ObjectTypes.Time_delay))
+						{	// half the round trip, less the outstation's own delay
+							TransmitInfo[a].value = ((int)(SomeNow() - RequestSentTime).TotalMilliseconds - (ApplicationMessage[8] | (ApplicationMessage[9] << 8))) / 2;
+						}
+						TransmitInfo[a].step = 1;
+						SendMasterRequest(a);
+						return;
+					}
+					break;
+				case MessagesToSendRequestType.ReadFile:
+				case MessagesToSendRequestType.WriteFile:
+				case MessagesToSendRequestType.AppendFile:
+				case MessagesToSendRequestType.ReadDirectory:
+					if (ok && FileTransferContinues(ref ApplicationMessage, ApplicationLength, a, outStation))
+					{
+						SendMasterRequest(a);
+						return;
+					}
+					CloseMasterFile(outStation);
+					break;
+			}
+			MasterRequestDone(a);
+		}
+
+		// called each second while the program is master: periodic requests, keep-alive, timeout, and the next request
+		public void MasterOneSecondTimer()
+		{
+			int i, n;
+
+			if (TransmitStructureActiveSize == 0)
+				InitTransmitInfo();
+			for (i = 0; i < OutstationsInUse; i++)
+			{
+				if ((OutstationsForMaster[i].KeepAliveTimer > 0) && (--OutstationsForMaster[i].KeepAliveTimer == 0))
+					TransmitInfo[OutstationsForMaster[i].IndexForStatusOfLink].pending = true;
+				if (Unsolicited.Checked && (NumberOfStartupMessages <= 0) && !OutstationsForMaster[i].EnableUnsolicitedSent)
+					TransmitInfo[OutstationsForMaster[i].IndexForEnableUnsolicited].pending = true;
+			}
+			for (i = 0; i < TransmitStructureActiveSize; i++)
+			{
+				if (TransmitInfo[i].enabled && !TransmitInfo[i].OnDemand && (TransmitInfo[i].countdown > 0) && (--TransmitInfo[i].countdown == 0))
+				{
+					TransmitInfo[i].pending = true;
+					if (!TransmitInfo[i].once)
+						TransmitInfo[i].countdown = Math.Max(TransmitInfo[i].period, 1);
+				}
+			}
+			if (MessageActive && (--RequestResponseTimer <= 0))
+			{
+				i = ActiveRequest();
+				if (i >= 0)
+				{
+					ScriptSuccess = false;
+					ScriptMessage = "Timeout: outstation " + ((ushort)TransmitInfo[i].OutstationAddress).ToString() + " did not answer " + TransmitInfo[i].RealType.ToString();
+					InsertScriptMessage(false, true);
+					CloseMasterFile(OutstationIndexForAddress((short)TransmitInfo[i].OutstationAddress));
+					TransmitInfo[i].active = false;
+					TransmitInfo[i].step = 0;
+				}
+				MessageActive = false;
+			}
+			for (n = 1; !MessageActive && (n <= TransmitStructureActiveSize); n++)
+			{
+				i = (ActiveMessageIndex + n) % TransmitStructureActiveSize;
+				if (TransmitInfo[i].pending && !TransmitInfo[i].Continuation)
+				{
+					if (TransmitInfo[i].OKToReinit)
+						NumberOfStartupMessages--;
+					SendMasterRequest(i);
+				}
+			}
+		}
+
+		private void MessagesToSendChanged(object sender, EventArgs e)
+		{
+			TransmitStructureActiveSize = 0;
+		}
+
+		private void MessagesToSendAgainClick(object sender, DataGridViewCellEventArgs e)
+		{
+			if ((e.ColumnIndex == AgainColumnIndex) && (e.RowIndex >= 0) && (TransmitStructureActiveSize > 0))
+				TransmitInfo[TransmitStructureActiveSize - MessagesToSend.Rows.Count + e.RowIndex].pending = true;
+		}
+
+		///////////////////// MASTER EDIT MENU /////////////////
+
+		private DialogResult ChooseMessageSetting(string Title, string[] Choices, ref string Choice)
+		{
+			Form form = new Form();
+			ComboBox cbChoice = new ComboBox();
+			Button OkButton = new Button();
+			Button CancelButton = new Button();
+
+			cbChoice.Items.AddRange(Choices);
+			cbChoice.Text = Choice;
+			cbChoice.SetBounds(10, 10, 300, 20);
+			OkButton.Text = "OK"; CancelButton.Text = "Cancel";
+			OkButton.DialogResult = DialogResult.OK;
+			CancelButton.DialogResult = DialogResult.Cancel;
+			OkButton.SetBounds(154, 45, 75, 23); CancelButton.SetBounds(235, 45, 75, 23);
+			form.Text = Title;
+			form.ClientSize = new Size(320, 78);
+			form.Controls.AddRange(new Control[] { cbChoice, OkButton, CancelButton });
+			form.FormBorderStyle = FormBorderStyle.FixedDialog;
+			form.StartPosition = FormStartPosition.CenterParent;
+			form.MinimizeBox = false;
+			form.MaximizeBox = false;
+			form.AcceptButton = OkButton;
+			form.CancelButton = CancelButton;
+			DialogResult dialogResult = form.ShowDialog();
+			Choice = cbChoice.Text;
+			return dialogResult;
+		}
+
+		private void insertMessageAboveToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			int row = CurrentMessageRow();
+
+			MessagesToSend.Rows.Insert(row, 1);
+			InitBottomRow(row);
+		}
+
+		private void insertMessageBelowToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			int row = Math.Min(CurrentMessageRow() + 1, MessagesToSend.Rows.Count);
+
+			MessagesToSend.Rows.Insert(row, 1);
+			InitBottomRow(row);
+		}
+
+		private void copyMessageToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			int row = CurrentMessageRow();
+
+			if (row >= MessagesToSend.Rows.Count)
+				return;
+			SavedMessagesToSend = new object[MessagesToSend.Columns.Count];
+			for (int column = 0; column < MessagesToSend.Columns.Count; column++)
+				SavedMessagesToSend[column] = MessagesToSend[column, row].Value;
+		}
+
+		private void pasteMessageToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			int row = CurrentMessageRow();
+
+			if ((SavedMessagesToSend == null) || (row >= MessagesToSend.Rows.Count))
+				return;
+			for (int column = 0; column < MessagesToSend.Columns.Count; column++)
+				MessagesToSend[column, row].Value = SavedMessagesToSend[column];
+		}
+
+		private void deleteMessageToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			if (MessagesToSend.Rows.Count > 0)
+				MessagesToSend.Rows.RemoveAt(CurrentMessageRow());
+			if (MessagesToSend.Rows.Count == 0)
+			{
+				MessagesToSend.Rows.Add();
+				InitBottomRow(0);
+			}
+		}
+
+		private void newRequestTypeToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			int row = CurrentMessageRow(), msgIndex;
+			string choice = RebuildRequestName(row);
+			string[] names = new string[56];
+
+			for (msgIndex = 1; msgIndex < 57; msgIndex++)
+				names[msgIndex - 1] = MessagesToSendInfo[msgIndex].Name;
+			if (ChooseMessageSetting("New Request Type", names, ref choice) != DialogResult.OK)
+				return;
+			msgIndex = MessagesToSendRequestIndex(choice);
+			if (msgIndex <= 0)
+				return;
+			BreakApartRequest(choice, row);
+			MessagesToSend[QualifierColumnIndex, row].Value = QualifierSelections[FirstPermittedQualifier(MessagesToSendInfo[msgIndex].PermissibleQualifierCodes)];
+			FixRangeFields(row, FindQualifierIndexByName(MessageCell(row, QualifierColumnIndex)), msgIndex);
+			MessagesToSend[VarColumnIndex, row].Value = "";
+			setVariation();
+		}
+
+		private void ChangeVariationToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			int row = CurrentMessageRow();
+			string choice = MessageCell(row, VarColumnIndex);
+
+			if (ChooseMessageSetting("Change Variation", new string[0], ref choice) == DialogResult.OK)
+				MessagesToSend[VarColumnIndex, row].Value = ConvertTextToInt32(choice).ToString();
+		}
+
+		private void ChangeQualifierToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			int row = CurrentMessageRow();
+			int codes = MessagesToSendInfo[Math.Max(0, MessagesToSendRequestIndex(RebuildRequestName(row)))].PermissibleQualifierCodes;
+			string choice = MessageCell(row, QualifierColumnIndex);
+			System.Collections.Generic.List<string> permitted = new System.Collections.Generic.List<string>();
+
+			for (int q = 0; q < QualifierSelections.Length; q++)
+			{
+				if ((codes == 0) ? (q == 0) : ((q > 0) && dnp.AreSet(codes, 1 << (q - 1))))
+					permitted.Add(QualifierSelections[q]);
+			}
+			if ((ChooseMessageSetting("Change Qualifier", permitted.ToArray(), ref choice) == DialogResult.OK) && permitted.Contains(choice))
+			{
+				MessagesToSend[QualifierColumnIndex, row].Value = choice;
+				FixRangeFields(row, FindQualifierIndexByName(choice), MessagesToSendRequestIndex(RebuildRequestName(row)));
+			}
+		}
+
+		private void linkMessageToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			int row = CurrentMessageRow();
+
+			if ((row <= 0) || (row >= MessagesToSend.Rows.Count))
+				return;
+			MessagesToSend[ContinuationColumnIndex, row].Value = "1";
+			MessagesToSend[RequestTypeColumnIndex, row].Value = LinkedText;
+			MessagesToSend[RequestTypeColumnIndex, row].Style.Alignment = DataGridViewContentAlignment.MiddleRight;
+		}
+
+		private void unlinkMessageToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			int row = CurrentMessageRow();
+			string name;
+
+			if (row >= MessagesToSend.Rows.Count)
+				return;
+			name = RebuildRequestName(row);
+			MessagesToSend[ContinuationColumnIndex, row].Value = "0";
+			BreakApartRequest(name, row);
+			MessagesToSend[RequestTypeColumnIndex, row].Style.Alignment = DataGridViewContentAlignment.MiddleLeft;
+		}
+
+		private void MasterEditClick_handler(object sender, EventArgs e)
+		{
+			MasterEditToolStripMenuItem.DropDownItems[(sender as ToolStripMenuItem).Name].PerformClick();
+		}
+
+		private void MessagesToSendMouseUp(object sender, DataGridViewCellMouseEventArgs e)
+		{
+			ContextMenuStrip MasterContextMenu = new ContextMenuStrip();
+
+			if (e.Button == MouseButtons.Right)
+			{
+				if ((e.RowIndex >= 0) && (e.ColumnIndex >= 0))
+					MessagesToSend.CurrentCell = MessagesToSend[e.ColumnIndex, e.RowIndex];
+				foreach (ToolStripItem t in MasterEditToolStripMenuItem.DropDownItems)
+				{
+					ToolStripMenuItem m = new ToolStripMenuItem(t.Text);
+					m.Name = t.Name; m.Click += new EventHandler(MasterEditClick_handler);
+					MasterContextMenu.Items.Add(m);
+				}
+				MasterContextMenu.Show(MousePosition);
+			}
 		}
 
 
