@@ -17,6 +17,7 @@ namespace DNPStack
             InitializeComponent();
             // ---- start-up ----
             FindMessagesToSendColumns();
+            initMasterStation();
             InitForms();
             InitTrend();
             InitPointView();

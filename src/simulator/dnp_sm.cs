@@ -379,26 +379,11 @@ namespace DNPStack
 		private byte[] CROBCodes = { 0, 0x01, 0x04, 0x03, 0x03, 0x04 };	// by CROBIndex_e: Momentary pulses on, Trip latches off, Close latches on
 		private const int FileBlockSize = 230;
 
-		// the Master window's request table, its edit menu, its right-click menu and its Again buttons
+		// the request types of the Master window, its edit menu, its right-click menu and its Again buttons
 		public void initMasterStation()
 		{
 			int A = (int)QualifiersAllowed_e.All, SS = (int)QualifiersAllowed_e.StartStop, C = (int)QualifiersAllowed_e.Count;
 			int P = (int)QualifiersAllowed_e.OnePoint, V = (int)QualifiersAllowed_e.Variable;
-
-			AgainColumnIndex = MessagesToSend.Columns["Again"].Index;
-			PeriodColumnIndex = MessagesToSend.Columns["Period"].Index;
-			SendColumnIndex = MessagesToSend.Columns["Send"].Index;
-			RequestDetailColumnIndex = MessagesToSend.Columns["RequestDetail"].Index;
-			RequestTypeColumnIndex = MessagesToSend.Columns["RequestType"].Index;
-			QualifierColumnIndex = MessagesToSend.Columns["Qualifier"].Index;
-			Range1ColumnIndex = MessagesToSend.Columns["Range1"].Index;
-			Range2ColumnIndex = MessagesToSend.Columns["Range2"].Index;
-			DestColumnIndex = MessagesToSend.Columns["Dest"].Index;
-			ValColumnIndex = MessagesToSend.Columns["Value"].Index;
-			IndexColumnIndex = MessagesToSend.Columns["Index"].Index;
-			CROBColumnIndex = MessagesToSend.Columns["CROB"].Index;
-			VarColumnIndex = MessagesToSend.Columns["Var"].Index;
-			ContinuationColumnIndex = MessagesToSend.Columns["Continuation"].Index;
 
 			SetMessageInfo(0, "", DisplayTypeClass_e.Other, MergeClass_e.DoNotShow, 0);
 			SetMessageInfo(MessagesToSendRequestType.ResetLink, "LINK Reset Link", DisplayTypeClass_e.DataLink, MergeClass_e.None, 0);
