@@ -726,82 +726,74 @@ namespace DNPStack
                 Field.SetValue(Entry, Enum.Parse(Field.FieldType, TokenValue.Trim(), true));
             CommandEntry = (ScriptCommand_s)Entry;
         }
-        // runs the next entry of the script of row Index: a Send entry is sent, a Verify entry waits for the next
-        // response (ResponseForScript). Returns false when the script has no entry left.
+        // SendMasterRequest runs the next entry of the script of row Index: a Send entry is sent, a Verify entry waits
+        // for the next response (ResponseForScript). Returns false when the script has no entry left.
         public bool RunScript(int Index)
         {
             int n = TransmitInfo[Index].Script.NextToProcess;
-            ActiveMessageIndex = Index;
             if (n >= TransmitInfo[Index].Script.ScriptEntries)
             {
                 return false;
             }
+            TransmitInfo[Index].step++;
             if (TransmitInfo[Index].Script.ScriptCommands[n].ScriptType == ScriptType_e.Send)
             {
                 SendScriptEntry(ref TransmitInfo[Index].Script.ScriptCommands[n], TransmitInfo[Index].Script.Variables);
                 TransmitInfo[Index].Script.NextToProcess++;
             }
-            MessageActive = true;
-            RequestResponseTimer = TimeoutPeriod;
+            return true;
+        }
+        // no response came in time: a Verify entry that waited for it has its outcome, and the script goes on
+        public bool ScriptTimedOut(int Index)
+        {
+            MsgReturn_t mr = new MsgReturn_t();
+            if (TransmitInfo[Index].RealType != MessagesToSendRequestType.Script)
+            {
+                return false;
+            }
+            ResponseForScript(ref mr, 0, true, 0, 102);
+            SendMasterRequest(Index);
             return true;
         }
         private void SendScriptEntry(ref ScriptCommand_s sc, int[] Variables)
         {
-            byte[] Ap = new byte[(int)ApplicationFragments_enum.MaxSize];
+            byte[] Ap = new byte[(int)ApplicationFragments_enum.MaxApplFragmentSize];
             int Length = 0;
-            int Size;
             int Index = sc.IndexIsVariable ? Variables[sc.Index] : sc.Index;
             int Value = sc.ValueIsVariable ? Variables[sc.Value] : sc.Value;
             ApplicationQualifierCodes Qualifier = (sc.Qualifier == ApplicationQualifierCodes.Invalid) ? ApplicationQualifierCodes.All : sc.Qualifier;
-            int Control = (sc.DLFuncCode != DataLinkFunctionCodes.Undefined) ? (int)sc.DLFuncCode
-                : (int)(((sc.ChangeUserData) ? sc.ConfirmedUserData : ConfirmedUserData.Checked)
-                    ? DataLinkFunctionCodes.PRM1_Confirmed_User_Data : DataLinkFunctionCodes.PRM1_Unconfirmed_User_Data);
+            int Function = (sc.DLFuncCode != DataLinkFunctionCodes.Undefined) ? (int)sc.DLFuncCode
+                : (int)((sc.ConfirmedUserData) ? DataLinkFunctionCodes.PRM1_Confirmed_User_Data : DataLinkFunctionCodes.PRM1_Unconfirmed_User_Data);
+            int Control = (int)DataLinkControls.DIR | Function;
 
-            Control |= 0x80;   // DIR: from the master
-            if (((Control & 0x0F) == 2) || ((Control & 0x0F) == 3))
-                Control |= 0x10;   // FCV: test link states and confirmed user data
-            Control = ScriptBit(ScriptBit(ScriptBit(ScriptBit(Control, 0x80, sc.DIR), 0x40, sc.PRM), 0x10, sc.FCV), 0x20, sc.FCB);
+            if ((Function == (int)DataLinkFunctionCodes.PRM1_TestLink) || (Function == (int)DataLinkFunctionCodes.PRM1_Confirmed_User_Data))
+                Control |= (int)DataLinkControls.FCV;
+            if ((sc.DLFuncCode == DataLinkFunctionCodes.Undefined) && (sc.ChangeUserData == false))
+                Control = MasterDataLinkFunction(OutstationIndexForAddress((short)sc.OutstationAddress), (int)DataLinkFunctionCodes.PRM1_Confirmed_User_Data);
+            Control = ScriptBit(ScriptBit(Control, (int)DataLinkControls.DIR, sc.DIR), (int)DataLinkControls.PRM, sc.PRM);
+            Control = ScriptBit(ScriptBit(Control, (int)DataLinkControls.FCV, sc.FCV), (int)DataLinkControls.FCB, sc.FCB);
             dnp.CreateDNPHeader(TransmitMessageIndex.User, (byte)Control, (short)ConvertTextToInt32(MasterDNPAdrs.Text), (short)sc.OutstationAddress);
-            if (((Control & 0x0F) == 3) || ((Control & 0x0F) == 4))
+            if (((Control & (int)DataLinkControls.Function_Code_Mask) == 3) || ((Control & (int)DataLinkControls.Function_Code_Mask) == 4))
             {
-                Ap[Length++] = (byte)(0xC0 | (MasterApplicationSeqNumberToSend++ & 0x0F));
+                Ap[Length++] = (byte)((int)ApplicationHeader_enum.FIR | (int)ApplicationHeader_enum.FIN | MasterApplicationSeqNumberToSend);
                 Ap[Length++] = (byte)sc.ApFuncCode;
+                if (!ForcedError(DoNotIncrementApplSeqAlways, DoNotIncrementApplSeqOnce, DoNotIncrementApplSeqOccasionally, DoNotIncrementApplSeqNever))
+                    MasterApplicationSeqNumberToSend = (byte)((MasterApplicationSeqNumberToSend + 1) & (int)ApplicationHeader_enum.SEQ);
                 if (sc.ObjectType != ObjectTypes.NoObject)
                 {
-                    Ap[Length++] = (byte)sc.ObjectType;
-                    Ap[Length++] = (byte)((sc.Variation == Int32.MaxValue) ? 0 : sc.Variation);
-                    Ap[Length++] = (byte)Qualifier;
-                    switch (Qualifier)
+                    AddObjectHeader(ref Ap, ref Length, sc.ObjectType, (sc.Variation == Int32.MaxValue) ? 0 : sc.Variation, Qualifier,
+                        ((Qualifier == ApplicationQualifierCodes.List1Octet) || (Qualifier == ApplicationQualifierCodes.List2Octets)) ? Index : sc.Range1, sc.Range2);
+                    if (sc.ObjectType == ObjectTypes.Binary_output_command)
+                    {   // CROB: control code, count, on time, off time, status
+                        Ap[Length++] = CROBCodes[sc.CROBIndex];
+                        Ap[Length++] = 1;
+                        AddIntToAppMessage((sc.CROBValue == Int32.MaxValue) ? 0 : sc.CROBValue, 4, ref Ap, ref Length);
+                        AddIntToAppMessage(0, 5, ref Ap, ref Length);
+                    }
+                    else if (sc.ObjectType == ObjectTypes.Analog_output)
                     {
-                        case ApplicationQualifierCodes.StartStop1Octet:
-                        case ApplicationQualifierCodes.StartStop2Octets:
-                        case ApplicationQualifierCodes.StartStop4Octets:
-                            Size = 1 << (int)Qualifier;
-                            AddIntToAppMessage(sc.Range1, Size, ref Ap, ref Length);
-                            AddIntToAppMessage(sc.Range2, Size, ref Ap, ref Length);
-                            break;
-                        case ApplicationQualifierCodes.Count1Octet:
-                        case ApplicationQualifierCodes.Count2Octets:
-                        case ApplicationQualifierCodes.Count4Octets:
-                            AddIntToAppMessage(sc.Range1, 1 << ((int)Qualifier - 7), ref Ap, ref Length);
-                            break;
-                        case ApplicationQualifierCodes.List1Octet:
-                        case ApplicationQualifierCodes.List2Octets:
-                            Size = (Qualifier == ApplicationQualifierCodes.List1Octet) ? 1 : 2;
-                            AddIntToAppMessage(1, Size, ref Ap, ref Length);
-                            AddIntToAppMessage(Index, Size, ref Ap, ref Length);
-                            if (sc.ObjectType == ObjectTypes.Binary_output_command)
-                            {
-                                Ap[Length++] = (byte)sc.CROBValue;  // control code
-                                Ap[Length++] = 1;                   // count
-                                AddIntToAppMessage(0, 9, ref Ap, ref Length);   // on time, off time, status
-                            }
-                            else if (sc.ObjectType == ObjectTypes.Analog_output)
-                            {
-                                AddIntToAppMessage(Value, (sc.Variation == 2) ? 2 : 4, ref Ap, ref Length);
-                                Ap[Length++] = 0;                   // status
-                            }
-                            break;
+                        AddIntToAppMessage(Value, (sc.Variation == 2) ? 2 : 4, ref Ap, ref Length);
+                        Ap[Length++] = 0;
                     }
                 }
                 dnp.AddApplicationData(TransmitMessageIndex.User, ref Ap, Length);

@@ -926,7 +926,8 @@ namespace DNPStack
 					dnp.TransmitMessage(TransmitMessageIndex.User, determineCRCError(), MessageOrigination_e.Unknown);
 					return;
 				case MessagesToSendRequestType.Script:
-					// Script rows are handed to the script runner here (issue "Scripting"): TransmitInfo[Index].Script
+					if (((step > 0) || LoadScript(Index, name)) && RunScript(Index))
+						return;
 					MasterRequestDone(Index);
 					return;
 			}
@@ -1212,6 +1213,9 @@ namespace DNPStack
 					}
 					CloseMasterFile(outStation);
 					break;
+				case MessagesToSendRequestType.Script:
+					SendMasterRequest(a);
+					return;
 			}
 			MasterRequestDone(a);
 		}
@@ -1242,7 +1246,8 @@ namespace DNPStack
 			if (MessageActive && (--RequestResponseTimer <= 0))
 			{
 				i = ActiveRequest();
-				if (i >= 0)
+				MessageActive = false;
+				if ((i >= 0) && !ScriptTimedOut(i))
 				{
 					ScriptSuccess = false;
 					ScriptMessage = "Timeout: outstation " + ((ushort)TransmitInfo[i].OutstationAddress).ToString() + " did not answer " + TransmitInfo[i].RealType.ToString();
@@ -1251,7 +1256,6 @@ namespace DNPStack
 					TransmitInfo[i].active = false;
 					TransmitInfo[i].step = 0;
 				}
-				MessageActive = false;
 			}
 			for (n = 1; !MessageActive && (n <= TransmitStructureActiveSize); n++)
 			{
