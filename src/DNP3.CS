@@ -520,7 +520,7 @@ public class DNP3
             switch ((CROB_variations)RangeSpecifier)
                 {
                 case CROB_variations.Command:
-                case CROB_variations.Crob_event:
+                case CROB_variations.Pattern_control_block:
                 ExtraBytes = 11;
                 break;
                 case CROB_variations.Pattern_mask:

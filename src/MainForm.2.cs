@@ -327,6 +327,53 @@ namespace DNPStack
 			}
 		}
 
+		// data link control octets of the outstation's frames
+		private const byte ACK = (byte)DataLinkFunctionCodes.PRM0_Ack;
+		private const byte NACK = (byte)DataLinkFunctionCodes.PRM0_Nack;
+		private const byte RESETLINK = (byte)DataLinkFunctionCodes.PRM1_ResetLink;
+		private const byte TESTLINK = (byte)DataLinkFunctionCodes.PRM1_TestLink;
+		private const byte CONFIRMED_USERDATA = (byte)DataLinkFunctionCodes.PRM1_Confirmed_User_Data;
+		private const byte USERDATA = (byte)DataLinkFunctionCodes.PRM1_Unconfirmed_User_Data;
+		private const byte TRANSMIT = (byte)DataLinkControls.DIR;
+
+		private int EverySoOften = (int)misc_parameters.OccasionalErrorFrequency;
+
+		// a forced error chosen on the DNP3 Parameters window: never, once, occasionally or always
+		private bool ForcedErrorThisTime(RadioButton Once, RadioButton Always, RadioButton Occasionally, RadioButton Never)
+		{
+			if (Always.Checked)
+			{
+				return true;
+			}
+			if (Once.Checked)
+			{
+				Never.Checked = true;
+				Once.Checked = false;
+				return true;
+			}
+			if (Occasionally.Checked)
+			{
+				if (--EverySoOften > 0)
+				{
+					return false;
+				}
+				EverySoOften = (int)misc_parameters.OccasionalErrorFrequency;
+				return true;
+			}
+			return false;
+		}
+
+		private bool determineCRCError()
+		{
+			return ForcedErrorThisTime(CRCErrorOnce, CRCErrorAlways, CRCErrorOccasionally, CRCErrorNever);
+		}
+
+		// the link layer leaves the outstation's confirmed user data without its ack when this forced error is chosen
+		private void ProcessForcedConfirmAckErrors(bool FromOutstation)
+		{
+			dnp.NoAckConfirmedUserDataFlag = FromOutstation && ForcedErrorThisTime(NoAckConfirmedUserDataOnce, NoAckConfirmedUserDataAlways, NoAckConfirmedUserDataOccasionally, NoAckConfirmedUserDataNever);
+		}
+
 		public void processMasterMessage(ref MsgReturn_t mr)
 		{
 			if(!dnp.AreSet(mr.DLFunction,(byte)TRANSMIT))
@@ -459,6 +506,10 @@ namespace DNPStack
 
 				case NACK:
 					dnp.ClearTransmitQueue();
+					if (ForcedErrorThisTime(NoResetLinkAfterNACKOnce, NoResetLinkAfterNACKAlways, NoResetLinkAfterNACKOccasionally, NoResetLinkAfterNACKNever))
+					{
+						break;
+					}
 					dnp.CreateDNPHeader(TransmitMessageIndex.User, RESETLINK, mr.Destination, mr.Source);
 					dnp.TransmitMessage(TransmitMessageIndex.User, determineCRCError(), mr.MessageOrigination);
 					OutstationDevice[Index].FCBToSend = 0;

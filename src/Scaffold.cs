@@ -7,17 +7,6 @@ using System.Windows.Forms;
 namespace DNPStack
 {
     // ---- group (a) types ----
-    public enum PointQuality_e
-    {
-        POINT_ONLINE = 1,
-        RESTART = 2,
-        COMM_LOST = 4,
-        REMOTE_FORCED = 8,
-        LOCAL_FORCED = 16,
-        CHATTER_FILTER = 32,
-        ROLLOVER = 32,
-        REFERENCE_ERROR = 64,
-    }
     // ---- end (a) types ----
 
     // ---- group (b) types ----
@@ -129,22 +118,6 @@ namespace DNPStack
         // ---- group (a) ----
         private DNP3 dnp;
         private ParseObjects po;
-        private OutstationPointInformation[] PointInfo;
-        private ObjectTypes[] StaticDNPObjectType;
-        private ObjectTypes[] EventDNPObjectType;
-        private string[] OutstationSimulationPointNames;
-        private int EverySoOften;
-        private int CopiedRow;
-        private const byte ACK = 0x00;
-        private const byte NACK = 0x01;
-        private const byte RESETLINK = 0x40;
-        private const byte TESTLINK = 0x42;
-        private const byte CONFIRMED_USERDATA = 0x43;
-        private const byte USERDATA = 0x44;
-        private const byte TRANSMIT = 0x80;
-        private bool determineCRCError() { return false; }
-        private int RealFloatToInt(float val) { return 0; }
-        private void ProcessForcedConfirmAckErrors(bool FromOutstation) { }
         // ---- end (a) ----
 
         // ---- group (b) ----

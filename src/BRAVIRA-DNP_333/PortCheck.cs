@@ -120,8 +120,8 @@ namespace DNPStack
             //--
             //--   Do Analog/Counter Deadbands
             //--
-            i = OutstationDevice[deviceIndex].LowestIndexIntoPointArray[(int)OutstationSimulationPointTypes.AnalogDeadband];
-            while (i <= OutstationDevice[deviceIndex].HighestIndexIntoPointArray[(int)OutstationSimulationPointTypes.AnalogDeadband])
+            i = OutstationDevice[deviceIndex].LowestIndexIntoPointArray[(int)OutstationSimulationPointTypes.OutSimAnalog];
+            while (i <= OutstationDevice[deviceIndex].HighestIndexIntoPointArray[(int)OutstationSimulationPointTypes.OutSimAnalog])
             {
 
                 if (--MaximumObjectsThisTime <= 0)
@@ -145,7 +145,7 @@ namespace DNPStack
                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)ObjectTypes.Analog_deadband;
                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 0x01;
                     PointType = PointInfo[i].DNPIndex;
-                    Range = OutstationDevice[deviceIndex].LastDNPPointIndexThisResponse[(int)OutstationSimulationPointTypes.AnalogDeadband];
+                    Range = OutstationDevice[deviceIndex].LastDNPPointIndexThisResponse[(int)OutstationSimulationPointTypes.OutSimAnalog];
                     NumPointsInWholeObject = 0;
                     NumCompletedThisTime = 2;
                     if (Range > 255)
@@ -169,9 +169,9 @@ namespace DNPStack
             //--
             //--  Then we do the statics
             //--
-            i = OutstationDevice[deviceIndex].LowestIndexIntoPointArray[(int)OutstationSimulationPointTypes.OutSimStatic];
+            i = OutstationDevice[deviceIndex].LowestIndexIntoPointArray[(int)OutstationSimulationPointTypes.OutSimPointTypesToDisplay - 1];
             LastPointTypeUsed = OutstationSimulationPointTypes.OutSimUnassigned;
-            while (i <= OutstationDevice[deviceIndex].HighestIndexIntoPointArray[(int)OutstationSimulationPointTypes.OutSimStatic])
+            while (i <= OutstationDevice[deviceIndex].HighestIndexIntoPointArray[(int)OutstationSimulationPointTypes.OutSimPointTypesToDisplay - 1])
             {
                 if (--MaximumObjectsThisTime <= 0)
                 {

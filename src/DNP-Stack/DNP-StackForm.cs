@@ -10,6 +10,9 @@ namespace DNPStack
 {
     public partial class MainForm : Form
     {
+        private OutstationPointInformation[] PointInfo = new OutstationPointInformation[(int)OutstationSimulationPointTypes.MaxSimulationPoints];
+        private int CopiedRow = -1;
+
         #region Local Methods (Not Called from DNP3Stack)
 
         // Pass in FirstIndex, SecondIndex
@@ -518,44 +521,44 @@ namespace DNPStack
             int flagsAsInt = 0;
             if (RTUSimulation[RTUPointOnlineColumnIndex, index].Value != null
                     && RTUSimulation[RTUPointOnlineColumnIndex, index].Value.ToString() == "True")
-                flagsAsInt = flagsAsInt | (int)PointQuality_e.POINT_ONLINE;
+                flagsAsInt = flagsAsInt | (int)Binary_flag_bits.Online;
             if (RTUSimulation[RTURestartColumnIndex, index].Value != null
                     && RTUSimulation[RTURestartColumnIndex, index].Value.ToString() == "True")
-                flagsAsInt = flagsAsInt | (int)PointQuality_e.RESTART;
+                flagsAsInt = flagsAsInt | (int)Binary_flag_bits.Restart;
             if (RTUSimulation[RTUCommLostColumnIndex, index].Value != null
                     && RTUSimulation[RTUCommLostColumnIndex, index].Value.ToString() == "True")
-                flagsAsInt = flagsAsInt | (int)PointQuality_e.COMM_LOST;
+                flagsAsInt = flagsAsInt | (int)Binary_flag_bits.CommLost;
             if (RTUSimulation[RTURemoteForcedColumnIndex, index].Value != null
                     && RTUSimulation[RTURemoteForcedColumnIndex, index].Value.ToString() == "True")
-                flagsAsInt = flagsAsInt | (int)PointQuality_e.REMOTE_FORCED;
+                flagsAsInt = flagsAsInt | (int)Binary_flag_bits.RemoteForced;
             if (RTUSimulation[RTULocalForcedColumnIndex, index].Value != null
                     && RTUSimulation[RTULocalForcedColumnIndex, index].Value.ToString() == "True")
-                flagsAsInt = flagsAsInt | (int)PointQuality_e.LOCAL_FORCED;
+                flagsAsInt = flagsAsInt | (int)Binary_flag_bits.LocalForced;
             if (PointInfo[index].pointType == OutstationSimulationPointTypes.OutSimBinary
                 || PointInfo[index].pointType == OutstationSimulationPointTypes.OutSim2BitBinary)
             {
                 if (RTUSimulation[RTUChatterColumnIndex, index].Value != null
                     && RTUSimulation[RTUChatterColumnIndex, index].Value.ToString() == "True")
-                    flagsAsInt = flagsAsInt | (int)PointQuality_e.CHATTER_FILTER;
+                    flagsAsInt = flagsAsInt | (int)Binary_flag_bits.ChatterFilter;
             }
             else if (PointInfo[index].pointType == OutstationSimulationPointTypes.OutSimAnalog
                 || PointInfo[index].pointType == OutstationSimulationPointTypes.OutSimAnalogOutput)
             {
                 if (RTUSimulation[RTUReferenceErrorColumnIndex, index].Value != null
                     && RTUSimulation[RTUReferenceErrorColumnIndex, index].Value.ToString() == "True")
-                    flagsAsInt = flagsAsInt | (int)PointQuality_e.REFERENCE_ERROR;
+                    flagsAsInt = flagsAsInt | (int)Analog_flag_bits.ReferenceError;
                 if (RTUSimulation[RTUOverrangeColumnIndex, index].Value != null
                     && RTUSimulation[RTUOverrangeColumnIndex, index].Value.ToString() == "True")
-                    flagsAsInt = flagsAsInt | (int)PointQuality_e.CHATTER_FILTER;
+                    flagsAsInt = flagsAsInt | (int)Analog_flag_bits.OverRange;
             } 
             else if (PointInfo[index].pointType == OutstationSimulationPointTypes.OutSimCounter
                 || PointInfo[index].pointType == OutstationSimulationPointTypes.OutSimPointTypesToDisplay)
             {
                 if (PointInfo[index].HasNotBeenSentYet)
-                    flagsAsInt = flagsAsInt | (int)PointQuality_e.ROLLOVER;
+                    flagsAsInt = flagsAsInt | (int)Counter_flag_bits.Rollover;
                 else if (RTUSimulation[RTURTUDiscontinuityColumnIndex, index].Value != null
                         && RTUSimulation[RTURTUDiscontinuityColumnIndex, index].Value.ToString() == "True")
-                    flagsAsInt = flagsAsInt | (int)PointQuality_e.ROLLOVER;
+                    flagsAsInt = flagsAsInt | (int)Counter_flag_bits.Rollover;
             }
             return flagsAsInt;
         }
@@ -563,7 +566,7 @@ namespace DNPStack
         public bool ShouldWeWaitForMaster(int controlByte)
         {
             if (controlByte == (int)DataLinkFunctionCodes.PRM1_ResetLink
-                    || controlByte == (int)DataLinkFunctionCodes.UNSOLICITED_RESPONSE)
+                    || controlByte == (int)DataLinkFunctionCodes.PRM1_Confirmed_User_Data)
                 return true;
             return false;
         }
@@ -658,7 +661,7 @@ namespace DNPStack
                 OutstationDevice[index].OctetStringRequestedVariation = -1;
                 InitAllEventQueues(index,false);
 
-                for (int i = 0; i < (int)ApplicationQualifierCodes.Last_Qual_Code; i++)
+                for (int i = 0; i < OutstationDevice[index].ClassEvents.Length; i++)
                     OutstationDevice[index].ClassEvents[i] = 0;
             }
 
@@ -745,11 +748,11 @@ namespace DNPStack
                    OutstationDevice[deviceIndex].LastApplicationMessage[0] |= (byte)ApplicationHeader_enum.CON;
             }
             iin |= (int)ErrorIIN;
-            if (OutstationDevice[deviceIndex].ClassEvents[(int)ApplicationQualifierCodes.Class_1] > 0)
+            if (OutstationDevice[deviceIndex].ClassEvents[0] > 0)
                 iin |= (int)ApplicationIIN.Class_1;
-            if (OutstationDevice[deviceIndex].ClassEvents[(int)ApplicationQualifierCodes.Class_2] > 0)
+            if (OutstationDevice[deviceIndex].ClassEvents[1] > 0)
                 iin |= (int)ApplicationIIN.Class_2;
-            if (OutstationDevice[deviceIndex].ClassEvents[(int)ApplicationQualifierCodes.Class_3] > 0)
+            if (OutstationDevice[deviceIndex].ClassEvents[2] > 0)
                 iin |= (int)ApplicationIIN.Class_3;
                 
             AddIntToAppMessage(iin, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, 

@@ -1,7 +1,14 @@
 namespace DNPStack {
     public partial class MainForm : System.Windows.Forms.Form {
-        private OutstationDeviceInformation[] OutstationDevice;
-        private Device_Attribute_Variations[] Supported_Device_Attribute_Variations;
+        private OutstationDeviceInformation[] OutstationDevice = new OutstationDeviceInformation[(int)OutstationDeviceEquates.MaximumDevices];
+        private Device_Attribute_Variations[] Supported_Device_Attribute_Variations = {
+            Device_Attribute_Variations.Max_AO_Index, Device_Attribute_Variations.Number_of_AOs, Device_Attribute_Variations.Max_CROB_Index, Device_Attribute_Variations.Number_of_CROBs,
+            Device_Attribute_Variations.Support_Frozen_Counter_Events, Device_Attribute_Variations.Support_Frozen_Counters, Device_Attribute_Variations.Support_Counter_Events,
+            Device_Attribute_Variations.Max_Counter_Index, Device_Attribute_Variations.Number_of_Counters, Device_Attribute_Variations.Support_Frozen_Analogs,
+            Device_Attribute_Variations.Support_Analog_Input_Events, Device_Attribute_Variations.Max_Analog_Input_Index, Device_Attribute_Variations.Number_of_Analog_Inputs,
+            Device_Attribute_Variations.Support_Double_Events, Device_Attribute_Variations.Maximum_Double_Index, Device_Attribute_Variations.Number_of_Doubles,
+            Device_Attribute_Variations.Support_Binary_Events, Device_Attribute_Variations.Maximum_Binary_Index, Device_Attribute_Variations.Number_of_Binaries,
+            Device_Attribute_Variations.Subset_Level, Device_Attribute_Variations.Manufacturers_Name };
 
         private bool AddAllDeviceAttributes(ref MsgReturn_t mrr, int deviceIndex, Device_Attribute_Variations DA_Var) {
             bool ap = false;
@@ -69,6 +76,11 @@ namespace DNPStack {
         // Convert a 4 byte binary integer to IEEE float
         public static unsafe float I2F(int val) {
             return *(float*)&val;
+        }
+
+        // Convert an IEEE float to its 4 byte binary integer
+        private static unsafe int RealFloatToInt(float val) {
+            return *(int*)&val;
         }
     }
 }

@@ -354,6 +354,10 @@ namespace DNPStack
 
 		///////////////////// OUTSTATION /////////////////
 
+		private ObjectTypes[] StaticDNPObjectType = new ObjectTypes[(int)OutstationSimulationPointTypes.OutSimPointTypes];
+		private ObjectTypes[] EventDNPObjectType = new ObjectTypes[(int)OutstationSimulationPointTypes.OutSimPointTypes];
+		private string[] OutstationSimulationPointNames = { "Binary Input", "Double Bit Input", "Counter", "Analog Input", "Binary Output", "Analog Output", "Unassigned" };
+
 		public void InitEventQueue(ref EventInfo_t EventInfo, int size, bool Allocate, int eventClass)
 		{
 			EventInfo.count = 0; EventInfo.sent = 0; EventInfo.overflow = false; EventInfo.size = size; EventInfo.BadlyTimedEventIndex = -1; EventInfo.eventClass = eventClass;
@@ -426,7 +430,7 @@ namespace DNPStack
 				OutstationDevice[deviceNum].TimeOFRecordCurrentTime = SomeNow();
 				InitAllEventQueues(deviceNum, true);
 			}
-			for (int i = 0; i < (int)OutstationSimulationPointTypes.OutSimPointTypes; i++)
+			for (int i = 0; i < (int)OutstationSimulationPointTypes.OutSimPointTypesToDisplay; i++)
 				RTUPointType.Items.Add(OutstationSimulationPointNames[i]);
 			RTUSimulation.RowsAdded += Outstation_RowsAdded;
 			RTUSimulation.CurrentCellDirtyStateChanged += RTUSimulationDirtyEvent;
@@ -476,7 +480,7 @@ namespace DNPStack
 			Button CancelButton = new Button();
 			ComboBox pointTypeCtrl = new ComboBox();
 
-			for (i = 0; i < (int)OutstationSimulationPointTypes.OutSimPointTypes; i++)
+			for (i = 0; i < (int)OutstationSimulationPointTypes.OutSimPointTypesToDisplay; i++)
 			{
 				pointTypeCtrl.Items.Add(OutstationSimulationPointNames[i]);
 			}
@@ -564,10 +568,10 @@ namespace DNPStack
 						OutstationDevice[RTU].LowestIndexIntoPointArray[ind] = OutstationDevice[RTU].LowestDNPIndex[ind] = 65536;
 						OutstationDevice[RTU].HighestIndexIntoPointArray[ind] = OutstationDevice[RTU].HighestDNPIndex[ind] = -1;
 					}
-					OutstationDevice[RTU].LowestIndexIntoPointArray[(int)OutstationSimulationPointTypes.OutSimPointTypes - 1] = i;  // initialize with first point of each RTU
+					OutstationDevice[RTU].LowestIndexIntoPointArray[(int)OutstationSimulationPointTypes.OutSimPointTypesToDisplay - 1] = i;  // initialize with first point of each RTU
 					LastType = -1;
 				}
-				OutstationDevice[RTU].HighestIndexIntoPointArray[(int)OutstationSimulationPointTypes.OutSimPointTypes - 1] = i;  // initialize with final point of each RTU
+				OutstationDevice[RTU].HighestIndexIntoPointArray[(int)OutstationSimulationPointTypes.OutSimPointTypesToDisplay - 1] = i;  // initialize with final point of each RTU
 				NewType = (int)PointInfo[i].pointType;
 				if (LastType != NewType)
 				{   // then this is a new type, so initialize the data fields for it
@@ -616,7 +620,7 @@ namespace DNPStack
 		{
 			int i;
 
-			for (i = 0; i < (int)OutstationSimulationPointTypes.OutSimPointTypes; ++i)
+			for (i = 0; i < (int)OutstationSimulationPointTypes.OutSimPointTypesToDisplay; ++i)
 			{
 				if (name == (OutstationSimulationPointNames[i]))
 				{

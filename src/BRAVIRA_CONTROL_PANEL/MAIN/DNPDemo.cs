@@ -157,10 +157,6 @@ public struct ApplicationMessageToTransmit_t
 
 public enum ApplicationQualifierCodes
 {
-    Last_Qual_Code = 3, // SCAFFOLD
-    Class_3 = 2, // SCAFFOLD
-    Class_2 = 1, // SCAFFOLD
-    Class_1 = 0, // SCAFFOLD
     StartStop1Octet = 0x00,
     StartStop2Octets = 0x01,
     StartStop4Octets = 0x02,
@@ -240,7 +236,6 @@ public enum CROB_mask_bits
 
 public enum CROB_variations
 {
-    Crob_event = 100, // SCAFFOLD
     Any_variation = 0,
     Command = 1,
     Pattern_control_block = 2,
@@ -326,7 +321,6 @@ public enum DataLinkControls
 
 public enum DataLinkFunctionCodes
 {
-    UNSOLICITED_RESPONSE = 256, // SCAFFOLD
     PRM1_ResetLink = 0x40,
     PRM1_TestLink = 0x42,
     PRM1_Confirmed_User_Data = 0x43,
@@ -1159,8 +1153,6 @@ namespace DNPStack
 
     public enum OutstationSimulationPointTypes
     {
-        OutSimStatic = 10, // SCAFFOLD
-        AnalogDeadband = 9, // SCAFFOLD
         OutSimBinary = 0,
         OutSim2BitBinary = 1,
         OutSimCounter = 2,

@@ -890,7 +890,8 @@ namespace DNPStack
                             OutstationDevice[deviceIndex].UnsolicitedStartupAckReceived = true;
                             OutstationDevice[deviceIndex].UnsolicitedCountdown = OutstationDevice[deviceIndex].UnsolicitedRetryCount = 0;
 
-                            OutstationDevice[deviceIndex].UnsolicitedSequence++;
+                            if (!ForcedErrorThisTime(DoNotIncrementApplSeqOnce, DoNotIncrementApplSeqAlways, DoNotIncrementApplSeqOccasionally, DoNotIncrementApplSeqNever))
+                                OutstationDevice[deviceIndex].UnsolicitedSequence++;
                             OutstationDevice[deviceIndex].UnsolicitedSequence &= 0xF;
 
                             if (OutstationDevice[deviceIndex].WaitingForApplicationConfirmForUnsolicitedEvents)

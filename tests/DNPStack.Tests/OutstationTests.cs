@@ -1,0 +1,137 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace DNPStack.Tests
+{
+    public class OutstationTests
+    {
+        // ---- the program as a user drives it ----
+
+        static T C<T>(Form f, string name) { return Harness.Get<T>(f, name); }
+        static void Check(Form f, params string[] boxes) { foreach (string b in boxes) C<CheckBox>(f, b).Checked = true; }
+
+        // answers the next modal dialog (the program's own) once it is shown
+        static void WhenDialogShows(System.Action<Form> act)
+        {
+            Timer t = new Timer { Interval = 50 };
+            t.Tick += (s, e) =>
+            {
+                Form d = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Modal);
+                if (d == null) return;
+                t.Stop(); t.Dispose();
+                act(d);
+            };
+            t.Start();
+        }
+
+        // Config > Sample Outstation at address 1 (8 binary, 8 analog, 8 counter, 2 binary out, 2 analog out), then communication starts as outstation
+        static Form Outstation(bool start = true)
+        {
+            Form main = Harness.NewMainForm();
+            if (C<DNP3>(main, "dnp") == null)
+            {
+                Harness.Set(main, "dnp", new DNP3 { operationalMode = onlineMode.Inactive_mode });
+                Harness.Set(main, "po", new ParseObjects());
+            }
+            main.Show();
+            WhenDialogShows(d => d.AcceptButton.PerformClick());
+            C<Button>(main, "ConfigSampleOutstation").PerformClick();
+            Check(main, "BinaryInClass0", "AnalogInClass0", "CounterInClass0", "BinaryStatusInGroup0", "AnalogStatusInGroup0", "AnalogEventEnabled", "AllowBinarySBO");
+            C<TextBox>(main, "SBOTimeout").Text = "2";
+            if (start)
+                Start(main);
+            return main;
+        }
+
+        static void Start(Form main)
+        {
+            C<DNP3>(main, "dnp").operationalMode = onlineMode.Outstation_Mode;
+            Harness.Call(main, "InitRTUDevices");
+            Harness.Call(main, "RTUStarting");
+        }
+
+        static DataGridView Grid(Form f) { return C<DataGridView>(f, "RTUSimulation"); }
+
+        // a request frame made by the program's own link layer goes in as the program hands it on; the outstation's frames come back parsed
+        static List<MsgReturn_t> Send(Form main, byte control, short dest, params byte[] app)
+        {
+            DNP3 dnp = C<DNP3>(main, "dnp"), master = new DNP3(), parser = new DNP3();
+            master.CreateDNPHeader(TransmitMessageIndex.User, control, 2, dest);
+            master.AddApplicationData(TransmitMessageIndex.User, ref app, app.Length);
+            master.TransmitMessage(TransmitMessageIndex.User, false, MessageOrigination_e.TCP);
+            MessagesToTransmit_t request = master.GetMasterTransmitMessage();
+            dnp.ProcessInputStream(Messages_enum.ReceiveA, ref request.Data, request.length, "", MessageOrigination_e.TCP);
+            while (dnp.IncomingMsgReturnHead != dnp.IncomingMsgReturnTail)
+                Harness.Call(main, "processMasterMessage", dnp.GetLastMessage());
+            List<MsgReturn_t> frames = new List<MsgReturn_t>();
+            while (dnp.IsThereATransmitMessage())
+            {
+                MessagesToTransmit_t t = dnp.GetMasterTransmitMessage();
+                if (parser.ProcessInputStream(Messages_enum.ReceiveA, ref t.Data, t.length, "", MessageOrigination_e.TCP))
+                    frames.Add(parser.GetLastMessage());
+            }
+            return frames;
+        }
+
+        static int seq;
+        static byte[] App(byte function, params byte[] objects)
+        {
+            return new byte[] { (byte)(0xC0 | (seq++ & 0xF)), function }.Concat(objects).ToArray();
+        }
+        static MsgReturn_t Request(Form main, byte function, params byte[] objects)
+        {
+            return Send(main, 0xC4, 1, App(function, objects)).Single();
+        }
+        static int IIN(MsgReturn_t r) { return r.ApplicationMessage[2] | (r.ApplicationMessage[3] << 8); }
+        static byte[] Objects(MsgReturn_t r) { return r.ApplicationMessage.Skip(4).Take(r.ApplicationLength - 4).ToArray(); }
+        static void Seconds(Form main, int n) { while (n-- > 0) Harness.Call(main, "OutstationSimulationOneSecondTimer"); }
+        // object headers of a response, each group with its first point index and its data, walked with the program's parser
+        static List<(int group, int start, byte[] data)> Walk(MsgReturn_t r)
+        {
+            List<(int, int, byte[])> found = new List<(int, int, byte[])>();
+            int i = 4;
+            while (i < r.ApplicationLength)
+            {
+                ObjectAndRange_t oar = new ObjectAndRange_t();
+                int at = new ParseObjects().GetObjectAndRangeBinaryValues(ref r.ApplicationMessage, i, r.ApplicationLength, ref oar, r.AppFunction);
+                int count = (oar.qualifier <= ApplicationQualifierCodes.StartStop4Octets) ? oar.range2 - oar.range1 + 1 : oar.range1;
+                int index = (oar.qualifier <= ApplicationQualifierCodes.StartStop4Octets) ? oar.range1 : r.ApplicationMessage[at];
+                int n = count, size = new DNP3().OctetsPerObject(oar.DNPObject, oar.variation, ref n) * n;
+                if (oar.qualifier == ApplicationQualifierCodes.Count1Octet) size += count;  // an index before each event
+                found.Add(((int)oar.DNPObject, index, r.ApplicationMessage.Skip(at).Take(size).ToArray()));
+                i = at + size;
+            }
+            return found;
+        }
+
+        static byte[] Crob(byte index, byte code) { return new byte[] { 12, 1, 0x17, 1, index, code, 1, 0, 0, 0, 0, 0, 0, 0, 0, 0 }; }
+        static byte ControlStatus(MsgReturn_t r) { return r.ApplicationMessage[r.ApplicationLength - 1]; }
+        static void SetCell(Form main, string column, int row, string value)
+        {
+            Grid(main)[column, row].Value = value;
+            Harness.Call(main, "RTUSimulation_CellContentClick", Grid(main), new DataGridViewCellEventArgs(Grid(main).Columns[column].Index, row));
+        }
+        static int Row(Form main, string type, int index)
+        {
+            DataGridView g = Grid(main);
+            return Enumerable.Range(0, g.Rows.Count).First(r => (string)g["RTUPointType", r].Value == type && (string)g["RTUPointIndex", r].Value == index.ToString());
+        }
+
+        // ---- job 1: Config > Sample Outstation ----
+        [Fact]
+        public void SampleOutstationFillsTheOutstationWindowWithTheChosenPoints()
+        {
+            using (Form main = Outstation(false))
+            {
+                DataGridView g = Grid(main);
+                Assert.Equal(28, g.Rows.Count);
+                string[] types = Enumerable.Range(0, 28).Select(r => (string)g["RTUPointType", r].Value).ToArray();
+                Assert.Equal(new[] { 8, 8, 8, 2, 2 }, new[] { "Binary Input", "Counter", "Analog Input", "Binary Output", "Analog Output" }.Select(t => types.Count(x => x == t)));
+                Assert.All(Enumerable.Range(0, 28), r => Assert.Equal("1", g["OutstationAdrs", r].Value));
+                Assert.Equal("7", g["RTUPointIndex", Row(main, "Counter", 7)].Value);
+            }
+        }
+    }
+}
