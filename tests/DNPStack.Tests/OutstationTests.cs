@@ -37,7 +37,7 @@ namespace DNPStack.Tests
             }
             main.Show();
             WhenDialogShows(d => d.AcceptButton.PerformClick());
-            C<Button>(main, "ConfigSampleOutstation").PerformClick();
+            Harness.Call(main, "Config_Sample_Outstation_click", C<Button>(main, "ConfigSampleOutstation"), System.EventArgs.Empty);
             Check(main, "BinaryInClass0", "AnalogInClass0", "CounterInClass0", "BinaryStatusInGroup0", "AnalogStatusInGroup0", "AnalogEventEnabled", "AllowBinarySBO");
             C<TextBox>(main, "SBOTimeout").Text = "2";
             if (start)
