@@ -30,19 +30,22 @@ namespace DNPStack.Tests
         static Form Outstation(bool start = true)
         {
             Form main = Harness.NewMainForm();
-            if (C<DNP3>(main, "dnp") == null)
-            {
-                Harness.Set(main, "dnp", new DNP3 { operationalMode = onlineMode.Inactive_mode });
-                Harness.Set(main, "po", new ParseObjects());
-            }
             main.Show();
-            WhenDialogShows(d => d.AcceptButton.PerformClick());
-            Harness.Call(main, "Config_Sample_Outstation_click", C<Button>(main, "ConfigSampleOutstation"), System.EventArgs.Empty);
+            C<DNP3>(main, "dnp").operationalMode = onlineMode.Inactive_mode;
+            SampleOutstation(main);
             Check(main, "BinaryInClass0", "AnalogInClass0", "CounterInClass0", "BinaryStatusInGroup0", "AnalogStatusInGroup0", "AnalogEventEnabled", "AllowBinarySBO");
             C<TextBox>(main, "SBOTimeout").Text = "2";
             if (start)
                 Start(main);
             return main;
+        }
+
+        static string SampleOutstation(Form main)
+        {
+            string shown = null;
+            WhenDialogShows(d => { shown = d.Text + string.Concat(d.Controls.Cast<Control>().Select(c => c.Text)); d.AcceptButton.PerformClick(); });
+            Harness.Call(main, "Config_Sample_Outstation_click", C<Button>(main, "ConfigSampleOutstation"), System.EventArgs.Empty);
+            return shown;
         }
 
         static void Start(Form main)
@@ -131,6 +134,12 @@ namespace DNPStack.Tests
                 Assert.Equal(new[] { 8, 8, 8, 2, 2 }, new[] { "Binary Input", "Counter", "Analog Input", "Binary Output", "Analog Output" }.Select(t => types.Count(x => x == t)));
                 Assert.All(Enumerable.Range(0, 28), r => Assert.Equal("1", g["OutstationAdrs", r].Value));
                 Assert.Equal("7", g["RTUPointIndex", Row(main, "Counter", 7)].Value);
+
+                // refused while communication runs
+                C<DNP3>(main, "dnp").operationalMode = onlineMode.Outstation_Mode;
+                g.Rows.Clear();
+                Assert.Contains("Must stop communication", SampleOutstation(main));
+                Assert.Equal(0, g.Rows.Count);
             }
         }
     }
