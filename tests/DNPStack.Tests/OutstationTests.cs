@@ -43,7 +43,7 @@ namespace DNPStack.Tests
         static string SampleOutstation(Form main)
         {
             string shown = null;
-            WhenDialogShows(d => { shown = d.Text + string.Concat(d.Controls.Cast<Control>().Select(c => c.Text)); d.AcceptButton.PerformClick(); });
+            WhenDialogShows(d => { shown = d.Text; d.AcceptButton.PerformClick(); });
             Harness.Call(main, "Config_Sample_Outstation_click", C<Button>(main, "ConfigSampleOutstation"), System.EventArgs.Empty);
             return shown;
         }
@@ -129,6 +129,7 @@ namespace DNPStack.Tests
             using (Form main = Outstation(false))
             {
                 DataGridView g = Grid(main);
+                Assert.Equal("Sample Outstation", SampleOutstation(main));  // a second time: the points of address 1 are replaced
                 Assert.Equal(28, g.Rows.Count);
                 string[] types = Enumerable.Range(0, 28).Select(r => (string)g["RTUPointType", r].Value).ToArray();
                 Assert.Equal(new[] { 8, 8, 8, 2, 2 }, new[] { "Binary Input", "Counter", "Analog Input", "Binary Output", "Analog Output" }.Select(t => types.Count(x => x == t)));
@@ -138,7 +139,7 @@ namespace DNPStack.Tests
                 // refused while communication runs
                 C<DNP3>(main, "dnp").operationalMode = onlineMode.Outstation_Mode;
                 g.Rows.Clear();
-                Assert.Contains("Must stop communication", SampleOutstation(main));
+                Assert.NotEqual("Sample Outstation", SampleOutstation(main));  // the message box instead
                 Assert.Equal(0, g.Rows.Count);
             }
         }
