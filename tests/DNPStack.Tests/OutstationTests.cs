@@ -143,5 +143,39 @@ namespace DNPStack.Tests
                 Assert.Equal(0, g.Rows.Count);
             }
         }
+
+        // ---- job 3: answer a master ----
+        [Fact]
+        public void AnswersResetLinkClassZeroFreezeAndSelectOperateAndNothingForAnUnknownAddress()
+        {
+            using (Form main = Outstation(false))
+            {
+                SetCell(main, "RTUValue", Row(main, "Counter", 3), "7");
+                SetCell(main, "RTUValue", Row(main, "Analog Input", 1), "300");
+                Start(main);
+
+                MsgReturn_t ack = Send(main, 0xC0, 1).Single();  // reset link
+                Assert.Equal(0, ack.DLFunction & 0x4F);
+                Assert.Empty(Send(main, 0xC4, 5, App(1, 60, 1, 6)));  // no points at address 5
+
+                MsgReturn_t class0 = Request(main, 1, 60, 1, 6);
+                Assert.Equal(129, (int)class0.AppFunction);
+                Assert.Equal((int)(ApplicationIIN.Device_Restart | ApplicationIIN.Need_time), IIN(class0));
+                var objects = Walk(class0);
+                Assert.Equal(new[] { 1, 20, 30, 10, 40 }, objects.Select(o => o.group));
+                Assert.Equal(7, objects[1].data[6]);                              // counter 3, 16 bits without flag
+                Assert.Equal(300, objects[2].data[2] | (objects[2].data[3] << 8)); // analog 1
+
+                Request(main, 9, 20, 0, 6);  // freeze and clear
+                Assert.Equal(7, Walk(Request(main, 1, 21, 0, 0, 3, 3)).Single().data[0]);
+                Assert.Equal(0, Walk(Request(main, 1, 20, 0, 0, 3, 3)).Single().data[0]);
+
+                Assert.Equal(0, ControlStatus(Request(main, 3, Crob(1, 3))));  // select binary output 1, latch on
+                Assert.Equal(0, ControlStatus(Request(main, 4, Crob(1, 3))));  // operate
+                Assert.Equal((int)ControlStatusCodes.No_Select, ControlStatus(Request(main, 4, Crob(1, 3))));
+
+                Assert.Equal((int)ApplicationIIN.Object_Unknown, IIN(Request(main, 1, 50, 1, 7, 1)) & (int)ApplicationIIN.Object_Unknown);
+            }
+        }
     }
 }
