@@ -162,6 +162,7 @@ namespace DNPStack.Tests
                 Assert.Equal(129, (int)class0.AppFunction);
                 Assert.Equal((int)(ApplicationIIN.Device_Restart | ApplicationIIN.Need_time), IIN(class0));
                 var objects = Walk(class0);
+                System.Console.WriteLine(System.BitConverter.ToString(class0.ApplicationMessage, 0, class0.ApplicationLength));
                 Assert.Equal(new[] { 1, 20, 30, 10, 40 }, objects.Select(o => o.group));
                 Assert.Equal(7, objects[1].data[6]);                              // counter 3, 16 bits without flag
                 Assert.Equal(300, objects[2].data[2] | (objects[2].data[3] << 8)); // analog 1
