@@ -162,14 +162,13 @@ namespace DNPStack.Tests
                 Assert.Equal(129, (int)class0.AppFunction);
                 Assert.Equal((int)(ApplicationIIN.Device_Restart | ApplicationIIN.Need_time), IIN(class0));
                 var objects = Walk(class0);
-                System.Console.WriteLine(System.BitConverter.ToString(class0.ApplicationMessage, 0, class0.ApplicationLength));
                 Assert.Equal(new[] { 1, 20, 30, 10, 40 }, objects.Select(o => o.group));
-                Assert.Equal(7, objects[1].data[6]);                              // counter 3, 16 bits without flag
+                Assert.Equal(new byte[] { 0x21, 7, 0 }, objects[1].data.Skip(9).Take(3));  // counter 3: 16 bits with its flags (on line, not yet sent)
                 Assert.Equal(300, objects[2].data[2] | (objects[2].data[3] << 8)); // analog 1
 
                 Request(main, 9, 20, 0, 6);  // freeze and clear
-                Assert.Equal(7, Walk(Request(main, 1, 21, 0, 0, 3, 3)).Single().data[0]);
-                Assert.Equal(0, Walk(Request(main, 1, 20, 0, 0, 3, 3)).Single().data[0]);
+                Assert.Equal(7, Walk(Request(main, 1, 21, 0, 0, 3, 3)).Single().data.Reverse().ElementAt(1));
+                Assert.Equal(0, Walk(Request(main, 1, 20, 0, 0, 3, 3)).Single().data.Reverse().ElementAt(1));
 
                 Assert.Equal(0, ControlStatus(Request(main, 3, Crob(1, 3))));  // select binary output 1, latch on
                 Assert.Equal(0, ControlStatus(Request(main, 4, Crob(1, 3))));  // operate
