@@ -177,5 +177,47 @@ namespace DNPStack.Tests
                 Assert.Equal((int)ApplicationIIN.Object_Unknown, IIN(Request(main, 1, 50, 1, 7, 1)) & (int)ApplicationIIN.Object_Unknown);
             }
         }
+
+        // ---- job 2: edit the simulated points ----
+        [Fact]
+        public void EditMenuAddsCopiesPastesAndDeletesPointsAndTheClassBoxMovesTheirEvents()
+        {
+            using (Form main = Outstation(false))
+            {
+                DataGridView g = Grid(main);
+                WhenDialogShows(d => { d.Controls[3].Text = "2"; d.Controls[5].Text = "1"; ((ComboBox)d.Controls[6]).SelectedIndex = 1; d.AcceptButton.PerformClick(); });
+                C<ToolStripMenuItem>(main, "OutstationAddPointsToolStripMenuItem").PerformClick();
+                Assert.Equal(30, g.Rows.Count);
+                Assert.Equal("1", g["RTUPointIndex", Row(main, "Double Bit Input", 1)].Value);
+
+                SetCell(main, "RTUSimulationValue", Row(main, "Binary Input", 0), "1");
+                g.CurrentCell = g["RTUSimulationValue", Row(main, "Binary Input", 0)];
+                C<ToolStripMenuItem>(main, "OutstationCopyPointsToolStripMenuItem").PerformClick();
+                g.ClearSelection();
+                g["RTUSimulationValue", Row(main, "Binary Input", 5)].Selected = true;
+                C<ToolStripMenuItem>(main, "OutstationPastePointsToolStripMenuItem").PerformClick();
+                Assert.Equal("1", g["RTUSimulationValue", Row(main, "Binary Input", 5)].Value);
+
+                g.ClearSelection();
+                g["RTUValue", Row(main, "Analog Input", 2)].Selected = true;
+                C<ToolStripMenuItem>(main, "OutstationDeletePointsToolStripMenuItem").PerformClick();
+                Assert.Equal(29, g.Rows.Count);
+                Assert.Equal("6", g["RTUPointIndex", Row(main, "Analog Input", 6)].Value);  // indices close up
+                Assert.Throws<System.InvalidOperationException>(() => Row(main, "Analog Input", 7));
+
+                TextBox binaryClass = C<TextBox>(main, "BinaryClass");
+                WhenDialogShows(d => { ((RadioButton)d.Controls[3]).Checked = true; d.AcceptButton.PerformClick(); });
+                Harness.Call(main, "ChangeObjectClass_Click", binaryClass, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+                Assert.Equal("3", binaryClass.Text);
+
+                Check(main, "BinaryEventEnabled");
+                Start(main);
+                Request(main, 1, 60, 1, 6);
+                SetCell(main, "RTUValue", Row(main, "Binary Input", 4), "1");  // value A changed: an event of class 3
+                MsgReturn_t events = Request(main, 1, 60, 4, 6);
+                Assert.Equal((2, 4), Walk(events).Select(o => (o.group, o.start)).Single());
+                Assert.Equal(0x81, Walk(events)[0].data[1]);  // on line, state 1
+            }
+        }
     }
 }
