@@ -215,6 +215,7 @@ namespace DNPStack.Tests
                 Request(main, 1, 60, 1, 6);
                 SetCell(main, "RTUValue", Row(main, "Binary Input", 4), "1");  // value A changed: an event of class 3
                 MsgReturn_t events = Request(main, 1, 60, 4, 6);
+                System.Console.WriteLine(System.BitConverter.ToString(events.ApplicationMessage, 0, events.ApplicationLength));
                 Assert.Equal((2, 4), Walk(events).Select(o => (o.group, o.start)).Single());
                 Assert.Equal(0x81, Walk(events)[0].data[1]);  // on line, state 1
             }
