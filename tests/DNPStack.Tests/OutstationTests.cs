@@ -102,7 +102,7 @@ namespace DNPStack.Tests
                 int count = (oar.qualifier <= ApplicationQualifierCodes.StartStop4Octets) ? oar.range2 - oar.range1 + 1 : oar.range1;
                 int index = (oar.qualifier <= ApplicationQualifierCodes.StartStop4Octets) ? oar.range1 : r.ApplicationMessage[at];
                 int n = count, size = new DNP3().OctetsPerObject(oar.DNPObject, oar.variation, ref n) * n;
-                if (oar.qualifier == ApplicationQualifierCodes.Count1Octet) size += count;  // an index before each event
+                if (oar.qualifier == ApplicationQualifierCodes.List1Octet) size += count;  // an index before each event
                 found.Add(((int)oar.DNPObject, index, r.ApplicationMessage.Skip(at).Take(size).ToArray()));
                 i = at + size;
             }
@@ -215,7 +215,6 @@ namespace DNPStack.Tests
                 Request(main, 1, 60, 1, 6);
                 SetCell(main, "RTUValue", Row(main, "Binary Input", 4), "1");  // value A changed: an event of class 3
                 MsgReturn_t events = Request(main, 1, 60, 4, 6);
-                System.Console.WriteLine(System.BitConverter.ToString(events.ApplicationMessage, 0, events.ApplicationLength));
                 Assert.Equal((2, 4), Walk(events).Select(o => (o.group, o.start)).Single());
                 Assert.Equal(0x81, Walk(events)[0].data[1]);  // on line, state 1
             }
