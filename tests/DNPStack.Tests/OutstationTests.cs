@@ -219,5 +219,106 @@ namespace DNPStack.Tests
                 Assert.Equal(0x81, Walk(events)[0].data[1]);  // on line, state 1
             }
         }
+
+        [Fact]
+        public void SimulatedValuesBecomeEventsThatARequestLimitsAndAConfirmRemoves()
+        {
+            using (Form main = Outstation(false))
+            {
+                foreach (int a in new[] { 0, 1 })
+                {
+                    SetCell(main, "RTUValue", Row(main, "Analog Input", a), "10");
+                    SetCell(main, "RTUSimulationValue", Row(main, "Analog Input", a), "20");
+                    SetCell(main, "RTUSimulationTime", Row(main, "Analog Input", a), "1");
+                }
+                Start(main);
+                Request(main, 1, 60, 1, 6);
+                Seconds(main, 1);  // both analogs go to value B: two events of class 2
+                MsgReturn_t first = Request(main, 1, 60, 3, 7, 1);  // at most one event
+                Assert.Equal((int)ApplicationIIN.Class_2, IIN(first) & (int)ApplicationIIN.Class_2);
+                var e = Walk(first).Single();
+                Assert.Equal((32, 0, 20), (e.group, e.start, (int)e.data[2]));  // index, flags, value
+                Assert.Empty(Send(main, 0xC4, 1, (byte)(0xC0 | (first.ApplicationHeader & 0xF)), 0));  // application confirm
+                MsgReturn_t second = Request(main, 1, 60, 3, 6);
+                Assert.Equal(1, Walk(second).Single().start);  // the confirmed event is gone
+                Assert.Equal(0, IIN(second) & (int)ApplicationIIN.Class_2);
+            }
+        }
+
+        // ---- the rules the answers rest on ----
+        [Fact]
+        public void RangesAreCutToThePointsAndARangeBeyondThemIsAParameterError()
+        {
+            using (Form main = Outstation())
+            {
+                var analogs = Walk(Request(main, 1, 30, 0, 0, 2, 3)).Single();
+                Assert.Equal((30, 2, 4), (analogs.group, analogs.start, analogs.data.Length));
+                Assert.Equal(16, Walk(Request(main, 1, 30, 0, 1, 0, 0, 255, 0)).Single().data.Length);  // 0..255 holds the 8 analogs
+                Assert.Equal((int)ApplicationIIN.Parameter_Error, IIN(Request(main, 1, 30, 0, 0, 9, 10)) & (int)ApplicationIIN.Parameter_Error);
+            }
+        }
+
+        [Fact]
+        public void OperateNeedsASelectThatHasNotTimedOutAndControlsNeedTheAllowBoxes()
+        {
+            using (Form main = Outstation())
+            {
+                Request(main, 1, 60, 1, 6);
+                Request(main, 3, Crob(0, 3));
+                Seconds(main, 2);  // the SBO timeout
+                Assert.Equal((int)ControlStatusCodes.No_Select, ControlStatus(Request(main, 4, Crob(0, 3))));
+                Request(main, 3, Crob(0, 3));
+                Seconds(main, 1);
+                Assert.Equal(0, ControlStatus(Request(main, 4, Crob(0, 3))));
+                Assert.Equal((int)ControlStatusCodes.Not_supported, ControlStatus(Request(main, 5, Crob(0, 3))));  // direct operate not allowed
+            }
+        }
+
+        [Fact]
+        public void ConfirmedUserDataNeedsAResetLinkAndARepeatedFrameCountBitIsOnlyAcked()
+        {
+            using (Form main = Outstation())
+            {
+                byte[] read = App(1, 60, 1, 6);
+                Assert.Equal(1, Send(main, 0xF3, 1, read).Single().DLFunction & 0x4F);  // NACK before reset link
+                Send(main, 0xC0, 1);
+                Assert.Equal(2, Send(main, 0xF3, 1, read).Count);  // ACK and the response
+                Assert.Equal(0, Send(main, 0xF3, 1, read).Single().DLFunction & 0x4F);  // same FCB: a repeat, acked only
+                Assert.Equal(2, Send(main, 0xD3, 1, App(1, 60, 1, 6)).Count);
+            }
+        }
+
+        [Fact]
+        public void ABroadcastIsNotAnsweredAndTheNextResponseCarriesTheBroadcastIIN()
+        {
+            using (Form main = Outstation())
+            {
+                Assert.Empty(Send(main, 0xC4, unchecked((short)0xFFFD), App(8, 20, 0, 6)));  // freeze, no confirm wanted
+                Assert.Equal(1, IIN(Request(main, 1, 60, 1, 6)) & (int)ApplicationIIN.Broadcast);
+                Assert.Equal(0, IIN(Request(main, 1, 60, 1, 6)) & (int)ApplicationIIN.Broadcast);
+            }
+        }
+
+        // ---- job 4: forced errors ----
+        [Fact]
+        public void ForcedErrorsChangeTheOutstationsFrames()
+        {
+            using (Form main = Outstation())
+            {
+                C<RadioButton>(main, "CRCErrorOnce").Checked = true;
+                Assert.NotEqual(0, Request(main, 1, 60, 1, 6).ErrorCount);
+                Assert.True(C<RadioButton>(main, "CRCErrorNever").Checked);
+                Assert.Equal(0, Request(main, 1, 60, 1, 6).ErrorCount);
+
+                Check(main, "IIN_DeviceTrouble");
+                C<RadioButton>(main, "SetExtraIINsAlways").Checked = true;
+                Assert.Equal((int)ApplicationIIN.Device_Trouble, IIN(Request(main, 1, 60, 1, 6)) & (int)ApplicationIIN.Device_Trouble);
+
+                C<RadioButton>(main, "NoResetLinkAfterNACKAlways").Checked = true;
+                Assert.Empty(Send(main, 0x81, 1));  // the master's NACK
+                C<RadioButton>(main, "NoResetLinkAfterNACKNever").Checked = true;
+                Assert.Equal(0x40, Send(main, 0x81, 1).Single().DLFunction & 0x4F);
+            }
+        }
     }
 }
