@@ -126,7 +126,7 @@ namespace DNPStack
                             {
                                 OutstationDevice[i].GotBroadcast = true;
                                 OutstationDevice[i].SentBroadcastIIN = false;
-                                if (mr.Destination != 0xFFFD)
+                                if ((ushort)mr.Destination != 0xFFFD)
                                 {
                                     OutstationDevice[i].NeedConfirmForBroadcast = true;
                                 }
