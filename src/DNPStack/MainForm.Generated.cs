@@ -424,6 +424,7 @@ namespace DNPStack
                             OutstationDevice[deviceIndex].LastDNPPointIndexThisResponse[i] = OutstationDevice[deviceIndex].HighestDNPIndex[i];
                         }
 
+                        LIMIT = EventLimit(ref DNPobj);
                         switch (DNPobj.variation)
                         {
                             case 1:
@@ -439,7 +440,6 @@ namespace DNPStack
                                 break;
 
                             case 2:
-                                LIMIT = EventLimit(ref DNPobj);
                                 InsertClassEvents(deviceIndex, 1, LIMIT, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                                 return default(ApplicationIIN);
                             case 3:

@@ -235,9 +235,6 @@ namespace DNPStack.Tests
                 Request(main, 1, 60, 1, 6);
                 Seconds(main, 1);  // both analogs go to value B: two events of class 2
                 MsgReturn_t first = Request(main, 1, 60, 3, 7, 1);  // at most one event
-                System.Console.WriteLine("EV " + System.BitConverter.ToString(first.ApplicationMessage, 0, first.ApplicationLength) + " ok " + Harness.Get<bool>(main, "OKToProcessEvents"));
-                var pi = Harness.Get<OutstationPointInformation[]>(main, "PointInfo");
-                for (int k = 0; k < 28; k++) System.Console.WriteLine("EV " + k + " " + pi[k].pointType + " " + pi[k].ActiveCountdown + " " + pi[k].InitialCountdown + " " + pi[k].LastValueSent);
                 Assert.Equal((int)ApplicationIIN.Class_2, IIN(first) & (int)ApplicationIIN.Class_2);
                 var e = Walk(first).Single();
                 Assert.Equal((32, 0, 20), (e.group, e.start, (int)e.data[2]));  // index, flags, value
