@@ -799,7 +799,7 @@ namespace DNPStack
             int iin = 0;
             OutstationDevice[deviceIndex].LastUnsolicitedMessageLength = 0;
             OutstationDevice[deviceIndex].LastUnsolicitedMessage[OutstationDevice[deviceIndex].LastUnsolicitedMessageLength++] =
-                    (byte)((int)(ApplicationHeader_enum.FIR | ApplicationHeader_enum.FIN) | OutstationDevice[deviceIndex].UnsolicitedSequence);
+                    (byte)((int)(ApplicationHeader_enum.FIR | ApplicationHeader_enum.FIN | ApplicationHeader_enum.CON | ApplicationHeader_enum.UNS) | OutstationDevice[deviceIndex].UnsolicitedSequence);
             OutstationDevice[deviceIndex].LastUnsolicitedMessage[OutstationDevice[deviceIndex].LastUnsolicitedMessageLength++] =
                 (byte)ApplicationFunction.Unsolicited_Response;
             if (OutstationDevice[deviceIndex].Restart)
