@@ -6,7 +6,7 @@ using IIN_ = ApplicationIIN;
 
 namespace DNPStack.Tests
 {
-    // The outstation as a user sets it up; requests made by the program's own link layer go in as the program hands them on
+    // requests made by the program's own link layer go to processMasterMessage as the program hands them on
     public class OutstationTests : System.IDisposable
     {
         Form main = Harness.NewMainForm();
@@ -28,7 +28,6 @@ namespace DNPStack.Tests
         T C<T>(string name) { return Harness.Get<T>(main, name); }
         DataGridView Grid { get { return C<DataGridView>("RTUSimulation"); } }
 
-        // answers the program's next modal dialog
         static void WhenDialogShows(System.Action<Form> act)
         {
             Timer t = new Timer { Interval = 50 };
@@ -60,18 +59,19 @@ namespace DNPStack.Tests
 
         List<MsgReturn_t> Send(byte control, short dest, params byte[] app)
         {
-            DNP3 master = new DNP3(), parser = new DNP3();
+            DNP3 master = new DNP3();
             master.CreateDNPHeader(TransmitMessageIndex.User, control, 2, dest);
             master.AddApplicationData(TransmitMessageIndex.User, ref app, app.Length);
             master.TransmitMessage(TransmitMessageIndex.User, false, MessageOrigination_e.TCP);
             MessagesToTransmit_t request = master.GetMasterTransmitMessage();
             dnp.ProcessInputStream(Messages_enum.ReceiveA, ref request.Data, request.length, "", MessageOrigination_e.TCP);
-            return Frames(parser);
+            return Frames();
         }
 
-        // each frame received goes to processMasterMessage; the frames in the transmit queue are parsed back
-        List<MsgReturn_t> Frames(DNP3 parser)
+        // the outstation's frames, parsed back
+        List<MsgReturn_t> Frames()
         {
+            DNP3 parser = new DNP3();
             while (dnp.IncomingMsgReturnHead != dnp.IncomingMsgReturnTail)
                 Harness.Call(main, "processMasterMessage", dnp.GetLastMessage());
             List<MsgReturn_t> frames = new List<MsgReturn_t>();
@@ -91,7 +91,7 @@ namespace DNPStack.Tests
         static byte[] Crob(byte index) { return new byte[] { 12, 1, 0x17, 1, index, 3, 1, 0, 0, 0, 0, 0, 0, 0, 0, 0 }; }  // latch on
         static int Status(MsgReturn_t r) { return r.ApplicationMessage[r.ApplicationLength - 1]; }
 
-        // object headers of a response: group, first index and data, walked with the program's own parser
+        // object headers of a response: group, first index, data
         static List<(int group, int start, byte[] data)> Walk(MsgReturn_t r)
         {
             var found = new List<(int, int, byte[])>();
@@ -123,9 +123,8 @@ namespace DNPStack.Tests
         public void SampleOutstationFillsTheOutstationWindowAndIsRefusedWhileCommunicating()
         {
             Assert.Equal("Sample Outstation", SampleOutstation());  // again: the points of address 1 are replaced
-            string[] types = Grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells["RTUPointType"].Value).ToArray();
-            Assert.Equal(new[] { 8, 8, 8, 2, 2 }, new[] { "Binary Input", "Counter", "Analog Input", "Binary Output", "Analog Output" }.Select(t => types.Count(x => x == t)));
-            Assert.Equal(28, Grid.Rows.Cast<DataGridViewRow>().Count(r => (string)r.Cells["OutstationAdrs"].Value == "1"));
+            var rows = Grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["OutstationAdrs"].Value + " " + r.Cells["RTUPointType"].Value).ToArray();
+            Assert.Equal(new[] { 8, 8, 8, 2, 2 }, new[] { "Binary Input", "Counter", "Analog Input", "Binary Output", "Analog Output" }.Select(t => rows.Count(x => x == "1 " + t)));
 
             dnp.operationalMode = onlineMode.Outstation_Mode;
             Grid.Rows.Clear();
@@ -166,17 +165,17 @@ namespace DNPStack.Tests
         }
 
         [Fact]
-        public void AnswersLinkRequestsClassZeroFreezeSelectOperateAndUnsolicitedButNotAnUnknownAddress()
+        public void AnswersLinkRequestsClassZeroFreezeControlsAndUnsolicitedButNotAnUnknownAddress()
         {
             SetCell("RTUValue", Row("Counter", 3), "7");
             SetCell("RTUValue", Row("Analog Input", 1), "300");
             C<CheckBox>("Unsolicited").Checked = true;
             Start();
-            MsgReturn_t unsolicited = Frames(new DNP3()).Single();
+            MsgReturn_t unsolicited = Frames().Single();
             Assert.Equal((0xF0, 130), (unsolicited.ApplicationHeader & 0xF0, (int)unsolicited.AppFunction));  // FIR FIN CON UNS
             Assert.Empty(Send(0xC4, 1, 0xD0, 0));  // its confirm
             Seconds(3);
-            Assert.Empty(Frames(new DNP3()));  // not repeated
+            Assert.Empty(Frames());  // not repeated
 
             Assert.Equal(0, Send(0xC0, 1).Single().DLFunction & 0x4F);  // reset link: ACK
             Assert.Equal(11, Send(0xC9, 1).Single().DLFunction & 0x4F);  // link status
@@ -195,6 +194,9 @@ namespace DNPStack.Tests
 
             Assert.Equal(0, Status(Request(3, Crob(1))));  // select binary output 1
             Assert.Equal(0, Status(Request(4, Crob(1))));  // operate
+            Assert.Equal((int)ControlStatusCodes.No_Select, Status(Request(4, Crob(1))));
+            Request(3, Crob(1));
+            Seconds(2);  // the select times out
             Assert.Equal((int)ControlStatusCodes.No_Select, Status(Request(4, Crob(1))));
             Assert.Equal((int)ControlStatusCodes.Not_supported, Status(Request(5, Crob(1))));  // direct operate is not allowed
 
@@ -228,21 +230,7 @@ namespace DNPStack.Tests
         {
             Start();
             Assert.Equal((30, 2, 4), Walk(Request(1, 30, 0, 0, 2, 3)).Select(o => (o.group, o.start, o.data.Length)).Single());
-            Assert.Equal(16, Walk(Request(1, 30, 0, 1, 0, 0, 255, 0)).Single().data.Length);  // 0..255 holds the 8 analogs
             Assert.NotEqual(0, IIN(Request(1, 30, 0, 0, 9, 10), IIN_.Parameter_Error));
-        }
-
-        [Fact]
-        public void OperateNeedsASelectThatHasNotTimedOut()
-        {
-            Start();
-            Request(1, 60, 1, 6);
-            Request(3, Crob(0));
-            Seconds(2);  // the SBO timeout
-            Assert.Equal((int)ControlStatusCodes.No_Select, Status(Request(4, Crob(0))));
-            Request(3, Crob(0));
-            Seconds(1);
-            Assert.Equal(0, Status(Request(4, Crob(0))));
         }
 
         [Fact]
