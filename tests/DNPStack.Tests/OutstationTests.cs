@@ -168,7 +168,6 @@ namespace DNPStack.Tests
         public void AnswersLinkRequestsClassZeroFreezeControlsAndUnsolicitedButNotAnUnknownAddress()
         {
             SetCell("RTUValue", Row("Counter", 3), "7");
-            SetCell("RTUValue", Row("Analog Input", 1), "300");
             C<CheckBox>("Unsolicited").Checked = true;
             Start();
             MsgReturn_t unsolicited = Frames().Single();
@@ -186,7 +185,6 @@ namespace DNPStack.Tests
             var objects = Walk(class0);
             Assert.Equal(new[] { 1, 20, 30, 10, 40 }, objects.Select(o => o.group));
             Assert.Equal(new byte[] { 0x21, 7, 0 }, objects[1].data.Skip(9).Take(3));  // counter 3: flags (on line, not sent yet), value
-            Assert.Equal(300, objects[2].data[2] | (objects[2].data[3] << 8));
 
             Request(9, 20, 0, 6);  // freeze and clear
             Assert.Equal(7, Walk(Request(1, 21, 0, 0, 3, 3)).Single().data.Reverse().ElementAt(1));

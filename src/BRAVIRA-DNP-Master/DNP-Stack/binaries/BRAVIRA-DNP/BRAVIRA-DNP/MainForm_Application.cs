@@ -370,7 +370,7 @@ namespace DNPStack
                     {
                         fileName.Append((char)mr.ApplicationMessage[value + (8 + fileVariation7.FileNameStringOffset)]);
                     }
-                    fileNamePath = FileReadWriteLocationtextBox.Text + @"\" + fileName.ToString();
+                    fileNamePath = Path.Combine(FileReadWriteLocationtextBox.Text, fileName.ToString());
                     if (File.Exists(fileNamePath))
                     {
                         FileAttributes attr = File.GetAttributes(fileNamePath);
@@ -474,7 +474,7 @@ namespace DNPStack
                                 catch { }
 
                             }
-                            fileNamePath = FileReadWriteLocationtextBox.Text + @"\" + fileName.ToString();
+                            fileNamePath = Path.Combine(FileReadWriteLocationtextBox.Text, fileName.ToString());
                             try
                             {
                                 File.Delete(fileNamePath);
@@ -509,7 +509,7 @@ namespace DNPStack
                                 OutstationDevice[deviceIndex].OutstationFileStream.Close();
                             }
                             catch { }                           
-                            fileNamePath = FileReadWriteLocationtextBox.Text + @"\" + fileName.ToString();
+                            fileNamePath = Path.Combine(FileReadWriteLocationtextBox.Text, fileName.ToString());
                             oMode = (File_Operational_Mode)(fileVariation3.OperationalMode);
                             {
 
