@@ -928,6 +928,8 @@ namespace DNPStack
 			return null;
 		}
 
+		private string DNSAdapter;
+
 		private void FillAdapterComboBox(ref System.Windows.Forms.ComboBox AdapterComboBox)
 		{
 			AdapterComboBox.Items.Clear();

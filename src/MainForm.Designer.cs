@@ -16,6 +16,8 @@ namespace DNPStack
         {
             InitializeComponent();
             // ---- start-up ----
+            FindMessagesToSendColumns();
+            initMasterStation();
             InitForms();
             InitTrend();
             InitPointView();
@@ -1895,6 +1897,7 @@ namespace DNPStack
             this.RevisionHistory.Name = "RevisionHistory";
             this.RevisionHistory.Size = new System.Drawing.Size(120, 25);
             this.RevisionHistory.Text = "Revision History";
+            this.RevisionHistory.Click += new System.EventHandler(this.RevisionHistory_Click);
             // 
             // LicenseValidUntil
             // 
