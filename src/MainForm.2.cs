@@ -338,40 +338,15 @@ namespace DNPStack
 
 		private int EverySoOften = (int)misc_parameters.OccasionalErrorFrequency;
 
-		// a forced error chosen on the DNP3 Parameters window: never, once, occasionally or always
-		private bool ForcedErrorThisTime(RadioButton Once, RadioButton Always, RadioButton Occasionally, RadioButton Never)
-		{
-			if (Always.Checked)
-			{
-				return true;
-			}
-			if (Once.Checked)
-			{
-				Never.Checked = true;
-				Once.Checked = false;
-				return true;
-			}
-			if (Occasionally.Checked)
-			{
-				if (--EverySoOften > 0)
-				{
-					return false;
-				}
-				EverySoOften = (int)misc_parameters.OccasionalErrorFrequency;
-				return true;
-			}
-			return false;
-		}
-
 		private bool determineCRCError()
 		{
-			return ForcedErrorThisTime(CRCErrorOnce, CRCErrorAlways, CRCErrorOccasionally, CRCErrorNever);
+			return ForcedError(CRCErrorAlways, CRCErrorOnce, CRCErrorOccasionally, CRCErrorNever);
 		}
 
 		// the link layer leaves the outstation's confirmed user data without its ack when this forced error is chosen
 		private void ProcessForcedConfirmAckErrors(bool FromOutstation)
 		{
-			dnp.NoAckConfirmedUserDataFlag = FromOutstation && ForcedErrorThisTime(NoAckConfirmedUserDataOnce, NoAckConfirmedUserDataAlways, NoAckConfirmedUserDataOccasionally, NoAckConfirmedUserDataNever);
+			dnp.NoAckConfirmedUserDataFlag = FromOutstation && ForcedError(NoAckConfirmedUserDataAlways, NoAckConfirmedUserDataOnce, NoAckConfirmedUserDataOccasionally, NoAckConfirmedUserDataNever);
 		}
 
 		public void processMasterMessage(ref MsgReturn_t mr)
@@ -506,7 +481,7 @@ namespace DNPStack
 
 				case NACK:
 					dnp.ClearTransmitQueue();
-					if (ForcedErrorThisTime(NoResetLinkAfterNACKOnce, NoResetLinkAfterNACKAlways, NoResetLinkAfterNACKOccasionally, NoResetLinkAfterNACKNever))
+					if (ForcedError(NoResetLinkAfterNACKAlways, NoResetLinkAfterNACKOnce, NoResetLinkAfterNACKOccasionally, NoResetLinkAfterNACKNever))
 					{
 						break;
 					}

@@ -890,7 +890,7 @@ namespace DNPStack
                             OutstationDevice[deviceIndex].UnsolicitedStartupAckReceived = true;
                             OutstationDevice[deviceIndex].UnsolicitedCountdown = OutstationDevice[deviceIndex].UnsolicitedRetryCount = 0;
 
-                            if (!ForcedErrorThisTime(DoNotIncrementApplSeqOnce, DoNotIncrementApplSeqAlways, DoNotIncrementApplSeqOccasionally, DoNotIncrementApplSeqNever))
+                            if (!ForcedError(DoNotIncrementApplSeqAlways, DoNotIncrementApplSeqOnce, DoNotIncrementApplSeqOccasionally, DoNotIncrementApplSeqNever))
                                 OutstationDevice[deviceIndex].UnsolicitedSequence++;
                             OutstationDevice[deviceIndex].UnsolicitedSequence &= 0xF;
 
