@@ -327,6 +327,28 @@ namespace DNPStack
 			}
 		}
 
+		// data link control octets of the outstation's frames
+		private const byte ACK = (byte)DataLinkFunctionCodes.PRM0_Ack;
+		private const byte NACK = (byte)DataLinkFunctionCodes.PRM0_Nack;
+		private const byte RESETLINK = (byte)DataLinkFunctionCodes.PRM1_ResetLink;
+		private const byte TESTLINK = (byte)DataLinkFunctionCodes.PRM1_TestLink;
+		private const byte CONFIRMED_USERDATA = (byte)DataLinkFunctionCodes.PRM1_Confirmed_User_Data;
+		private const byte USERDATA = (byte)DataLinkFunctionCodes.PRM1_Unconfirmed_User_Data;
+		private const byte TRANSMIT = (byte)DataLinkControls.DIR;
+
+		private int EverySoOften = (int)misc_parameters.OccasionalErrorFrequency;
+
+		private bool determineCRCError()
+		{
+			return ForcedError(CRCErrorAlways, CRCErrorOnce, CRCErrorOccasionally, CRCErrorNever);
+		}
+
+		// the link layer leaves the outstation's confirmed user data without its ack when this forced error is chosen
+		private void ProcessForcedConfirmAckErrors(bool FromOutstation)
+		{
+			dnp.NoAckConfirmedUserDataFlag = FromOutstation && ForcedError(NoAckConfirmedUserDataAlways, NoAckConfirmedUserDataOnce, NoAckConfirmedUserDataOccasionally, NoAckConfirmedUserDataNever);
+		}
+
 		public void processMasterMessage(ref MsgReturn_t mr)
 		{
 			if(!dnp.AreSet(mr.DLFunction,(byte)TRANSMIT))
@@ -459,6 +481,10 @@ namespace DNPStack
 
 				case NACK:
 					dnp.ClearTransmitQueue();
+					if (ForcedError(NoResetLinkAfterNACKAlways, NoResetLinkAfterNACKOnce, NoResetLinkAfterNACKOccasionally, NoResetLinkAfterNACKNever))
+					{
+						break;
+					}
 					dnp.CreateDNPHeader(TransmitMessageIndex.User, RESETLINK, mr.Destination, mr.Source);
 					dnp.TransmitMessage(TransmitMessageIndex.User, determineCRCError(), mr.MessageOrigination);
 					OutstationDevice[Index].FCBToSend = 0;

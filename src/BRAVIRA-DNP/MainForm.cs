@@ -667,6 +667,147 @@ namespace DNPStack
             ++Index;
             return true;
         }
+        // reads the script file of a Script row into TransmitInfo[Index].Script: one "{Send}" or "{Verify}" entry a line,
+        // followed by "[Field=Value]" items that set the ScriptCommand_s field of that name
+        public bool LoadScript(int Index, string FileName)
+        {
+            string Token = "", TokenValue = "";
+            bool NewEntry = false;
+            int i, n = 0;
+            try
+            {
+                string[] Lines = File.ReadAllLines(Path.Combine(FileReadWriteLocationtextBox.Text, FileName));
+                TransmitInfo[Index].Script.ScriptCommands = new ScriptCommand_s[Lines.Length];
+                TransmitInfo[Index].Script.Variables = new int[100];
+                TransmitInfo[Index].Script.NextToProcess = TransmitInfo[Index].Script.ScriptEntries = 0;
+                foreach (string Line in Lines)
+                {
+                    string Str = Line;
+                    i = 0;
+                    while (GetNextToken(ref Str, ref i, ref Token, ref TokenValue, ref NewEntry))
+                    {
+                        if (NewEntry)
+                        {
+                            n = TransmitInfo[Index].Script.ScriptEntries++;
+                            InitScriptEntry(ref TransmitInfo[Index].Script.ScriptCommands[n], TransmitInfo[Index].OutstationAddress);
+                            TransmitInfo[Index].Script.ScriptCommands[n].ScriptType = (ScriptType_e)Enum.Parse(typeof(ScriptType_e), Token.Trim(), true);
+                        }
+                        else
+                        {
+                            SetScriptField(ref TransmitInfo[Index].Script.ScriptCommands[n], Token.Trim(), TokenValue);
+                        }
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                ScriptSuccess = false;
+                ScriptMessage = "Script " + FileName + ": " + e.Message;
+                InsertScriptMessage(false, true);
+                return false;
+            }
+            return true;
+        }
+        private void SetScriptField(ref ScriptCommand_s CommandEntry, string Token, string TokenValue)
+        {
+            object Entry = CommandEntry;
+            System.Reflection.FieldInfo Field = typeof(ScriptCommand_s).GetField(Token);
+            if (Field == null)
+            {
+                throw new Exception("unknown token " + Token);
+            }
+            if (Field.FieldType == typeof(int))
+                Field.SetValue(Entry, ConvertTextToInt32(TokenValue));
+            else if (Field.FieldType == typeof(bool))
+                Field.SetValue(Entry, bool.Parse((TokenValue.Length == 0) ? "true" : TokenValue.Trim()));
+            else if (Field.FieldType == typeof(string))
+                Field.SetValue(Entry, TokenValue);
+            else
+                Field.SetValue(Entry, Enum.Parse(Field.FieldType, TokenValue.Trim(), true));
+            CommandEntry = (ScriptCommand_s)Entry;
+        }
+        // SendMasterRequest runs the next entry of the script of row Index: a Send entry is sent, a Verify entry waits
+        // for the next response (ResponseForScript). Returns false when the script has no entry left.
+        public bool RunScript(int Index)
+        {
+            int n = TransmitInfo[Index].Script.NextToProcess;
+            if (n >= TransmitInfo[Index].Script.ScriptEntries)
+            {
+                return false;
+            }
+            TransmitInfo[Index].step++;
+            if (TransmitInfo[Index].Script.ScriptCommands[n].ScriptType == ScriptType_e.Send)
+            {
+                SendScriptEntry(ref TransmitInfo[Index].Script.ScriptCommands[n], TransmitInfo[Index].Script.Variables);
+                TransmitInfo[Index].Script.NextToProcess++;
+            }
+            return true;
+        }
+        // no response came in time: a Verify entry that waited for it has its outcome, and the script goes on
+        public bool ScriptTimedOut(int Index)
+        {
+            MsgReturn_t mr = new MsgReturn_t();
+            if (TransmitInfo[Index].RealType != MessagesToSendRequestType.Script)
+            {
+                return false;
+            }
+            ResponseForScript(ref mr, 0, true, 0, 102);
+            SendMasterRequest(Index);
+            return true;
+        }
+        private void SendScriptEntry(ref ScriptCommand_s sc, int[] Variables)
+        {
+            byte[] Ap = new byte[(int)ApplicationFragments_enum.MaxApplFragmentSize];
+            int Length = 0;
+            int Index = sc.IndexIsVariable ? Variables[sc.Index] : sc.Index;
+            int Value = sc.ValueIsVariable ? Variables[sc.Value] : sc.Value;
+            ApplicationQualifierCodes Qualifier = (sc.Qualifier == ApplicationQualifierCodes.Invalid) ? ApplicationQualifierCodes.All : sc.Qualifier;
+            int Function = (sc.DLFuncCode != DataLinkFunctionCodes.Undefined) ? (int)sc.DLFuncCode
+                : (int)((sc.ConfirmedUserData) ? DataLinkFunctionCodes.PRM1_Confirmed_User_Data : DataLinkFunctionCodes.PRM1_Unconfirmed_User_Data);
+            int Control = (int)DataLinkControls.DIR | Function;
+
+            if ((Function == (int)DataLinkFunctionCodes.PRM1_TestLink) || (Function == (int)DataLinkFunctionCodes.PRM1_Confirmed_User_Data))
+                Control |= (int)DataLinkControls.FCV;
+            if ((sc.DLFuncCode == DataLinkFunctionCodes.Undefined) && (sc.ChangeUserData == false))
+                Control = MasterDataLinkFunction(OutstationIndexForAddress((short)sc.OutstationAddress), (int)DataLinkFunctionCodes.PRM1_Confirmed_User_Data);
+            Control = ScriptBit(ScriptBit(Control, (int)DataLinkControls.DIR, sc.DIR), (int)DataLinkControls.PRM, sc.PRM);
+            Control = ScriptBit(ScriptBit(Control, (int)DataLinkControls.FCV, sc.FCV), (int)DataLinkControls.FCB, sc.FCB);
+            dnp.CreateDNPHeader(TransmitMessageIndex.User, (byte)Control, (short)ConvertTextToInt32(MasterDNPAdrs.Text), (short)sc.OutstationAddress);
+            if (((Control & (int)DataLinkControls.Function_Code_Mask) == 3) || ((Control & (int)DataLinkControls.Function_Code_Mask) == 4))
+            {
+                Ap[Length++] = (byte)((int)ApplicationHeader_enum.FIR | (int)ApplicationHeader_enum.FIN | MasterApplicationSeqNumberToSend);
+                Ap[Length++] = (byte)sc.ApFuncCode;
+                if (!ForcedError(DoNotIncrementApplSeqAlways, DoNotIncrementApplSeqOnce, DoNotIncrementApplSeqOccasionally, DoNotIncrementApplSeqNever))
+                    MasterApplicationSeqNumberToSend = (byte)((MasterApplicationSeqNumberToSend + 1) & (int)ApplicationHeader_enum.SEQ);
+                if (sc.ObjectType != ObjectTypes.NoObject)
+                {
+                    AddObjectHeader(ref Ap, ref Length, sc.ObjectType, (sc.Variation == Int32.MaxValue) ? 0 : sc.Variation, Qualifier,
+                        ((Qualifier == ApplicationQualifierCodes.List1Octet) || (Qualifier == ApplicationQualifierCodes.List2Octets)) ? Index : sc.Range1, sc.Range2);
+                    if (sc.ObjectType == ObjectTypes.Binary_output_command)
+                    {   // CROB: control code, count, on time, off time, status
+                        Ap[Length++] = CROBCodes[sc.CROBIndex];
+                        Ap[Length++] = 1;
+                        AddIntToAppMessage((sc.CROBValue == Int32.MaxValue) ? 0 : sc.CROBValue, 4, ref Ap, ref Length);
+                        AddIntToAppMessage(0, 5, ref Ap, ref Length);
+                    }
+                    else if (sc.ObjectType == ObjectTypes.Analog_output)
+                    {
+                        AddIntToAppMessage(Value, (sc.Variation == 2) ? 2 : 4, ref Ap, ref Length);
+                        Ap[Length++] = 0;
+                    }
+                }
+                dnp.AddApplicationData(TransmitMessageIndex.User, ref Ap, Length);
+            }
+            dnp.TransmitMessage(TransmitMessageIndex.User, determineCRCError(), MessageOrigination_e.Unknown);
+        }
+        private int ScriptBit(int Control, int Bit, SetOrReset_e Setting)
+        {
+            if (Setting == SetOrReset_e.Set)
+                return Control | Bit;
+            if (Setting == SetOrReset_e.Reset)
+                return Control & ~Bit;
+            return Control;
+        }
 
     }
 }
