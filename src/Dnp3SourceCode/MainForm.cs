@@ -500,6 +500,9 @@ namespace DNPStack {
 			while (MessagesToSend.Rows.Count > 1) {
 				MessagesToSend.Rows.RemoveAt(0);
 			}
+			if (MessagesToSend.Rows.Count <= 0) {
+				MessagesToSend.Rows.Add();
+			}
 
 			InitBottomRow(0);
 

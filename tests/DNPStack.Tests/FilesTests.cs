@@ -108,19 +108,20 @@ namespace DNPStack.Tests
                 C<TextBox>(form, "FileReadWriteLocationtextBox").Text = @"C:\Data\DNP";
                 C<TextBox>(form, "FontSize").Text = "11";
                 Harness.Call(form, "FontSizeLeave", null, EventArgs.Empty);
+                Harness.Call(form, "CreateNewMessage", MainForm.MessagesToSendRequestType.Class0, 10, "Periodic", MainForm.QualifierStructures_e.All, 0);
+                Harness.Call(form, "CreateNewMessage", MainForm.MessagesToSendRequestType.ReadBinary, 2, "Once", MainForm.QualifierStructures_e.PointIndex, 1);
+                Harness.Call(form, "setVariation", false);
+                Harness.Call(form, "configurePoints", 2, OutstationSimulationPointTypes.OutSimBinary);
+                Harness.Call(form, "configurePoints", 1, OutstationSimulationPointTypes.OutSimAnalog);
+                Harness.Call(form, "AlignRTUTableToDataGrid");
                 DataGridView points = C<DataGridView>(form, "RTUSimulation");
-                int row = points.Rows.Add();
-                points["OutstationAdrs", row].Value = "7";
-                points["RTUPointType", row].Value = "Binary Input";
-                points["RTUPointIndex", row].Value = "3";
                 C<DataGridView>(form, "PointNameDataGrid").Rows.Add("7", "Binary", "3", "Breaker", "", "", "", "Open", "Closed");
                 C<TextBox[]>(form, "TrendNameText")[0].Text = "Breaker";
                 C<Form>(form, "MasterForm").Visible = true;
                 C<Form>(form, "MasterForm").Location = new System.Drawing.Point(30, 40);
                 Application.DoEvents();
-                Dictionary<string, string> saved = Snapshot(form);
-
                 C<TextBox>(form, "ConfigFileName").Text = file;
+                Dictionary<string, string> saved = Snapshot(form);
                 Assert.Equal(new[] { "Configuration saved to " + file }, Answering(() => C<ToolStripMenuItem>(form, "saveToolStripMenuItem").PerformClick()));
                 Assert.Equal(new[] { file }, File.ReadAllLines(Path.Combine(folder, "RememberedFiles.txt")));
 

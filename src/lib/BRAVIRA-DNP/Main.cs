@@ -826,12 +826,12 @@ namespace DNPStack
 			fileListNamesToolStripMenuItem[0].Text = FileName;
 			foreach (ToolStripMenuItem Item in fileListNamesToolStripMenuItem)
 			{
-				Item.Available = (Item.Text != "");
+				Item.Available = !string.IsNullOrEmpty(Item.Text);
 			}
 			try
 			{
 				Directory.CreateDirectory(Folder);
-				File.WriteAllLines(Path.Combine(Folder, "RememberedFiles.txt"), Array.ConvertAll(fileListNamesToolStripMenuItem, Item => Item.Text));
+				File.WriteAllLines(Path.Combine(Folder, "RememberedFiles.txt"), Array.FindAll(Array.ConvertAll(fileListNamesToolStripMenuItem, Item => Item.Text), Name => !string.IsNullOrEmpty(Name)));
 			}
 			catch
 			{
@@ -884,7 +884,7 @@ namespace DNPStack
 				for (int i = 0; (i < Names.Length) && (i < fileListNamesToolStripMenuItem.Length); i++)
 				{
 					fileListNamesToolStripMenuItem[i].Text = Names[i];
-					fileListNamesToolStripMenuItem[i].Available = (Names[i] != "");
+					fileListNamesToolStripMenuItem[i].Available = true;
 				}
 			}
 		}
