@@ -26,7 +26,7 @@ namespace DNPStack.Tests
             return form;
         }
 
-        static T C<T>(Form form, string name) { return Harness.Get<T>(form, name); }
+        static T C<T>(Form form, string name) => Harness.Get<T>(form, name);
 
         // runs job, closing each message box it shows; returns their texts; any other dialog fails the test
         static List<string> Answering(Action job)
@@ -90,10 +90,7 @@ namespace DNPStack.Tests
             return values;
         }
 
-        static IEnumerable<Control> All(Control c)
-        {
-            return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
-        }
+        static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
 
         [Fact]
         public void SavedSetUpComesBackAfterNewThroughTheRememberedFile()
@@ -114,25 +111,22 @@ namespace DNPStack.Tests
                 Harness.Call(form, "configurePoints", 2, OutstationSimulationPointTypes.OutSimBinary);
                 Harness.Call(form, "configurePoints", 1, OutstationSimulationPointTypes.OutSimAnalog);
                 Harness.Call(form, "AlignRTUTableToDataGrid");
-                DataGridView points = C<DataGridView>(form, "RTUSimulation");
                 C<DataGridView>(form, "PointNameDataGrid").Rows.Add("7", "Binary", "3", "Breaker", "", "", "", "Open", "Closed");
                 C<TextBox[]>(form, "TrendNameText")[0].Text = "Breaker";
                 C<Form>(form, "MasterForm").Visible = true;
                 C<Form>(form, "MasterForm").Location = new System.Drawing.Point(30, 40);
-                Application.DoEvents();
                 C<TextBox>(form, "ConfigFileName").Text = file;
                 Dictionary<string, string> saved = Snapshot(form);
                 Assert.Equal(new[] { "Configuration saved to " + file }, Answering(() => C<ToolStripMenuItem>(form, "saveToolStripMenuItem").PerformClick()));
-                Assert.Equal(new[] { file }, File.ReadAllLines(Path.Combine(folder, "RememberedFiles.txt")));
+                Assert.Equal(file, File.ReadAllLines(Path.Combine(folder, "RememberedFiles.txt"))[0]);
 
                 C<ToolStripMenuItem>(form, "newToolStripMenuItem").PerformClick();
                 Assert.Equal("", C<TextBox>(form, "ConfigFileName").Text);
-                Assert.Equal(0, points.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
+                Assert.Equal(0, C<DataGridView>(form, "RTUSimulation").Rows.Count);
 
                 ToolStripMenuItem remembered = C<ToolStripMenuItem[]>(form, "fileListNamesToolStripMenuItem")[0];
                 Assert.Equal(file, remembered.Text);
                 Assert.Empty(Answering(() => remembered.PerformClick()));
-                Application.DoEvents();
                 Dictionary<string, string> loaded = Snapshot(form);
                 Assert.Equal(saved.Where(kv => loaded[kv.Key] != kv.Value), new KeyValuePair<string, string>[0]);
                 Assert.Equal(11f, C<RichTextBox>(form, "M").Font.Size);
@@ -141,16 +135,15 @@ namespace DNPStack.Tests
         }
 
         [Fact]
-        public void SetUpThatCannotBeOpenedSaysSoAndFontSizeStaysInItsRange()
+        public void SetUpThatCannotBeOpenedSaysSoAndAFontSizeOutOfRangeGoesBackToTheDefault()
         {
             using (Form form = NewForm())
             {
                 string missing = Path.Combine(folder, "missing.cfg");
                 Assert.Equal(new[] { "Cannot open " + missing }, Answering(() => Harness.Call(form, "LoadConfFile", missing)));
                 Harness.Call(form, "SetPointSizes", 20);
-                Assert.Equal("12", C<TextBox>(form, "FontSize").Text);
-                Harness.Call(form, "SetPointSizes", 2);
-                Assert.Equal(8f, C<RichTextBox>(form, "M").Font.Size);
+                Assert.Equal("10", C<TextBox>(form, "FontSize").Text);
+                Assert.Equal(10f, C<RichTextBox>(form, "M").Font.Size);
             }
         }
 

@@ -840,10 +840,8 @@ namespace DNPStack
 
 		private void SetPointSizes(int PointSize)
 		{
-			if (PointSize < (int)misc_parameters.MinPointSize)
-				PointSize = (int)misc_parameters.MinPointSize;
-			else if (PointSize > (int)misc_parameters.MaxPointSize)
-				PointSize = (int)misc_parameters.MaxPointSize;
+			if ((PointSize < (int)misc_parameters.MinPointSize) || (PointSize > (int)misc_parameters.MaxPointSize))
+				PointSize = (int)misc_parameters.FontPointSize;
 			FontSize.Text = PointSize.ToString();
 			M.Font = new System.Drawing.Font(M.Font.FontFamily, PointSize);
 			ChangeEvents.Font = new System.Drawing.Font(ChangeEvents.Font.FontFamily, PointSize);
@@ -875,7 +873,6 @@ namespace DNPStack
 			foreach (ToolStripMenuItem Item in fileListNamesToolStripMenuItem)
 			{
 				Item.Click += new EventHandler(fileListNamesToolStripMenuItem_Click);
-				Item.Available = false;
 			}
 			string RememberedFiles = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), DocumentsFolderName, "RememberedFiles.txt");
 			if (File.Exists(RememberedFiles))
