@@ -726,9 +726,10 @@ namespace DNPStack
 			saveFileDialog1.Filter = "BRAVIRA Messages | *.cmsg";
 			if (saveFileDialog1.ShowDialog() != DialogResult.OK)
 				return;
-			SaveMessages.Checked = false;
 			MessagesFileName.Text = saveFileDialog1.FileName;
 			MessagesFileShortName = Path.GetFileName(saveFileDialog1.FileName);
+			if (MessagesFileOpenForWriting)
+				SaveMessagesCheckChanged(sender, e);
 		}
 
 		private void EnableSavedMessagesToolStripMenuItem_Click(object sender, EventArgs e)
