@@ -25,6 +25,7 @@ namespace DNPStack
             initOutstationSimulation();
             initConfiguration();
             InitSecurity();
+            InitFileMenu();
             // ---- end start-up ----
         }
 
