@@ -169,6 +169,7 @@ namespace DNPStack
         private string RebuildRequestName(int Row) { return ""; }
         private void SendApplicationConfirm(ref MsgReturn_t mr) { }
         private void setVariation(bool Recalculate = false) { }
+        private void MasterOneSecondTimer() { } // TEMPORARY (issue 5): OneSecondTimer_Tick calls it; issue 6 writes it in simulator/dnp_sm.cs
         // ---- end (b) ----
 
         // ---- group (c) ----

@@ -892,7 +892,8 @@ namespace DNPStack
             IPAddress[] ipHostInfo;
             IPAddress thisOne;
             int i;
-            ipHostInfo = Dns.GetHostEntry(Dns.GetHostName()).AddressList;
+            thisOne = GetIPAddressStructureForIp4(ListenIPAddressComboBox.Text);
+            ipHostInfo = (thisOne != null) ? new IPAddress[] { thisOne } : Dns.GetHostEntry(Dns.GetHostName()).AddressList;
 
             for (i = 0; i < ipHostInfo.Length; i++)
             {
@@ -967,5 +968,381 @@ namespace DNPStack
         }
 
         #endregion
+
+        // Communication: the Communication menu starts a role, DNPScanner runs the link and OneSecondTimer the timers
+        private void InitCommunication()
+        {
+            masterToolStripMenuItem.Click += new EventHandler(masterToolStripMenuItem_Click);
+            outstationToolStripMenuItem.Click += new EventHandler(outstationToolStripMenuItem_Click);
+            listenToolStripMenuItem.Click += new EventHandler(listenToolStripMenuItem_Click);
+            connectToolStripMenuItem.Click += new EventHandler(connectToolStripMenuItem_Click);
+            stopToolStripMenuItem1.Click += new EventHandler(stopToolStripMenuItem1_Click);
+            stop2ToolStripMenuItem.Click += new EventHandler(stopToolStripMenuItem1_Click);
+            UseSerial.CheckedChanged += new EventHandler(CommMediaChanged);
+            DNPScanner.WorkerReportsProgress = true;
+            DNPScanner.WorkerSupportsCancellation = true;
+            DNPScanner.DoWork += new System.ComponentModel.DoWorkEventHandler(DNPScanner_DoWork);
+            DNPScanner.ProgressChanged += new System.ComponentModel.ProgressChangedEventHandler(DNPScanner_ProgressChanged);
+            DNPScanner.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(DNPScanner_RunWorkerCompleted);
+            OneSecondTimer.Interval = 1000;
+            OneSecondTimer.Tick += new EventHandler(OneSecondTimer_Tick);
+            FillAdapterComboBox(ref ListenIPAddressComboBox);
+            dnp.operationalMode = onlineMode.Inactive_mode;
+        }
+
+        private void masterToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            StartCommunication(UseDualEndpoint.Checked ? onlineMode.DualEndpointAsMaster_Mode : onlineMode.Master_Mode);
+        }
+
+        private void outstationToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            StartCommunication(UseDualEndpoint.Checked ? onlineMode.DualEndpointAsOutstation_Mode : onlineMode.Outstation_Mode);
+        }
+
+        private void listenToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            StartCommunication(onlineMode.Listening_Mode);
+        }
+
+        private void connectToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            StartCommunication(onlineMode.Connect_Mode);
+        }
+
+        private void stopToolStripMenuItem1_Click(object sender, EventArgs e)
+        {
+            if (WorkerRunning)
+                DNPScanner.CancelAsync();
+        }
+
+        private void CommMediaChanged(object sender, EventArgs e)
+        {
+            IpAddressOrComPort.Text = UseSerial.Checked ? "Serial Port" : "IP Address";
+            PortorBaud.Text = UseSerial.Checked ? "Baud Rate" : "Port";
+        }
+
+        private void StartCommunication(onlineMode Mode)
+        {
+            if (WorkerRunning)
+                return;
+            WorkerRunning = true;
+            dnp.Reinitialize();
+            dnp.operationalMode = Mode;
+            dnp.SetMonitorMode(Mode == onlineMode.Listening_Mode);
+            // a master that connects ends when its connection drops; the others wait for the next connection
+            AutomaticallyReconnect = (Mode != onlineMode.Master_Mode) && (Mode != onlineMode.Connect_Mode);
+            if ((Mode == onlineMode.Outstation_Mode) || (Mode == onlineMode.DualEndpointAsOutstation_Mode))
+            {
+                InitRTUDevices();
+                RTUStarting();
+            }
+            OperationalModeText.Text = Mode.ToString().Split('_')[0];
+            ConnectedFrom.Text = ConnectedFromString = "";
+            OneSecondTimer.Start();
+            DNPScanner.RunWorkerAsync();
+        }
+
+        private void ConnectionChanged(string Text)
+        {
+            ConnectedFromString = Text;
+            ConnectedFromStringHasChanged = true;
+        }
+
+        private void ShowConnectedFrom()
+        {
+            ConnectedFromStringHasChanged = false;
+            ConnectedFrom.Text = ConnectedFromString;
+        }
+
+        private Socket ConnectTo(string OtherEnd, int Port)
+        {
+            Socket s = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+            s.Connect(IPAddress.Parse(OtherEnd), Port);
+            stm = new NetworkStream(s, true);
+            ConnectionChanged("Connected to " + OtherEnd + ":" + Port.ToString());
+            return s;
+        }
+
+        // each complete frame goes to the window's thread
+        private void ReportMessages()
+        {
+            while (dnp.IncomingMsgReturnHead != dnp.IncomingMsgReturnTail)
+                DNPScanner.ReportProgress((int)WorkerProgressCodes.GotAMessage, dnp.GetLastMessage());
+        }
+
+        private void LinkReceive(ref byte[] Msg, int Length, MessageOrigination_e Origin, Messages_enum Index)
+        {
+            if (dnp.ProcessInputStream(Index, ref Msg, Length, "", Origin))
+                ReportMessages();
+        }
+
+        private void DNPScanner_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
+        {
+            byte[] Msg = new byte[2048];
+            byte[] Datagram;
+            int n;
+            bool Idle, CTS = false, DCD = false;
+            bool Listener = (WhoShouldIConnectTo() == null);
+            bool NeedsTCP = UseTCPOnly.Checked || UseUDPForBroadcast.Checked || UseDualEndpoint.Checked;
+            string OtherEnd = WhoShouldIConnectTo() ?? MasterIPAddress.Text;
+            int Port = ConvertTextToInt32(BaudRate.Text);
+            IPAddress OtherAddress;
+            Socket listenSocket = null;
+            Socket tcpSocket = null;
+            MessagesToTransmit_t tm;
+
+            try
+            {
+                try
+                {
+                    if (UseSerial.Checked)
+                    {
+                        serialPort1.PortName = OtherEnd;
+                        serialPort1.BaudRate = Port;
+                        serialPort1.Handshake = RTSCTSControl.Checked ? Handshake.RequestToSend : Handshake.None;
+                        serialPort1.Open();
+                        ConnectionChanged("Serial port " + OtherEnd);
+                    }
+                    else
+                    {
+                        if (!UseTCPOnly.Checked && !UseDualEndpoint.Checked)
+                        {
+                            UDPClient = new UdpClient(Listener ?
+                                new IPEndPoint(GetIPAddressStructureForIp4(ListenIPAddressComboBox.Text) ?? IPAddress.Any, Port) :
+                                new IPEndPoint(IPAddress.Any, 0));
+                            if (IPAddress.TryParse(OtherEnd, out OtherAddress))
+                                OtherComputerEndPoint = new IPEndPoint(OtherAddress, Port);
+                            ConnectionChanged("UDP port " + Port.ToString());
+                        }
+                        if (!UseJustUDP.Checked)
+                        {
+                            if (Listener)
+                            {
+                                if (!SetupListen(ref listenSocket, Port))
+                                    throw new SocketException((int)SocketError.AddressNotAvailable);
+                                ConnectionChanged("Waiting for connection on port " + Port.ToString());
+                            }
+                            else if (dnp.operationalMode != onlineMode.DualEndpointAsOutstation_Mode)
+                                tcpSocket = ConnectTo(OtherEnd, Port);
+                        }
+                    }
+                }
+                catch (Exception ex)
+                {
+                    ConnectionChanged("Unable to communicate with " + OtherEnd + ":" + Port.ToString() + ": " + ex.Message);
+                    return;
+                }
+
+                while (!DNPScanner.CancellationPending)
+                {
+                    Idle = true;
+                    if ((listenSocket != null) && (tcpSocket == null) && listenSocket.Poll(0, SelectMode.SelectRead))
+                    {
+                        tcpSocket = listenSocket.Accept();
+                        tcpSocket.Blocking = true;
+                        stm = new NetworkStream(tcpSocket, true);
+                        ConnectionListeningMode = ConnectionListeningState.Active;
+                        ConnectionChanged("Connected from " + tcpSocket.RemoteEndPoint.ToString());
+                    }
+                    if (serialPort1.IsOpen)
+                    {
+                        if (serialPort1.BytesToRead > 0)
+                        {
+                            Idle = false;
+                            n = serialPort1.Read(Msg, 0, Math.Min(Msg.Length, serialPort1.BytesToRead));
+                            LinkReceive(ref Msg, n, MessageOrigination_e.Serial, Messages_enum.ReceiveA);
+                        }
+                        if (RTSCTSControl.Checked && (serialPort1.CtsHolding != CTS))
+                        {
+                            CTS = !CTS;
+                            DNPScanner.ReportProgress((int)(CTS ? WorkerProgressCodes.CTSOn : WorkerProgressCodes.CTSOff));
+                        }
+                        if (DCDControl.Checked && (serialPort1.CDHolding != DCD))
+                        {
+                            DCD = !DCD;
+                            DNPScanner.ReportProgress((int)(DCD ? WorkerProgressCodes.DCDOn : WorkerProgressCodes.DCDOff));
+                        }
+                    }
+                    if ((UDPClient != null) && (UDPClient.Available > 0))
+                    {
+                        Idle = false;
+                        Datagram = UDPClient.Receive(ref UDPEphemeralEndpoint);
+                        if (Listener)
+                            OtherComputerEndPoint = UDPEphemeralEndpoint;
+                        LinkReceive(ref Datagram, Datagram.Length, MessageOrigination_e.UDP, Messages_enum.ReceiveB);
+                    }
+                    if ((tcpSocket != null) && tcpSocket.Poll(0, SelectMode.SelectRead))
+                    {
+                        Idle = false;
+                        try
+                        {
+                            n = stm.Read(Msg, 0, Msg.Length);
+                        }
+                        catch (System.IO.IOException)
+                        {
+                            n = 0;
+                        }
+                        if (n > 0)
+                        {
+                            if (DualEndpointState == DualEndpointState_e.Connected)
+                                DualEndpointState = DualEndpointState_e.Communicating;
+                            LinkReceive(ref Msg, n, MessageOrigination_e.TCP, Messages_enum.ReceiveA);
+                        }
+                        else if (!LinkDropped(ref tcpSocket))
+                            break;
+                    }
+
+                    // a dual endpoint outstation connects to its master when it has something to send
+                    if ((dnp.operationalMode == onlineMode.DualEndpointAsOutstation_Mode) && (tcpSocket == null) && dnp.IsThereATransmitMessage())
+                    {
+                        try
+                        {
+                            tcpSocket = ConnectTo(OtherEnd, Port);
+                            DualEndpointState = DualEndpointState_e.Connected;
+                            DNPScanner.ReportProgress((int)WorkerProgressCodes.DualEndpointMasterConnected);
+                        }
+                        catch (SocketException ex)
+                        {
+                            dnp.ClearTransmitQueue();
+                            ConnectionChanged("Unable to connect to master " + OtherEnd + ":" + Port.ToString() + ": " + ex.Message);
+                        }
+                    }
+
+                    while ((WaitingForDataLinkAck <= 0) && dnp.IsThereATransmitMessage() && (!NeedsTCP || (stm != null)))
+                    {
+                        Idle = false;
+                        tm = dnp.GetMasterTransmitMessage();
+                        try
+                        {
+                            if (serialPort1.IsOpen)
+                                serialPort1.Write(tm.Data, 0, tm.length);
+                            else if ((stm == null)
+                                || (UseUDPandTCP.Checked && (tm.ApplicationMessageToTransmit.orig == MessageOrigination_e.UDP))
+                                || (UseUDPForBroadcast.Checked && ((ushort)tm.ApplicationMessageToTransmit.Destination >= 0xFFFD)))
+                            {
+                                if (OtherComputerEndPoint != null)
+                                    UDPClient.Send(tm.Data, tm.length, OtherComputerEndPoint);
+                            }
+                            else
+                                stm.Write(tm.Data, 0, tm.length);
+                        }
+                        catch (System.IO.IOException)
+                        {
+                            if (!LinkDropped(ref tcpSocket))
+                                return;
+                        }
+                        if (IsDataLinkConfirm(ref tm))
+                            WaitingForDataLinkAck = (int)misc_parameters.MaxSleepMessagesWhenWaitingForAck;
+                        ReportMessages();
+                    }
+
+                    if (Idle)
+                        Thread.Sleep(10);
+                }
+            }
+            finally
+            {
+                if (stm != null)
+                    stm.Close();
+                if (listenSocket != null)
+                    listenSocket.Close();
+                if (UDPClient != null)
+                    UDPClient.Close();
+                if (serialPort1.IsOpen)
+                    serialPort1.Close();
+                stm = null;
+                UDPClient = null;
+                OtherComputerEndPoint = null;
+            }
+        }
+
+        // returns false when the role ends with the connection
+        private bool LinkDropped(ref Socket tcpSocket)
+        {
+            stm.Close();
+            stm = null;
+            tcpSocket = null;
+            if (dnp.operationalMode == onlineMode.DualEndpointAsOutstation_Mode)
+            {
+                DualEndpointState = DualEndpointState_e.Disconnected;
+                ConnectionChanged("Master disconnected");
+                DNPScanner.ReportProgress((int)WorkerProgressCodes.DualEndpointMasterDisconnect);
+                return true;
+            }
+            if (ConnectionListeningMode == ConnectionListeningState.Active)
+                ConnectionListeningMode = ConnectionListeningState.Waiting;
+            ConnectionChanged(AutomaticallyReconnect ? "Disconnected: waiting for connection" : "Disconnected");
+            DNPScanner.ReportProgress((int)WorkerProgressCodes.OutstationDisconnect);
+            return AutomaticallyReconnect;
+        }
+
+        private void DNPScanner_ProgressChanged(object sender, System.ComponentModel.ProgressChangedEventArgs e)
+        {
+            MsgReturn_t mr;
+
+            switch ((WorkerProgressCodes)e.ProgressPercentage)
+            {
+                case WorkerProgressCodes.GotAMessage:
+                    mr = (MsgReturn_t)e.UserState;
+                    GotAMessage(ref mr, false);
+                    if ((dnp.operationalMode == onlineMode.Outstation_Mode) || (dnp.operationalMode == onlineMode.DualEndpointAsOutstation_Mode))
+                        processMasterMessage(ref mr);
+                    break;
+
+                case WorkerProgressCodes.CTSOn:
+                case WorkerProgressCodes.CTSOff:
+                    CTSStatus.Text = (e.ProgressPercentage == (int)WorkerProgressCodes.CTSOn) ? "CTS On" : "CTS Off";
+                    break;
+
+                case WorkerProgressCodes.DCDOn:
+                case WorkerProgressCodes.DCDOff:
+                    DCDStatus.Text = (e.ProgressPercentage == (int)WorkerProgressCodes.DCDOn) ? "DCD On" : "DCD Off";
+                    break;
+
+                default:
+                    ShowConnectedFrom();
+                    break;
+            }
+        }
+
+        private void DNPScanner_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
+        {
+            OneSecondTimer.Stop();
+            dnp.operationalMode = onlineMode.Inactive_mode;
+            dnp.SetMonitorMode(false);
+            ConnectionListeningMode = ConnectionListeningState.Inactive;
+            DualEndpointState = DualEndpointState_e.Disconnected;
+            WaitingForDataLinkAck = 0;
+            WorkerRunning = false;
+            OperationalModeText.Text = onlineMode.Inactive_mode.ToString().Split('_')[0];
+            if (e.Error != null)
+                ConnectionChanged(e.Error.Message);
+            ShowConnectedFrom();
+        }
+
+        private void OneSecondTimer_Tick(object sender, EventArgs e)
+        {
+            TimeOfDay.Text = SomeNow().ToString("dd-MMM-yyyy HH:mm:ss");
+            LocalOrUTCLabel.Text = UseUTCTime.Checked ? "UTC" : "Local";
+            if (WaitingForDataLinkAck > 0)
+                WaitingForDataLinkAck--;
+            if (ConnectedFromStringHasChanged)
+                ShowConnectedFrom();
+            switch (dnp.operationalMode)
+            {
+                case onlineMode.Master_Mode:
+                case onlineMode.Connect_Mode:
+                case onlineMode.DualEndpointAsMaster_Mode:
+                    MasterOneSecondTimer();
+                    break;
+
+                case onlineMode.Outstation_Mode:
+                case onlineMode.DualEndpointAsOutstation_Mode:
+                    OutstationSimulationOneSecondTimer();
+                    break;
+            }
+            TrendOneSecondTick();
+        }
     }
 }
