@@ -979,12 +979,9 @@ namespace DNPStack
             stopToolStripMenuItem1.Click += new EventHandler(stopToolStripMenuItem1_Click);
             stop2ToolStripMenuItem.Click += new EventHandler(stopToolStripMenuItem1_Click);
             UseSerial.CheckedChanged += new EventHandler(CommMediaChanged);
-            DNPScanner.WorkerReportsProgress = true;
-            DNPScanner.WorkerSupportsCancellation = true;
             DNPScanner.DoWork += new System.ComponentModel.DoWorkEventHandler(DNPScanner_DoWork);
             DNPScanner.ProgressChanged += new System.ComponentModel.ProgressChangedEventHandler(DNPScanner_ProgressChanged);
             DNPScanner.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(DNPScanner_RunWorkerCompleted);
-            OneSecondTimer.Interval = 1000;
             OneSecondTimer.Tick += new EventHandler(OneSecondTimer_Tick);
             FillAdapterComboBox(ref ListenIPAddressComboBox);
             dnp.operationalMode = onlineMode.Inactive_mode;
