@@ -126,7 +126,7 @@ namespace DNPStack
                             {
                                 OutstationDevice[i].GotBroadcast = true;
                                 OutstationDevice[i].SentBroadcastIIN = false;
-                                if (mr.Destination != 0xFFFD)
+                                if ((ushort)mr.Destination != 0xFFFD)
                                 {
                                     OutstationDevice[i].NeedConfirmForBroadcast = true;
                                 }
@@ -370,7 +370,7 @@ namespace DNPStack
                     {
                         fileName.Append((char)mr.ApplicationMessage[value + (8 + fileVariation7.FileNameStringOffset)]);
                     }
-                    fileNamePath = FileReadWriteLocationtextBox.Text + @"\" + fileName.ToString();
+                    fileNamePath = Path.Combine(FileReadWriteLocationtextBox.Text, fileName.ToString());
                     if (File.Exists(fileNamePath))
                     {
                         FileAttributes attr = File.GetAttributes(fileNamePath);
@@ -474,7 +474,7 @@ namespace DNPStack
                                 catch { }
 
                             }
-                            fileNamePath = FileReadWriteLocationtextBox.Text + @"\" + fileName.ToString();
+                            fileNamePath = Path.Combine(FileReadWriteLocationtextBox.Text, fileName.ToString());
                             try
                             {
                                 File.Delete(fileNamePath);
@@ -509,7 +509,7 @@ namespace DNPStack
                                 OutstationDevice[deviceIndex].OutstationFileStream.Close();
                             }
                             catch { }                           
-                            fileNamePath = FileReadWriteLocationtextBox.Text + @"\" + fileName.ToString();
+                            fileNamePath = Path.Combine(FileReadWriteLocationtextBox.Text, fileName.ToString());
                             oMode = (File_Operational_Mode)(fileVariation3.OperationalMode);
                             {
 
@@ -890,7 +890,8 @@ namespace DNPStack
                             OutstationDevice[deviceIndex].UnsolicitedStartupAckReceived = true;
                             OutstationDevice[deviceIndex].UnsolicitedCountdown = OutstationDevice[deviceIndex].UnsolicitedRetryCount = 0;
 
-                            OutstationDevice[deviceIndex].UnsolicitedSequence++;
+                            if (!ForcedError(DoNotIncrementApplSeqAlways, DoNotIncrementApplSeqOnce, DoNotIncrementApplSeqOccasionally, DoNotIncrementApplSeqNever))
+                                OutstationDevice[deviceIndex].UnsolicitedSequence++;
                             OutstationDevice[deviceIndex].UnsolicitedSequence &= 0xF;
 
                             if (OutstationDevice[deviceIndex].WaitingForApplicationConfirmForUnsolicitedEvents)
