@@ -1417,6 +1417,8 @@ namespace DNPStack
                     if (Idle)
                         Thread.Sleep(10);
                 }
+                if (DNPScanner.CancellationPending)
+                    ConnectionChanged("");
             }
             finally
             {
