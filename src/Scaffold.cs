@@ -48,19 +48,12 @@ namespace DNPStack
         // ---- end (d) ----
 
         // ---- group (e) ----
-        private string MessagesFileShortName;
-        private void SaveRememberedFiles(ref string FileName) { }
-        private void WriteToMessagesSaveFile(StreamWriter Writer, ref SavedMessages_t Message) { }
-        private void loadCMSGFile(string FileName) { }
         // ---- end (e) ----
 
         // ---- group (f) ----
         // ---- end (f) ----
 
         // ---- group (g) ----
-        private void SetPointSizes(int PointSize) { }
-        private void SetTimeCoordinates() { }
-        private void SetTimeZoneName() { }
         // ---- end (g) ----
 
         // ---- group (h) ----

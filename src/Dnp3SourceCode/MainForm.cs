@@ -418,7 +418,7 @@ namespace DNPStack {
 					case '\\':
 						if (!sr.EndOfStream) c = (char)sr.Read();
 						if (doingString) {
-							if (c != '\\') newStr.Append('\\');
+							if (c != '\\' && c != ':') newStr.Append('\\');
 							newStr.Append(c);
 						}
 						continue;
@@ -499,6 +499,9 @@ namespace DNPStack {
 			}
 			while (MessagesToSend.Rows.Count > 1) {
 				MessagesToSend.Rows.RemoveAt(0);
+			}
+			if (MessagesToSend.Rows.Count <= 0) {
+				MessagesToSend.Rows.Add();
 			}
 
 			InitBottomRow(0);
