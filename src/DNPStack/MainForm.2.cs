@@ -1503,7 +1503,7 @@ namespace DNPStack
         private void OneSecondTimer_Tick(object sender, EventArgs e)
         {
             TimeOfDay.Text = SomeNow().ToString("dd-MMM-yyyy HH:mm:ss");
-            LocalOrUTCLabel.Text = UseUTCTime.Checked ? "UTC" : "Local";
+            SetTimeZoneName();
             if (WaitingForDataLinkAck > 0)
                 WaitingForDataLinkAck--;
             if (ConnectedFromStringHasChanged)
