@@ -26,6 +26,7 @@ namespace DNPStack
             initConfiguration();
             InitSecurity();
             InitFileMenu();
+            InitCommunication();
             // ---- end start-up ----
         }
 
