@@ -266,6 +266,7 @@ namespace DNPStack
 
             TrendPanel.BorderStyle = BorderStyle.FixedSingle;
 			ConfigureTrendPanel();
+			PositionTopOfTrendForm(); /* sets topY, which NewTrendSize places the panel below */
 			NewTrendSize();
 			TrendPanel.Visible = true;
 			SetupTrendPoints(true);

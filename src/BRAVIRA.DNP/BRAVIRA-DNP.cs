@@ -213,8 +213,10 @@ namespace DNPStack
             // sets the form to be inside the BRAVIRA-DNP GUI
             if (frm.TopLevel)
             {
+                bool WasVisible = frm.Visible;
                 frm.TopLevel = false; // nust be done before Controls.add
                 Controls.Add(frm);
+                frm.Visible = WasVisible; // Mono hides a form that stops being top level
                 frm.MaximumSize = CalculatedMaximumSize;
                 ForDocking.Visible = false;
                 ForUndocking.Visible = true;
@@ -232,6 +234,8 @@ namespace DNPStack
             {
                 Controls.Remove(frm);
                 frm.TopLevel = true; // most be done after Controls.Remove
+                frm.ShowInTaskbar = !frm.ShowInTaskbar; // Mono makes the window anew, now as a top-level one, only when this changes
+                frm.ShowInTaskbar = !frm.ShowInTaskbar;
                 frm.MaximumSize = new Size(0, 0);
                 frm.Visible = MainToolStringItem.Visible = true;
                 if (ForUndocking != null)
