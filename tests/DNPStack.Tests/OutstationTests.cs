@@ -192,6 +192,7 @@ namespace DNPStack.Tests
 
             Assert.Equal(0, Status(Request(3, Crob(1))));  // select binary output 1
             Assert.Equal(0, Status(Request(4, Crob(1))));  // operate
+            Assert.Equal("1", Grid["RTUValue", Row("Binary Output", 1)].Value);  // latched on
             Assert.Equal((int)ControlStatusCodes.No_Select, Status(Request(4, Crob(1))));
             Request(3, Crob(1));
             Seconds(2);  // the select times out

@@ -836,9 +836,12 @@ namespace DNPStack
                                             {
                                                 PointInfo[pointIndex].ActiveCountdown = 0;
                                                 iin = 0;
+                                                OperatePoint(pointIndex, ref mr.ApplicationMessage, appDatIndex, oar.variation);
                                             }
                                             break;
                                         case ApplicationFunction.Direct_Operate_NR:
+                                            if (ControlAllowedForThisPointType(ref oar, false))
+                                                OperatePoint(pointIndex, ref mr.ApplicationMessage, appDatIndex, oar.variation);
                                             return;
 
                                         case ApplicationFunction.Direct_Operate:
@@ -849,6 +852,7 @@ namespace DNPStack
                                             }
                                             // write may be rejected later, depending on what has happened so far
                                             iin = 0;
+                                            OperatePoint(pointIndex, ref mr.ApplicationMessage, appDatIndex, oar.variation);
                                             break;
                                         default:
                                             cs = ControlStatusCodes.Not_supported;
@@ -1106,6 +1110,18 @@ namespace DNPStack
             return;
         }
 
-
+        // an operated output takes the commanded state (latch on or close: 1) or value, as if typed in its Value cell
+        private void OperatePoint(Int32 pointIndex, ref byte[] msg, Int32 at, Int32 variation)
+        {
+            if (PointInfo[pointIndex].pointType == OutstationSimulationPointTypes.OutSimCROB)
+                RTUSimulation[RTUValueColumnIndex, pointIndex].Value = ((((msg[at] & 0x0F) == 3) || ((msg[at] & 0xC0) == 0x40)) ? 1 : 0).ToString();
+            else if (variation == 3)
+                RTUSimulation[RTUValueColumnIndex, pointIndex].Value = BitConverter.ToSingle(msg, at).ToString();
+            else if (variation == 4)
+                RTUSimulation[RTUValueColumnIndex, pointIndex].Value = BitConverter.ToDouble(msg, at).ToString();
+            else
+                RTUSimulation[RTUValueColumnIndex, pointIndex].Value = ((variation == 2) ? (Int16)po.GetInt(ref msg, at, msg.Length, 2) : po.GetInt(ref msg, at, msg.Length, 4)).ToString();
+            RTUSimulation_CellContentClick(RTUSimulation, new DataGridViewCellEventArgs(RTUValueColumnIndex, pointIndex));
+        }
     }
 }
