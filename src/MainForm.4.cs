@@ -266,6 +266,7 @@ namespace DNPStack
 
             TrendPanel.BorderStyle = BorderStyle.FixedSingle;
 			ConfigureTrendPanel();
+			PositionTopOfTrendForm();	// topY, below the point boxes, before NewTrendSize places the panel there
 			NewTrendSize();
 			TrendPanel.Visible = true;
 			SetupTrendPoints(true);

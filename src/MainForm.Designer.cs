@@ -969,7 +969,7 @@ namespace DNPStack
             // 
             this.MasterDLText.Name = "MasterDLText";
             this.MasterDLText.ReadOnly = true;
-            this.MasterDLText.Size = new System.Drawing.Size(80, 20);
+            this.MasterDLText.Size = new System.Drawing.Size(100, 20);
             this.MasterDLText.Text = "0";
             // 
             // MasterAppLabel
@@ -983,7 +983,7 @@ namespace DNPStack
             // 
             this.MasterAppText.Name = "MasterAppText";
             this.MasterAppText.ReadOnly = true;
-            this.MasterAppText.Size = new System.Drawing.Size(80, 20);
+            this.MasterAppText.Size = new System.Drawing.Size(100, 20);
             this.MasterAppText.Text = "0";
             // 
             // MasterErrorLabel
@@ -997,7 +997,7 @@ namespace DNPStack
             // 
             this.MasterErrorText.Name = "MasterErrorText";
             this.MasterErrorText.ReadOnly = true;
-            this.MasterErrorText.Size = new System.Drawing.Size(80, 20);
+            this.MasterErrorText.Size = new System.Drawing.Size(100, 20);
             this.MasterErrorText.Text = "0";
             // 
             // OutstationDLLabel
@@ -1011,7 +1011,7 @@ namespace DNPStack
             // 
             this.OutstationDLText.Name = "OutstationDLText";
             this.OutstationDLText.ReadOnly = true;
-            this.OutstationDLText.Size = new System.Drawing.Size(80, 20);
+            this.OutstationDLText.Size = new System.Drawing.Size(100, 20);
             this.OutstationDLText.Text = "0";
             // 
             // OutstationAppLabel
@@ -1025,7 +1025,7 @@ namespace DNPStack
             // 
             this.OutstationAppText.Name = "OutstationAppText";
             this.OutstationAppText.ReadOnly = true;
-            this.OutstationAppText.Size = new System.Drawing.Size(80, 20);
+            this.OutstationAppText.Size = new System.Drawing.Size(100, 20);
             this.OutstationAppText.Text = "0";
             // 
             // OutstationErrorLabel
@@ -1039,7 +1039,7 @@ namespace DNPStack
             // 
             this.OutstationErrorText.Name = "OutstationErrorText";
             this.OutstationErrorText.ReadOnly = true;
-            this.OutstationErrorText.Size = new System.Drawing.Size(80, 20);
+            this.OutstationErrorText.Size = new System.Drawing.Size(100, 20);
             this.OutstationErrorText.Text = "0";
             // 
             // LastSearchString
@@ -1723,6 +1723,7 @@ namespace DNPStack
             this.FontSize.Location = new System.Drawing.Point(360, 202);
             this.FontSize.Name = "FontSize";
             this.FontSize.Size = new System.Drawing.Size(50, 20);
+            this.FontSize.Text = "9";
             // 
             // label3
             // 

@@ -311,6 +311,7 @@ namespace DNPStack
             x = ConvertObjectTypeToDNPObject(TypeText);
 
             PointNameInfo[Row].SortKey = ComputeSortKey(PointNameInfo[Row].OutstationAddress, (ObjectTypes)x, PointNameInfo[Row].PointAddress);
+            FillInPointNameInfo(Row);   // a deleted or edited row leaves the scaling and state names of the rows out of step
         }
 
         void RemoveDuplicate(int Row)

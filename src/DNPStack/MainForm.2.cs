@@ -717,6 +717,7 @@ namespace DNPStack
         private void ResponseForScript(ref MsgReturn_t mr, int ExpansionCount, bool TimedOut, int IIN, int Caller)
         {
             int Row = 0;
+            int ActiveMessageIndex = ActiveRequest();   // the request waiting: a restart or need time IIN moves the field to the request it queues
             if ((ActiveMessageIndex < 0) || (TransmitInfo[ActiveMessageIndex].RealType != MessagesToSendRequestType.Script))
                 return;
             int n = TransmitInfo[ActiveMessageIndex].Script.NextToProcess;

@@ -98,6 +98,7 @@ namespace DNPStack.Tests
             string file = Path.Combine(folder, "setup.cfg");
             using (Form form = NewForm())
             {
+                Assert.Equal(C<RichTextBox>(form, "M").Font.Size.ToString(), C<TextBox>(form, "FontSize").Text);   // a set-up reopened keeps the font
                 C<TextBox>(form, "MasterIPAddress").Text = "127.0.0.1";
                 C<TextBox>(form, "OutstationDNPAdrs").Text = "7";
                 C<RadioButton>(form, "UseAny").Checked = true;

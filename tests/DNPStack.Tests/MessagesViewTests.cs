@@ -71,6 +71,7 @@ namespace DNPStack.Tests
                 Assert.Equal("1", Count(main, "MasterAppText"));
                 Assert.Equal("1", Count(main, "OutstationAppText"));
                 Assert.Equal("0", Count(main, "OutstationErrorText"));
+                Assert.True(Harness.Get<RichTextBox>(main, "M").Right <= Harness.Get<TextBox>(main, "MasterDLText").Left);
 
                 Harness.Get<CheckBox>(main, "ShowDL").Checked = true;
                 Harness.Get<CheckBox>(main, "ShowApp").Checked = true;
@@ -144,6 +145,33 @@ namespace DNPStack.Tests
                 Assert.Equal(0x1240, trend.Values[trend.ValueIndex - 1]);
                 Assert.Equal("4660", Harness.Get<Label[]>(main, "LowValueLabel")[0].Text);
                 Assert.Equal("4672", Harness.Get<Label[]>(main, "HighValueLabel")[0].Text);
+            }
+        }
+
+        // the point-names dialog: a name deleted, the dialog closed (CalculateSortKey); the trend takes the value, not its scaled text
+        [Fact]
+        public void ANamedAnalogIsShownScaledAfterAnotherNameIsDeletedAndTrendedByItsValue()
+        {
+            using (Form main = Start())
+            {
+                DataGridView names = Harness.Get<DataGridView>(main, "PointNameDataGrid");
+                names.Rows.Add("1", "Counter", "0", "Energy", "", "", "", "", "");
+                names.Rows.Add("1", "Analog", "0", "Pump", "-100", "100", "A", "", "");
+                Harness.Call(main, "CalculateSortKey");
+                names.Rows.RemoveAt(0);
+                Harness.Call(main, "CalculateSortKey");
+                Feed(main, Frame(0x44, Outstation, Master, StaticResponse(0x01, 0x34)));
+                DataGridView view = Harness.Get<DataGridView>(main, "PointView");
+                int row = Enumerable.Range(0, 4).First(r => view[Harness.Get<int>(main, "PointTabularPointTypeIndex"), r].Value.ToString() == "Analog");
+                Assert.Equal("4660 (14.22 A)", view[Harness.Get<int>(main, "PointTabularPointValueIndex"), row].Value);
+                view[0, row].Selected = true;
+                Harness.Call(main, "AddToTrendToolStripMenuItem_Click", null, EventArgs.Empty);
+                Feed(main, Frame(0x44, Outstation, Master, StaticResponse(0x01, 0x40)));
+                for (int second = 0; second < 3 * 5; second++)
+                    Harness.Call(main, "TrendOneSecondTick");
+                Assert.Equal("4660", Harness.Get<Label[]>(main, "LowValueLabel")[0].Text);
+                Assert.Equal("4672", Harness.Get<Label[]>(main, "HighValueLabel")[0].Text);
+                Assert.True(Harness.Get<Panel>(main, "TrendPanel").Top > Harness.Get<ComboBox[]>(main, "TrendPointTypeCombo")[0].Bottom);
             }
         }
 

@@ -141,6 +141,19 @@ namespace DNPStack.Tests
             }
         }
 
+        // the outstation's first answer reports its restart: the master queues a clear restart, the verify still takes the answer
+        [Fact]
+        public void AVerifyTakesAResponseThatReportsARestart()
+        {
+            using (Form main = Start(ReadBinaries + "{Verify}[ObjectType=1][LogMessage=read after restart]\n"))
+            {
+                Row(main, R.Script, "s0.txt");
+                Tick(main);
+                Reply(main, new byte[] { 0xC0, 0x81, 0x80, 0x00, 0x01, 0x02, 0x00, 0x00, 0x01, 0x81, 0x81 });
+                Assert.Equal(new[] { "read after restart" }, Lines(main));
+            }
+        }
+
         [Fact]
         public void ATimeoutThatTimeoutOkAllowsPassesAndTheScriptGoesOn()
         {

@@ -244,7 +244,7 @@ namespace DNPStack
                 Color TrendForeColor = Color.White;
 
                 ParseSortKey(Trendlinkage[insertHere].PointSortKey, ref TrendAdrs, ref TrendPoint, ref TrendOp);
-                r2 = ConvertTextToInt32(val); // just to get the value as an int32
+                r2 = ConvertTextToInt32(ValBeforeNameChange); // just to get the value as an int32
 
                 if (!Trendlinkage[insertHere].Attempted)
                 {
@@ -359,7 +359,7 @@ namespace DNPStack
                 Trendlinkage[row].Attempted = true; // so we don't try to repeatetadly
                 if (erc == TrendActivationErrorCodes.Ok)
                 {
-                    TrendValue(trendIndex, TrendAdrs, TrendPoint, TrendOp, ConvertTextToInt32(PointView[PointTabularPointValueIndex, row].Value.ToString()), ref TrendForeColor); // get the last value there
+                    TrendValue(trendIndex, TrendAdrs, TrendPoint, TrendOp, ConvertTextToInt32(PointView[PointTabularPointValueIndex, row].Value.ToString().Split(' ')[0]), ref TrendForeColor); // get the last value there, without its name
 
                     Trendlinkage[row].index = trendIndex;
                     SetPointViewColor(row, TrendForeColor);                                           // and the forecolor attribute
