@@ -1723,6 +1723,7 @@ namespace DNPStack
             this.FontSize.Location = new System.Drawing.Point(360, 202);
             this.FontSize.Name = "FontSize";
             this.FontSize.Size = new System.Drawing.Size(50, 20);
+            this.FontSize.Text = "9";
             // 
             // label3
             // 
