@@ -53,15 +53,9 @@ namespace DNPStack
             this.saveToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.saveAsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator2 = new System.Windows.Forms.ToolStripSeparator();
-            this.printToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.printMessagesToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.printEventsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.printPointsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.toolStripSeparator3 = new System.Windows.Forms.ToolStripSeparator();
             this.saveMessagesFileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.specifyNameToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.EnableSavedMessagesToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.SaveCurrentContents = new System.Windows.Forms.ToolStripMenuItem();
             this.loadToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.importToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.OtherFileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -99,7 +93,6 @@ namespace DNPStack
             this.MessagesSearchUpToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.MessagesClearCountsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.MessagesDeleteToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.MessagesSaveCurrentContentsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.PointViewEditToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.AddToTrendToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.ConfigurePointViewToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -226,8 +219,6 @@ namespace DNPStack
             this.saveToolStripMenuItem,
             this.saveAsToolStripMenuItem,
             this.toolStripSeparator2,
-            this.printToolStripMenuItem,
-            this.toolStripSeparator3,
             this.saveMessagesFileToolStripMenuItem,
             this.loadToolStripMenuItem,
             this.importToolStripMenuItem,
@@ -263,40 +254,11 @@ namespace DNPStack
             // 
             this.toolStripSeparator2.Name = "toolStripSeparator2";
             // 
-            // printToolStripMenuItem
-            // 
-            this.printToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.printMessagesToolStripMenuItem,
-            this.printEventsToolStripMenuItem,
-            this.printPointsToolStripMenuItem});
-            this.printToolStripMenuItem.Name = "printToolStripMenuItem";
-            this.printToolStripMenuItem.Text = "Print";
-            // 
-            // printMessagesToolStripMenuItem
-            // 
-            this.printMessagesToolStripMenuItem.Name = "printMessagesToolStripMenuItem";
-            this.printMessagesToolStripMenuItem.Text = "Communication Messages";
-            // 
-            // printEventsToolStripMenuItem
-            // 
-            this.printEventsToolStripMenuItem.Name = "printEventsToolStripMenuItem";
-            this.printEventsToolStripMenuItem.Text = "Change Events";
-            // 
-            // printPointsToolStripMenuItem
-            // 
-            this.printPointsToolStripMenuItem.Name = "printPointsToolStripMenuItem";
-            this.printPointsToolStripMenuItem.Text = "Point Data";
-            // 
-            // toolStripSeparator3
-            // 
-            this.toolStripSeparator3.Name = "toolStripSeparator3";
-            // 
             // saveMessagesFileToolStripMenuItem
             // 
             this.saveMessagesFileToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.specifyNameToolStripMenuItem,
-            this.EnableSavedMessagesToolStripMenuItem,
-            this.SaveCurrentContents});
+            this.EnableSavedMessagesToolStripMenuItem});
             this.saveMessagesFileToolStripMenuItem.Name = "saveMessagesFileToolStripMenuItem";
             this.saveMessagesFileToolStripMenuItem.Text = "Save Messages File";
             // 
@@ -309,11 +271,6 @@ namespace DNPStack
             // 
             this.EnableSavedMessagesToolStripMenuItem.Name = "EnableSavedMessagesToolStripMenuItem";
             this.EnableSavedMessagesToolStripMenuItem.Text = "Enable Saving Messages";
-            // 
-            // SaveCurrentContents
-            // 
-            this.SaveCurrentContents.Name = "SaveCurrentContents";
-            this.SaveCurrentContents.Text = "Save Current Contents";
             // 
             // loadToolStripMenuItem
             // 
@@ -500,8 +457,7 @@ namespace DNPStack
             this.MessagesSearchAgainToolStripMenuItem,
             this.MessagesSearchUpToolStripMenuItem,
             this.MessagesClearCountsToolStripMenuItem,
-            this.MessagesDeleteToolStripMenuItem,
-            this.MessagesSaveCurrentContentsToolStripMenuItem});
+            this.MessagesDeleteToolStripMenuItem});
             this.MessagesEditToolStripMenuItem.Name = "MessagesEditToolStripMenuItem";
             this.MessagesEditToolStripMenuItem.Text = "Edit";
             // 
@@ -534,11 +490,6 @@ namespace DNPStack
             this.MessagesDeleteToolStripMenuItem.Name = "MessagesDeleteToolStripMenuItem";
             this.MessagesDeleteToolStripMenuItem.Text = "Delete";
             this.MessagesDeleteToolStripMenuItem.Click += new System.EventHandler(this.DeleteMessagesToolStripMenuItem_Click);
-            // 
-            // MessagesSaveCurrentContentsToolStripMenuItem
-            // 
-            this.MessagesSaveCurrentContentsToolStripMenuItem.Name = "MessagesSaveCurrentContentsToolStripMenuItem";
-            this.MessagesSaveCurrentContentsToolStripMenuItem.Text = "Save Current Contents";
             // 
             // PointViewEditToolStripMenuItem
             // 

@@ -611,27 +611,7 @@ namespace DNPStack
                         return;
                     }
                 }
-                dnp.Reinitialize();
-
-                M.ReadOnly = false;
-                ChangeEvents.Clear();
-                PointsShownInTabular = 0;
-                while (PointView.Rows.Count > 0)
-                {
-                    try
-                    {
-                        PointView.Rows.RemoveAt(PointView.Rows.Count - 1);
-                    }
-                    catch
-                    {
-                        break;
-                    }
-                }
-                SetupTrendPoints(true);
-                MasterDLText.Text = MasterAppText.Text = MasterErrorText.Text = OutstationDLText.Text = OutstationAppText.Text = OutstationErrorText.Text = "0";
-                APointWasShown = true;
-                M.Clear();
-                ShowMessagesForm(true);
+                ClearViewsForNewMessages();
 
                 while (true)
                 {
@@ -646,6 +626,32 @@ namespace DNPStack
                 }
                 InputFile.Close();
             }
+        }
+        // messages read from a file start from a clean view: no messages, change events, points, trend points or counts
+        private void ClearViewsForNewMessages()
+        {
+            dnp.Reinitialize();
+
+            M.ReadOnly = false;
+            ChangeEvents.Clear();
+            PointsShownInTabular = 0;
+            while (PointView.Rows.Count > 0)
+            {
+                try
+                {
+                    PointView.Rows.RemoveAt(PointView.Rows.Count - 1);
+                }
+                catch
+                {
+                    break;
+                }
+            }
+            SetupTrendPoints(true);
+            ResetStatistics();
+            UpdateMessageCounts();
+            APointWasShown = true;
+            M.Clear();
+            ShowMessagesForm(true);
         }
         private void ParseSortKey(Int64 sortkey, ref int outstation, ref int index, ref ObjectTypes objType)
         {

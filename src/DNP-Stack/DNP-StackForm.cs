@@ -212,7 +212,7 @@ namespace DNPStack
             }
             else 
             {
-                if (RTUSimulation.GetCellCount(DataGridViewElementStates.Selected) <= 0)
+                if (RTUSimulation.SelectedCells.Count <= 0)
                 {
                     MessageBox.Show("Nothing selected to paste");
                 }
@@ -245,7 +245,7 @@ namespace DNPStack
         }
         private void DeleteOutstationPointsToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            if (RTUSimulation.GetCellCount(DataGridViewElementStates.Selected) <= 0)
+            if (RTUSimulation.SelectedCells.Count <= 0)
             {
                 MessageBox.Show("Nothing selected to delete");
                 return;

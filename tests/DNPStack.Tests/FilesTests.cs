@@ -56,7 +56,7 @@ namespace DNPStack.Tests
             var frames = new List<byte[]>();
             var link = new DNP3();
             foreach (var f in new[] { new { c = 0xC4, s = 1, d = 4, app = new byte[] { 0xC0, 0x01, 0x3C, 0x01, 0x06 } },
-                                      new { c = 0x44, s = 4, d = 1, app = new byte[] { 0xC0, 0x81, 0x00, 0x00, 0x01, 0x02, 0x00, 0x00, 0x01, 0x01, 0x81 } },
+                                      new { c = 0x44, s = 4, d = 1, app = new byte[] { 0xC0, 0x81, 0x00, 0x00, 0x01, 0x02, 0x00, 0x00, 0x01, 0x01, 0x81, 0x02, 0x01, 0x17, 0x01, 0x01, 0x81 } },
                                       new { c = 0xC0, s = 1, d = 4, app = new byte[0] } })
             {
                 byte[] app = f.app;
@@ -190,6 +190,8 @@ namespace DNPStack.Tests
                 Assert.DoesNotContain(times[0], m.Text);
                 Assert.Contains(times[1], m.Text);
                 Assert.Contains(times[2], m.Text);
+                Assert.Single(C<RichTextBox>(form, "ChangeEvents").Lines, l => l.Contains("Binary input event"));  // the first load's event is gone
+                Assert.Equal("1", C<TextBox>(form, "OutstationAppText").Text);
             }
         }
 

@@ -132,7 +132,7 @@ namespace DNPStack.Tests
                 Feed(main, Frame(0x44, Outstation, Master, StaticResponse(0x01, 0x34)));
                 DataGridView view = Harness.Get<DataGridView>(main, "PointView");
                 int row = Enumerable.Range(0, 4).First(r => view[Harness.Get<int>(main, "PointTabularPointTypeIndex"), r].Value.ToString() == "Analog");
-                view[0, row].Selected = true;
+                view.Rows[row].Selected = true;
                 Harness.Call(main, "AddToTrendToolStripMenuItem_Click", null, EventArgs.Empty);
                 Assert.Equal("1", Harness.Get<TextBox[]>(main, "TrendOutstationText")[0].Text);
 
@@ -164,7 +164,7 @@ namespace DNPStack.Tests
                 DataGridView view = Harness.Get<DataGridView>(main, "PointView");
                 int row = Enumerable.Range(0, 4).First(r => view[Harness.Get<int>(main, "PointTabularPointTypeIndex"), r].Value.ToString() == "Analog");
                 Assert.Equal("4660 (14.22 A)", view[Harness.Get<int>(main, "PointTabularPointValueIndex"), row].Value);
-                view[0, row].Selected = true;
+                view.Rows[row].Selected = true;
                 Harness.Call(main, "AddToTrendToolStripMenuItem_Click", null, EventArgs.Empty);
                 Feed(main, Frame(0x44, Outstation, Master, StaticResponse(0x01, 0x40)));
                 for (int second = 0; second < 3 * 5; second++)

@@ -143,12 +143,12 @@ namespace DNPStack.Tests
             Grid.CurrentCell = Grid["RTUSimulationValue", Row("Binary Input", 0)];
             Menu("Copy");
             Grid.ClearSelection();
-            Grid["RTUSimulationValue", Row("Binary Input", 5)].Selected = true;
+            Grid.Rows[Row("Binary Input", 5)].Selected = true;
             Menu("Paste");
             Assert.Equal("1", Grid["RTUSimulationValue", Row("Binary Input", 5)].Value);
 
             Grid.ClearSelection();
-            Grid["RTUValue", Row("Analog Input", 2)].Selected = true;
+            Grid.Rows[Row("Analog Input", 2)].Selected = true;
             Menu("Delete");
             Assert.Equal(29, Grid.Rows.Count);
             Assert.Throws<System.InvalidOperationException>(() => Row("Analog Input", 7));  // indices close up

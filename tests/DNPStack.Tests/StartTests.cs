@@ -1,4 +1,7 @@
 using System;
+using System.ComponentModel;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -28,6 +31,22 @@ namespace DNPStack.Tests
 
                 Harness.Get<ToolStripMenuItem>(main, "masterConfigToolStripMenuItem").PerformClick();
                 Assert.False(master.Visible);
+            }
+        }
+
+        // each item of the File and Messages menus opens more items or has a Click handler (Mono keeps it under ToolStripItem.ClickEvent)
+        [Fact]
+        public void FileAndMessagesMenusHoldOnlyItemsThatAct()
+        {
+            using (Form main = Harness.NewMainForm())
+            {
+                object click = typeof(ToolStripItem).GetField("ClickEvent", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+                PropertyInfo events = typeof(Component).GetProperty("Events", BindingFlags.Instance | BindingFlags.NonPublic);
+                Func<ToolStripMenuItem, ToolStripMenuItem[]> items = null;
+                items = menu => menu.DropDownItems.OfType<ToolStripMenuItem>().SelectMany(i => new[] { i }.Concat(items(i))).ToArray();
+                foreach (string menu in new[] { "fileToolStripMenuItem", "MessagesEditToolStripMenuItem" })
+                    foreach (ToolStripMenuItem item in items(Harness.Get<ToolStripMenuItem>(main, menu)))
+                        Assert.True(item.HasDropDownItems || ((EventHandlerList)events.GetValue(item))[click] != null, item.Text);
             }
         }
 

@@ -671,9 +671,7 @@ namespace DNPStack
 			}
 			MessagesFileShortName = Path.GetFileName(FileName);
 			MFTooLarge.Visible = false;
-			dnp.Reinitialize();
-			M.Clear();
-			ShowMessagesForm(true);
+			ClearViewsForNewMessages();
 
 			// each line: the time GotAMessage stamped, then the frame's octets in hex
 			while ((line = Reader.ReadLine()) != null)

@@ -313,7 +313,7 @@ namespace DNPStack
         }
         private int SelectedPointViewRow(int row)
         {
-            if (PointView.GetCellCount(DataGridViewElementStates.Selected) > 0)
+            if (PointView.SelectedCells.Count > 0)
             {
                 if (row == -1)
                 {
