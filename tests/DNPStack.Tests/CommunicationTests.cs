@@ -105,9 +105,8 @@ namespace DNPStack.Tests
             });
         }
 
-        // Mono 6.8's SerialPort.Open sets DTR through TIOCMGET/TIOCMSET (SerialPortStream ctor, set_signal), which a Linux pty
-        // refuses with ENOTTY, so no pty (socat's included) opens: the program then shows "Unable to communicate with /dev/pts/N"
-        [Fact(Skip = "Mono's SerialPort cannot open a pty: its Open sets DTR, and a Linux pty refuses TIOCMGET (ENOTTY)")]
+        // a socat pty pair; Mono's SerialPort sets DTR on open, which a pty refuses: stubs/ptymodem.so, preloaded, answers it
+        [Fact]
         public void OverASerialLineTheMasterGetsTheOutstationsAnswer()
         {
             ProcessStartInfo psi = new ProcessStartInfo("socat", "-d -d pty,raw,echo=0 pty,raw,echo=0");
