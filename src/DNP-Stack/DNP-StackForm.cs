@@ -240,7 +240,7 @@ namespace DNPStack
         }
         private void CopyOutstationPointsToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            CopiedRow = RTUSimulation.CurrentCell.RowIndex;
+            CopiedRow = RTUSimulation.SelectedRows.Count > 0 ? RTUSimulation.SelectedRows[0].Index : RTUSimulation.CurrentCell.RowIndex;
             RTUSimulation.Rows[CopiedRow].Selected = true;
         }
         private void DeleteOutstationPointsToolStripMenuItem_Click(object sender, EventArgs e)

@@ -140,7 +140,8 @@ namespace DNPStack.Tests
             Assert.Equal("1", Grid["RTUPointIndex", Row("Double Bit Input", 1)].Value);
 
             SetCell("RTUSimulationValue", Row("Binary Input", 0), "1");
-            Grid.CurrentCell = Grid["RTUSimulationValue", Row("Binary Input", 0)];
+            Grid.CurrentCell = Grid["RTUSimulationValue", Row("Binary Input", 1)];
+            Grid.Rows[Row("Binary Input", 0)].Selected = true;  // by its header: under Mono the current cell stays where it was
             Menu("Copy");
             Grid.ClearSelection();
             Grid.Rows[Row("Binary Input", 5)].Selected = true;
