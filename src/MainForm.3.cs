@@ -183,6 +183,9 @@ namespace DNPStack
 
             y = BinaryWithFlags.Location.Y - 3;
             dnpGraphics.DrawLine(myPen, TopLine.Location.X - 2, y, TopLine.Location.X + TopLine.Width + 1, y);
+            dnpGraphics.Dispose();
+            myPen.Dispose();
+            redPen.Dispose();
 
             ss1.Location = new System.Drawing.Point(ssnone.Location.X + ssnone.Width + 10, ssnone.Location.Y);
             ss2.Location = new System.Drawing.Point(ss1.Location.X + ss1.Width + 10, ssnone.Location.Y);

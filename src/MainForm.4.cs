@@ -297,7 +297,7 @@ namespace DNPStack
                 EntryNum = findEntryBasedOnX(text.Location.X);
                 if (EntryNum == (-1)) return;/* ignore if barked due to X position not found */
                 /* if it is a new scan type then activate */
-                if (PointObjectTypes[TrendPointTypeCombo[EntryNum].SelectedIndex] != ObjectTypes.Nothing)
+                if (PointObjectTypes[Math.Max(TrendPointTypeCombo[EntryNum].SelectedIndex, 0)] != ObjectTypes.Nothing)
                 {
                     if (DialogResult.Yes == MessageBox.Show("Activate", this.TrendNameText[EntryNum].Text,
                                               MessageBoxButtons.YesNo, MessageBoxIcon.Question))
@@ -377,7 +377,7 @@ namespace DNPStack
         {
             int outstation = ConvertTextToInt32(TrendOutstationText[i].Text);
             int PointIndex = ConvertTextToInt32(TrendIndexText[i].Text);
-            ObjectTypes objType = PointObjectTypes[TrendPointTypeCombo[i].SelectedIndex];
+            ObjectTypes objType = PointObjectTypes[Math.Max(TrendPointTypeCombo[i].SelectedIndex, 0)];/* text typed in selects nothing: None */
             if (objType != ObjectTypes.Nothing)
             {
                 if (TrendPointInfo[i].Enabled == false || TrendPointInfo[i].objType != objType ||
@@ -561,8 +561,8 @@ namespace DNPStack
                 {
                     if (TrendPointInfo[i].Enabled && TrendPointInfo[i].SomethingWritten && TrendPointInfo[i].OKToPlot)
                     {
-                        TrendPointInfo[i].AccumulatedValue = (TrendPointInfo[i].AccumulatedValue * (TrendSecond - TrendPointInfo[i].AccumulatedValueTimer) +
-                                                                  TrendPointInfo[i].LastValue * TrendPointInfo[i].AccumulatedValueTimer) / TrendSecond;
+                        TrendPointInfo[i].AccumulatedValue = (TrendPointInfo[i].AccumulatedValue * TrendPointInfo[i].AccumulatedValueTimer +
+                                                                  TrendPointInfo[i].LastValue * (TrendSecond - TrendPointInfo[i].AccumulatedValueTimer)) / TrendSecond;
                         TrendSample = TrendPointInfo[i].ValueIndex++;
                         if (TrendPointInfo[i].ValueIndex >= 800) TrendPointInfo[i].ValueIndex = 0;
                         if (TrendPointInfo[i].ValueCount < 800)

@@ -148,6 +148,36 @@ namespace DNPStack.Tests
             }
         }
 
+        // 100 for four seconds, then 600 for the last second of the five-second sample
+        [Fact]
+        public void ATrendSampleWeighsEachValueByTheSecondsItHeld()
+        {
+            using (Form main = Start())
+            {
+                Assert.Equal(0, Harness.Call(main, "SelectTrendPoint", 1, 0, ObjectTypes.Analog_input, TrendActivationErrorCodes.Ok));
+                Harness.Call(main, "TrendValue", 0, 1, 0, ObjectTypes.Analog_input, 100, System.Drawing.Color.White);
+                for (int second = 0; second < 4; second++)
+                    Harness.Call(main, "TrendOneSecondTick");
+                Harness.Call(main, "TrendValue", 0, 1, 0, ObjectTypes.Analog_input, 600, System.Drawing.Color.White);
+                Harness.Call(main, "TrendOneSecondTick");
+                Assert.Equal(200, Harness.Get<TrendPoint_t[]>(main, "TrendPointInfo")[0].Values[0]);
+            }
+        }
+
+        // a point type typed in, not picked from the list, leaves no selection (as typing does under Windows) and trends nothing
+        [Fact]
+        public void ATypedPointTypeTrendsNothing()
+        {
+            using (Form main = Start())
+            {
+                ComboBox type = Harness.Get<ComboBox[]>(main, "TrendPointTypeCombo")[0];
+                type.SelectedIndex = -1;
+                type.Text = "Analogue";
+                Harness.Call(main, "SetupTrendPoints", false);
+                Assert.False(Harness.Get<TrendPoint_t[]>(main, "TrendPointInfo")[0].Enabled);
+            }
+        }
+
         // the point-names dialog: a name deleted, the dialog closed (CalculateSortKey); the trend takes the value, not its scaled text
         [Fact]
         public void ANamedAnalogIsShownScaledAfterAnotherNameIsDeletedAndTrendedByItsValue()
