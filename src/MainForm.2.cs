@@ -76,7 +76,7 @@ namespace DNPStack
 					Tint = --OutstationDevice[Index].ColdRestartCountdown;
 					if (0 < Tint)
 					{
-						return;
+						continue;
 					}
 					OutstationDevice[Index].Restart = OutstationDevice[Index].TimeSync = true;
 				}
@@ -647,6 +647,7 @@ namespace DNPStack
 			CounterCount = ConvertTextToInt32(CounterTextBox.Text);
 			CROBCount = ConvertTextToInt32(CROBTextBox.Text);
 			AOutCount = ConvertTextToInt32(AOutTextBox.Text);
+			Form.Dispose();
 
 			return DialogBoxResult;
 		}
@@ -877,6 +878,7 @@ namespace DNPStack
 					}
 				}
 			}
+			dialogueBox.Dispose();
 		}
 
 		private IPAddress GetIPAddressStructureForIp4(string IPv4AddressString)

@@ -381,7 +381,7 @@ namespace DNPStack
 
             if (TrendForm == null)
             {
-                InitNewForm(ref TrendForm, "Trend", PointView.Size);
+                InitNewForm(ref TrendForm, "Trend", TrendPanel.Size);
                 TrendForm.Controls.Add(TrendPanel);
                 TrendPanel.Location = new System.Drawing.Point(0, 0);
                 TrendPanel.Visible = true;

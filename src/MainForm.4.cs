@@ -494,7 +494,7 @@ namespace DNPStack
             int usable_pixels = RightEdge - LeftEdge + 1;
             int usable_value = TrendPointInfo[TrendIndex].HighValue - TrendPointInfo[TrendIndex].LowValue;
             if (usable_value <= 0) return (LeftEdge + RightEdge) / 2;
-            return ((value - TrendPointInfo[TrendIndex].LowValue) * usable_pixels / usable_value) + LeftEdge;
+            return (int)((long)(value - TrendPointInfo[TrendIndex].LowValue) * usable_pixels / usable_value) + LeftEdge;
         }
         private string ValueBasedOnPointType(int Value, ObjectTypes objType)
         {

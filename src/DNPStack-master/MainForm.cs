@@ -311,6 +311,7 @@ namespace DNPStack
                 M.AppendText(linein);
                 M.AppendText("\n");
             }
+            datain.Close();
             return;
         }
 
@@ -1214,8 +1215,9 @@ namespace DNPStack
         {
             if (TrendForm.Visible)
             {
-                System.Drawing.Pen Q = new System.Drawing.Pen(LineColor, LineWidth);
-                TrendPanel.CreateGraphics().DrawLine(Q, FromX, FromY, ToX, ToY);
+                using (System.Drawing.Pen Q = new System.Drawing.Pen(LineColor, LineWidth))
+                using (System.Drawing.Graphics G = TrendPanel.CreateGraphics())
+                    G.DrawLine(Q, FromX, FromY, ToX, ToY);
             }
         }
     }
