@@ -1068,12 +1068,12 @@ namespace DNPStack
             return newBytesInMsg;
         }
 
-        private bool SetupListen(ref Socket listenSocket, int ListenPort)
+        private bool SetupListen(ref Socket listenSocket, int ListenPort, string ListenAddress)
         {
             IPAddress[] ipHostInfo;
             IPAddress thisOne;
             int i;
-            thisOne = GetIPAddressStructureForIp4(ListenIPAddressComboBox.Text);
+            thisOne = GetIPAddressStructureForIp4(ListenAddress);
             ipHostInfo = (thisOne != null) ? new IPAddress[] { thisOne } : Dns.GetHostEntry(Dns.GetHostName()).AddressList;
 
             for (i = 0; i < ipHostInfo.Length; i++)
@@ -1218,7 +1218,8 @@ namespace DNPStack
             OperationalModeText.Text = Mode.ToString().Split('_')[0];
             ConnectedFrom.Text = ConnectedFromString = "";
             OneSecondTimer.Start();
-            DNPScanner.RunWorkerAsync();
+            // the worker gets the text boxes' values read here, on the window's thread
+            DNPScanner.RunWorkerAsync(new string[] { WhoShouldIConnectTo(), MasterIPAddress.Text, BaudRate.Text, ListenIPAddressComboBox.Text });
         }
 
         private void ConnectionChanged(string Text)
@@ -1236,7 +1237,15 @@ namespace DNPStack
         private Socket ConnectTo(string OtherEnd, int Port)
         {
             Socket s = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-            s.Connect(IPAddress.Parse(OtherEnd), Port);
+            try
+            {
+                s.Connect(IPAddress.Parse(OtherEnd), Port);
+            }
+            catch
+            {
+                s.Close();
+                throw;
+            }
             stm = new NetworkStream(s, true);
             ConnectionChanged("Connected to " + OtherEnd + ":" + Port.ToString());
             return s;
@@ -1261,10 +1270,11 @@ namespace DNPStack
             byte[] Datagram;
             int n;
             bool Idle, CTS = false, DCD = false;
-            bool Listener = (WhoShouldIConnectTo() == null);
+            string[] Texts = (string[])e.Argument;
+            bool Listener = (Texts[0] == null);
             bool NeedsTCP = UseTCPOnly.Checked || UseUDPForBroadcast.Checked || UseDualEndpoint.Checked;
-            string OtherEnd = WhoShouldIConnectTo() ?? MasterIPAddress.Text;
-            int Port = ConvertTextToInt32(BaudRate.Text);
+            string OtherEnd = Texts[0] ?? Texts[1];
+            int Port = ConvertTextToInt32(Texts[2]);
             IPAddress OtherAddress;
             Socket listenSocket = null;
             Socket tcpSocket = null;
@@ -1287,7 +1297,7 @@ namespace DNPStack
                         if (!UseTCPOnly.Checked && !UseDualEndpoint.Checked)
                         {
                             UDPClient = new UdpClient(Listener ?
-                                new IPEndPoint(GetIPAddressStructureForIp4(ListenIPAddressComboBox.Text) ?? IPAddress.Any, Port) :
+                                new IPEndPoint(GetIPAddressStructureForIp4(Texts[3]) ?? IPAddress.Any, Port) :
                                 new IPEndPoint(IPAddress.Any, 0));
                             if (IPAddress.TryParse(OtherEnd, out OtherAddress))
                                 OtherComputerEndPoint = new IPEndPoint(OtherAddress, Port);
@@ -1297,7 +1307,7 @@ namespace DNPStack
                         {
                             if (Listener)
                             {
-                                if (!SetupListen(ref listenSocket, Port))
+                                if (!SetupListen(ref listenSocket, Port, Texts[3]))
                                     throw new SocketException((int)SocketError.AddressNotAvailable);
                                 ConnectionChanged("Waiting for connection on port " + Port.ToString());
                             }
@@ -1440,7 +1450,8 @@ namespace DNPStack
         // returns false when the role ends with the connection
         private bool LinkDropped(ref Socket tcpSocket)
         {
-            stm.Close();
+            if (stm != null)
+                stm.Close();
             stm = null;
             tcpSocket = null;
             if (dnp.operationalMode == onlineMode.DualEndpointAsOutstation_Mode)
