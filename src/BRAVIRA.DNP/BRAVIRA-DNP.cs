@@ -340,6 +340,11 @@ namespace DNPStack
                                 break;
                         }
                     }
+                    // the last octet of a file that ends without a separator
+                    if (NumberOfHexDigits == 1 || NumberOfHexDigits == 2)
+                    {
+                        return Value;
+                    }
                     break;
             }
             return -1;
@@ -806,7 +811,7 @@ namespace DNPStack
 
         private void PVMouseUp(object sender, DataGridViewCellMouseEventArgs e)
         {
-            ContextMenuStrip PointViewPopup = new ContextMenuStrip();
+            ContextMenuStrip PointViewPopup;
             ToolStripMenuItem PopupEvents;
             int SelectedRow;
 
@@ -814,6 +819,9 @@ namespace DNPStack
 
             if ((e.Button == MouseButtons.Right) && (SelectedRow >= 0 && SelectedRow < PointView.Rows.Count))
             {
+                // disposed once closed and its clicked item has run
+                PointViewPopup = new ContextMenuStrip();
+                PointViewPopup.Closed += (s, a) => BeginInvoke(new Action(PointViewPopup.Dispose));
                 foreach (ToolStripItem theEvent in PointViewEditToolStripMenuItem.DropDownItems)
                 {
                     PopupEvents = new ToolStripMenuItem(theEvent.Text);

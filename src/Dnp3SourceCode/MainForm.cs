@@ -67,6 +67,7 @@ namespace DNPStack {
 
 			Ps = CSVParseState.Starting;
 			Lw = CSVLastWord.NotSignificant;
+			using (CSVSw)	// closed also when a line fails to parse
 			while (Index < ChangeEvents.TextLength) {
 				Adrs = Value = Type = Index2 = Flags = Time = TimeStampCell = "";
 				SawInput = SawCommon = false;
@@ -174,7 +175,6 @@ namespace DNPStack {
 					}
 				}
 			}
-			CSVSw.Close();
 		}
 
 		private void SaveChangeEventsToolStripMenuItem_Click(object sender, EventArgs e) {
@@ -200,9 +200,11 @@ namespace DNPStack {
 		}
 
 		private void ChangeEventsClicked(object sender, MouseEventArgs e) {
-			ContextMenuStrip CM = new ContextMenuStrip();
+			ContextMenuStrip CM;
 			if (e.Button == System.Windows.Forms.MouseButtons.Right) {
-				// Create dynamic context menu
+				// Create dynamic context menu, disposed once closed and its clicked item has run
+				CM = new ContextMenuStrip();
+				CM.Closed += (s, a) => BeginInvoke(new Action(CM.Dispose));
 				foreach (var it in ChangeEventsEditToolStripMenuItem.DropDownItems) {
 					ToolStripMenuItem it2 = new ToolStripMenuItem((it as ToolStripItem).Text);
 					it2.Name = (it as ToolStripItem).Name;
@@ -294,6 +296,8 @@ namespace DNPStack {
 			Prompt.CancelButton = CancelButton;
 
 			if (Prompt.ShowDialog() == DialogResult.OK) SearchAgain(SearchDirection.Down);
+			Prompt.Controls.Remove(LastSearchString);	// kept for the next search
+			Prompt.Dispose();
 		}
 
 		private void SearchMessagesAgainToolStripMenuItem_Click(object sender, EventArgs e) {
@@ -316,9 +320,11 @@ namespace DNPStack {
 			MessagesEditToolStripMenuItem.DropDownItems[(sender as ToolStripMenuItem).Name].PerformClick();
 		}
 		private void MMouseUp(object sender, MouseEventArgs e) {
-			ContextMenuStrip CM = new ContextMenuStrip();
+			ContextMenuStrip CM;
 			if (e.Button == System.Windows.Forms.MouseButtons.Right) {
-				// Create dynamic context menu
+				// Create dynamic context menu, disposed once closed and its clicked item has run
+				CM = new ContextMenuStrip();
+				CM.Closed += (s, a) => BeginInvoke(new Action(CM.Dispose));
 				foreach (var it in MessagesEditToolStripMenuItem.DropDownItems) {
 					if ((it as ToolStripItem).Enabled) {
 						ToolStripMenuItem it2 = new ToolStripMenuItem((it as ToolStripItem).Text);
