@@ -183,6 +183,7 @@ namespace DNPStack
 
                     LineNo++;
 
+                    for (x = 0; x < Fields.Length; Fields[x++] = "") ;   // a field the line leaves out is empty
                     for (x = x0 = 0; x < PointNameDataGrid.Columns.Count && x0 < Line.Length; )
                     {
                         while (x0 < Line.Length)
@@ -327,6 +328,7 @@ namespace DNPStack
                     }
                     PointNameInfo[x] = PointNameInfo[Row];
                     PointNameDataGrid.Rows.RemoveAt(Row);
+                    Array.Copy(PointNameInfo, Row + 1, PointNameInfo, Row, PointNameDataGrid.Rows.Count - Row);
                     break;
                 }
             }
@@ -786,7 +788,7 @@ namespace DNPStack
                         ((Qualifier == ApplicationQualifierCodes.List1Octet) || (Qualifier == ApplicationQualifierCodes.List2Octets)) ? Index : sc.Range1, sc.Range2);
                     if (sc.ObjectType == ObjectTypes.Binary_output_command)
                     {   // CROB: control code, count, on time, off time, status
-                        Ap[Length++] = CROBCodes[sc.CROBIndex];
+                        Ap[Length++] = CROBCodes[(sc.CROBIndex == Int32.MaxValue) ? 0 : sc.CROBIndex];
                         Ap[Length++] = 1;
                         AddIntToAppMessage((sc.CROBValue == Int32.MaxValue) ? 0 : sc.CROBValue, 4, ref Ap, ref Length);
                         AddIntToAppMessage(0, 5, ref Ap, ref Length);

@@ -113,6 +113,7 @@ namespace DNPStack.Tests
                 Harness.Call(form, "configurePoints", 1, OutstationSimulationPointTypes.OutSimAnalog);
                 Harness.Call(form, "AlignRTUTableToDataGrid");
                 C<DataGridView>(form, "PointNameDataGrid").Rows.Add("7", "Binary", "3", "Breaker", "", "", "", "Open", "Closed");
+                C<DataGridView>(form, "PointNameDataGrid").Rows.Add("7", "Binary", "4", "Trip");   // the other cells left empty
                 C<TextBox[]>(form, "TrendNameText")[0].Text = "Breaker";
                 C<Form>(form, "MasterForm").Visible = true;
                 C<Form>(form, "MasterForm").Location = new System.Drawing.Point(30, 40);
@@ -145,6 +146,66 @@ namespace DNPStack.Tests
                 Harness.Call(form, "SetPointSizes", 20);
                 Assert.Equal("10", C<TextBox>(form, "FontSize").Text);
                 Assert.Equal(10f, C<RichTextBox>(form, "M").Font.Size);
+            }
+        }
+
+        // an unassigned request or simulation row is dropped, and the rows after it load into their own places
+        [Fact]
+        public void SetUpRowsAfterAnUnassignedRequestOrPointTypeLoadIntoTheirOwnRows()
+        {
+            string file = Path.Combine(folder, "unassigned.cfg");
+            File.WriteAllText(file, "<MessagesToSend::3>\n<Row::0><Send::Once><Request::Unassigned><RequestDetail::[Unassigned]>\n"
+                + "<Row::1><Send::Periodic><Period::10><Dest::4><RequestType::READ><RequestDetail::Class 0>\n"
+                + "<Row::2><Send::Once><Period::2><Dest::4><RequestType::READ><RequestDetail::Binary Inputs>\n"
+                + "<RTUSimulation::3>\n<RRow::0><OutstationAdrs::4><RTUPointType::Unassigned><RTUPointIndex::0>\n"
+                + "<RRow::1><OutstationAdrs::4><RTUPointType::Binary Input><RTUPointIndex::0><RTUValue::1>\n"
+                + "<RRow::2><OutstationAdrs::4><RTUPointType::Analog Input><RTUPointIndex::0><RTUValue::5>\n");
+            using (Form form = NewForm())
+            {
+                Assert.Empty(Answering(() => Harness.Call(form, "LoadConfFile", file)));
+                Assert.Equal(new[] { "Class 0", "Binary Inputs" }, C<DataGridView>(form, "MessagesToSend").Rows.Cast<DataGridViewRow>().Select(r => "" + r.Cells["RequestDetail"].Value));
+                Assert.Equal(new[] { "Binary Input 1", "Analog Input 5" }, C<DataGridView>(form, "RTUSimulation").Rows.Cast<DataGridViewRow>().Select(r => r.Cells["RTUPointType"].Value + " " + r.Cells["RTUValue"].Value));
+            }
+        }
+
+        // the point names dialog: a CSV line takes only its own fields; on closing, a duplicate goes and the rows after it stay
+        [Fact]
+        public void ImportedPointNamesTakeOnlyTheirOwnLineAndADuplicateLeavesTheRowsAfterIt()
+        {
+            string csv = Path.Combine(folder, "names.csv");
+            File.WriteAllLines(csv, new[] { "4,Binary,1,Breaker,Open,Closed", "4,Binary,2,Pump" });
+            using (Form form = NewForm())
+            {
+                DataGridView names = C<DataGridView>(form, "PointNameDataGrid");
+                C<ComboBox[]>(form, "CSVColumnChoice")[4].SelectedItem = "NameOff";
+                C<ComboBox[]>(form, "CSVColumnChoice")[5].SelectedItem = "NameOn";
+                Harness.Set(form, "ImportErrors", new RichTextBox());
+                FileDialog open = C<FileDialog>(form, "openFileDialog1");
+                var timer = new Timer { Interval = 50 };
+                timer.Tick += (s, e) =>
+                {
+                    Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                    if (dialog != null && dialog == typeof(FileDialog).GetField("form", NonPublic).GetValue(open))
+                    {
+                        ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", NonPublic).GetValue(open)).Text = csv;
+                        ((Button)typeof(FileDialog).GetField("openSaveButton", NonPublic).GetValue(open)).PerformClick();
+                    }
+                    else if (dialog != null)
+                        dialog.DialogResult = DialogResult.OK;    // the import form's Import
+                };
+                timer.Start();
+                try { Harness.Call(form, "ButtonImportClicked", null, EventArgs.Empty); }
+                finally { timer.Dispose(); }
+                string Rows() => string.Join("|", names.Rows.Cast<DataGridViewRow>().Select(r => string.Join(",", r.Cells.Cast<DataGridViewCell>().Select(c => c.Value))));
+                Assert.Equal("4,Binary,1,Breaker,,,,Open,Closed|4,Binary,2,Pump,,,,,", Rows());
+
+                names.Rows.Add("4", "Binary", "2", "Pump", "", "", "", "Off", "On");
+                names.Rows.Add("4", "Binary", "3", "Fan", "", "", "", "", "");
+                names.Rows.Add("4", "Binary", "4", "Valve", "", "", "", "", "");
+                Harness.Call(form, "CalculateSortKey");
+                Harness.Call(form, "SortPointNames");
+                Harness.Call(form, "RemoveDuplicates");
+                Assert.Equal("4,Binary,1,Breaker,,,,Open,Closed|4,Binary,2,Pump,,,,,|4,Binary,3,Fan,,,,,|4,Binary,4,Valve,,,,,", Rows());
             }
         }
 
@@ -193,6 +254,25 @@ namespace DNPStack.Tests
                 Assert.Single(C<RichTextBox>(form, "ChangeEvents").Lines, l => l.Contains("Binary input event"));  // the first load's event is gone
                 Assert.Equal("1", C<TextBox>(form, "OutstationAppText").Text);
             }
+        }
+
+        // loading a messages file ends the saving, and says so: the next Enable Saving Messages saves again
+        [Fact]
+        public void LoadingAMessagesFileWhileSavingTurnsSavingOffAndItCanBeTurnedOnAgain()
+        {
+            string file = Path.Combine(folder, "saved.cmsg");
+            using (Form form = NewForm())
+            {
+                C<TextBox>(form, "MessagesFileName").Text = file;
+                C<ToolStripMenuItem>(form, "EnableSavedMessagesToolStripMenuItem").PerformClick();
+                Answering(() => Harness.Call(form, "loadCMSGFile"));      // the file dialog is cancelled
+                Assert.False(C<CheckBox>(form, "SaveMessages").Checked);
+                Assert.False(C<ToolStripMenuItem>(form, "EnableSavedMessagesToolStripMenuItem").Checked);
+                C<ToolStripMenuItem>(form, "EnableSavedMessagesToolStripMenuItem").PerformClick();
+                Receive(form, Frames()[0], "[10-Dec-2026 10:00:00.000] ");
+                C<ToolStripMenuItem>(form, "EnableSavedMessagesToolStripMenuItem").PerformClick();
+            }
+            Assert.Single(File.ReadAllLines(file));
         }
 
         [Fact]

@@ -121,6 +121,18 @@ namespace DNPStack.Tests
             }
         }
 
+        // a binary output Send that leaves out the CROB index and value sends the null control code
+        [Fact]
+        public void ABinaryOutputSendWithoutACrobIndexSendsTheNullCode()
+        {
+            using (Form main = Start("{Send}[ApFuncCode=Direct_Operate][ObjectType=12][Variation=1][Qualifier=List1Octet][Index=3]\n"))
+            {
+                Row(main, R.Script, "s0.txt");
+                Tick(main);
+                Assert.Equal(new byte[] { 0xC4, 0xC0, 0x05, 0x0C, 0x01, 0x17, 0x01, 0x03, 0x00, 0x01, 0, 0, 0, 0, 0, 0, 0, 0, 0 }, Assert.Single(Sent(main)));
+            }
+        }
+
         [Fact]
         public void AVerifyFailsOnAValueOrAnIinBitAndKeepsAValueToCompareWith()
         {

@@ -25,6 +25,7 @@ namespace DNPStack {
             bool binaryControlSBODirect = false;
             bool ignoreReadingMessages = false;
             int msgRowOffset = 0;
+            int simRowOffset = 0;
             
             try {
                 
@@ -53,6 +54,7 @@ namespace DNPStack {
             }
             InitEverything();
 
+            try {
             while (getString(jdsfileDescriptor, ref file)) {
                 switch (file) {
                 case "KeepAliveTimer":
@@ -445,6 +447,7 @@ namespace DNPStack {
                         msgRowOffset = msgRowOffset - 1;
                         if (curRow >= 0) {
                             MessagesToSend.Rows.RemoveAt(curRow);
+                            curRow = -1;
                         }
                     }
                     if (savedMessage == RemoveBlanksAndConvertToLower("CONTROL Binary and Analog SBO")) {
@@ -458,7 +461,7 @@ namespace DNPStack {
                     break;
                 case "RequestDetail":
                     getString(jdsfileDescriptor, ref savedMessage);
-                    if (savedMessage.Length > 0 && savedMessage[0] == '[') {
+                    if (curRow >= 0 && savedMessage.Length > 0 && savedMessage[0] == '[') {
                         ignoreReadingMessages = true;
                         msgRowOffset = msgRowOffset - 1;
                         if (curRow >= 0) {
@@ -552,7 +555,7 @@ namespace DNPStack {
                     break;
                 case "RRow":
                     getString(jdsfileDescriptor, ref file);
-                    curRow = ConvertTextToInt32(file);
+                    curRow = ConvertTextToInt32(file) + simRowOffset;
                     if (curRow < 0 || curRow >= RTUSimulation.Rows.Count) {
                         curRow = -1;
                         break;
@@ -577,6 +580,7 @@ namespace DNPStack {
                     getString(jdsfileDescriptor, ref file);
                     if (RemoveBlanksAndConvertToLower(file) == "unassigned" && curRow >= 0) {
                         RTUSimulation.Rows.RemoveAt(curRow);
+                        simRowOffset = simRowOffset - 1;
                         curRow = -1;
                     }
                     if (curRow >= 0) {
@@ -866,7 +870,9 @@ namespace DNPStack {
             }
             RTUSimulationTableLoadedFromDisk();
             setVariation();
-            jdsfileDescriptor.Close();
+            } finally {
+                jdsfileDescriptor.Close();
+            }
             SetTimeZoneName();
             SaveRememberedFiles(ref fname);
         }

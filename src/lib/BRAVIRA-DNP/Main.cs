@@ -532,7 +532,7 @@ namespace DNPStack
 					cfile.WriteLine("<PointNameDataGridRow>");
 					for (int j = 0; j < PointNameDataGrid.Columns.Count; j++)
 					{
-						cfile.WriteLine("<PointNameDataGridColumn::" + PointNameDataGrid[j, i].Value.ToString() + ">");
+						cfile.WriteLine("<PointNameDataGridColumn::" + PointNameDataGrid[j, i].Value + ">");
 					}
 				}
 
@@ -634,6 +634,7 @@ namespace DNPStack
 			if (MessagesFileOpenForWriting)	{
 				MessagesFileOpenForWriting = false;
 				MessagesFileWriter.Close();
+				SaveMessages.Checked = false;
 			}
 			
 			if (MessagesFileShortName != "")	{
@@ -674,35 +675,41 @@ namespace DNPStack
 			ClearViewsForNewMessages();
 
 			// each line: the time GotAMessage stamped, then the frame's octets in hex
-			while ((line = Reader.ReadLine()) != null)
+			try
 			{
-				i = line.IndexOf(']');
-				if (!line.StartsWith("[") || (i < 0))
-					continue;
-				TimeString = line.Substring(0, i + 1) + " ";
-				LastTime = line.Substring(1, i - 1);
-				if (FirstTime == "")
-					FirstTime = LastTime;
-				Time = DTFromString(line);
-				if ((ApplyStartTimeFilter.Checked && (Time < StartTimeFilter.Value)) || (ApplyEndTimeFilter.Checked && (Time > EndTimeFilter.Value)))
-					continue;
-				ShownSize += line.Length;
-				if (ShownSize > (int)misc_parameters.LargestSizeFromMessagesFile)
+				while ((line = Reader.ReadLine()) != null)
 				{
-					MFTooLarge.Visible = true;
-					continue;
-				}
-				Octets = line.Substring(i + 1).Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-				msg = new byte[Octets.Length];
-				for (i = 0; i < Octets.Length; i++)
-					msg[i] = Convert.ToByte(Octets[i], 16);
-				if (dnp.ProcessInputStream(Messages_enum.ReceiveA, ref msg, msg.Length, TimeString, MessageOrigination_e.Serial))
-				{
-					Rtn = dnp.GetLastMessage();
-					GotAMessage(ref Rtn, true);
+					i = line.IndexOf(']');
+					if (!line.StartsWith("[") || (i < 0))
+						continue;
+					TimeString = line.Substring(0, i + 1) + " ";
+					LastTime = line.Substring(1, i - 1);
+					if (FirstTime == "")
+						FirstTime = LastTime;
+					Time = DTFromString(line);
+					if ((ApplyStartTimeFilter.Checked && (Time < StartTimeFilter.Value)) || (ApplyEndTimeFilter.Checked && (Time > EndTimeFilter.Value)))
+						continue;
+					ShownSize += line.Length;
+					if (ShownSize > (int)misc_parameters.LargestSizeFromMessagesFile)
+					{
+						MFTooLarge.Visible = true;
+						continue;
+					}
+					Octets = line.Substring(i + 1).Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+					msg = new byte[Octets.Length];
+					for (i = 0; i < Octets.Length; i++)
+						msg[i] = Convert.ToByte(Octets[i], 16);
+					if (dnp.ProcessInputStream(Messages_enum.ReceiveA, ref msg, msg.Length, TimeString, MessageOrigination_e.Serial))
+					{
+						Rtn = dnp.GetLastMessage();
+						GotAMessage(ref Rtn, true);
+					}
 				}
 			}
-			Reader.Close();
+			finally
+			{
+				Reader.Close();
+			}
 			DateRange.Text = FirstTime + " - " + LastTime;
 		}
 
