@@ -56,11 +56,11 @@ namespace DNPStack
 
         private void switchRTUSImRows(int firstIndex, int secondIndex)
         {
-            string tmp;
+            object tmp;
             for (int i = 0; i < RTUSimulation.Columns.Count; i++)
             {
-                tmp = RTUSimulation[i, firstIndex].Value.ToString();
-                RTUSimulation[i, firstIndex].Value = RTUSimulation[i, secondIndex].Value.ToString();
+                tmp = RTUSimulation[i, firstIndex].Value;
+                RTUSimulation[i, firstIndex].Value = RTUSimulation[i, secondIndex].Value;
                 RTUSimulation[i, secondIndex].Value = tmp;
             }
         }
@@ -71,8 +71,8 @@ namespace DNPStack
 
         #region Invoked Methods (Callbacks)
 
-        // bubble sort.  Use PointCount
-        private void AlignRTUTableToDataGrid()
+        // bubble sort.  Use PointCount; returns the row that row followRow has moved to
+        private int AlignRTUTableToDataGrid(int followRow = -1)
         {
             int swapRow, swap, i, n = 0, newn;
             PointCount = 0;
@@ -84,9 +84,9 @@ namespace DNPStack
             for (i = 0; i < PointCount; i++)
             {
                 PointInfo[i].address = ConvertTextToInt32(RTUSimulation[addressColumnIndex, i].Value.ToString());
-                PointInfo[i].DNPIndex = ConvertTextToInt32(RTUSimulation[pointIndexColumnIndex, i].Value.ToString());
+                PointInfo[i].DNPIndex = ConvertTextToInt32(Convert.ToString(RTUSimulation[pointIndexColumnIndex, i].Value));
                 PointInfo[i].initialized = true;
-                PointInfo[i].pointType = FindPointTypeIndexByName(RTUSimulation[pointTypeColumnIndex, i].Value.ToString());
+                PointInfo[i].pointType = FindPointTypeIndexByName(Convert.ToString(RTUSimulation[pointTypeColumnIndex, i].Value));
                 PointInfo[i].DataGridIndex = i;
             }
 
@@ -117,6 +117,7 @@ namespace DNPStack
                 if (swap != i)
                 {
                     switchRTUSImRows(i, swap);
+                    followRow = followRow == swap ? i : followRow == i ? swap : followRow;
 
                     PointInfo[i].DataGridIndex = i;
                     for (n = i + 1; n < PointCount; n++)
@@ -151,6 +152,7 @@ namespace DNPStack
                     MessageBox.Show("Out of order at index " + i.ToString());
             }
             CalcPointRanges();
+            return followRow;
         }
         private void AddOutstationPointsToolStripMenuItem_Click(object sender, EventArgs e)
         {
@@ -277,7 +279,7 @@ namespace DNPStack
             {
                 PointInfo[RowIndex].address = 0;
             }
-            if (RTUSimulation[pointIndexColumnIndex, RowIndex] != null)
+            if (RTUSimulation[pointIndexColumnIndex, RowIndex].Value != null)
             {
                 PointInfo[RowIndex].DNPIndex = ConvertTextToInt32(RTUSimulation[pointIndexColumnIndex, RowIndex].Value.ToString());
                 RTUSimulation[pointIndexColumnIndex, RowIndex].Value = PointInfo[RowIndex].DNPIndex.ToString();
@@ -286,7 +288,7 @@ namespace DNPStack
             {
                 PointInfo[RowIndex].DNPIndex = 0;
             }
-            if (RTUSimulation[pointTypeColumnIndex, RowIndex] != null)
+            if (RTUSimulation[pointTypeColumnIndex, RowIndex].Value != null)
             {
                 PointInfo[RowIndex].pointType = FindPointTypeIndexByName(RTUSimulation[pointTypeColumnIndex, RowIndex].Value.ToString());
             }
@@ -389,8 +391,8 @@ namespace DNPStack
             // or may have overwritten an existing point.
             PopulateLocalPointInfoFromTable(RowIndex);
 
-            // Up/Down arrows are not checkbox cells, so need to rebuild
-            AlignRTUTableToDataGrid();
+            // Up/Down arrows are not checkbox cells, so need to rebuild; the row may move
+            RowIndex = AlignRTUTableToDataGrid(RowIndex);
 
             // Now see if the cell contents are different than what's in the PointInfo
             integralValue = BuildFlagsByte(RowIndex);

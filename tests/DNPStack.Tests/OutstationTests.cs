@@ -166,6 +166,31 @@ namespace DNPStack.Tests
         }
 
         [Fact]
+        public void ARowWithEmptyCellsIsTakenAndSortedWithItsCells()
+        {
+            Grid["RTUPointRestart", Row("Analog Input", 0)].Value = null;  // an unset flag box
+            int counter = Row("Counter", 2);
+            Grid["RTUPointIndex", counter].Value = Grid["RTUPointType", counter].Value = null;
+            SetCell("RTUValue", counter, "5");  // no type: the row sorts after the outputs
+            int last = Grid.Rows.Count - 1;
+            Assert.Equal(new object[] { null, "5" }, new[] { Grid["RTUPointType", last].Value, Grid["RTUValue", last].Value });
+            Assert.Null(Grid["RTUPointRestart", Row("Analog Input", 0)].Value);
+            Assert.Throws<System.InvalidOperationException>(() => Row("Counter", 7));  // the counters close up
+        }
+
+        [Fact]
+        public void AnEditThatMovesTheRowTakesTheValuesOfThatRow()
+        {
+            Start();
+            Request(1, 60, 1, 6);
+            int row = Row("Analog Input", 0);
+            Grid["RTUValue", row].Value = "10";  // as Paste leaves it, not yet taken
+            SetCell("RTUPointIndex", row, "9");  // the row moves to the end of the analogs, as index 7
+            var e = Walk(Request(1, 60, 3, 6)).Single();
+            Assert.Equal((32, 7, 10), (e.group, e.start, (int)e.data[2]));
+        }
+
+        [Fact]
         public void AnswersLinkRequestsClassZeroFreezeControlsAndUnsolicitedButNotAnUnknownAddress()
         {
             SetCell("RTUValue", Row("Counter", 3), "7");
