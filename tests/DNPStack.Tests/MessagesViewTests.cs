@@ -125,6 +125,23 @@ namespace DNPStack.Tests
         }
 
         [Fact]
+        public void PointDataShowsNoMoreThan2500PointsWhereverANewOneSorts()
+        {
+            using (Form main = Start())
+            {
+                DataGridView view = Harness.Get<DataGridView>(main, "PointView");
+                TrendLinkage_t[] shown = Harness.Get<TrendLinkage_t[]>(main, "Trendlinkage");
+                for (int i = 0; i < 2500; i++)  // analogs 1..2500 shown
+                    shown[i].PointSortKey = (long)Harness.Call(main, "ComputeSortKey", (int)Outstation, ObjectTypes.Analog_input, i + 1);
+                Harness.Set(main, "PointsShownInTabular", 2500);
+                view.Rows.Add(2500);
+                Harness.Call(main, "AddPoint", Outstation, ObjectTypes.Analog_input, 0, "7", "", "", 7, 0, 7);
+                Assert.Equal((2500, 2500), (Harness.Get<int>(main, "PointsShownInTabular"), view.Rows.Count));
+                Assert.Equal(1, shown[0].PointSortKey & 0xFFFF);  // analog 1 stays first: analog 0 is not shown
+            }
+        }
+
+        [Fact]
         public void TrendPlotsAPointAddedFromThePointData()
         {
             using (Form main = Start())

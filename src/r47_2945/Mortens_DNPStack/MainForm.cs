@@ -122,7 +122,7 @@ namespace DNPStack
                 }
             }
 
-            if (insertHere >= 2500)
+            if (insertHere >= 2500 || (PointsShownInTabular >= 2500 && Trendlinkage[insertHere].PointSortKey != SortKey))
             {
                 return(false);
             }
