@@ -111,7 +111,7 @@ namespace DNPStack.Tests
                 Harness.Call(form, "setVariation", false);
                 Harness.Call(form, "configurePoints", 2, OutstationSimulationPointTypes.OutSimBinary);
                 Harness.Call(form, "configurePoints", 1, OutstationSimulationPointTypes.OutSimAnalog);
-                Harness.Call(form, "AlignRTUTableToDataGrid");
+                Harness.Call(form, "AlignRTUTableToDataGrid", -1);
                 C<DataGridView>(form, "PointNameDataGrid").Rows.Add("7", "Binary", "3", "Breaker", "", "", "", "Open", "Closed");
                 C<TextBox[]>(form, "TrendNameText")[0].Text = "Breaker";
                 C<Form>(form, "MasterForm").Visible = true;
