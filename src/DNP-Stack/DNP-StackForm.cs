@@ -242,8 +242,9 @@ namespace DNPStack
         }
         private void CopyOutstationPointsToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            CopiedRow = RTUSimulation.SelectedRows.Count > 0 ? RTUSimulation.SelectedRows[0].Index : RTUSimulation.CurrentCell.RowIndex;
-            RTUSimulation.Rows[CopiedRow].Selected = true;
+            CopiedRow = RTUSimulation.SelectedRows.Count > 0 ? RTUSimulation.SelectedRows[0].Index : RTUSimulation.CurrentCell?.RowIndex ?? -1;
+            if (CopiedRow >= 0)
+                RTUSimulation.Rows[CopiedRow].Selected = true;
         }
         private void DeleteOutstationPointsToolStripMenuItem_Click(object sender, EventArgs e)
         {
@@ -833,7 +834,7 @@ namespace DNPStack
         
         public void SendNullResponse(ref MsgReturn_t mr, ApplicationIIN ErrorIIN, int deviceIndex)
         {
-            buildNullResponse(ref mr, ErrorIIN | AddUserRequestedIINs(), deviceIndex);
+            buildNullResponse(ref mr, ErrorIIN, deviceIndex);
             dnp.AddApplicationData(TransmitMessageIndex.User, ref OutstationDevice[deviceIndex].LastApplicationMessage,
                     OutstationDevice[deviceIndex].LastApplicationMessageLength);
             //Sending null should be ok at anytime..it won't break anything for the master

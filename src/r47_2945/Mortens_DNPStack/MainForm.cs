@@ -636,7 +636,7 @@ namespace DNPStack
         private DialogResult EditThisPointNameDataGridRow(int Row)
         {
             int tp = 10;
-            Form PFF = new Form();
+            using Form PFF = new Form();
             TextBox AdrsTB = new TextBox();
             TextBox IndexTB = new TextBox();
             TextBox NameTB = new TextBox();
@@ -770,6 +770,7 @@ namespace DNPStack
             PFF.Location = Control.MousePosition;
 
             r = PFF.ShowDialog();  // so now
+            PFF.Controls.Remove(PointTypeGroupBox);  // kept for the next use when PFF is disposed
             if (r == DialogResult.OK)
             {
                 int Adrs = 0;
