@@ -74,6 +74,7 @@ namespace DNPStack
 			AddFrozenCounters = cbFrozen.Checked; 
 			AddControls = cbControls.Checked; 
 			OutAdrs = tbAdrs.Text;
+			form.Dispose();
 
 			return dialogResult;   
 		}
@@ -187,7 +188,7 @@ namespace DNPStack
 				{   // Since we have lots of room, we can handle all columns. We're just slightly compromising their minimum widths//
 					for (int i = 0; i < MessagesToSend.ColumnCount; i++)
 					{
-						MessagesToSend.Columns[i].Visible = true;
+						MessagesToSend.Columns[i].Visible = (i != ContinuationColumnIndex);
 						MessagesToSend.Width = totalWidth + 3;
 					}
 					return;
@@ -1134,7 +1135,7 @@ namespace DNPStack
 			return -1;
 		}
 
-		// a file transfer answered: true when it has a next step (the next block, or the close after the last block read)
+		// a file transfer answered: true when it has a next step (the next block, or the close after the last block)
 		private bool FileTransferContinues(ref byte[] Msg, int Length, int Index, int outStation)
 		{
 			int status = -1, step = TransmitInfo[Index].step;
@@ -1164,8 +1165,7 @@ namespace DNPStack
 			if ((status == 0) && (step != (int)MasterConstants_e.StepToCloseFile))
 			{
 				TransmitInfo[Index].step = (step > 0 && last) ? (int)MasterConstants_e.StepToCloseFile : step + 1;
-				if ((step == 0) || !last || (OutstationsForMaster[outStation].fm == File_Operational_Mode.Read))
-					return true;
+				return true;
 			}
 			CloseMasterFile(outStation);
 			return false;

@@ -211,6 +211,31 @@ namespace DNPStack.Tests
         }
 
         [Fact]
+        public void AFileWriteSendsItsBlockAndThenClosesTheFile()
+        {
+            string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "dnpstack-write-" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(folder);
+            System.IO.File.WriteAllText(System.IO.Path.Combine(folder, "w.txt"), "abc");
+            using (Form main = Start())
+            {
+                Get<TextBox>(main, "FileReadWriteLocationtextBox").Text = folder;
+                Grid(main)["Value", Row(main, R.WriteFile, "Once")].Value = "w.txt";
+                Tick(main);
+                Assert.Equal(new byte[] { 0x19, 0x46, 0x03 }, One(main).Skip(1).Take(3));    // open
+                Reply(main, new byte[] { 0xC0, 0x81, 0, 0, 0x46, 0x04, 0x5B, 1, 13, 0, 1, 0, 0, 0, 0, 0, 0, 0, 0, 1, 0, 0, 0 });
+                byte[] block = One(main);
+                Assert.Equal(new byte[] { 0x02, 0x46, 0x05 }, block.Skip(1).Take(3));
+                Assert.Equal(new byte[] { 0, 0, 0, 0x80, 0x61, 0x62, 0x63 }, block.Skip(12));  // block 0, the last
+                Reply(main, new byte[] { 0xC1, 0x81, 0, 0, 0x46, 0x06, 0x5B, 1, 9, 0, 1, 0, 0, 0, 0, 0, 0, 0x80, 0 });
+                Assert.Equal(new byte[] { 0x1A, 0x46, 0x04 }, One(main).Skip(1).Take(3));    // close
+                Reply(main, new byte[] { 0xC2, 0x81, 0, 0, 0x46, 0x04, 0x5B, 1, 13, 0, 1, 0, 0, 0, 0, 0, 0, 0, 0, 1, 0, 0, 0 });
+                Tick(main);
+                Assert.Empty(Sent(main));
+            }
+            System.IO.Directory.Delete(folder, true);
+        }
+
+        [Fact]
         public void QualifierAndRangeTakeOneOrTwoOctetsAsTheRangeNeeds()
         {
             using (Form main = Start())

@@ -91,6 +91,16 @@ namespace DNPStack.Tests
         }
 
         [Fact]
+        public void AFileBlockShowsItsTextPastALineBreak()
+        {
+            using (Form main = Start())
+            {
+                Feed(main, Frame(0xC4, Master, Outstation, new byte[] { 0xC0, 0x02, 0x46, 0x05, 0x5B, 0x01, 13, 0, 1, 0, 0, 0, 0, 0, 0, 0x80, 0x61, 0x62, 0x0A, 0x63, 0x64 }));
+                Assert.Contains("abcd", Text(main, "M"));
+            }
+        }
+
+        [Fact]
         public void ChangeEventsWindowLogsEachEventObject()
         {
             using (Form main = Start())

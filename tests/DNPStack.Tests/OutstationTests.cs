@@ -204,6 +204,15 @@ namespace DNPStack.Tests
         }
 
         [Fact]
+        public void ADirectOperateWithoutReplyOperatesEachOfItsPoints()
+        {
+            C<CheckBox>("AllowBinaryDirect").Checked = true;
+            Start();
+            Assert.Empty(Send(0xC4, 1, App(6, 12, 1, 0x17, 2, 0, 3, 1, 0, 0, 0, 0, 0, 0, 0, 0, 0, 1, 3, 1, 0, 0, 0, 0, 0, 0, 0, 0, 0)));  // latch on 0 and 1
+            Assert.Equal(new object[] { "1", "1" }, new[] { 0, 1 }.Select(i => Grid["RTUValue", Row("Binary Output", i)].Value));
+        }
+
+        [Fact]
         public void SimulatedValuesBecomeEventsThatARequestLimitsAndAConfirmRemoves()
         {
             foreach (int a in new[] { 0, 1 })

@@ -1573,7 +1573,8 @@ namespace DNPStack
                               while (dataIndex < dataLength && HighIndex-- > 0)
                               {
                                   if (data[dataIndex] <= 127 && data[dataIndex] >= 32)
-                                      pInfo.pText.timeText += ((char)data[dataIndex++]).ToString();
+                                      pInfo.pText.timeText += ((char)data[dataIndex]).ToString();
+                                  dataIndex++;
                               }
  
                             break;

@@ -170,7 +170,7 @@ namespace DNPStack
                                     // write out data if file is open
                                     if (OutstationDevice[deviceIndex].FileIsOpen && OutstationDevice[deviceIndex].FileMode == File_Operational_Mode.Write)
                                     {
-                                        UInt32 blockNumber = UInt32.MaxValue;
+                                        UInt32 blockNumber = 0;
                                         retStatus = File_Status_Code.Success;
                                         if (po.GetInt(ref mr.ApplicationMessage, ref appDatIndex, mr.ApplicationLength, 4) != 1)
                                         {
@@ -371,7 +371,7 @@ namespace DNPStack
                         fileName.Append((char)mr.ApplicationMessage[value + (8 + fileVariation7.FileNameStringOffset)]);
                     }
                     fileNamePath = Path.Combine(FileReadWriteLocationtextBox.Text, fileName.ToString());
-                    if (File.Exists(fileNamePath))
+                    if (FileInReadWriteLocation(fileNamePath) && File.Exists(fileNamePath))
                     {
                         FileAttributes attr = File.GetAttributes(fileNamePath);
                         OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)ObjectTypes.File_control;
@@ -475,6 +475,11 @@ namespace DNPStack
 
                             }
                             fileNamePath = Path.Combine(FileReadWriteLocationtextBox.Text, fileName.ToString());
+                            if (!FileInReadWriteLocation(fileNamePath))
+                            {
+                                retStatus = File_Status_Code.Permission_Denied;
+                                break;
+                            }
                             try
                             {
                                 File.Delete(fileNamePath);
@@ -510,6 +515,11 @@ namespace DNPStack
                             }
                             catch { }                           
                             fileNamePath = Path.Combine(FileReadWriteLocationtextBox.Text, fileName.ToString());
+                            if (!FileInReadWriteLocation(fileNamePath))
+                            {
+                                retStatus = File_Status_Code.Permission_Denied;
+                                break;
+                            }
                             oMode = (File_Operational_Mode)(fileVariation3.OperationalMode);
                             {
 
@@ -842,7 +852,7 @@ namespace DNPStack
                                         case ApplicationFunction.Direct_Operate_NR:
                                             if (ControlAllowedForThisPointType(ref oar, false))
                                                 OperatePoint(pointIndex, ref mr.ApplicationMessage, appDatIndex, oar.variation);
-                                            return;
+                                            break;
 
                                         case ApplicationFunction.Direct_Operate:
                                             if (!ControlAllowedForThisPointType(ref oar, false))
@@ -864,6 +874,10 @@ namespace DNPStack
                             appDatIndex += dnp.OctetsPerObject(oar.DNPObject, oar.variation, ref arSavePoint);
                         }
                     } while ((appDatIndex < mr.ApplicationLength) && (cs == ControlStatusCodes.Success));
+                    if (mr.AppFunction == ApplicationFunction.Direct_Operate_NR)
+                    {
+                        return;
+                    }
 
                     #region response
                     buildNullResponse(ref mr, iin, deviceIndex); // first command has picked dest and source fields
@@ -1108,6 +1122,20 @@ namespace DNPStack
             }
 
             return;
+        }
+
+        // a file the master names is taken only inside the read/write folder
+        private Boolean FileInReadWriteLocation(String fileNamePath)
+        {
+            try
+            {
+                String folder = Path.GetFullPath(Path.Combine(FileReadWriteLocationtextBox.Text, ".")).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+                return Path.GetFullPath(fileNamePath).StartsWith(folder, StringComparison.Ordinal);
+            }
+            catch
+            {
+                return false;
+            }
         }
 
         // an operated output takes the commanded state (latch on or close: 1) or value, as if typed in its Value cell
