@@ -1437,10 +1437,13 @@ namespace DNPStack
 
 		private void MessagesToSendMouseUp(object sender, DataGridViewCellMouseEventArgs e)
 		{
-			ContextMenuStrip MasterContextMenu = new ContextMenuStrip();
+			ContextMenuStrip MasterContextMenu;
 
 			if (e.Button == MouseButtons.Right)
 			{
+				// disposed once closed and its clicked item has run
+				MasterContextMenu = new ContextMenuStrip();
+				MasterContextMenu.Closed += (s, a) => BeginInvoke(new Action(MasterContextMenu.Dispose));
 				if ((e.RowIndex >= 0) && (e.ColumnIndex >= 0))
 					MessagesToSend.CurrentCell = MessagesToSend[e.ColumnIndex, e.RowIndex];
 				foreach (ToolStripItem t in MasterEditToolStripMenuItem.DropDownItems)
