@@ -198,13 +198,14 @@ namespace DNPStack
                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)OutstationDevice[deviceIndex].StaticVariation[(int)LastPointTypeUsed];
                     PointType = PointInfo[i].DNPIndex;
                     Range = OutstationDevice[deviceIndex].LastDNPPointIndexThisResponse[(int)LastPointTypeUsed];
-                    NumPointsInWholeObject = 0;
+                    NumPointsInWholeObject = 8;  // becomes the objects that 8 points take: packed binaries take 8 to an octet, double bits 4
                     NumCompletedThisTime = dnp.OctetsPerObject(StaticDNPObjectType[(int)LastPointTypeUsed], OutstationDevice[deviceIndex].StaticVariation[(int)LastPointTypeUsed], ref NumPointsInWholeObject);
 
-                    NumPointsInWholeObject = (dnp.MaximumApplicationSize - 20 - OutstationDevice[deviceIndex].LastApplicationMessageLength) / NumCompletedThisTime;
+                    NumCompletedThisTime = (dnp.MaximumApplicationSize - 20 - OutstationDevice[deviceIndex].LastApplicationMessageLength) / NumCompletedThisTime;  // objects that fit
+                    NumPointsInWholeObject = NumCompletedThisTime * 8 / NumPointsInWholeObject;
                     if (NumPointsInWholeObject <= Range - PointType)
                     {
-                        MaximumObjectsThisTime = NumPointsInWholeObject;
+                        MaximumObjectsThisTime = NumCompletedThisTime;
                         Range = PointType + NumPointsInWholeObject - 1;
                         OutstationDevice[deviceIndex].LastApplicationMessage[0] |= 0x20;
                         WholeObjectSent = false;

@@ -142,7 +142,7 @@ namespace DNPStack
             int lowIndex = OutstationDevice[deviceIndex].LowestDNPIndex[pti];
             int highIndex = OutstationDevice[deviceIndex].HighestDNPIndex[pti];
 
-            if ((DNPobj.qualifier == ApplicationQualifierCodes.StartStop1Octet) || (DNPobj.qualifier == ApplicationQualifierCodes.StartStop2Octets))
+            if ((DNPobj.qualifier == ApplicationQualifierCodes.StartStop1Octet) || (DNPobj.qualifier == ApplicationQualifierCodes.StartStop2Octets) || (DNPobj.qualifier == ApplicationQualifierCodes.StartStop4Octets))
             {
                 if (ss1.Checked || ss2.Checked || ssframe.Checked)
                 {
@@ -329,7 +329,7 @@ namespace DNPStack
                 }
 
                 OutstationDevice[deviceIndex].StaticVariation[(int)OutstationSimulationPointTypes.OutSimCounter] = (CounterWithFlags.Checked ? 1 : 5);
-                OutstationDevice[deviceIndex].StaticVariation[7] = (FrozenWithFlags.Checked ? 1 : 9);
+                OutstationDevice[deviceIndex].StaticVariation[7] = (FrozenStaticWithTime.Checked ? 5 : (FrozenWithFlags.Checked ? 1 : 9));
             }
             else
             {
@@ -351,7 +351,7 @@ namespace DNPStack
                 }
 
                 OutstationDevice[deviceIndex].StaticVariation[(int)OutstationSimulationPointTypes.OutSimCounter] = (CounterWithFlags.Checked ? 2 : 6);
-                OutstationDevice[deviceIndex].StaticVariation[7] = (FrozenWithFlags.Checked ? 2 : 10);
+                OutstationDevice[deviceIndex].StaticVariation[7] = (FrozenStaticWithTime.Checked ? 6 : (FrozenWithFlags.Checked ? 2 : 10));
             }
             if (OutstationAnalog32Bit.Checked)
             {
@@ -647,7 +647,7 @@ namespace DNPStack
                             {
                                 return ApplicationIIN.Parameter_Error;
                             }
-                            OutstationDevice[deviceIndex].EventVariation[(int)OutstationSimulationPointTypes.OutSimCounter] = DNPobj.variation;
+                            OutstationDevice[deviceIndex].EventVariation[7] = DNPobj.variation;
                         }
                         addEventData(deviceIndex, ref OutstationDevice[deviceIndex].FrozenCounterEvents, ObjectTypes.Frozen_counter_event, EventLimit(ref DNPobj), ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                         return default(ApplicationIIN);

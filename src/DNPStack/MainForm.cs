@@ -37,7 +37,6 @@ namespace DNPStack {
         }
 
         private void AddFakeOctetStrings(ref MsgReturn_t mrr, int deviceIndex) {
-            OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 110;
             int varToUse;
             int first = OutstationDevice[deviceIndex].OctetStringFirstIndex;
             int last = OutstationDevice[deviceIndex].OctetStringLastIndex;
@@ -46,9 +45,10 @@ namespace DNPStack {
             varToUse = OutstationDevice[deviceIndex].OctetStringRequestedVariation;
             if (varToUse <= 0)
                 varToUse = 10;
-            long needed = 4 + ((long)last - first + 1) * varToUse;
+            long needed = 5 + ((long)last - first + 1) * varToUse;
             if (OutstationDevice[deviceIndex].LastApplicationMessageLength + needed > OutstationDevice[deviceIndex].LastApplicationMessage.Length)
                 return;
+            OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 110;
             OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)varToUse;
             OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 0;
             OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)first;

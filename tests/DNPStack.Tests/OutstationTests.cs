@@ -234,6 +234,29 @@ namespace DNPStack.Tests
         }
 
         [Fact]
+        public void PackedBinariesFillAFragmentEightToAnOctetAndAnEmptyOctetStringRangeAddsNoObject()
+        {
+            WhenDialogShows(d => { d.Controls[3].Text = "300"; d.Controls[5].Text = "1"; d.AcceptButton.PerformClick(); });
+            Menu("Add");  // binary inputs 8 to 307
+            C<TextBox>("ApplSizeText").Text = "256";
+            Harness.Call(main, "ApplSizeLeave", null, System.EventArgs.Empty);
+            Start();
+            MsgReturn_t r = Request(1, 1, 1, 6);  // packed: 39 octets fit in one fragment
+            Assert.Equal((0xC0, 1, 0, 39), (r.ApplicationHeader & 0xC0, Walk(r).Single().group, Walk(r).Single().start, Walk(r).Single().data.Length));
+            Assert.Equal(4, Request(1, 110, 4, 0, 3, 2).ApplicationLength);  // octet strings 3 to 2: none
+        }
+
+        [Fact]
+        public void FrozenCountersTakeTheTimeOptionAndTheRequestedEventVariation()
+        {
+            C<CheckBox>("FrozenStaticWithTime").Checked = C<CheckBox>("FrozenEventEnabled").Checked = true;
+            Start();
+            Assert.Equal(6, Request(1, 21, 0, 0, 3, 3).ApplicationMessage[5]);  // 16 bits with flag and time
+            Request(9, 20, 0, 6);  // freeze: frozen counter events
+            Assert.Equal(1, Request(1, 23, 1, 6).ApplicationMessage[5]);  // 32 bits with flag, as asked
+        }
+
+        [Fact]
         public void ConfirmedUserDataNeedsAResetLinkAndARepeatedFrameCountBitIsOnlyAcked()
         {
             Start();
