@@ -1307,6 +1307,7 @@ namespace DNPStack
 			form.CancelButton = CancelButton;
 			DialogResult dialogResult = form.ShowDialog();
 			Choice = cbChoice.Text;
+			form.Dispose();
 			return dialogResult;
 		}
 
@@ -1624,6 +1625,7 @@ namespace DNPStack
 			numToaddText = numToAddTextBox.Text;
 			addrText = startAddrTextBox.Text;
 			outPointType = pointTypeCtrl.SelectedIndex;
+			form.Dispose();
 			return dialogResult;
 		}
 
