@@ -8,11 +8,8 @@ namespace DNPStack {
     public partial class MainForm : System.Windows.Forms.Form {
         public void LoadConfFile(string fname) {
             System.IO.StreamReader jdsfileDescriptor;
-            // initialize LoadConfFile_file
             string file = "";
-            // initialize LoadConfFile_savedMessage
             string savedMessage = "";
-            //start of function declaration block
             int rowsLeftToRemove;
             //initialize to an improbable value
             int curRow = -1;

@@ -2,7 +2,7 @@ namespace DNPStack
 {
     partial class MainForm
     {
-        // view A controls
+        // controls that MainForm.cs does not declare
         private System.Windows.Forms.TextBox LastSearchString;
         private System.Windows.Forms.DataGridView PointNameDataGrid;
         private System.Windows.Forms.GroupBox PointTypeGroupBox;
@@ -45,7 +45,7 @@ namespace DNPStack
         {
             this.components = new System.ComponentModel.Container();
 
-            // ---- view A: main window, menus, status strip, Messages, Change Events, Point Data, Trend, components ----
+            // ---- main window, menus, status strip, Messages, Change Events, Point Data, Trend, components ----
             this.BRAVIRAMenuStrip = new System.Windows.Forms.MenuStrip();
             this.fileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.newToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -1140,10 +1140,10 @@ namespace DNPStack
             ((System.ComponentModel.ISupportInitialize)(this.PointNameDataGrid)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
-            // ---- end view A ----
+            // ---- end main window ----
 
 
-            // ---- view B: Config, DNP3 Parameters, Master Station and Outstation grids ----
+            // ---- Config, DNP3 Parameters, Master Station and Outstation grids ----
             this.OpenConfig = new System.Windows.Forms.GroupBox();
             this.CommMediaGroupBox = new System.Windows.Forms.GroupBox();
             this.UseTCPOnly = new System.Windows.Forms.RadioButton();
@@ -3294,7 +3294,7 @@ namespace DNPStack
             this.CommMediaGroupBox.PerformLayout();
             this.OpenConfig.ResumeLayout(false);
             this.OpenConfig.PerformLayout();
-            // ---- end view B ----
+            // ---- end Config, DNP3 Parameters, Master Station and Outstation grids ----
 
         }
 
