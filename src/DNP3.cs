@@ -7,7 +7,7 @@ public class DNP3
     {
     // last index of the circular queues; the entry after it holds an empty dummy
     private const int queueSize = 10;
-    private const int FCVmask = 32;
+    private const int FCBmask = 32;
     private const int MaximumErrorCount = 10;
     private const int MaximumNumberOfMessages = 13;
 
@@ -61,7 +61,7 @@ public class DNP3
             {
             i = DNPOutStationCount++;
             FCB[i].Address = address;
-            FCB[i].State = FCVmask;
+            FCB[i].State = FCBmask;
             return i;
             }
         return -1;
@@ -307,10 +307,10 @@ public class DNP3
 
     private int OctetsToNextObjectHeader(ref byte[] ApMsg, int index, int size, bool Isrequest, ApplicationFunction ApFunc)
         {
-        int ObjNumber, RangeSpecifier;
+        int ObjNumber, Variation;
         int Start_id = index;
         int count;
-        int Omit = 0; ;
+        int IndexSize = 0;
         int ExtraBytes = 0;
 
         if (size <= index + 3)
@@ -319,7 +319,7 @@ public class DNP3
             }
 
         ObjectTypes Obj = (ObjectTypes)ApMsg[index++];
-        RangeSpecifier = ApMsg[index++];
+        Variation = ApMsg[index++];
 
         ApplicationQualifierCodes QualifierCode = (ApplicationQualifierCodes)ApMsg[index++];
         switch (QualifierCode)
@@ -407,7 +407,7 @@ public class DNP3
             else
                 {
                 count = ApMsg[index];  // count
-                Omit = 1; // object count will be wrong
+                IndexSize = 1; // object count will be wrong
                 index++;
                 }
             break;
@@ -420,7 +420,7 @@ public class DNP3
                 {
                 count = GetRange(ApMsg, index, 2);  // count
                 index += 2;
-                Omit = 2; // object count computation will be wrong if included
+                IndexSize = 2; // object count computation will be wrong if included
                 }
             break;
             case ApplicationQualifierCodes.CountOfObjects:
@@ -442,10 +442,10 @@ public class DNP3
             case ObjectTypes.Octet_string_event:
             case ObjectTypes.Virtual_terminal:
             case ObjectTypes.Virtual_terminal_event:
-            ExtraBytes = RangeSpecifier;
+            ExtraBytes = Variation;
             break;
             case ObjectTypes.Authentication:
-            switch ((Authentication_variations)RangeSpecifier)
+            switch ((Authentication_variations)Variation)
                 {
                 case Authentication_variations.Challenge:
                 case Authentication_variations.Update_key_change_request:
@@ -482,7 +482,7 @@ public class DNP3
             ExtraBytes = 7;
             break;
             case ObjectTypes.Security_statistics_event:
-            switch ((Security_statistics_events_variations)RangeSpecifier)
+            switch ((Security_statistics_events_variations)Variation)
                 {
                 case Security_statistics_events_variations.Flag_32_bit:
                 ExtraBytes = 7;
@@ -513,11 +513,11 @@ public class DNP3
             case ObjectTypes.Analog_output_event:
             case ObjectTypes.Analog_output_command_event:
             case ObjectTypes.Internal_indications:
-            ExtraBytes = OctetsPerObject(Obj, RangeSpecifier, ref count);
+            ExtraBytes = OctetsPerObject(Obj, Variation, ref count);
             break;
             case ObjectTypes.Binary_output_command:
             Isrequest = false;
-            switch ((CROB_variations)RangeSpecifier)
+            switch ((CROB_variations)Variation)
                 {
                 case CROB_variations.Command:
                 case CROB_variations.Pattern_control_block:
@@ -533,7 +533,7 @@ public class DNP3
                 }
             break;
             case ObjectTypes.Analog_output:
-            switch ((Analog_output_status_variations)RangeSpecifier)
+            switch ((Analog_output_status_variations)Variation)
                 {
                 case Analog_output_status_variations.Flag_32_bit:
                 case Analog_output_status_variations.Flag_float:
@@ -551,7 +551,7 @@ public class DNP3
                 }
             break;
             case ObjectTypes.Time_and_date:
-            switch ((Time_and_date_variations)RangeSpecifier)
+            switch ((Time_and_date_variations)Variation)
                 {
                 case Time_and_date_variations.Absolute_time:
                 case Time_and_date_variations.Absolute_time_at_last_recorded_time:
@@ -587,7 +587,7 @@ public class DNP3
             }
         else
             {
-            return (index - Start_id + (ExtraBytes + Omit) * count);
+            return (index - Start_id + (ExtraBytes + IndexSize) * count);
             }
         }
 
@@ -1199,9 +1199,9 @@ public class DNP3
                     }
                 if (source >= 0)
                     {
-                    if ((i & FCVmask) == FCB[source].State) // the state bit is correct
+                    if ((i & FCBmask) == FCB[source].State) // the state bit is correct
                         {
-                        FCB[source].State ^= FCVmask;
+                        FCB[source].State ^= FCBmask;
                         }
                     else
                         {
@@ -1253,7 +1253,7 @@ public class DNP3
                 mp.ResetLinkProcessed = true;
                 if (source >= 0)
                     {
-                    FCB[source].State = FCVmask;
+                    FCB[source].State = FCBmask;
                     }
                 if (operationalMode == onlineMode.Master_Mode
                         || operationalMode == onlineMode.Connect_Mode
@@ -1421,7 +1421,7 @@ public class DNP3
         int BlockRemaining;
         int DNPStart = 8; // DNP message begins at fragment index of 8
         int Crcindex, ExpectedCRC, subIndex;
-        int LastFunction = 0;
+        int TransportHeader = 0;
         byte RetVal = 0;
 
         if (MonitorOnly)
@@ -1480,19 +1480,19 @@ public class DNP3
                 {
                 if (DNPStart == 8)
                     {
-                    LastFunction = 0x40;
+                    TransportHeader = 0x40;
                     }
                 else
                     {
-                    LastFunction &= 0xBF;
-                    LastFunction++;
+                    TransportHeader &= 0xBF;
+                    TransportHeader++;
                     }
                 if (frameLength <= 249)
                     {
-                    LastFunction |= 0x80;
+                    TransportHeader |= 0x80;
                     }
                 Crcindex = ApplicationMessageToTransmit[(int)index].FrameIndex;
-                ApplicationMessageToTransmit[(int)index].Frame[ApplicationMessageToTransmit[(int)index].FrameIndex++] = (byte)LastFunction;
+                ApplicationMessageToTransmit[(int)index].Frame[ApplicationMessageToTransmit[(int)index].FrameIndex++] = (byte)TransportHeader;
                 BlockRemaining = 15;
                 while (subIndex-- > 0)
                     {

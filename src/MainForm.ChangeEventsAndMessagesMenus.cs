@@ -13,10 +13,10 @@ namespace DNPStack {
 			ChangeEvents.MouseUp += ChangeEventsClicked;
 		}
 
-		private void changeEventsToolStripMenuItem_Click(object sender, EventArgs e) {
+		private void UndockChangeEventsToolStripMenuItem_Click(object sender, EventArgs e) {
 			UndockOneForm(ref ChangeEventsForm, ref ChangeEventsStatusLabel, ref DockChangeEventsToolStripMenuItem, ref UndockChangeEventsToolStripMenuItem);
 		}
-		private void changeEventsToolStripMenuItem1_Click(object sender, EventArgs e) {
+		private void DockChangeEventsToolStripMenuItem_Click(object sender, EventArgs e) {
 			if (DockOneForm(ref ChangeEventsForm, ref DockChangeEventsToolStripMenuItem, ref UndockChangeEventsToolStripMenuItem)) {
 				CascadeWindows();
 			}

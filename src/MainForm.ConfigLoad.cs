@@ -7,10 +7,10 @@ namespace DNPStack {
     ///</summary>
     public partial class MainForm : System.Windows.Forms.Form {
         public void LoadConfFile(string fname) {
-            System.IO.StreamReader jdsfileDescriptor;
-            string file = "";
+            System.IO.StreamReader reader;
+            string token = "";
             string savedMessage = "";
-            int rowsLeftToRemove;
+            int number;
             //initialize to an improbable value
             int curRow = -1;
             //initialize to an improbable value
@@ -27,7 +27,7 @@ namespace DNPStack {
             try {
                 
                 // The file has to be there
-                jdsfileDescriptor = System.IO.File.OpenText(fname);
+                reader = System.IO.File.OpenText(fname);
             } catch (Exception ) {
                 System.Windows.Forms.MessageBox.Show(("Cannot open " + fname));
                 return;
@@ -52,15 +52,15 @@ namespace DNPStack {
             InitEverything();
 
             try {
-            while (getString(jdsfileDescriptor, ref file)) {
-                switch (file) {
+            while (getString(reader, ref token)) {
+                switch (token) {
                 case "KeepAliveTimer":
-                    getString(jdsfileDescriptor, ref file);
-                    KeepAliveTimer.Text = file;
+                    getString(reader, ref token);
+                    KeepAliveTimer.Text = token;
                     break;
                 case "FontSize":
-                    getString(jdsfileDescriptor, ref file);
-                    FontSize.Text = file;
+                    getString(reader, ref token);
+                    FontSize.Text = token;
                     SetPointSizes(ConvertTextToInt32(FontSize.Text));
                     break;
                 case "UseJustUDP":
@@ -82,20 +82,20 @@ namespace DNPStack {
                     UseSerial.Checked = true;
                     break;
                 case "MasterIPAddress":
-                    getString(jdsfileDescriptor, ref file);
-                    MasterIPAddress.Text = file;
+                    getString(reader, ref token);
+                    MasterIPAddress.Text = token;
                     break;
                 case "OutstationIPAddress":
-                    getString(jdsfileDescriptor, ref file);
-                    OutstationIPAddress.Text = file;
+                    getString(reader, ref token);
+                    OutstationIPAddress.Text = token;
                     break;
                 case "BaudRate":
-                    getString(jdsfileDescriptor, ref file);
-                    BaudRate.Text = file;
+                    getString(reader, ref token);
+                    BaudRate.Text = token;
                     break;
                 case "ReadWriteFolder":
-                    getString(jdsfileDescriptor, ref file);
-                    FileReadWriteLocationtextBox.Text = file;
+                    getString(reader, ref token);
+                    FileReadWriteLocationtextBox.Text = token;
                     break;
                 case "ss1":
                     ss1.Checked = true;
@@ -299,12 +299,12 @@ namespace DNPStack {
                     UseAny.Checked = true;
                     break;
                 case "Master":
-                    getString(jdsfileDescriptor, ref file);
-                    MasterDNPAdrs.Text = file;
+                    getString(reader, ref token);
+                    MasterDNPAdrs.Text = token;
                     break;
                 case "Outstation":
-                    getString(jdsfileDescriptor, ref file);
-                    OutstationDNPAdrs.Text = file;
+                    getString(reader, ref token);
+                    OutstationDNPAdrs.Text = token;
                     break;
                 case "OutstationAnalog16Bit":
                     OutstationAnalog16Bit.Checked = true;
@@ -334,28 +334,28 @@ namespace DNPStack {
                     AllowAnalogDirect.Checked = true;
                     break;
                 case "SBODelay":
-                    getString(jdsfileDescriptor, ref file);
-                    SBODelay.Text = file;
+                    getString(reader, ref token);
+                    SBODelay.Text = token;
                     break;
                 case "SBOTimeout":
-                    getString(jdsfileDescriptor, ref file);
-                    SBOTimeout.Text = file;
+                    getString(reader, ref token);
+                    SBOTimeout.Text = token;
                     break;
                 case "ApplSizeText":
-                    getString(jdsfileDescriptor, ref file);
-                    ApplSizeText.Text = file;
+                    getString(reader, ref token);
+                    ApplSizeText.Text = token;
                     break;
                 case "AnalogDeadbandText":
-                    getString(jdsfileDescriptor, ref file);
-                    AnalogDeadbandText.Text = file;
+                    getString(reader, ref token);
+                    AnalogDeadbandText.Text = token;
                     break;
                 case "CounterDeadbandText":
-                    getString(jdsfileDescriptor, ref file);
-                    CounterDeadbandText.Text = file;
+                    getString(reader, ref token);
+                    CounterDeadbandText.Text = token;
                     break;
                 case "ColdRestartTimeText":
-                    getString(jdsfileDescriptor, ref file);
-                    ColdRestartTimeText.Text = file;
+                    getString(reader, ref token);
+                    ColdRestartTimeText.Text = token;
                     break;
                 case "AnalogInClass0":
                     AnalogInClass0.Checked = true;
@@ -379,8 +379,8 @@ namespace DNPStack {
                     AlwaysSyncSerial.Checked = true;
                     break;
                 case "MHeight":
-                    getString(jdsfileDescriptor, ref file);
-                    M.Size = new System.Drawing.Size(M.Size.Width, ConvertTextToInt32(file));
+                    getString(reader, ref token);
+                    M.Size = new System.Drawing.Size(M.Size.Width, ConvertTextToInt32(token));
                     break;
                 case "ShowDL":
                     ShowDL.Checked = true;
@@ -395,9 +395,9 @@ namespace DNPStack {
                     BlackWhite.Checked = true;
                     break;
                 case "MessagesToSend":
-                    getString(jdsfileDescriptor, ref file);
-                    rowsLeftToRemove = ConvertTextToInt32(file);
-                    while (MessagesToSend.Rows.Count > rowsLeftToRemove) {
+                    getString(reader, ref token);
+                    number = ConvertTextToInt32(token);
+                    while (MessagesToSend.Rows.Count > number) {
                         try {
                             MessagesToSend.Rows.Remove(MessagesToSend.Rows[MessagesToSend.Rows.Count - 1]);
                             MessagesToSend.Rows.RemoveAt(MessagesToSend.Rows.Count - 1);
@@ -405,14 +405,14 @@ namespace DNPStack {
                             break;
                         }
                     }
-                    if (MessagesToSend.Rows.Count < rowsLeftToRemove) {
-                        MessagesToSend.Rows.Add(rowsLeftToRemove - MessagesToSend.Rows.Count);
+                    if (MessagesToSend.Rows.Count < number) {
+                        MessagesToSend.Rows.Add(number - MessagesToSend.Rows.Count);
                     }
                     break;
                 case "Row":
-                    getString(jdsfileDescriptor, ref file);
+                    getString(reader, ref token);
                     ignoreReadingMessages = false;
-                    curRow = ConvertTextToInt32(file) + msgRowOffset;
+                    curRow = ConvertTextToInt32(token) + msgRowOffset;
                     if (curRow < 0 || curRow >= MessagesToSend.Rows.Count) {
                         curRow = -1;
                         break;
@@ -436,7 +436,7 @@ namespace DNPStack {
                     if (curRow < 0) {
                         break;
                     }
-                    getString(jdsfileDescriptor, ref savedMessage);
+                    getString(reader, ref savedMessage);
                     savedMessage = ConvertOldStringNames(savedMessage);
                     savedMessage = RemoveBlanksAndConvertToLower(savedMessage);
                     if ((savedMessage.Length > 0 && savedMessage[0] == '[') || savedMessage == "unassigned") {
@@ -457,7 +457,7 @@ namespace DNPStack {
                     }
                     break;
                 case "RequestDetail":
-                    getString(jdsfileDescriptor, ref savedMessage);
+                    getString(reader, ref savedMessage);
                     if (curRow >= 0 && savedMessage.Length > 0 && savedMessage[0] == '[') {
                         ignoreReadingMessages = true;
                         msgRowOffset = msgRowOffset - 1;
@@ -467,11 +467,11 @@ namespace DNPStack {
                         break;
                     }
                     if (curRow >= 0) {
-                        MessagesToSend[file, curRow].Value = savedMessage;
+                        MessagesToSend[token, curRow].Value = savedMessage;
                     }
                     break;
                 case "Val":
-                    getString(jdsfileDescriptor, ref savedMessage);
+                    getString(reader, ref savedMessage);
                     if (!ignoreReadingMessages && curRow >= 0) {
                         MessagesToSend["Value", curRow].Value = savedMessage;
                     }
@@ -486,23 +486,23 @@ namespace DNPStack {
                 case "Index":
                 case "Value":
                 case "Var":
-                    getString(jdsfileDescriptor, ref savedMessage);
+                    getString(reader, ref savedMessage);
                     if (!ignoreReadingMessages && curRow >= 0) {
-                        MessagesToSend[file, curRow].Value = savedMessage;
+                        MessagesToSend[token, curRow].Value = savedMessage;
                     }
                     break;
                 case "Continuation":
-                    getString(jdsfileDescriptor, ref savedMessage);
+                    getString(reader, ref savedMessage);
                     if (ignoreReadingMessages || curRow < 0) {
                         break;
                     }
-                    MessagesToSend[file, curRow].Value = savedMessage;
+                    MessagesToSend[token, curRow].Value = savedMessage;
                     MessagesToSend["RequestType", curRow].Style.Alignment = savedMessage == "1"
                         ? System.Windows.Forms.DataGridViewContentAlignment.MiddleRight
                         : System.Windows.Forms.DataGridViewContentAlignment.MiddleLeft;
                     break;
                 case "Again":
-                    getString(jdsfileDescriptor, ref savedMessage);
+                    getString(reader, ref savedMessage);
                     if (!binaryControlSBODirect || ignoreReadingMessages) {
                         break;
                     }
@@ -526,19 +526,19 @@ namespace DNPStack {
                     binaryControlSBODirect = false;
                     break;
                 case "Send":
-                    getString(jdsfileDescriptor, ref file);
+                    getString(reader, ref token);
                     if (ignoreReadingMessages) {
                         break;
                     }
                     column = FindMessagesToSendColumn("Send");
                     if (column >= 0 && curRow >= 0) {
-                        MessagesToSend[column, curRow].Value = file;
+                        MessagesToSend[column, curRow].Value = token;
                     }
                     break;
                 case "RTUSimulation":
-                    getString(jdsfileDescriptor, ref file);
-                    rowsLeftToRemove = ConvertTextToInt32(file);
-                    while (RTUSimulation.Rows.Count > rowsLeftToRemove) {
+                    getString(reader, ref token);
+                    number = ConvertTextToInt32(token);
+                    while (RTUSimulation.Rows.Count > number) {
                         try {
                             RTUSimulation.Rows.Remove(RTUSimulation.Rows[RTUSimulation.Rows.Count - 1]);
                             RTUSimulation.Rows.RemoveAt(RTUSimulation.Rows.Count - 1);
@@ -546,13 +546,13 @@ namespace DNPStack {
                             break;
                         }
                     }
-                    if (RTUSimulation.Rows.Count < rowsLeftToRemove) {
-                        RTUSimulation.Rows.Add(rowsLeftToRemove - RTUSimulation.Rows.Count);
+                    if (RTUSimulation.Rows.Count < number) {
+                        RTUSimulation.Rows.Add(number - RTUSimulation.Rows.Count);
                     }
                     break;
                 case "RRow":
-                    getString(jdsfileDescriptor, ref file);
-                    curRow = ConvertTextToInt32(file) + simRowOffset;
+                    getString(reader, ref token);
+                    curRow = ConvertTextToInt32(token) + simRowOffset;
                     if (curRow < 0 || curRow >= RTUSimulation.Rows.Count) {
                         curRow = -1;
                         break;
@@ -574,14 +574,14 @@ namespace DNPStack {
                     RTUSimulation["RTUOverrange", curRow].Value = false;
                     break;
                 case "RTUPointType":
-                    getString(jdsfileDescriptor, ref file);
-                    if (RemoveBlanksAndConvertToLower(file) == "unassigned" && curRow >= 0) {
+                    getString(reader, ref token);
+                    if (RemoveBlanksAndConvertToLower(token) == "unassigned" && curRow >= 0) {
                         RTUSimulation.Rows.RemoveAt(curRow);
                         simRowOffset = simRowOffset - 1;
                         curRow = -1;
                     }
                     if (curRow >= 0) {
-                        RTUSimulation["RTUPointType", curRow].Value = file;
+                        RTUSimulation["RTUPointType", curRow].Value = token;
                     }
                     break;
                 case "OutstationAdrs":
@@ -598,106 +598,106 @@ namespace DNPStack {
                 case "RTUDiscontinuity":
                 case "RTUReferenceError":
                 case "RTUOverrange": {
-                    string columnName = file;
-                    getString(jdsfileDescriptor, ref file);
+                    string columnName = token;
+                    getString(reader, ref token);
                     if (curRow >= 0) {
-                        RTUSimulation[columnName, curRow].Value = file;
+                        RTUSimulation[columnName, curRow].Value = token;
                     }
                     break;
                 }
                 case "TrendIndex":
-                    getString(jdsfileDescriptor, ref file);
-                    curTrendIndex = ConvertTextToInt32(file);
+                    getString(reader, ref token);
+                    curTrendIndex = ConvertTextToInt32(token);
                     break;
                 case "TrendNameText":
-                    getString(jdsfileDescriptor, ref file);
+                    getString(reader, ref token);
                     if (curTrendIndex >= 0 && curTrendIndex < 4) {
-                        TrendNameText[curTrendIndex].Text = file;
+                        TrendNameText[curTrendIndex].Text = token;
                     }
                     break;
                 case "TrendIndexText":
-                    getString(jdsfileDescriptor, ref file);
+                    getString(reader, ref token);
                     if (curTrendIndex >= 0 && curTrendIndex < 4) {
-                        TrendIndexText[curTrendIndex].Text = file;
+                        TrendIndexText[curTrendIndex].Text = token;
                     }
                     break;
                 case "TrendOutstationText":
-                    getString(jdsfileDescriptor, ref file);
+                    getString(reader, ref token);
                     if (curTrendIndex >= 0 && curTrendIndex < 4) {
-                        TrendOutstationText[curTrendIndex].Text = file;
+                        TrendOutstationText[curTrendIndex].Text = token;
                     }
                     break;
                 case "TrendPointTypeCombo":
-                    getString(jdsfileDescriptor, ref file);
+                    getString(reader, ref token);
                     if (curTrendIndex >= 0 && curTrendIndex < 4) {
-                        TrendPointTypeCombo[curTrendIndex].Text = file;
+                        TrendPointTypeCombo[curTrendIndex].Text = token;
                     }
                     break;
                 case "ConfigFormX":
-                    getString(jdsfileDescriptor, ref file);
-                    rowsLeftToRemove = ConvertTextToInt32(file);
-                    ConfigForm.Location = new System.Drawing.Point(rowsLeftToRemove, ConfigForm.Location.Y);
+                    getString(reader, ref token);
+                    number = ConvertTextToInt32(token);
+                    ConfigForm.Location = new System.Drawing.Point(number, ConfigForm.Location.Y);
                     break;
                 case "ConfigFormY":
-                    getString(jdsfileDescriptor, ref file);
-                    rowsLeftToRemove = ConvertTextToInt32(file);
-                    ConfigForm.Location = new System.Drawing.Point(ConfigForm.Location.X, rowsLeftToRemove);
+                    getString(reader, ref token);
+                    number = ConvertTextToInt32(token);
+                    ConfigForm.Location = new System.Drawing.Point(ConfigForm.Location.X, number);
                     break;
                 case "ConfigFormHeight":
-                    getString(jdsfileDescriptor, ref file);
-                    rowsLeftToRemove = ConvertTextToInt32(file);
-                    ConfigForm.Size = new System.Drawing.Size(ConfigForm.Size.Width, rowsLeftToRemove);
+                    getString(reader, ref token);
+                    number = ConvertTextToInt32(token);
+                    ConfigForm.Size = new System.Drawing.Size(ConfigForm.Size.Width, number);
                     break;
                 case "ConfigFormWidth":
-                    getString(jdsfileDescriptor, ref file);
-                    rowsLeftToRemove = ConvertTextToInt32(file);
-                    ConfigForm.Size = new System.Drawing.Size(rowsLeftToRemove, ConfigForm.Size.Height);
+                    getString(reader, ref token);
+                    number = ConvertTextToInt32(token);
+                    ConfigForm.Size = new System.Drawing.Size(number, ConfigForm.Size.Height);
                     break;
                 case "ConfigFormVisible":
                     ShowConfigForm(true);
                     break;
                 case "DNPFormX":
-                    getString(jdsfileDescriptor, ref file);
-                    rowsLeftToRemove = ConvertTextToInt32(file);
-                    DNPForm.Location = new System.Drawing.Point(rowsLeftToRemove, DNPForm.Location.Y);
+                    getString(reader, ref token);
+                    number = ConvertTextToInt32(token);
+                    DNPForm.Location = new System.Drawing.Point(number, DNPForm.Location.Y);
                     break;
                 case "DNPFormY":
-                    getString(jdsfileDescriptor, ref file);
-                    rowsLeftToRemove = ConvertTextToInt32(file);
-                    DNPForm.Location = new System.Drawing.Point(DNPForm.Location.X, rowsLeftToRemove);
+                    getString(reader, ref token);
+                    number = ConvertTextToInt32(token);
+                    DNPForm.Location = new System.Drawing.Point(DNPForm.Location.X, number);
                     break;
                 case "DNPFormHeight":
-                    getString(jdsfileDescriptor, ref file);
-                    rowsLeftToRemove = ConvertTextToInt32(file);
-                    DNPForm.Size = new System.Drawing.Size(DNPForm.Size.Width, rowsLeftToRemove);
+                    getString(reader, ref token);
+                    number = ConvertTextToInt32(token);
+                    DNPForm.Size = new System.Drawing.Size(DNPForm.Size.Width, number);
                     break;
                 case "DNPFormWidth":
-                    getString(jdsfileDescriptor, ref file);
-                    rowsLeftToRemove = ConvertTextToInt32(file);
-                    DNPForm.Size = new System.Drawing.Size(rowsLeftToRemove, DNPForm.Size.Height);
+                    getString(reader, ref token);
+                    number = ConvertTextToInt32(token);
+                    DNPForm.Size = new System.Drawing.Size(number, DNPForm.Size.Height);
                     break;
                 case "DNPFormVisible":
                     ShowDNPForm(true);
                     break;
                 case "MasterFormX":
-                    getString(jdsfileDescriptor, ref file);
-                    rowsLeftToRemove = ConvertTextToInt32(file);
-                    MasterForm.Location = new System.Drawing.Point(rowsLeftToRemove, MasterForm.Location.Y);
+                    getString(reader, ref token);
+                    number = ConvertTextToInt32(token);
+                    MasterForm.Location = new System.Drawing.Point(number, MasterForm.Location.Y);
                     break;
                 case "MasterFormY":
-                    getString(jdsfileDescriptor, ref file);
-                    rowsLeftToRemove = ConvertTextToInt32(file);
-                    MasterForm.Location = new System.Drawing.Point(MasterForm.Location.X, rowsLeftToRemove);
+                    getString(reader, ref token);
+                    number = ConvertTextToInt32(token);
+                    MasterForm.Location = new System.Drawing.Point(MasterForm.Location.X, number);
                     break;
                 case "MasterFormHeight":
-                    getString(jdsfileDescriptor, ref file);
-                    rowsLeftToRemove = ConvertTextToInt32(file);
-                    MasterForm.Size = new System.Drawing.Size(MasterForm.Size.Width, rowsLeftToRemove);
+                    getString(reader, ref token);
+                    number = ConvertTextToInt32(token);
+                    MasterForm.Size = new System.Drawing.Size(MasterForm.Size.Width, number);
                     break;
                 case "MasterFormWidth":
-                    getString(jdsfileDescriptor, ref file);
-                    rowsLeftToRemove = ConvertTextToInt32(file);
-                    MasterForm.Size = new System.Drawing.Size(rowsLeftToRemove, MasterForm.Size.Height);
+                    getString(reader, ref token);
+                    number = ConvertTextToInt32(token);
+                    MasterForm.Size = new System.Drawing.Size(number, MasterForm.Size.Height);
                     break;
                 case "MasterFormVisible":
                     ShowMasterForm(true);
@@ -706,24 +706,24 @@ namespace DNPStack {
                     UndockOneForm(ref MasterForm, ref MasterStatusLabel, ref DockMasterConfigToolStripMenuItem, ref UndockMasterConfigToolStripMenuItem);
                     break;
                 case "OutstationFormX":
-                    getString(jdsfileDescriptor, ref file);
-                    rowsLeftToRemove = ConvertTextToInt32(file);
-                    OutstationForm.Location = new System.Drawing.Point(rowsLeftToRemove, OutstationForm.Location.Y);
+                    getString(reader, ref token);
+                    number = ConvertTextToInt32(token);
+                    OutstationForm.Location = new System.Drawing.Point(number, OutstationForm.Location.Y);
                     break;
                 case "OutstationFormY":
-                    getString(jdsfileDescriptor, ref file);
-                    rowsLeftToRemove = ConvertTextToInt32(file);
-                    OutstationForm.Location = new System.Drawing.Point(OutstationForm.Location.X, rowsLeftToRemove);
+                    getString(reader, ref token);
+                    number = ConvertTextToInt32(token);
+                    OutstationForm.Location = new System.Drawing.Point(OutstationForm.Location.X, number);
                     break;
                 case "OutstationFormHeight":
-                    getString(jdsfileDescriptor, ref file);
-                    rowsLeftToRemove = ConvertTextToInt32(file);
-                    OutstationForm.Size = new System.Drawing.Size(OutstationForm.Size.Width, rowsLeftToRemove);
+                    getString(reader, ref token);
+                    number = ConvertTextToInt32(token);
+                    OutstationForm.Size = new System.Drawing.Size(OutstationForm.Size.Width, number);
                     break;
                 case "OutstationFormWidth":
-                    getString(jdsfileDescriptor, ref file);
-                    rowsLeftToRemove = ConvertTextToInt32(file);
-                    OutstationForm.Size = new System.Drawing.Size(rowsLeftToRemove, OutstationForm.Size.Height);
+                    getString(reader, ref token);
+                    number = ConvertTextToInt32(token);
+                    OutstationForm.Size = new System.Drawing.Size(number, OutstationForm.Size.Height);
                     break;
                 case "OutstationFormVisible":
                     ShowOutstationForm(true);
@@ -732,24 +732,24 @@ namespace DNPStack {
                     UndockOneForm(ref OutstationForm, ref OutstationStatusLabel, ref DockOutstationConfigToolStripMenuItem, ref UndockOutstationConfigToolStripMenuItem);
                     break;
                 case "MessagesFormX":
-                    getString(jdsfileDescriptor, ref file);
-                    rowsLeftToRemove = ConvertTextToInt32(file);
-                    MessagesForm.Location = new System.Drawing.Point(rowsLeftToRemove, MessagesForm.Location.Y);
+                    getString(reader, ref token);
+                    number = ConvertTextToInt32(token);
+                    MessagesForm.Location = new System.Drawing.Point(number, MessagesForm.Location.Y);
                     break;
                 case "MessagesFormY":
-                    getString(jdsfileDescriptor, ref file);
-                    rowsLeftToRemove = ConvertTextToInt32(file);
-                    MessagesForm.Location = new System.Drawing.Point(MessagesForm.Location.X, rowsLeftToRemove);
+                    getString(reader, ref token);
+                    number = ConvertTextToInt32(token);
+                    MessagesForm.Location = new System.Drawing.Point(MessagesForm.Location.X, number);
                     break;
                 case "MessagesFormHeight":
-                    getString(jdsfileDescriptor, ref file);
-                    rowsLeftToRemove = ConvertTextToInt32(file);
-                    MessagesForm.Size = new System.Drawing.Size(MessagesForm.Size.Width, rowsLeftToRemove);
+                    getString(reader, ref token);
+                    number = ConvertTextToInt32(token);
+                    MessagesForm.Size = new System.Drawing.Size(MessagesForm.Size.Width, number);
                     break;
                 case "MessagesFormWidth":
-                    getString(jdsfileDescriptor, ref file);
-                    rowsLeftToRemove = ConvertTextToInt32(file);
-                    MessagesForm.Size = new System.Drawing.Size(rowsLeftToRemove, MessagesForm.Size.Height);
+                    getString(reader, ref token);
+                    number = ConvertTextToInt32(token);
+                    MessagesForm.Size = new System.Drawing.Size(number, MessagesForm.Size.Height);
                     break;
                 case "MessagesFormVisible":
                     ShowMessagesForm(true);
@@ -758,24 +758,24 @@ namespace DNPStack {
                     UndockOneForm(ref MessagesForm, ref MessagesStatusLabel, ref DockCommunicationToolStripMenuItem, ref UndockCommunicationToolStripMenuItem);
                     break;
                 case "PointViewFormX":
-                    getString(jdsfileDescriptor, ref file);
-                    rowsLeftToRemove = ConvertTextToInt32(file);
-                    PointViewForm.Location = new System.Drawing.Point(rowsLeftToRemove, PointViewForm.Location.Y);
+                    getString(reader, ref token);
+                    number = ConvertTextToInt32(token);
+                    PointViewForm.Location = new System.Drawing.Point(number, PointViewForm.Location.Y);
                     break;
                 case "PointViewFormY":
-                    getString(jdsfileDescriptor, ref file);
-                    rowsLeftToRemove = ConvertTextToInt32(file);
-                    PointViewForm.Location = new System.Drawing.Point(PointViewForm.Location.X, rowsLeftToRemove);
+                    getString(reader, ref token);
+                    number = ConvertTextToInt32(token);
+                    PointViewForm.Location = new System.Drawing.Point(PointViewForm.Location.X, number);
                     break;
                 case "PointViewFormHeight":
-                    getString(jdsfileDescriptor, ref file);
-                    rowsLeftToRemove = ConvertTextToInt32(file);
-                    PointViewForm.Size = new System.Drawing.Size(PointViewForm.Size.Width, rowsLeftToRemove);
+                    getString(reader, ref token);
+                    number = ConvertTextToInt32(token);
+                    PointViewForm.Size = new System.Drawing.Size(PointViewForm.Size.Width, number);
                     break;
                 case "PointViewFormWidth":
-                    getString(jdsfileDescriptor, ref file);
-                    rowsLeftToRemove = ConvertTextToInt32(file);
-                    PointViewForm.Size = new System.Drawing.Size(rowsLeftToRemove, PointViewForm.Size.Height);
+                    getString(reader, ref token);
+                    number = ConvertTextToInt32(token);
+                    PointViewForm.Size = new System.Drawing.Size(number, PointViewForm.Size.Height);
                     break;
                 case "PointViewFormVisible":
                     ShowPointViewForm(true);
@@ -784,24 +784,24 @@ namespace DNPStack {
                     UndockOneForm(ref PointViewForm, ref PointDataStatusLabel, ref DockPointDataToolStripMenuItem, ref UndockPointDataToolStripMenuItem);
                     break;
                 case "ChangeEventsFormX":
-                    getString(jdsfileDescriptor, ref file);
-                    rowsLeftToRemove = ConvertTextToInt32(file);
-                    ChangeEventsForm.Location = new System.Drawing.Point(rowsLeftToRemove, ChangeEventsForm.Location.Y);
+                    getString(reader, ref token);
+                    number = ConvertTextToInt32(token);
+                    ChangeEventsForm.Location = new System.Drawing.Point(number, ChangeEventsForm.Location.Y);
                     break;
                 case "ChangeEventsFormY":
-                    getString(jdsfileDescriptor, ref file);
-                    rowsLeftToRemove = ConvertTextToInt32(file);
-                    ChangeEventsForm.Location = new System.Drawing.Point(ChangeEventsForm.Location.X, rowsLeftToRemove);
+                    getString(reader, ref token);
+                    number = ConvertTextToInt32(token);
+                    ChangeEventsForm.Location = new System.Drawing.Point(ChangeEventsForm.Location.X, number);
                     break;
                 case "ChangeEventsFormHeight":
-                    getString(jdsfileDescriptor, ref file);
-                    rowsLeftToRemove = ConvertTextToInt32(file);
-                    ChangeEventsForm.Size = new System.Drawing.Size(ChangeEventsForm.Size.Width, rowsLeftToRemove);
+                    getString(reader, ref token);
+                    number = ConvertTextToInt32(token);
+                    ChangeEventsForm.Size = new System.Drawing.Size(ChangeEventsForm.Size.Width, number);
                     break;
                 case "ChangeEventsFormWidth":
-                    getString(jdsfileDescriptor, ref file);
-                    rowsLeftToRemove = ConvertTextToInt32(file);
-                    ChangeEventsForm.Size = new System.Drawing.Size(rowsLeftToRemove, ChangeEventsForm.Size.Height);
+                    getString(reader, ref token);
+                    number = ConvertTextToInt32(token);
+                    ChangeEventsForm.Size = new System.Drawing.Size(number, ChangeEventsForm.Size.Height);
                     break;
                 case "ChangeEventsFormVisible":
                     ShowChangeEventsForm(true);
@@ -810,24 +810,24 @@ namespace DNPStack {
                     UndockOneForm(ref ChangeEventsForm, ref ChangeEventsStatusLabel, ref DockChangeEventsToolStripMenuItem, ref UndockChangeEventsToolStripMenuItem);
                     break;
                 case "TrendFormX":
-                    getString(jdsfileDescriptor, ref file);
-                    rowsLeftToRemove = ConvertTextToInt32(file);
-                    TrendForm.Location = new System.Drawing.Point(rowsLeftToRemove, TrendForm.Location.Y);
+                    getString(reader, ref token);
+                    number = ConvertTextToInt32(token);
+                    TrendForm.Location = new System.Drawing.Point(number, TrendForm.Location.Y);
                     break;
                 case "TrendFormY":
-                    getString(jdsfileDescriptor, ref file);
-                    rowsLeftToRemove = ConvertTextToInt32(file);
-                    TrendForm.Location = new System.Drawing.Point(TrendForm.Location.X, rowsLeftToRemove);
+                    getString(reader, ref token);
+                    number = ConvertTextToInt32(token);
+                    TrendForm.Location = new System.Drawing.Point(TrendForm.Location.X, number);
                     break;
                 case "TrendFormHeight":
-                    getString(jdsfileDescriptor, ref file);
-                    rowsLeftToRemove = ConvertTextToInt32(file);
-                    TrendForm.Size = new System.Drawing.Size(TrendForm.Size.Width, rowsLeftToRemove);
+                    getString(reader, ref token);
+                    number = ConvertTextToInt32(token);
+                    TrendForm.Size = new System.Drawing.Size(TrendForm.Size.Width, number);
                     break;
                 case "TrendFormWidth":
-                    getString(jdsfileDescriptor, ref file);
-                    rowsLeftToRemove = ConvertTextToInt32(file);
-                    TrendForm.Size = new System.Drawing.Size(rowsLeftToRemove, TrendForm.Size.Height);
+                    getString(reader, ref token);
+                    number = ConvertTextToInt32(token);
+                    TrendForm.Size = new System.Drawing.Size(number, TrendForm.Size.Height);
                     break;
                 case "TrendFormVisible":
                     ShowTrendForm(true);
@@ -840,8 +840,8 @@ namespace DNPStack {
                     curPointNameColumn = 0;
                     break;
                 case "PointNameDataGridColumn":
-                    getString(jdsfileDescriptor, ref file);
-                    PointNameDataGrid[curPointNameColumn++, curRow].Value = file;
+                    getString(reader, ref token);
+                    PointNameDataGrid[curPointNameColumn++, curRow].Value = token;
                     break;
                 default:
                     break;
@@ -851,8 +851,8 @@ namespace DNPStack {
             for (column = 0; column < PointNameDataGrid.Rows.Count; column++) {
                 PointNameInfo[column].OutstationAddress = ConvertTextToInt32(PointNameDataGrid["Outstation", column].Value.ToString());
                 PointNameInfo[column].PointAddress = ConvertTextToInt32(PointNameDataGrid["Index", column].Value.ToString());
-                rowsLeftToRemove = ConvertObjectTypeToDNPObject(PointNameDataGrid["PointType", column].Value.ToString());
-                PointNameInfo[column].SortKey = (long)PointNameInfo[column].OutstationAddress << 32 | (long)rowsLeftToRemove << 16 | PointNameInfo[column].PointAddress;
+                number = ConvertObjectTypeToDNPObject(PointNameDataGrid["PointType", column].Value.ToString());
+                PointNameInfo[column].SortKey = (long)PointNameInfo[column].OutstationAddress << 32 | (long)number << 16 | PointNameInfo[column].PointAddress;
                 PointNameInfo[column].StateValueInfoPresent = false;
                 string pointType = PointNameDataGrid["PointType", column].Value.ToString();
                 if (pointType == "Analog") {
@@ -868,7 +868,7 @@ namespace DNPStack {
             RTUSimulationTableLoadedFromDisk();
             setVariation();
             } finally {
-                jdsfileDescriptor.Close();
+                reader.Close();
             }
             SetTimeZoneName();
             SaveRememberedFiles(ref fname);

@@ -623,10 +623,6 @@ namespace DNPStack
 		
 		private void loadCMSGFile()
 		{
-			SomeNow();
-			SomeNow();
-			SomeNow();
-			
 			System.Windows.Forms.Form progressForm = new System.Windows.Forms.Form();
 			System.Windows.Forms.ProgressBar bar = new System.Windows.Forms.ProgressBar();
 			DateRange.Text = "----";

@@ -677,7 +677,7 @@ namespace DNPStack
             // 
             this.UndockChangeEventsToolStripMenuItem.Name = "UndockChangeEventsToolStripMenuItem";
             this.UndockChangeEventsToolStripMenuItem.Text = "Change Events";
-            this.UndockChangeEventsToolStripMenuItem.Click += new System.EventHandler(this.changeEventsToolStripMenuItem_Click);
+            this.UndockChangeEventsToolStripMenuItem.Click += new System.EventHandler(this.UndockChangeEventsToolStripMenuItem_Click);
             // 
             // UndockPointDataToolStripMenuItem
             // 
@@ -725,7 +725,7 @@ namespace DNPStack
             // 
             this.DockChangeEventsToolStripMenuItem.Name = "DockChangeEventsToolStripMenuItem";
             this.DockChangeEventsToolStripMenuItem.Text = "Change Events";
-            this.DockChangeEventsToolStripMenuItem.Click += new System.EventHandler(this.changeEventsToolStripMenuItem1_Click);
+            this.DockChangeEventsToolStripMenuItem.Click += new System.EventHandler(this.DockChangeEventsToolStripMenuItem_Click);
             // 
             // DockPointDataToolStripMenuItem
             // 
@@ -778,7 +778,7 @@ namespace DNPStack
             // 
             this.OutstationStatusLabel.Name = "OutstationStatusLabel";
             this.OutstationStatusLabel.Text = "Outstation";
-            this.OutstationStatusLabel.Click += new System.EventHandler(this.toolStripStatusLabel1_Click);
+            this.OutstationStatusLabel.Click += new System.EventHandler(this.OutstationStatusLabel_Click);
             // 
             // MessagesStatusLabel
             // 
@@ -1219,11 +1219,11 @@ namespace DNPStack
             this.FrozenEventEnabled = new System.Windows.Forms.CheckBox();
             this.FrozenEventsWithTime = new System.Windows.Forms.CheckBox();
             this.FrozenInClass0 = new System.Windows.Forms.CheckBox();
-            this.panel3 = new System.Windows.Forms.GroupBox();
+            this.OutstationAnalogSizeGroupBox = new System.Windows.Forms.GroupBox();
             this.OutstationAnalog16Bit = new System.Windows.Forms.RadioButton();
             this.OutstationAnalog32Bit = new System.Windows.Forms.RadioButton();
             this.OutstationAnalogFloat = new System.Windows.Forms.RadioButton();
-            this.panel2 = new System.Windows.Forms.Panel();
+            this.OutstationCounterSizePanel = new System.Windows.Forms.Panel();
             this.OutstationCounter16Bit = new System.Windows.Forms.RadioButton();
             this.OutstationCounter32Bit = new System.Windows.Forms.RadioButton();
             this.BinaryWithFlags = new System.Windows.Forms.CheckBox();
@@ -1262,7 +1262,7 @@ namespace DNPStack
             this.MasterDNPAdrs = new System.Windows.Forms.TextBox();
             this.label26 = new System.Windows.Forms.Label();
             this.OutstationDNPAdrs = new System.Windows.Forms.TextBox();
-            this.groupBox2 = new System.Windows.Forms.GroupBox();
+            this.OptionsGroupBox = new System.Windows.Forms.GroupBox();
             this.AlwaysSyncSerial = new System.Windows.Forms.CheckBox();
             this.ConfirmedUserData = new System.Windows.Forms.CheckBox();
             this.Unsolicited = new System.Windows.Forms.CheckBox();
@@ -1274,7 +1274,7 @@ namespace DNPStack
             this.VNoFlags = new System.Windows.Forms.RadioButton();
             this.VWithTime = new System.Windows.Forms.RadioButton();
             this.VWithRelativeTime = new System.Windows.Forms.RadioButton();
-            this.groupBox4 = new System.Windows.Forms.GroupBox();
+            this.MasterAnalogSizeGroupBox = new System.Windows.Forms.GroupBox();
             this.UseAny = new System.Windows.Forms.RadioButton();
             this.Use16Bit = new System.Windows.Forms.RadioButton();
             this.Use32Bit = new System.Windows.Forms.RadioButton();
@@ -1363,14 +1363,14 @@ namespace DNPStack
             this.CommMediaGroupBox.SuspendLayout();
             this.FileReadWriteLocationGroupBox.SuspendLayout();
             this.DNPPanel.SuspendLayout();
-            this.panel3.SuspendLayout();
-            this.panel2.SuspendLayout();
+            this.OutstationAnalogSizeGroupBox.SuspendLayout();
+            this.OutstationCounterSizePanel.SuspendLayout();
             this.SubsetLevels.SuspendLayout();
             this.SourceDestGroupBox.SuspendLayout();
-            this.groupBox2.SuspendLayout();
+            this.OptionsGroupBox.SuspendLayout();
             this.MasterSettingsPanel.SuspendLayout();
             this.RequestVariationGroupBox.SuspendLayout();
-            this.groupBox4.SuspendLayout();
+            this.MasterAnalogSizeGroupBox.SuspendLayout();
             this.BroadcastOptions.SuspendLayout();
             this.IgnoreIINsGroupBox.SuspendLayout();
             this.ForceCRCErrorGroupBox.SuspendLayout();
@@ -1881,8 +1881,8 @@ namespace DNPStack
             this.DNPPanel.Controls.Add(this.FrozenEventEnabled);
             this.DNPPanel.Controls.Add(this.FrozenEventsWithTime);
             this.DNPPanel.Controls.Add(this.FrozenInClass0);
-            this.DNPPanel.Controls.Add(this.panel3);
-            this.DNPPanel.Controls.Add(this.panel2);
+            this.DNPPanel.Controls.Add(this.OutstationAnalogSizeGroupBox);
+            this.DNPPanel.Controls.Add(this.OutstationCounterSizePanel);
             this.DNPPanel.Controls.Add(this.BinaryWithFlags);
             this.DNPPanel.Controls.Add(this.AnalogWithFlags);
             this.DNPPanel.Controls.Add(this.CounterWithFlags);
@@ -1910,7 +1910,7 @@ namespace DNPStack
             this.DNPPanel.Controls.Add(this.SubsetLevels);
             this.DNPPanel.Controls.Add(this.BottomLine);
             this.DNPPanel.Controls.Add(this.SourceDestGroupBox);
-            this.DNPPanel.Controls.Add(this.groupBox2);
+            this.DNPPanel.Controls.Add(this.OptionsGroupBox);
             this.DNPPanel.Controls.Add(this.MasterSettingsPanel);
             this.DNPPanel.Controls.Add(this.ForceCRCErrorGroupBox);
             this.DNPPanel.Controls.Add(this.ForceNoApplConfirmErrorGroupBox);
@@ -2067,16 +2067,16 @@ namespace DNPStack
             this.FrozenInClass0.Size = new System.Drawing.Size(200, 17);
             this.FrozenInClass0.Text = "Frozen in class 0";
             // 
-            // panel3
+            // OutstationAnalogSizeGroupBox
             // 
-            this.panel3.Controls.Add(this.OutstationAnalog16Bit);
-            this.panel3.Controls.Add(this.OutstationAnalog32Bit);
-            this.panel3.Controls.Add(this.OutstationAnalogFloat);
-            this.panel3.Location = new System.Drawing.Point(25, 150);
-            this.panel3.Name = "panel3";
-            this.panel3.Size = new System.Drawing.Size(200, 92);
-            this.panel3.Text = "Analog size";
-            this.panel3.TabStop = false;
+            this.OutstationAnalogSizeGroupBox.Controls.Add(this.OutstationAnalog16Bit);
+            this.OutstationAnalogSizeGroupBox.Controls.Add(this.OutstationAnalog32Bit);
+            this.OutstationAnalogSizeGroupBox.Controls.Add(this.OutstationAnalogFloat);
+            this.OutstationAnalogSizeGroupBox.Location = new System.Drawing.Point(25, 150);
+            this.OutstationAnalogSizeGroupBox.Name = "OutstationAnalogSizeGroupBox";
+            this.OutstationAnalogSizeGroupBox.Size = new System.Drawing.Size(200, 92);
+            this.OutstationAnalogSizeGroupBox.Text = "Analog size";
+            this.OutstationAnalogSizeGroupBox.TabStop = false;
             // 
             // OutstationAnalog16Bit
             // 
@@ -2102,13 +2102,13 @@ namespace DNPStack
             this.OutstationAnalogFloat.Size = new System.Drawing.Size(55, 17);
             this.OutstationAnalogFloat.Text = "Float";
             // 
-            // panel2
+            // OutstationCounterSizePanel
             // 
-            this.panel2.Controls.Add(this.OutstationCounter16Bit);
-            this.panel2.Controls.Add(this.OutstationCounter32Bit);
-            this.panel2.Location = new System.Drawing.Point(25, 250);
-            this.panel2.Name = "panel2";
-            this.panel2.Size = new System.Drawing.Size(200, 50);
+            this.OutstationCounterSizePanel.Controls.Add(this.OutstationCounter16Bit);
+            this.OutstationCounterSizePanel.Controls.Add(this.OutstationCounter32Bit);
+            this.OutstationCounterSizePanel.Location = new System.Drawing.Point(25, 250);
+            this.OutstationCounterSizePanel.Name = "OutstationCounterSizePanel";
+            this.OutstationCounterSizePanel.Size = new System.Drawing.Size(200, 50);
             // 
             // OutstationCounter16Bit
             // 
@@ -2415,17 +2415,17 @@ namespace DNPStack
             this.OutstationDNPAdrs.Size = new System.Drawing.Size(60, 20);
             this.OutstationDNPAdrs.Text = "1";
             // 
-            // groupBox2
+            // OptionsGroupBox
             // 
-            this.groupBox2.Controls.Add(this.AlwaysSyncSerial);
-            this.groupBox2.Controls.Add(this.ConfirmedUserData);
-            this.groupBox2.Controls.Add(this.Unsolicited);
-            this.groupBox2.Controls.Add(this.OutstationResetLinkAtStartup);
-            this.groupBox2.Location = new System.Drawing.Point(465, 90);
-            this.groupBox2.Name = "groupBox2";
-            this.groupBox2.Size = new System.Drawing.Size(235, 120);
-            this.groupBox2.Text = "Options";
-            this.groupBox2.TabStop = false;
+            this.OptionsGroupBox.Controls.Add(this.AlwaysSyncSerial);
+            this.OptionsGroupBox.Controls.Add(this.ConfirmedUserData);
+            this.OptionsGroupBox.Controls.Add(this.Unsolicited);
+            this.OptionsGroupBox.Controls.Add(this.OutstationResetLinkAtStartup);
+            this.OptionsGroupBox.Location = new System.Drawing.Point(465, 90);
+            this.OptionsGroupBox.Name = "OptionsGroupBox";
+            this.OptionsGroupBox.Size = new System.Drawing.Size(235, 120);
+            this.OptionsGroupBox.Text = "Options";
+            this.OptionsGroupBox.TabStop = false;
             // 
             // AlwaysSyncSerial
             // 
@@ -2462,7 +2462,7 @@ namespace DNPStack
             // MasterSettingsPanel
             // 
             this.MasterSettingsPanel.Controls.Add(this.RequestVariationGroupBox);
-            this.MasterSettingsPanel.Controls.Add(this.groupBox4);
+            this.MasterSettingsPanel.Controls.Add(this.MasterAnalogSizeGroupBox);
             this.MasterSettingsPanel.Controls.Add(this.BroadcastOptions);
             this.MasterSettingsPanel.Controls.Add(this.IgnoreIINsGroupBox);
             this.MasterSettingsPanel.Location = new System.Drawing.Point(465, 220);
@@ -2528,17 +2528,17 @@ namespace DNPStack
             this.VWithRelativeTime.Text = "With relative time";
             this.VWithRelativeTime.CheckedChanged += new System.EventHandler(this.RecalculateVariations_EventHandler);
             // 
-            // groupBox4
+            // MasterAnalogSizeGroupBox
             // 
-            this.groupBox4.Controls.Add(this.UseAny);
-            this.groupBox4.Controls.Add(this.Use16Bit);
-            this.groupBox4.Controls.Add(this.Use32Bit);
-            this.groupBox4.Controls.Add(this.UseFloat);
-            this.groupBox4.Location = new System.Drawing.Point(5, 100);
-            this.groupBox4.Name = "groupBox4";
-            this.groupBox4.Size = new System.Drawing.Size(225, 65);
-            this.groupBox4.Text = "Master analog size";
-            this.groupBox4.TabStop = false;
+            this.MasterAnalogSizeGroupBox.Controls.Add(this.UseAny);
+            this.MasterAnalogSizeGroupBox.Controls.Add(this.Use16Bit);
+            this.MasterAnalogSizeGroupBox.Controls.Add(this.Use32Bit);
+            this.MasterAnalogSizeGroupBox.Controls.Add(this.UseFloat);
+            this.MasterAnalogSizeGroupBox.Location = new System.Drawing.Point(5, 100);
+            this.MasterAnalogSizeGroupBox.Name = "MasterAnalogSizeGroupBox";
+            this.MasterAnalogSizeGroupBox.Size = new System.Drawing.Size(225, 65);
+            this.MasterAnalogSizeGroupBox.Text = "Master analog size";
+            this.MasterAnalogSizeGroupBox.TabStop = false;
             // 
             // UseAny
             // 
@@ -3270,22 +3270,22 @@ namespace DNPStack
             this.IgnoreIINsGroupBox.PerformLayout();
             this.BroadcastOptions.ResumeLayout(false);
             this.BroadcastOptions.PerformLayout();
-            this.groupBox4.ResumeLayout(false);
-            this.groupBox4.PerformLayout();
+            this.MasterAnalogSizeGroupBox.ResumeLayout(false);
+            this.MasterAnalogSizeGroupBox.PerformLayout();
             this.RequestVariationGroupBox.ResumeLayout(false);
             this.RequestVariationGroupBox.PerformLayout();
             this.MasterSettingsPanel.ResumeLayout(false);
             this.MasterSettingsPanel.PerformLayout();
-            this.groupBox2.ResumeLayout(false);
-            this.groupBox2.PerformLayout();
+            this.OptionsGroupBox.ResumeLayout(false);
+            this.OptionsGroupBox.PerformLayout();
             this.SourceDestGroupBox.ResumeLayout(false);
             this.SourceDestGroupBox.PerformLayout();
             this.SubsetLevels.ResumeLayout(false);
             this.SubsetLevels.PerformLayout();
-            this.panel2.ResumeLayout(false);
-            this.panel2.PerformLayout();
-            this.panel3.ResumeLayout(false);
-            this.panel3.PerformLayout();
+            this.OutstationCounterSizePanel.ResumeLayout(false);
+            this.OutstationCounterSizePanel.PerformLayout();
+            this.OutstationAnalogSizeGroupBox.ResumeLayout(false);
+            this.OutstationAnalogSizeGroupBox.PerformLayout();
             this.DNPPanel.ResumeLayout(false);
             this.DNPPanel.PerformLayout();
             this.FileReadWriteLocationGroupBox.ResumeLayout(false);

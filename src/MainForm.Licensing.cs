@@ -1215,9 +1215,9 @@ namespace DNPStack
         {
             if (TrendForm.Visible)
             {
-                using (System.Drawing.Pen Q = new System.Drawing.Pen(LineColor, LineWidth))
+                using (System.Drawing.Pen LinePen = new System.Drawing.Pen(LineColor, LineWidth))
                 using (System.Drawing.Graphics G = TrendPanel.CreateGraphics())
-                    G.DrawLine(Q, FromX, FromY, ToX, ToY);
+                    G.DrawLine(LinePen, FromX, FromY, ToX, ToY);
             }
         }
     }

@@ -898,7 +898,7 @@ namespace DNPStack
 			RequestIsOnlyDataLink = false;
 			RequestResponseTimer = TimeoutPeriod;
 			if (step == 0)
-				RequestSentTime = SomeNow();
+				RequestSentTime = CurrentTime();
 			if (TransmitInfo[Index].MessagesToSendRow >= 0)
 			{
 				v = ConvertTextToInt32(MessageCell(TransmitInfo[Index].MessagesToSendRow, VarColumnIndex));
@@ -991,7 +991,7 @@ namespace DNPStack
 					if ((func == ApplicationFunction.Freeze_At_Time) || (func == ApplicationFunction.Freeze_at_Time_NR))
 					{	// freeze the Value column's seconds from now, once
 						AddObjectHeader(ref ad, ref n, ObjectTypes.Time_and_date, (int)Time_and_date_variations.Absolute_time_and_interval, ApplicationQualifierCodes.Count1Octet, 1, 0);
-						AddTime(ref ad, ref n, SomeNow().AddSeconds(TransmitInfo[Index].value));
+						AddTime(ref ad, ref n, CurrentTime().AddSeconds(TransmitInfo[Index].value));
 						AddIntToAppMessage(0, 4, ref ad, ref n);
 					}
 					AddObjectHeader(ref ad, ref n, ObjectTypes.Running_counter, 0, TransmitInfo[Index].qualifier, TransmitInfo[Index].range1, TransmitInfo[Index].range2);
@@ -1006,7 +1006,7 @@ namespace DNPStack
 					{
 						func = ApplicationFunction.Write;
 						AddObjectHeader(ref ad, ref n, ObjectTypes.Time_and_date, (rt == MessagesToSendRequestType.SerialTimeSync) ? 1 : 3, ApplicationQualifierCodes.Count1Octet, 1, 0);
-						AddTime(ref ad, ref n, (rt == MessagesToSendRequestType.SerialTimeSync) ? SomeNow().AddMilliseconds(TransmitInfo[Index].value) : RequestSentTime);
+						AddTime(ref ad, ref n, (rt == MessagesToSendRequestType.SerialTimeSync) ? CurrentTime().AddMilliseconds(TransmitInfo[Index].value) : RequestSentTime);
 					}
 					break;
 
@@ -1195,7 +1195,7 @@ namespace DNPStack
 					{
 						if ((ApplicationLength >= 10) && (ApplicationMessage[4] == (byte)ObjectTypes.Time_delay))
 						{	// half the round trip, less the outstation's own delay
-							TransmitInfo[a].value = ((int)(SomeNow() - RequestSentTime).TotalMilliseconds - (ApplicationMessage[8] | (ApplicationMessage[9] << 8))) / 2;
+							TransmitInfo[a].value = ((int)(CurrentTime() - RequestSentTime).TotalMilliseconds - (ApplicationMessage[8] | (ApplicationMessage[9] << 8))) / 2;
 						}
 						TransmitInfo[a].step = 1;
 						SendMasterRequest(a);
@@ -1538,7 +1538,7 @@ namespace DNPStack
 				OutstationDevice[deviceNum].LastDNPPointIndexThisResponse = new int[8] ;
 				OutstationDevice[deviceNum].DeferredReadApplicationMessage = new Byte[2051];
 				OutstationDevice[deviceNum].ClassEvents = new int[3];
-				OutstationDevice[deviceNum].TimeOFRecordCurrentTime = SomeNow();
+				OutstationDevice[deviceNum].TimeOFRecordCurrentTime = CurrentTime();
 				InitAllEventQueues(deviceNum, true);
 			}
 			for (int i = 0; i < (int)OutstationSimulationPointTypes.OutSimPointTypesToDisplay; i++)
@@ -1586,7 +1586,7 @@ namespace DNPStack
 			Label numToaddLabel = new Label();
 			Label pointTypeLabel = new Label();
 			TextBox numToAddTextBox = new TextBox();
-			TextBox startAddrTextBox = new TextBox();
+			TextBox outstationTextBox = new TextBox();
 			Button OkButton = new Button();
 			Button CancelButton = new Button();
 			ComboBox pointTypeCtrl = new ComboBox();
@@ -1597,23 +1597,23 @@ namespace DNPStack
 			}
 			form.Text = title; outstationLabel.Text = "Outstation";
 			numToaddLabel.Text = "Point Count"; pointTypeLabel.Text = "Point Type";
-			numToAddTextBox.Text = ""; startAddrTextBox.Text = "";
+			numToAddTextBox.Text = ""; outstationTextBox.Text = "";
 			OkButton.Text = "OK"; CancelButton.Text = "Cancel";
 			OkButton.DialogResult = DialogResult.OK;
 			CancelButton.DialogResult = DialogResult.Cancel;
 			outstationLabel.SetBounds(15, 20, 75, 20); numToaddLabel.SetBounds(15, 50, 75, 20);
 			pointTypeLabel.SetBounds(15, 80, 75, 20); numToAddTextBox.SetBounds(100, 50, 250, 20);
-			startAddrTextBox.SetBounds(100, 20, 250, 20); pointTypeCtrl.SetBounds(100, 80, 150, 20);
+			outstationTextBox.SetBounds(100, 20, 250, 20); pointTypeCtrl.SetBounds(100, 80, 150, 20);
 			OkButton.SetBounds(228, 115, 75, 23); CancelButton.SetBounds(309, 115, 75, 23);
 			pointTypeCtrl.SelectedIndex = 0;pointTypeCtrl.Enabled = true;
 			//// Fixed anchors etc to force resize
 			outstationLabel.AutoSize = true; numToaddLabel.AutoSize = true;
 			numToAddTextBox.Anchor = numToAddTextBox.Anchor | AnchorStyles.Right;
-			startAddrTextBox.Anchor = startAddrTextBox.Anchor | AnchorStyles.Right;
+			outstationTextBox.Anchor = outstationTextBox.Anchor | AnchorStyles.Right;
 			OkButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
 			CancelButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
 			form.ClientSize = new Size(396, 157);
-			form.Controls.AddRange(new Control[] { outstationLabel, numToaddLabel, pointTypeLabel, numToAddTextBox, OkButton, startAddrTextBox, pointTypeCtrl, CancelButton });
+			form.Controls.AddRange(new Control[] { outstationLabel, numToaddLabel, pointTypeLabel, numToAddTextBox, OkButton, outstationTextBox, pointTypeCtrl, CancelButton });
 			form.ClientSize = new Size(Math.Max(300, outstationLabel.Right + 10), form.ClientSize.Height);
 			form.FormBorderStyle = FormBorderStyle.FixedDialog;
 			form.StartPosition = FormStartPosition.CenterParent;
@@ -1623,7 +1623,7 @@ namespace DNPStack
 			form.CancelButton = CancelButton;
 			DialogResult dialogResult = form.ShowDialog();
 			numToaddText = numToAddTextBox.Text;
-			addrText = startAddrTextBox.Text;
+			addrText = outstationTextBox.Text;
 			outPointType = pointTypeCtrl.SelectedIndex;
 			form.Dispose();
 			return dialogResult;

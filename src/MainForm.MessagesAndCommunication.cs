@@ -23,7 +23,7 @@ namespace DNPStack
         private bool ShowDLChecked = false;
         private bool APointWasShown;
 
-        private DateTime SomeNow()
+        private DateTime CurrentTime()
         {
             return UseUTCTime.Checked ? DateTime.UtcNow : DateTime.Now;
         }
@@ -35,12 +35,12 @@ namespace DNPStack
             int p1, len, width;
             int ExpansionCount = XCycle;
             bool MasterWasUsed;
-            bool EOtherWhiteSpace = false;
+            bool CRCInError = false;
             String s1, s2;
             String TimeString;
             string OctetSpace = " ";
             string NotApplicable = "";
-            DateTime currentTime = SomeNow();
+            DateTime currentTime = CurrentTime();
 
             int TotalMessageWidth = CharactersPerMLine();
             if (showOctetDetailsChecked)
@@ -188,7 +188,7 @@ namespace DNPStack
                             case 0:
                                 WriteToCommView("{");
                                 if (i == n2)
-                                    EOtherWhiteSpace = true;
+                                    CRCInError = true;
                                 OctetSpace = "}";
                                 break;
                             case -2:
@@ -197,13 +197,13 @@ namespace DNPStack
                                     j = mr.DataLinkLength - i - 3;
                                 WriteToCommView(ref OctetSpace);
                                 OctetSpace = " ";
-                                EOtherWhiteSpace = false;
+                                CRCInError = false;
                                 break;
                             default:
                                 WriteToCommView(" ");
                                 break;
                         }
-                        if ((i == n2)  || (EOtherWhiteSpace))
+                        if ((i == n2)  || (CRCInError))
                         {
                             SetTextColor(BodyBack, BodyFore, n, false);
                             n = SavedMessages[SavedMessagesHead].Rtb.Text.Length;
@@ -717,16 +717,16 @@ namespace DNPStack
         private void ResponseForScript(ref MsgReturn_t mr, int ExpansionCount, bool TimedOut, int IIN, int Caller)
         {
             int Row = 0;
-            int ActiveMessageIndex = ActiveRequest();   // the request waiting: a restart or need time IIN moves the field to the request it queues
-            if ((ActiveMessageIndex < 0) || (TransmitInfo[ActiveMessageIndex].RealType != MessagesToSendRequestType.Script))
+            int requestIndex = ActiveRequest();   // the request waiting: a restart or need time IIN moves the field to the request it queues
+            if ((requestIndex < 0) || (TransmitInfo[requestIndex].RealType != MessagesToSendRequestType.Script))
                 return;
-            int n = TransmitInfo[ActiveMessageIndex].Script.NextToProcess;
-            if ((n >= TransmitInfo[ActiveMessageIndex].Script.ScriptEntries)
-                || (TransmitInfo[ActiveMessageIndex].Script.ScriptCommands[n].ScriptType != ScriptType_e.Verify))
+            int n = TransmitInfo[requestIndex].Script.NextToProcess;
+            if ((n >= TransmitInfo[requestIndex].Script.ScriptEntries)
+                || (TransmitInfo[requestIndex].Script.ScriptCommands[n].ScriptType != ScriptType_e.Verify))
                 return;
-            ScriptCommand_s sc = TransmitInfo[ActiveMessageIndex].Script.ScriptCommands[n];
-            int[] Variables = TransmitInfo[ActiveMessageIndex].Script.Variables;
-            TransmitInfo[ActiveMessageIndex].Script.NextToProcess++;
+            ScriptCommand_s sc = TransmitInfo[requestIndex].Script.ScriptCommands[n];
+            int[] Variables = TransmitInfo[requestIndex].Script.Variables;
+            TransmitInfo[requestIndex].Script.NextToProcess++;
 
             if (TimedOut)
                 ScriptSuccess = sc.TimeoutOK || sc.TimeoutRequired;
@@ -785,7 +785,7 @@ namespace DNPStack
             else
                 MessageColor = Color.White;
 
-            DateTime currentTime = SomeNow();
+            DateTime currentTime = CurrentTime();
             SavedMessages[SavedMessagesHead].TimeRecordedString =
                 "[" + currentTime.ToString("dd-MMM-yyyy HH:mm:ss.fff") + "] ";
             SavedMessages[SavedMessagesHead].Rtb.Clear();
@@ -1514,7 +1514,7 @@ namespace DNPStack
 
         private void OneSecondTimer_Tick(object sender, EventArgs e)
         {
-            TimeOfDay.Text = SomeNow().ToString("dd-MMM-yyyy HH:mm:ss");
+            TimeOfDay.Text = CurrentTime().ToString("dd-MMM-yyyy HH:mm:ss");
             SetTimeZoneName();
             if (WaitingForDataLinkAck > 0)
                 WaitingForDataLinkAck--;

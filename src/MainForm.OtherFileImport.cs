@@ -108,7 +108,7 @@ namespace DNPStack
             LocalOrUTCLabel.Location = new Point(TimeOfDay.Location.X - LocalOrUTCLabel.Width - 5, TimeOfDay.Location.Y);
         }
 
-        private void toolStripStatusLabel1_Click(object sender, EventArgs e)
+        private void OutstationStatusLabel_Click(object sender, EventArgs e)
         {
             ShowOutstationForm(true);
         }

@@ -346,7 +346,7 @@ namespace DNPStack
                 for (index = EventInfo.sent; index < EventInfo.count; index++)
                     if (EventInfo.queue[index].IndexIntoPointArray == PointIndex)
                     {
-                        EventInfo.queue[index].EventTime = SomeNow() + OutstationDevice[deviceIndex].TimeSyncOffset;
+                        EventInfo.queue[index].EventTime = CurrentTime() + OutstationDevice[deviceIndex].TimeSyncOffset;
                         EventInfo.queue[index].flags = PointInfo[PointIndex].lastFlagsSent;
                         EventInfo.queue[index].val = PointInfo[PointIndex].LastValueSent;
                         EventInfo.queue[index].floatval = PointInfo[PointIndex].lastFloatValueSent;
@@ -367,7 +367,7 @@ namespace DNPStack
             }
 
             index = EventInfo.count++;
-            EventInfo.queue[index].EventTime = SomeNow() + OutstationDevice[deviceIndex].TimeSyncOffset;
+            EventInfo.queue[index].EventTime = CurrentTime() + OutstationDevice[deviceIndex].TimeSyncOffset;
             EventInfo.queue[index].flags = PointInfo[PointIndex].lastFlagsSent;
             EventInfo.queue[index].val = PointInfo[PointIndex].LastValueSent;
             EventInfo.queue[index].floatval = PointInfo[PointIndex].lastFloatValueSent;
@@ -765,10 +765,10 @@ namespace DNPStack
         }
         private ApplicationIIN AddUserRequestedIINs()
         {
-            ApplicationIIN ETF = (ApplicationIIN)(0);
+            ApplicationIIN extraIINs = (ApplicationIIN)(0);
             if (SetExtraIINsNever.Checked)
             {
-                return ETF;
+                return extraIINs;
             }
             else if (SetExtraIINsOccasionally.Checked)
             {
@@ -782,20 +782,20 @@ namespace DNPStack
             if (SetExtraIINsOnce.Checked)
                 SetExtraIINsNever.Checked = true;
             if (IIN_BufferOverflow.Checked)
-                ETF |= ApplicationIIN.Buffer_Overflow;
+                extraIINs |= ApplicationIIN.Buffer_Overflow;
             if (IIN_ConfigCorrupt.Checked)
-                ETF |= ApplicationIIN.Config_Corrupt;
+                extraIINs |= ApplicationIIN.Config_Corrupt;
             if (IIN_DeviceRestart.Checked)
-                ETF |= ApplicationIIN.Device_Restart;
+                extraIINs |= ApplicationIIN.Device_Restart;
             if (IIN_DeviceTrouble.Checked)
-                ETF |= ApplicationIIN.Device_Trouble;
+                extraIINs |= ApplicationIIN.Device_Trouble;
             if (IIN_LocalControl.Checked)
-                ETF |= ApplicationIIN.Local_Control;
+                extraIINs |= ApplicationIIN.Local_Control;
             if (IIN_NeedTime.Checked)
-                ETF |= ApplicationIIN.Need_time;
+                extraIINs |= ApplicationIIN.Need_time;
 
 
-            return ETF;
+            return extraIINs;
         }
         public void buildUnsolicitedResponse(int deviceIndex)
         {

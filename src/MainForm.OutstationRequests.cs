@@ -105,7 +105,7 @@ namespace DNPStack
                         for (value = OutstationDevice[i].LowestIndexIntoPointArray[2]; value <= OutstationDevice[i].HighestIndexIntoPointArray[2]; value++)
                         {
                             PointInfo[value].LastValueSent = PointInfo[value].FrozenValue = PointInfo[value].RunningValue;
-                            PointInfo[value].FreezeTime = SomeNow();
+                            PointInfo[value].FreezeTime = CurrentTime();
                             PointInfo[value].HasNotBeenSentYet = false;
                             if (FrozenEventEnabled.Checked)
                             {
@@ -239,15 +239,15 @@ namespace DNPStack
                                             iin = 0;
                                             OutstationDevice[deviceIndex].TimeSync = false;
                                             OutstationDevice[deviceIndex].TimeSyncCountdown = 300;
-                                            OutstationDevice[deviceIndex].TimeSyncOffset = (time - SomeNow());
+                                            OutstationDevice[deviceIndex].TimeSyncOffset = (time - CurrentTime());
                                             break;
                                         case Time_and_date_variations.Absolute_time_at_last_recorded_time:
                                             if (UseSerial.Checked)
                                             {
                                                 break;
                                             }
-                                            time = time + (SomeNow() - OutstationDevice[deviceIndex].TimeOFRecordCurrentTime);
-                                            OutstationDevice[deviceIndex].TimeSyncOffset = (time - SomeNow());
+                                            time = time + (CurrentTime() - OutstationDevice[deviceIndex].TimeOFRecordCurrentTime);
+                                            OutstationDevice[deviceIndex].TimeSyncOffset = (time - CurrentTime());
                                             OutstationDevice[deviceIndex].TimeSyncCountdown = 300;
                                             OutstationDevice[deviceIndex].TimeSync = false;
                                             iin = 0;
@@ -571,7 +571,7 @@ namespace DNPStack
                     #endregion Create/open/delete/abort
                     break;
                 case ApplicationFunction.Record_Current_Time:
-                    OutstationDevice[deviceIndex].TimeOFRecordCurrentTime = (SomeNow());
+                    OutstationDevice[deviceIndex].TimeOFRecordCurrentTime = (CurrentTime());
                     if (!mr.IsToBroadcastAddress)
                     {
                         SendNullResponse(ref mr, (ApplicationIIN)0, deviceIndex);
@@ -745,14 +745,14 @@ namespace DNPStack
                 case ApplicationFunction.Direct_Operate:
                 case ApplicationFunction.Direct_Operate_NR:
                     #region control
-                    Int32 arSavePoint;
+                    Int32 objectCount;
                     Int32 completeCount = 0;
                     Int32 nextBlockCount;
-                    Int32 requestCount = 0;
+                    Int32 countOctetIndex = 0;
                     do
                     {
                         nextBlockCount = 0;
-                        requestCount = appDatIndex + 3;
+                        countOctetIndex = appDatIndex + 3;
                         appDatIndex = po.GetObjectAndRangeBinaryValues(ref mr.ApplicationMessage, appDatIndex, mr.ApplicationLength, ref oar, mr.AppFunction);
                         cs = ControlStatusCodes.Success;
                         for (nextBlockCount = 0; nextBlockCount < oar.range1; nextBlockCount++)
@@ -870,8 +870,8 @@ namespace DNPStack
                                     }
                                 }
                             }
-                            arSavePoint = 1;
-                            appDatIndex += dnp.OctetsPerObject(oar.DNPObject, oar.variation, ref arSavePoint);
+                            objectCount = 1;
+                            appDatIndex += dnp.OctetsPerObject(oar.DNPObject, oar.variation, ref objectCount);
                         }
                     } while ((appDatIndex < mr.ApplicationLength) && (cs == ControlStatusCodes.Success));
                     if (mr.AppFunction == ApplicationFunction.Direct_Operate_NR)
@@ -884,7 +884,7 @@ namespace DNPStack
 
                     // start building response
                     mr.ApplicationLength = appDatIndex;
-                    mr.ApplicationMessage[requestCount] = (byte)nextBlockCount;
+                    mr.ApplicationMessage[countOctetIndex] = (byte)nextBlockCount;
                     Buffer.BlockCopy(mr.ApplicationMessage, 2, OutstationDevice[deviceIndex].LastApplicationMessage, 4, mr.ApplicationLength - 3);
                     OutstationDevice[deviceIndex].LastApplicationMessageLength = (mr.ApplicationLength + 1);
                     OutstationDevice[deviceIndex].LastApplicationMessage[0] = mr.ApplicationMessage[0];
@@ -983,7 +983,7 @@ namespace DNPStack
                     {
                         // standard file operation request
                         Byte[] fileVarBytes = new Byte[230];
-                        UInt32 sz, fileHandle;
+                        UInt32 blockNumber, fileHandle;
                         UInt32 bytesRead = 0;
                         Boolean lastRead = false;
 
@@ -999,7 +999,7 @@ namespace DNPStack
                         appDatIndex += 6;
                         fileHandle = (UInt32)po.GetInt(ref mr.ApplicationMessage, ref appDatIndex, mr.ApplicationLength, 4);
                         // block number from request ... need to break up file depending on block size value there
-                        sz = (UInt32)po.GetInt(ref mr.ApplicationMessage, ref appDatIndex, mr.ApplicationLength, 4);
+                        blockNumber = (UInt32)po.GetInt(ref mr.ApplicationMessage, ref appDatIndex, mr.ApplicationLength, 4);
                         retStatus = File_Status_Code.Success;
                         if ((!OutstationDevice[deviceIndex].FileIsOpen) || (OutstationDevice[deviceIndex].FileMode != File_Operational_Mode.Read))
                         {
@@ -1011,7 +1011,7 @@ namespace DNPStack
                         }
                         else
                         {
-                            if (sz != OutstationDevice[deviceIndex].NextBlock++)
+                            if (blockNumber != OutstationDevice[deviceIndex].NextBlock++)
                             {
                                 retStatus = File_Status_Code.Permission_Denied;
                             }
@@ -1038,9 +1038,9 @@ namespace DNPStack
                             AddIntToAppMessage((int)fileHandle, 4, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                             if (lastRead)
                             {
-                                sz |= 0x80000000;
+                                blockNumber |= 0x80000000;
                             }
-                            AddIntToAppMessage((int)sz, 4, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
+                            AddIntToAppMessage((int)blockNumber, 4, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                             AddBytesToAppMessage(fileVarBytes, (int)bytesRead, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                         }
                         else
@@ -1050,7 +1050,7 @@ namespace DNPStack
                             OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 1;
                             AddIntToAppMessage(9, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                             AddIntToAppMessage((int)fileHandle, 4, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
-                            AddIntToAppMessage((int)sz, 4, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
+                            AddIntToAppMessage((int)blockNumber, 4, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                             OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)retStatus;
                         }
                         dnp.AddApplicationData(TransmitMessageIndex.User, ref OutstationDevice[deviceIndex].LastApplicationMessage, OutstationDevice[deviceIndex].LastApplicationMessageLength);
@@ -1059,10 +1059,10 @@ namespace DNPStack
                     }
                     iin = 0;
                     OKToProcessEvents = false;
-                    for (Int32 day = 0; day < 8; day++)
+                    for (Int32 pointTypeIndex = 0; pointTypeIndex < 8; pointTypeIndex++)
                     {
-                        OutstationDevice[deviceIndex].FirstDNPPointIndexThisResponse[day] = 0xFFFF;
-                        OutstationDevice[deviceIndex].LastDNPPointIndexThisResponse[day] = -1;
+                        OutstationDevice[deviceIndex].FirstDNPPointIndexThisResponse[pointTypeIndex] = 0xFFFF;
+                        OutstationDevice[deviceIndex].LastDNPPointIndexThisResponse[pointTypeIndex] = -1;
                     }
                     buildNullResponse(ref mr, iin, deviceIndex); // first encounteder device read request creates outstationStatus.lastMsg
                     while (appDatIndex < mr.ApplicationLength)

@@ -357,7 +357,7 @@ namespace DNPStack
 			}
 
 			int Index;
-			byte FCB;
+			byte TestLinkReply;
 			int specificFunction;
 
 			if (mr.IsToBroadcastAddress)
@@ -429,15 +429,15 @@ namespace DNPStack
 				case TESTLINK:
 					if ((OutstationDevice[Index].GotResetLink) && (OutstationDevice[Index].ExpectedFCB == (mr.DLFunction & 0x20)))
 					{
-						FCB = 0;
+						TestLinkReply = 0;
 						OutstationDevice[Index].ExpectedFCB ^= 0x20;
 					}
 					else
 					{
-						FCB = NACK;
+						TestLinkReply = NACK;
 					}
 
-					dnp.CreateDNPHeader(TransmitMessageIndex.User, FCB, mr.Destination, mr.Source);
+					dnp.CreateDNPHeader(TransmitMessageIndex.User, TestLinkReply, mr.Destination, mr.Source);
 					dnp.TransmitMessage(TransmitMessageIndex.User, determineCRCError(), mr.MessageOrigination);
 					break;
 

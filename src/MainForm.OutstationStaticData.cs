@@ -23,7 +23,7 @@ namespace DNPStack
             int NumCompletedThisTime;
             int NumPointsInWholeObject;
             int MaximumObjectsThisTime = 10000;
-            int PointType, Range;
+            int StartIndex, StopIndex;
             bool WholeObjectSent = true;
 
 
@@ -51,21 +51,21 @@ namespace DNPStack
                     // Add the header
                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)StaticDNPObjectType[(int)OutstationSimulationPointTypes.OutSimPointTypesToDisplay];
                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)OutstationDevice[deviceIndex].StaticVariation[(int)OutstationSimulationPointTypes.OutSimPointTypesToDisplay];
-                    PointType = PointInfo[i].DNPIndex;
-                    Range = OutstationDevice[deviceIndex].LastDNPPointIndexThisResponse[(int)OutstationSimulationPointTypes.OutSimPointTypesToDisplay];
+                    StartIndex = PointInfo[i].DNPIndex;
+                    StopIndex = OutstationDevice[deviceIndex].LastDNPPointIndexThisResponse[(int)OutstationSimulationPointTypes.OutSimPointTypesToDisplay];
                     NumPointsInWholeObject = 0;
                     NumCompletedThisTime = dnp.OctetsPerObject(StaticDNPObjectType[(int)OutstationSimulationPointTypes.OutSimPointTypesToDisplay], OutstationDevice[deviceIndex].StaticVariation[(int)OutstationSimulationPointTypes.OutSimPointTypesToDisplay], ref NumPointsInWholeObject);
-                    if (Range > 255)
+                    if (StopIndex > 255)
                     {
                         OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 0x01;
-                        AddIntToAppMessage(PointType, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
-                        AddIntToAppMessage(Range, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
+                        AddIntToAppMessage(StartIndex, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
+                        AddIntToAppMessage(StopIndex, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                     }
                     else
                     {
                         OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 0x00;
-                        OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)PointType;
-                        OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)Range;
+                        OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)StartIndex;
+                        OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)StopIndex;
                     }
                     Monitor.Enter(EventInsertionLock);
                     try
@@ -144,21 +144,21 @@ namespace DNPStack
                     // Add the header
                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)ObjectTypes.Analog_deadband;
                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 0x01;
-                    PointType = PointInfo[i].DNPIndex;
-                    Range = OutstationDevice[deviceIndex].LastDNPPointIndexThisResponse[(int)OutstationSimulationPointTypes.OutSimAnalog];
+                    StartIndex = PointInfo[i].DNPIndex;
+                    StopIndex = OutstationDevice[deviceIndex].LastDNPPointIndexThisResponse[(int)OutstationSimulationPointTypes.OutSimAnalog];
                     NumPointsInWholeObject = 0;
                     NumCompletedThisTime = 2;
-                    if (Range > 255)
+                    if (StopIndex > 255)
                     {
                         OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 0x01;
-                        AddIntToAppMessage(PointType, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
-                        AddIntToAppMessage(Range, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
+                        AddIntToAppMessage(StartIndex, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
+                        AddIntToAppMessage(StopIndex, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                     }
                     else
                     {
                         OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 0x00;
-                        OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)PointType;
-                        OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)Range;
+                        OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)StartIndex;
+                        OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)StopIndex;
                     }
                 }
 
@@ -196,32 +196,32 @@ namespace DNPStack
                     // Add the header
                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)StaticDNPObjectType[(int)LastPointTypeUsed];
                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)OutstationDevice[deviceIndex].StaticVariation[(int)LastPointTypeUsed];
-                    PointType = PointInfo[i].DNPIndex;
-                    Range = OutstationDevice[deviceIndex].LastDNPPointIndexThisResponse[(int)LastPointTypeUsed];
+                    StartIndex = PointInfo[i].DNPIndex;
+                    StopIndex = OutstationDevice[deviceIndex].LastDNPPointIndexThisResponse[(int)LastPointTypeUsed];
                     NumPointsInWholeObject = 8;  // becomes the objects that 8 points take: packed binaries take 8 to an octet, double bits 4
                     NumCompletedThisTime = dnp.OctetsPerObject(StaticDNPObjectType[(int)LastPointTypeUsed], OutstationDevice[deviceIndex].StaticVariation[(int)LastPointTypeUsed], ref NumPointsInWholeObject);
 
                     NumCompletedThisTime = (dnp.MaximumApplicationSize - 20 - OutstationDevice[deviceIndex].LastApplicationMessageLength) / NumCompletedThisTime;  // objects that fit
                     NumPointsInWholeObject = NumCompletedThisTime * 8 / NumPointsInWholeObject;
-                    if (NumPointsInWholeObject <= Range - PointType)
+                    if (NumPointsInWholeObject <= StopIndex - StartIndex)
                     {
                         MaximumObjectsThisTime = NumCompletedThisTime;
-                        Range = PointType + NumPointsInWholeObject - 1;
+                        StopIndex = StartIndex + NumPointsInWholeObject - 1;
                         OutstationDevice[deviceIndex].LastApplicationMessage[0] |= 0x20;
                         WholeObjectSent = false;
                     }
 
-                    if (Range > 255)
+                    if (StopIndex > 255)
                     {
                         OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 0x01;
-                        AddIntToAppMessage(PointType, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
-                        AddIntToAppMessage(Range, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
+                        AddIntToAppMessage(StartIndex, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
+                        AddIntToAppMessage(StopIndex, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                     }
                     else
                     {
                         OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 0x00;
-                        OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)PointType;
-                        OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)Range;
+                        OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)StartIndex;
+                        OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)StopIndex;
                     }
                 }
                 //--

@@ -9,7 +9,7 @@ namespace DNPStack
     public partial class MainForm : System.Windows.Forms.Form
     {
         // paints the box around the outstation address to use when the CSV file has none
-        private void OCPEH(object sender, PaintEventArgs e)
+        private void PaintDefaultOutstationBox(object sender, PaintEventArgs e)
         {
             GroupBox GB = sender as GroupBox;
             e.Graphics.Clear(GB.BackColor);
@@ -60,7 +60,7 @@ namespace DNPStack
             ImportForm.Text = "Import CSV File of Point Names and State/Value Information";
             GB1.Size = new Size(800, 50);
             GB1.Location = new Point(10, 10);
-            GB1.Paint += new PaintEventHandler(OCPEH);
+            GB1.Paint += new PaintEventHandler(PaintDefaultOutstationBox);
            
             OCL.AutoSize = true;
             OCL.Text = "If the outstation address is not in the CSV file, use this value";

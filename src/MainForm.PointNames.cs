@@ -61,7 +61,7 @@ namespace DNPStack
 
                 case ObjectTypes.Analog_output:
                     PType = "Analog Output";
-                    time = SomeNow().ToString("dd-MMM-yyyy HH:mm:ss.fff"); // our time stamp on commands is different
+                    time = CurrentTime().ToString("dd-MMM-yyyy HH:mm:ss.fff"); // our time stamp on commands is different
                     break;
 
                 case ObjectTypes.Analog_deadband:
@@ -103,7 +103,7 @@ namespace DNPStack
                 case ObjectTypes.Binary_output_command:
                     PType = "Binary Output";
                     flags = flags + " " + time;
-                    time = SomeNow().ToString("dd-MMM-yyyy HH:mm:ss.fff"); // our time stamp on commands is different
+                    time = CurrentTime().ToString("dd-MMM-yyyy HH:mm:ss.fff"); // our time stamp on commands is different
                     SwapValAndFlags = true;
                     break;
 

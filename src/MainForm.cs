@@ -80,8 +80,6 @@ namespace DNPStack
         private int RTUReferenceErrorColumnIndex = 9;
         private int RTUOverrangeColumnIndex = 10;
 
-        public int xxx = 12;
-
         private int RTULocalForcedColumnIndex = 11;
         private int RTURemoteForcedColumnIndex = 12;
         private int RTUChatterColumnIndex = 13;
@@ -438,7 +436,7 @@ namespace DNPStack
         private TextBox OutstationDNPAdrs;
         private Label label25;
         private Label label26;
-        private GroupBox groupBox2;
+        private GroupBox OptionsGroupBox;
         private CheckBox AlwaysSyncSerial;
         private CheckBox ConfirmedUserData;
         private CheckBox Unsolicited;
@@ -464,7 +462,7 @@ namespace DNPStack
         private RadioButton VNoFlags;
         private RadioButton VAny;
         private RadioButton VWithFlags;
-        private GroupBox groupBox4;
+        private GroupBox MasterAnalogSizeGroupBox;
         private RadioButton UseAny;
         private RadioButton UseFloat;
         private RadioButton Use32Bit;
@@ -501,8 +499,8 @@ namespace DNPStack
         private Label label37a;
         private Label label37;
         private Label label36;
-        private GroupBox panel3;
-        private Panel panel2;
+        private GroupBox OutstationAnalogSizeGroupBox;
+        private Panel OutstationCounterSizePanel;
         private CheckBox FrozenInClass0;
         private CheckBox CounterInClass0;
         private Label label1;

@@ -1532,15 +1532,15 @@ namespace DNPStack
                     {
                         case File_Variations.Command:
                              HighIndex = GetInt(ref data, ref dataIndex, dataLength, 2);
-                            int strOffset = GetInt(ref data, ref dataIndex, dataLength, 2);
-                            int high32 = GetInt(ref data, ref dataIndex, dataLength, 4);
-                            int low16 = GetInt(ref data, ref dataIndex, dataLength, 2);
-                            if (high32 != 0 || low16 != 0)
-                                pInfo.pText.timeText = DnpTimeText(high32, low16);
+                            int fileNameSize = GetInt(ref data, ref dataIndex, dataLength, 2);
+                            int timeLow32 = GetInt(ref data, ref dataIndex, dataLength, 4);
+                            int timeHigh16 = GetInt(ref data, ref dataIndex, dataLength, 2);
+                            if (timeLow32 != 0 || timeHigh16 != 0)
+                                pInfo.pText.timeText = DnpTimeText(timeLow32, timeHigh16);
                             pInfo.pText.indexText = "File";
                             pInfo.pText.valueText = "";
                             dataIndex += HighIndex- 10;
-                            while (strOffset-- > 0)
+                            while (fileNameSize-- > 0)
                                 try
                                 {
                                     pInfo.pText.valueText += ((char)data[dataIndex++]).ToString();
