@@ -1523,7 +1523,7 @@ public class DNP3
 
     public string DataLinkFunctionName(ref MsgReturn_t mr)
         {
-        int DataLinkFunction = (int)mr.DataLinkMessage[3];
+        int DataLinkFunction = mr.DataLinkMessage[3];
         DataLinkFunction &= 0x4F;
 
         switch (DataLinkFunction)
@@ -1553,7 +1553,7 @@ public class DNP3
 
     public string DataLinkControlText(ref MsgReturn_t mr)
         {
-        int datalinkcontrol = (int)mr.DataLinkMessage[3];
+        int datalinkcontrol = mr.DataLinkMessage[3];
         string displayMessage = "DIR:" + (AreSet(datalinkcontrol, 0x80) ? "1" : "0") + " PRM:" + (AreSet(datalinkcontrol, 0x40) ? "1" : "0") +
                                 " FCV:" + (AreSet(datalinkcontrol, 0x10) ? "1" : "0");
         if (AreSet(datalinkcontrol, 0x10))

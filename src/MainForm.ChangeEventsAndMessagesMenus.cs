@@ -152,8 +152,7 @@ namespace DNPStack {
 						// Dump current line as CSV
 						else if (SawInput) {
 							if (Time.Contains(".") && !Time.Contains(":")) {
-								Double TestTime = Double.Parse(Time) * 1000;
-								Time = CommonDateTime.AddMilliseconds(TestTime).ToString("HH:mm:ss.fff");
+								Time = CommonDateTime.AddMilliseconds(Double.Parse(Time) * 1000).ToString("HH:mm:ss.fff");
 							}
 							if (!WithMilliseconds) {
 								int TestIndex;
@@ -361,7 +360,7 @@ namespace DNPStack {
 			foreach (char c in InputString) {
 				if (c != ' ') {
 					char L = c;
-					if (L >= 'A' && L <= 'Z') L = (Char)((int)L - (int)'A' + (int)'a');
+					if (L >= 'A' && L <= 'Z') L = (Char)(L - 'A' + 'a');
 					sb.Append(L);
 				}
 			}

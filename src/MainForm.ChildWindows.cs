@@ -642,10 +642,7 @@ namespace DNPStack
 
         public void ShowMasterForm(bool Visible)
         {
-            ToolStripStatusLabel p;
-            
-            p = MasterStatusLabel;
-            MasterForm.Visible = masterConfigToolStripMenuItem.Checked = Visible; p.Visible = Visible;
+            MasterForm.Visible = masterConfigToolStripMenuItem.Checked = Visible; MasterStatusLabel.Visible = Visible;
             if (Visible)
             {
                 if (MessagesToSend.Rows.Count <= 0)
@@ -662,10 +659,8 @@ namespace DNPStack
 
         public void ShowOutstationForm(bool Visible)
         {
-            ToolStripStatusLabel p;
-            p = OutstationStatusLabel;
             OutstationForm.Visible = outstationConfigToolStripMenuItem.Checked = Visible; 
-            p.Visible = Visible;
+            OutstationStatusLabel.Visible = Visible;
 
             if (Visible)
             {
@@ -678,10 +673,8 @@ namespace DNPStack
 
         public void ShowPointViewForm(bool Visible)
         {
-            ToolStripStatusLabel p;
-            p = PointDataStatusLabel;
             PointViewForm.Visible = pointDataToolStripMenuItem.Checked = Visible; 
-            p.Visible = Visible;
+            PointDataStatusLabel.Visible = Visible;
 
             if (Visible)
             {
@@ -694,8 +687,7 @@ namespace DNPStack
 
         public void ShowTrendForm(bool Visible)
         {
-            ToolStripStatusLabel p = TrendStatusLabel; ;
-            TrendForm.Visible = TrendToolStripMenuItem.Checked = Visible; p.Visible = Visible;
+            TrendForm.Visible = TrendToolStripMenuItem.Checked = Visible; TrendStatusLabel.Visible = Visible;
 
             if (Visible)
             {
@@ -708,9 +700,7 @@ namespace DNPStack
 
         public void ShowChangeEventsForm(bool Visible)
         {
-            ToolStripStatusLabel p;
-            p = ChangeEventsStatusLabel;
-            ChangeEventsForm.Visible = changeEventLogToolStripMenuItem.Checked = Visible; p.Visible = Visible;
+            ChangeEventsForm.Visible = changeEventLogToolStripMenuItem.Checked = Visible; ChangeEventsStatusLabel.Visible = Visible;
 
             if (Visible)
             {
@@ -731,10 +721,8 @@ namespace DNPStack
 
         public void ShowConfigForm(bool Visible)
         {
-            ToolStripStatusLabel p;
-            p = ConfigStatusLabel;
             ConfigForm.Visible = configSettingsToolStripMenuItem.Checked = Visible;
-            p.Visible = Visible;
+            ConfigStatusLabel.Visible = Visible;
 
             if (Visible)
             {
@@ -749,9 +737,7 @@ namespace DNPStack
 
         public void ShowMessagesForm(bool Visible)
         {
-            ToolStripStatusLabel p;
-            p = MessagesStatusLabel;
-            MessagesForm.Visible = communicationToolStripMenuItem.Checked = Visible; p.Visible = Visible;
+            MessagesForm.Visible = communicationToolStripMenuItem.Checked = Visible; MessagesStatusLabel.Visible = Visible;
             MessagesSearchUpToolStripMenuItem.Enabled = false;
             MessagesSearchUpToolStripMenuItem.Visible = false;
 
@@ -793,9 +779,7 @@ namespace DNPStack
 
         public void ShowDNPForm(bool Visible)
         {
-            ToolStripStatusLabel p;
-            p = DNPStatusLabel;
-            DNPForm.Visible = dNPParametersToolStripMenuItem.Checked = Visible; p.Visible = Visible;
+            DNPForm.Visible = dNPParametersToolStripMenuItem.Checked = Visible; DNPStatusLabel.Visible = Visible;
 
             if (Visible)
             {

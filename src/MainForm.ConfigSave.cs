@@ -580,14 +580,14 @@ namespace DNPStack
 			
 			while ((j<line.Length)&&((line[j]>='0')&&(line[j]<='9')))
 			{
-				day = day*10+((int)line[j++]-0x30);
+				day = day*10+(line[j++]-0x30);
 			}
 			++j;
 			
 			month = MonthString(line.Substring(j,3));
 			j += 4;
 			while ((j<line.Length)&&((line[j]>='0')&&(line[j]<='9')))	{
-				year = year*10+((int)line[j++]-0x30);
+				year = year*10+(line[j++]-0x30);
 			}
 			
 			while ((j<line.Length)&&((line[j] < '0') || (line[j] > '9')))	{
@@ -595,17 +595,17 @@ namespace DNPStack
 			}
 			
 			while ((j<line.Length)&&((line[j]>='0')&&(line[j]<='9')))	{
-				hour = hour*10+((int)line[j++]-0x30);
+				hour = hour*10+(line[j++]-0x30);
 			}
 			++j;
 
 			while ((j<line.Length) && ((line[j] >= '0') && (line[j] <= '9')))	{
-				min = min * 10 + ((int)line[j++] - 0x30);
+				min = min * 10 + (line[j++] - 0x30);
 			}
 
 			++j;
 			while ((j < line.Length) && ((line[j] >= '0') && (line[j] <= '9')))	{
-				sec = sec * 10 + ((int)line[j++] - 0x30);
+				sec = sec * 10 + (line[j++] - 0x30);
 			}
 
 			try {

@@ -1107,7 +1107,7 @@ namespace DNPStack
 			if (!ForcedError(DoNotIncrementApplSeqAlways, DoNotIncrementApplSeqOnce, DoNotIncrementApplSeqOccasionally, DoNotIncrementApplSeqNever))
 				MasterApplicationSeqNumberToSend = (byte)((MasterApplicationSeqNumberToSend + 1) & (int)ApplicationHeader_enum.SEQ);
 			TransmitInfo[Index].ApFuncCode = func;
-			TransmitInfo[Index].DLFuncCode = (TransmitInfo[Index].broadcast) ? (short)MasterDataLinkFunction(-1, 0) : (short)MasterDataLinkFunction(o, (int)DataLinkFunctionCodes.PRM1_Confirmed_User_Data);
+			TransmitInfo[Index].DLFuncCode = (TransmitInfo[Index].broadcast) ? MasterDataLinkFunction(-1, 0) : MasterDataLinkFunction(o, (int)DataLinkFunctionCodes.PRM1_Confirmed_User_Data);
 			dnp.CreateDNPHeader(TransmitMessageIndex.User, (byte)TransmitInfo[Index].DLFuncCode, master, dest);
 			dnp.AddApplicationData(TransmitMessageIndex.User, ref ad, n);
 			dnp.TransmitMessage(TransmitMessageIndex.User, determineCRCError(), MessageOrigination_e.Unknown);

@@ -283,7 +283,7 @@ namespace DNPStack
                             break;
 
                         case DataLinkFunctionCodes.PRM1_Request_Link_Status:
-                            DataLinkOnlyResponse((int)(j & 0x4F), mr.Source);
+                            DataLinkOnlyResponse(j & 0x4F, mr.Source);
                             break;
 
 
@@ -300,7 +300,7 @@ namespace DNPStack
                                 if (ActiveMessageIndex >= 0)
                                     TransmitInfo[ActiveMessageIndex].active = false;
                             }
-                            DataLinkOnlyResponse((int)(j & 0x4F), mr.Source);
+                            DataLinkOnlyResponse(j & 0x4F, mr.Source);
                         }
                     }
 
@@ -1005,7 +1005,7 @@ namespace DNPStack
                     IsNegative = true;
                 else if ( ( c >= '0' ) && ( c <= '9' ) )
                 {
-                    n = n*10 + (int)(c-'0');
+                    n = n*10 + (c-'0');
                 }
                 else if ( c == '.')
                     break;
@@ -1100,7 +1100,7 @@ namespace DNPStack
             if (msg.length <= 3)
                 return false;
 
-            int n = msg.Data[3] & (byte)0x4F;
+            int n = msg.Data[3] & 0x4F;
             switch (dnp.operationalMode)
             {
                 case onlineMode.Outstation_Mode:

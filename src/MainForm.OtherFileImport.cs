@@ -465,7 +465,7 @@ namespace DNPStack
             int EndIndex = startIndex + Count;
             int MessageCRC;
             ComputedCRC = DNPCrc(ref msg, startIndex, Count);
-            MessageCRC = msg[(int)EndIndex] | ((int)msg[(int)EndIndex + 1] << 8);
+            MessageCRC = msg[EndIndex] | (msg[EndIndex + 1] << 8);
             return ComputedCRC == MessageCRC;
         }
 
@@ -834,7 +834,7 @@ namespace DNPStack
         }
         public Int64 ComputeSortKey(int OutstationAddress, ObjectTypes PointObject, int PointIndex)
         {
-            Int64 ThisSortKey = (Int64)OutstationAddress;
+            Int64 ThisSortKey = OutstationAddress;
             ThisSortKey <<= 32;
             ThisSortKey |= ((Int64)PointObject) << 16;
             ThisSortKey |= (Int64)PointIndex;

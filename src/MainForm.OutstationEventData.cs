@@ -13,11 +13,9 @@ namespace DNPStack
         int addEventData(int deviceIndex, ref EventInfo_t EventInfo, ObjectTypes DNPObj, int limit, ref byte[] Message, ref int MLength)
         {
             int variation = 0;
-            int info;
             int cnt;
             int k = 0;
             OutstationSimulationPointTypes pointType;
-            int gvar;
             int minRequired = 1;
             DateTime relativeTimeOrigin = new DateTime(2000, 1, 1);
             TimeSpan ts;
@@ -85,7 +83,6 @@ namespace DNPStack
             for (i = 0; i < cnt; i++)
             {
                 int indexIntoPointArray;
-                int value;
                 sbyte secondLevelFlags;
                 //
                 // Need to ensure enough space for cnt points to be added otherwise we cannot finish writing the last event to the packet
@@ -122,8 +119,7 @@ namespace DNPStack
                                 break;
                             case Analog_input_event_variations.No_Time_float:
                                 Message[MLength++] = (byte)EventInfo.queue[i].flags;
-                                value = RealFloatToInt(EventInfo.queue[i].floatval);
-                                AddIntToAppMessage(value, 4, ref Message, ref MLength);
+                                AddIntToAppMessage(RealFloatToInt(EventInfo.queue[i].floatval), 4, ref Message, ref MLength);
                                 break;
                             case Analog_input_event_variations.Time_16_bit:
                                 Message[MLength++] = (byte)EventInfo.queue[i].flags;
@@ -137,8 +133,7 @@ namespace DNPStack
                                 break;
                             case Analog_input_event_variations.Time_float:
                                 Message[MLength++] = (byte)EventInfo.queue[i].flags;
-                                value = RealFloatToInt(EventInfo.queue[i].floatval);
-                                AddIntToAppMessage(value, 4, ref Message, ref MLength);
+                                AddIntToAppMessage(RealFloatToInt(EventInfo.queue[i].floatval), 4, ref Message, ref MLength);
                                 AddBytesToAppMessage(dnp.TimeToDNPTIme(ref EventInfo.queue[i].EventTime), 6, ref Message, ref MLength);
                                 break;
                         }
@@ -308,8 +303,6 @@ namespace DNPStack
                                                                 // Analog Output events
                         variation = 4; // Only one available
 
-                        info = EventInfo.queue[i].val;
-
                         if (i == 0)
                         {
                             Message[MLength++] = (byte)DNPObj;
@@ -321,8 +314,7 @@ namespace DNPStack
                         //
                         AddIntToAppMessage(PointInfo[indexIntoPointArray].DNPIndex, minRequired, ref Message, ref MLength);
                         AddIntToAppMessage(EventInfo.queue[i].flags, 1, ref Message, ref MLength);
-                        gvar = 2; // Not supported for now - fine with master if they read it as a signed value.  Doesn't seem to matter so...
-                        AddIntToAppMessage(info, gvar, ref Message, ref MLength);
+                        AddIntToAppMessage(EventInfo.queue[i].val, 2, ref Message, ref MLength); // Not supported for now - fine with master if they read it as a signed value.  Doesn't seem to matter so...
                         AddBytesToAppMessage(dnp.TimeToDNPTIme(ref EventInfo.queue[i].EventTime), 6, ref Message, ref MLength);
                         break;
                 }

@@ -413,7 +413,7 @@ namespace DNPStack
                 }
                 catch
                 {
-                    PointInfo[RowIndex].floatValueA = (float)integralValue;
+                    PointInfo[RowIndex].floatValueA = integralValue;
                 }
                 PointInfo[RowIndex].lastFloatValueSent = PointInfo[RowIndex].floatValueA;
                 DataHasChanged = true;
@@ -429,7 +429,7 @@ namespace DNPStack
                 }
                 catch
                 {
-                    PointInfo[RowIndex].floatValueB = (float)integralValue;
+                    PointInfo[RowIndex].floatValueB = integralValue;
                 }
                 PointInfo[RowIndex].lastFloatValueSent = PointInfo[RowIndex].floatValueB;
                 DataHasChanged = true;
@@ -586,7 +586,7 @@ namespace DNPStack
                 {
                     dnp.CreateDNPHeader(TransmitMessageIndex.User,
                         (byte)DataLinkFunctionCodes.PRM1_ResetLink,
-                        (short)OutstationDevice[i].address, (short)masterDestination);
+                        (short)OutstationDevice[i].address, masterDestination);
                     dnp.TransmitMessage(TransmitMessageIndex.User,
                             determineCRCError(), MessageOrigination_e.Unknown);
                     OutstationDevice[i].FCBToSend = 0;
@@ -735,7 +735,7 @@ namespace DNPStack
             int iin = (int)AddUserRequestedIINs();
             OutstationDevice[deviceIndex].LastApplicationMessageLength = 0;
             OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] =
-                (byte)((byte)mr.ApplicationHeader);
+                (byte)mr.ApplicationHeader;
             OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] =
                 (byte)ApplicationFunction.Response;
 
@@ -761,11 +761,11 @@ namespace DNPStack
             AddIntToAppMessage(iin, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, 
                     ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
 
-            dnp.CreateDNPHeader(TransmitMessageIndex.User, ConfirmOrNotDLFunctionCode(deviceIndex), (short)mr.Destination, (short)mr.Source);
+            dnp.CreateDNPHeader(TransmitMessageIndex.User, ConfirmOrNotDLFunctionCode(deviceIndex), mr.Destination, mr.Source);
         }
         private ApplicationIIN AddUserRequestedIINs()
         {
-            ApplicationIIN extraIINs = (ApplicationIIN)(0);
+            ApplicationIIN extraIINs = 0;
             if (SetExtraIINsNever.Checked)
             {
                 return extraIINs;
@@ -812,7 +812,7 @@ namespace DNPStack
             iin |= (int)AddUserRequestedIINs();
 
             AddIntToAppMessage(iin, 2, ref OutstationDevice[deviceIndex].LastUnsolicitedMessage, ref OutstationDevice[deviceIndex].LastUnsolicitedMessageLength);
-            dnp.CreateDNPHeader(TransmitMessageIndex.User, (byte)DataLinkFunctionCodes.PRM1_Unconfirmed_User_Data, (short)OutstationDevice[deviceIndex].address, (short)masterDestination);
+            dnp.CreateDNPHeader(TransmitMessageIndex.User, (byte)DataLinkFunctionCodes.PRM1_Unconfirmed_User_Data, (short)OutstationDevice[deviceIndex].address, masterDestination);
         }
 
         public void AddBytesToAppMessage(byte[] val, int count, ref byte[] Message, ref int MLength)

@@ -256,7 +256,6 @@ namespace DNPStack
             int LIMIT;
             int firstPointArrayIndex = 0;
             int lastPointArrayIndex = 0;
-            int x;
             bool OKToSendRunningCounters = false;
             bool OKToSendFrozenCounters = false;
             bool OKToSendBinary = false;
@@ -571,10 +570,9 @@ namespace DNPStack
                         {
                             return ApplicationIIN.Parameter_Error;
                         }
-                        x = 7;
                         if (DNPobj.variation != 0)
                         {
-                            OutstationDevice[deviceIndex].StaticVariation[x] = DNPobj.variation;
+                            OutstationDevice[deviceIndex].StaticVariation[(int)OutstationSimulationPointTypes.OutSimFrozen] = DNPobj.variation;
                         }
                         OKToSendFrozenCounters = true;
                         break;
@@ -708,7 +706,7 @@ namespace DNPStack
             if (indexSize == 2)
             {
                 Message[MLength++] = 0x28;
-                AddIntToAppMessage((int)numberSent, 2, ref Message, ref MLength);
+                AddIntToAppMessage(numberSent, 2, ref Message, ref MLength);
                 return;
             }
             Message[MLength++] = 0x17;

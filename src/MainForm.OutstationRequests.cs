@@ -156,7 +156,7 @@ namespace DNPStack
                                 if (oar.variation == (byte)File_Variations.Transport)
                                 {
                                     // just echo back what they say
-                                    buildNullResponse(ref mr, (ApplicationIIN)0, deviceIndex);
+                                    buildNullResponse(ref mr, 0, deviceIndex);
                                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)ObjectTypes.File_control;
                                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)File_Variations.Transport_Status;
                                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)ApplicationQualifierCodes.CountOfObjects;
@@ -323,18 +323,17 @@ namespace DNPStack
                         return;
                     }
 
-                    fileVariation4 = new File_Group_70_Variation_4();
                     fileVariation4 = po.ConvertByteToFileVar4(mr.ApplicationMessage, 8, 13);
-                    buildNullResponse(ref mr, (ApplicationIIN)0, deviceIndex);
+                    buildNullResponse(ref mr, 0, deviceIndex);
                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)ObjectTypes.File_control;
                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)File_Variations.Command_Status;
                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)ApplicationQualifierCodes.CountOfObjects;
                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 1;
                     AddIntToAppMessage(13, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
-                    AddIntToAppMessage((int)fileVariation4.FileHandle, 4, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
+                    AddIntToAppMessage(fileVariation4.FileHandle, 4, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                     AddIntToAppMessage(0, 4, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength); // option field set to zero for request - not used
                     AddIntToAppMessage(0, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
-                    AddIntToAppMessage((int)fileVariation4.RequestID, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
+                    AddIntToAppMessage(fileVariation4.RequestID, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                     retStatus = File_Status_Code.Success;
                     if (OutstationDevice[deviceIndex].FileIsOpen)
                     {
@@ -363,8 +362,8 @@ namespace DNPStack
                     }
 
                     #region fileinfo
-                    File_Group_70_Variation_7 fileVariation7 = new File_Group_70_Variation_7();
-                    buildNullResponse(ref mr, (ApplicationIIN)0, deviceIndex);
+                    File_Group_70_Variation_7 fileVariation7;
+                    buildNullResponse(ref mr, 0, deviceIndex);
                     fileVariation7 = po.ConvertByteToFileVar7(mr.ApplicationMessage, 8, 20);
                     for (value = 0; value < fileVariation7.FileNameStringSize; value++)
                     {
@@ -378,9 +377,9 @@ namespace DNPStack
                         OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)File_Variations.Descriptor;
                         OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)ApplicationQualifierCodes.CountOfObjects;
                         OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 1;
-                        AddIntToAppMessage((Int32)(fileVariation7.FileNameStringOffset + fileVariation7.FileNameStringSize), 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
-                        AddIntToAppMessage((int)fileVariation7.FileNameStringOffset, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
-                        AddIntToAppMessage((int)fileVariation7.FileNameStringSize, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
+                        AddIntToAppMessage(fileVariation7.FileNameStringOffset + fileVariation7.FileNameStringSize, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
+                        AddIntToAppMessage(fileVariation7.FileNameStringOffset, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
+                        AddIntToAppMessage(fileVariation7.FileNameStringSize, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                         AddIntToAppMessage((attr.HasFlag(FileAttributes.Directory) == false) ? 1 : 0, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                         try
                         {
@@ -390,7 +389,7 @@ namespace DNPStack
                         }
                         catch
                         {
-                            AddIntToAppMessage((int)0, 4, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
+                            AddIntToAppMessage(0, 4, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                         }
                         time = File.GetCreationTimeUtc(fileNamePath);
                         AddBytesToAppMessage(dnp.TimeToDNPTIme(ref time), 6, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
@@ -400,7 +399,7 @@ namespace DNPStack
                             value |= 0x092;
                         }
                         AddIntToAppMessage(value, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);                      
-                        AddIntToAppMessage((int)fileVariation7.RequestID, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
+                        AddIntToAppMessage(fileVariation7.RequestID, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
 
                         iTemp = (fileNamePath.Length) - fileVariation7.FileNameStringSize;
                         for (value = 0; value < fileVariation7.FileNameStringSize; value++)
@@ -414,12 +413,12 @@ namespace DNPStack
                         OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)File_Variations.Command_Status;
                         OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)ApplicationQualifierCodes.CountOfObjects;
                         OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 1;
-                        AddIntToAppMessage((Int32)13, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
+                        AddIntToAppMessage(13, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                         for (value = 0; value < 10; value++)
                         {
                             OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 0;
                         }
-                        AddIntToAppMessage((int)fileVariation7.RequestID, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
+                        AddIntToAppMessage(fileVariation7.RequestID, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                         OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 3; // file not found
                     }
                     dnp.AddApplicationData(TransmitMessageIndex.User, ref OutstationDevice[deviceIndex].LastApplicationMessage, OutstationDevice[deviceIndex].LastApplicationMessageLength);
@@ -443,13 +442,12 @@ namespace DNPStack
                     }
 
                     // echo back like it says to
-                    fileVariation3 = new File_Group_70_Variation_3();
                     fileVariation3 = po.ConvertByteToFileVar3(mr.ApplicationMessage, 8, 26);
                     for (value = 0; value < fileVariation3.FileNameStringSize; value++)
                     {
                         fileName.Append((char)mr.ApplicationMessage[value + (8 + fileVariation3.FileNameStringOffset)]);
                     }
-                    buildNullResponse(ref mr, (ApplicationIIN)0, deviceIndex);
+                    buildNullResponse(ref mr, 0, deviceIndex);
                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)ObjectTypes.File_control;
                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)File_Variations.Command_Status;
                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)ApplicationQualifierCodes.CountOfObjects;
@@ -458,7 +456,7 @@ namespace DNPStack
                     AddIntToAppMessage(1, 4, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                     AddIntToAppMessage(0, 4, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength); // option field set to zero for request - not used
                     AddIntToAppMessage(0, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
-                    AddIntToAppMessage((int)fileVariation3.RequestID, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
+                    AddIntToAppMessage(fileVariation3.RequestID, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                     retStatus = File_Status_Code.Success;
                     switch (mr.AppFunction)
                     {
@@ -574,13 +572,13 @@ namespace DNPStack
                     OutstationDevice[deviceIndex].TimeOFRecordCurrentTime = (CurrentTime());
                     if (!mr.IsToBroadcastAddress)
                     {
-                        SendNullResponse(ref mr, (ApplicationIIN)0, deviceIndex);
+                        SendNullResponse(ref mr, 0, deviceIndex);
                     }
                     break;
 
                 case ApplicationFunction.Delay_Measure:
                     #region Measure_Delay
-                    buildNullResponse(ref mr, (ApplicationIIN)0, deviceIndex);
+                    buildNullResponse(ref mr, 0, deviceIndex);
                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 0x34;
                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 0x02;
                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 0x07;
@@ -594,7 +592,7 @@ namespace DNPStack
                 case ApplicationFunction.Assign_Class:
                     #region assign class
                     Int32 class_value = -1;
-                    ApplicationIIN assignClassReturnCode = (ApplicationIIN)0;
+                    ApplicationIIN assignClassReturnCode = 0;
                     Boolean AssignClassChange = false;
 
                     if (ssnone.Checked || ss3.Checked)
@@ -994,7 +992,7 @@ namespace DNPStack
                             return;
                         }
                         // build null response
-                        buildNullResponse(ref mr, (ApplicationIIN)0, deviceIndex);
+                        buildNullResponse(ref mr, 0, deviceIndex);
                         OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)ObjectTypes.File_control;
                         appDatIndex += 6;
                         fileHandle = (UInt32)po.GetInt(ref mr.ApplicationMessage, ref appDatIndex, mr.ApplicationLength, 4);

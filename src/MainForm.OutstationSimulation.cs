@@ -55,7 +55,7 @@ namespace DNPStack
 			mr.AppFunction = OutstationDevice[DevIndex].DeferredReadAppFunction;
 			mr.Destination = OutstationDevice[DevIndex].DeferredReadDestination;
 			mr.Source = OutstationDevice[DevIndex].DeferredReadSource;
-			mr.DLFunction = (byte)(TRANSMIT + USERDATA);
+			mr.DLFunction = TRANSMIT + USERDATA;
 			mr.ApplicationLength = OutstationDevice[DevIndex].DeferredReadApplicationLength;
 			System.Buffer.BlockCopy(OutstationDevice[DevIndex].DeferredReadApplicationMessage, 0, mr.ApplicationMessage, 0, mr.ApplicationLength);
 
@@ -133,7 +133,7 @@ namespace DNPStack
 								if (OutstationDevice[Index].WaitingForApplicationConfirmForUnsolicitedEvents)
 								{
 									// retransmit the unconfirmed unsolicited message
-									dnp.CreateDNPHeader(TransmitMessageIndex.User, (byte)USERDATA, (short)OutstationDevice[Index].address, masterDestination);
+									dnp.CreateDNPHeader(TransmitMessageIndex.User, USERDATA, (short)OutstationDevice[Index].address, masterDestination);
 									dnp.AddApplicationData(TransmitMessageIndex.User, ref OutstationDevice[Index].LastUnsolicitedMessage, OutstationDevice[Index].LastUnsolicitedMessageLength);
 									dnp.TransmitMessage(TransmitMessageIndex.User, determineCRCError(), MessageOrigination_e.Unknown);
 								}
@@ -351,7 +351,7 @@ namespace DNPStack
 
 		public void processMasterMessage(ref MsgReturn_t mr)
 		{
-			if(!dnp.AreSet(mr.DLFunction,(byte)TRANSMIT))
+			if(!dnp.AreSet(mr.DLFunction,TRANSMIT))
 			{
 				return;	//ignore this message
 			}

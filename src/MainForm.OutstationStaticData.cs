@@ -250,9 +250,7 @@ namespace DNPStack
                                     {
                                     }
 
-                                    int TWO;
-                                    TWO = RealFloatToInt(PointInfo[i].lastFloatValueSent);
-                                    AddIntToAppMessage(TWO, 4, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
+                                    AddIntToAppMessage(RealFloatToInt(PointInfo[i].lastFloatValueSent), 4, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
 
                                 }
                                 break;
@@ -288,9 +286,7 @@ namespace DNPStack
                                     catch
                                     {
                                     }
-                                    int TWO;
-                                    TWO = RealFloatToInt(PointInfo[i].lastFloatValueSent);
-                                    AddIntToAppMessage(TWO, 4, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
+                                    AddIntToAppMessage(RealFloatToInt(PointInfo[i].lastFloatValueSent), 4, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
 
                                 }
                                 break;
@@ -361,8 +357,8 @@ namespace DNPStack
                                 break;
                             case Binary_input_variations.With_flags: // Each one gets a byte
                                 {
-                                    byte BytesToSend = (byte)((int)PointInfo[i].lastFlagsSent | ((PointInfo[i].LastValueSent & 0x1) << 7));
-                                    OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = ((byte)BytesToSend);
+                                    byte BytesToSend = (byte)(PointInfo[i].lastFlagsSent | ((PointInfo[i].LastValueSent & 0x1) << 7));
+                                    OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = BytesToSend;
                                     i = i + 1;
                                 }
                                 break;
@@ -398,8 +394,8 @@ namespace DNPStack
 
                             case Binary_input_variations.With_flags: // Each one gets a byte
                                 {
-                                    byte BytesToSend = (byte)((int)PointInfo[i].lastFlagsSent | ((PointInfo[i].LastValueSent & 0x3) << 6));
-                                    OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = ((byte)BytesToSend);
+                                    byte BytesToSend = (byte)(PointInfo[i].lastFlagsSent | ((PointInfo[i].LastValueSent & 0x3) << 6));
+                                    OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = BytesToSend;
                                     i = i + 1;
                                 }
 

@@ -297,7 +297,6 @@ namespace DNPStack
 
         void CalculateSortKey(int Row)
         {
-            int x;
             string TypeText;
 
             TypeText = PointNameDataGrid[PointNameDataGridPointTypeIndex, Row].Value.ToString();
@@ -309,9 +308,7 @@ namespace DNPStack
 
             PointNameInfo[Row].PointAddress = ConvertTextToInt32(PointNameDataGrid[PointNameDataGridIndexIndex, Row].Value.ToString());
 
-            x = ConvertObjectTypeToDNPObject(TypeText);
-
-            PointNameInfo[Row].SortKey = ComputeSortKey(PointNameInfo[Row].OutstationAddress, (ObjectTypes)x, PointNameInfo[Row].PointAddress);
+            PointNameInfo[Row].SortKey = ComputeSortKey(PointNameInfo[Row].OutstationAddress, (ObjectTypes)ConvertObjectTypeToDNPObject(TypeText), PointNameInfo[Row].PointAddress);
             FillInPointNameInfo(Row);   // a deleted or edited row leaves the scaling and state names of the rows out of step
         }
 

@@ -115,21 +115,19 @@ namespace DNPStack
         {
 
             long l;
-            string rs;
-            l = (long)low32;
+            l = low32;
             l = l & 0x00000000FFFFFFFF;
 
             long m;
-            m = (long)high32;
+            m = high32;
             m = m & 0x00000000FFFFFFFF;
-            m = m * (long)0x100000000;
+            m = m * 0x100000000;
             l = l | m;
 
             double* p1 = (double*)&l;
             double dubVal = *p1;
 
-            rs = dubVal.ToString("0.00");
-            return rs;
+            return dubVal.ToString("0.00");
         }
 
         public string IINText(int data)
@@ -890,8 +888,7 @@ namespace DNPStack
             int value;
             char c;
 
-            ApplicationQualifierCodes qualifier = objInfo.qualifier;
-            switch (qualifier)
+            switch (objInfo.qualifier)
             {
                 case ApplicationQualifierCodes.List1Octet:
                     pInfo.pBinary[0].index = GetInt(ref data, ref dataIndex, dataLength, 1);
@@ -1586,10 +1583,7 @@ namespace DNPStack
                             pInfo.pText.valueText = ((File_Status_Code)HighIndex).ToString();
                             break;
                           case File_Variations.Descriptor:
-                            File_Group_70_Variation_7 fileVar7;
-                            fileVar7 = new File_Group_70_Variation_7();
-
-                            fileVar7 = ConvertByteToFileVar7(data, dataIndex, 20);
+                            File_Group_70_Variation_7 fileVar7 = ConvertByteToFileVar7(data, dataIndex, 20);
                             if (fileVar7.TimeOfCreationHigh16Bits != 0)
                             {
                                 pInfo.pText.timeText =DnpTimeText(fileVar7.TimeOfCreationLow32Bits, fileVar7.TimeOfCreationHigh16Bits);
@@ -1687,16 +1681,15 @@ namespace DNPStack
         {
             File_Group_70_Variation_7 entries;
             entries = new File_Group_70_Variation_7();
-            int tmp;
             CopySize += StartIndex;
-            tmp = GetInt(ref buffer, ref StartIndex, CopySize, 2); entries.FileNameStringOffset = (short)tmp;
-            tmp = GetInt(ref buffer, ref StartIndex, CopySize, 2); entries.FileNameStringSize = (short)tmp;
-            tmp = GetInt(ref buffer, ref StartIndex, CopySize, 2); entries.FileType = (short)tmp;
-            tmp = GetInt(ref buffer, ref StartIndex, CopySize, 4); entries.FileSize = tmp;
-            tmp = GetInt(ref buffer, ref StartIndex, CopySize, 4); entries.TimeOfCreationLow32Bits = tmp;
-            tmp = GetInt(ref buffer, ref StartIndex, CopySize, 2); entries.TimeOfCreationHigh16Bits = (short)tmp;
-            tmp = GetInt(ref buffer, ref StartIndex, CopySize, 2); entries.Permissions = (short)tmp;
-            tmp = GetInt(ref buffer, ref StartIndex, CopySize, 2); entries.RequestID = (short)tmp;
+            entries.FileNameStringOffset = (short)GetInt(ref buffer, ref StartIndex, CopySize, 2);
+            entries.FileNameStringSize = (short)GetInt(ref buffer, ref StartIndex, CopySize, 2);
+            entries.FileType = (short)GetInt(ref buffer, ref StartIndex, CopySize, 2);
+            entries.FileSize = GetInt(ref buffer, ref StartIndex, CopySize, 4);
+            entries.TimeOfCreationLow32Bits = GetInt(ref buffer, ref StartIndex, CopySize, 4);
+            entries.TimeOfCreationHigh16Bits = (short)GetInt(ref buffer, ref StartIndex, CopySize, 2);
+            entries.Permissions = (short)GetInt(ref buffer, ref StartIndex, CopySize, 2);
+            entries.RequestID = (short)GetInt(ref buffer, ref StartIndex, CopySize, 2);
 
             return entries;
         }
@@ -1705,18 +1698,17 @@ namespace DNPStack
         {
             File_Group_70_Variation_3 entries;
             entries = new File_Group_70_Variation_3();
-            int tmp;
             CopySize += StartIndex;
-            tmp = GetInt(ref buffer, ref StartIndex, CopySize, 2); entries.FileNameStringOffset = (short)tmp;
-            tmp = GetInt(ref buffer, ref StartIndex, CopySize, 2); entries.FileNameStringSize = (short)tmp;
-            tmp = GetInt(ref buffer, ref StartIndex, CopySize, 4); entries.TimeOfCreationLow32Bits = tmp;
-            tmp = GetInt(ref buffer, ref StartIndex, CopySize, 2); entries.TimeOfCreationHigh16Bits = (short)tmp;
-            tmp = GetInt(ref buffer, ref StartIndex, CopySize, 2); entries.Permissions = (short)tmp;
-            tmp = GetInt(ref buffer, ref StartIndex, CopySize, 4); entries.AuthenticationKey = tmp;
-            tmp = GetInt(ref buffer, ref StartIndex, CopySize, 4); entries.FileSize = tmp;
-            tmp = GetInt(ref buffer, ref StartIndex, CopySize, 2); entries.OperationalMode = (short)tmp;
-            tmp = GetInt(ref buffer, ref StartIndex, CopySize, 2); entries.MaximumBlockSize = (short)tmp;
-            tmp = GetInt(ref buffer, ref StartIndex, CopySize, 2); entries.RequestID = (short)tmp;
+            entries.FileNameStringOffset = (short)GetInt(ref buffer, ref StartIndex, CopySize, 2);
+            entries.FileNameStringSize = (short)GetInt(ref buffer, ref StartIndex, CopySize, 2);
+            entries.TimeOfCreationLow32Bits = GetInt(ref buffer, ref StartIndex, CopySize, 4);
+            entries.TimeOfCreationHigh16Bits = (short)GetInt(ref buffer, ref StartIndex, CopySize, 2);
+            entries.Permissions = (short)GetInt(ref buffer, ref StartIndex, CopySize, 2);
+            entries.AuthenticationKey = GetInt(ref buffer, ref StartIndex, CopySize, 4);
+            entries.FileSize = GetInt(ref buffer, ref StartIndex, CopySize, 4);
+            entries.OperationalMode = (short)GetInt(ref buffer, ref StartIndex, CopySize, 2);
+            entries.MaximumBlockSize = (short)GetInt(ref buffer, ref StartIndex, CopySize, 2);
+            entries.RequestID = (short)GetInt(ref buffer, ref StartIndex, CopySize, 2);
 
             return entries;
         }
@@ -1725,12 +1717,11 @@ namespace DNPStack
         {
             File_Group_70_Variation_4 entries;
             entries = new File_Group_70_Variation_4();
-            int tmp;
             CopySize += StartIndex;
-            tmp = GetInt(ref buffer, ref StartIndex, CopySize, 4); entries.FileHandle = tmp;
-            tmp = GetInt(ref buffer, ref StartIndex, CopySize, 4); entries.FileSize = tmp;
-            tmp = GetInt(ref buffer, ref StartIndex, CopySize, 2); entries.MaximumBlockSize = (short)tmp;
-            tmp = GetInt(ref buffer, ref StartIndex, CopySize, 2); entries.RequestID = (short)tmp;
+            entries.FileHandle = GetInt(ref buffer, ref StartIndex, CopySize, 4);
+            entries.FileSize = GetInt(ref buffer, ref StartIndex, CopySize, 4);
+            entries.MaximumBlockSize = (short)GetInt(ref buffer, ref StartIndex, CopySize, 2);
+            entries.RequestID = (short)GetInt(ref buffer, ref StartIndex, CopySize, 2);
             if (StartIndex < CopySize)
                 entries.StatusCode = buffer[StartIndex++];
             else
