@@ -11,10 +11,10 @@ public class DNP3
     private const int MaximumErrorCount = 10;
     private const int MaximumNumberOfMessages = 13;
 
-    private Messages_t[] Messages = new Messages_t[3];
+    private Messages_t[] Messages = new Messages_t[(int)Messages_enum.Number];
     private MsgReturn_t[] MsgReturn = new MsgReturn_t[12];
     private MessagesToTransmit_t[] MessagesToTransmit = new MessagesToTransmit_t[12];
-    private ApplicationMessageToTransmit_t[] ApplicationMessageToTransmit = new ApplicationMessageToTransmit_t[2];
+    private ApplicationMessageToTransmit_t[] ApplicationMessageToTransmit = new ApplicationMessageToTransmit_t[(int)TransmitMessageIndex.Number];
     private string[] LowAPFunctionCodeNames = new string[34];
     private string[] HighAPFunctionCodeNames = new string[2];
 
@@ -37,7 +37,7 @@ public class DNP3
     private int MasterOutgoingMsgReturnHead = 0;
     private int MasterOutgoingMsgReturnTail = 0;
     // Controls maximum application message size
-    public int MaximumApplicationSize { get; set; } = 2048;
+    public int MaximumApplicationSize { get; set; } = (int)ApplicationFragments_enum.MaxApplFragmentSize;
     private bool MonitorOnly = false;
 
     // save the mode of operation once in a while
@@ -708,41 +708,41 @@ public class DNP3
     public DNP3()
         {
         int i, j;
-        for (i = 0; i < 3; i++)
+        for (i = 0; i < (int)Messages_enum.Number; i++)
             {
-            Messages[i].Data = new byte[13][];
-            for (j = 0; j < 13; j++)
+            Messages[i].Data = new byte[MaximumNumberOfMessages][];
+            for (j = 0; j < MaximumNumberOfMessages; j++)
                 {
-                Messages[i].Data[j] = new byte[292];
+                Messages[i].Data[j] = new byte[(int)TransportFrames_enum.MaxSize];
                 }
-            Messages[i].Errors = new DNPError[10];
+            Messages[i].Errors = new DNPError[MaximumErrorCount];
             }
 
         for (i = 0; i < queueSize + 1; i++)
             {
-            MsgReturn[i].ApplicationMessage = new byte[2051];
-            MsgReturn[i].DataLinkMessage = new byte[292];
-            MsgReturn[i].Errors = new DNPError[10];
-            MsgReturn[i].RecObjType = new ObjectTypes[4];
-            MsgReturn[i].RecObjVariation = new short[4];
+            MsgReturn[i].ApplicationMessage = new byte[(int)ApplicationFragments_enum.MaxSize];
+            MsgReturn[i].DataLinkMessage = new byte[(int)TransportFrames_enum.MaxSize];
+            MsgReturn[i].Errors = new DNPError[MaximumErrorCount];
+            MsgReturn[i].RecObjType = new ObjectTypes[(int)Messages_enum.MaxNumberOfObjects];
+            MsgReturn[i].RecObjVariation = new short[(int)Messages_enum.MaxNumberOfObjects];
             MsgReturn[i].MessageOrigination = MessageOrigination_e.Unknown;
-            MessagesToTransmit[i].Data = new byte[292];
+            MessagesToTransmit[i].Data = new byte[(int)TransportFrames_enum.MaxSize];
             }
 
         MsgReturn[queueSize + 1].DataLinkLength = 0;
         MessagesToTransmit[queueSize + 1].length = 0;
 
-        for (i = 0; i < 2; i++)
+        for (i = 0; i < (int)TransmitMessageIndex.Number; i++)
             {
-            ApplicationMessageToTransmit[i].Fragment = new byte[2051];
-            ApplicationMessageToTransmit[i].Frame = new byte[292];
+            ApplicationMessageToTransmit[i].Fragment = new byte[(int)ApplicationFragments_enum.MaxSize];
+            ApplicationMessageToTransmit[i].Frame = new byte[(int)TransportFrames_enum.MaxSize];
             }
 
         for (i = 0; i <= queueSize + 1; i++)
             {
             MessagesToTransmit[i].ApplicationMessageToTransmit = new ApplicationMessageToTransmit_t();
-            MessagesToTransmit[i].ApplicationMessageToTransmit.Frame = new byte[292];
-            MessagesToTransmit[i].ApplicationMessageToTransmit.Fragment = new byte[2051];
+            MessagesToTransmit[i].ApplicationMessageToTransmit.Frame = new byte[(int)TransportFrames_enum.MaxSize];
+            MessagesToTransmit[i].ApplicationMessageToTransmit.Fragment = new byte[(int)ApplicationFragments_enum.MaxSize];
             }
         // Initialization of function operators
         LowAPFunctionCodeNames[0] = "Confirm";
@@ -948,7 +948,7 @@ public class DNP3
         // Initialize Application length counter - number of data bytes from the start of Fragment[0] or Data[1]
         MsgToReturn.ApplicationLength = 0;
 
-        if (mp.Data[0][2] <= 5 || AreSet(mp.Data[0][10], 0x40))
+        if (mp.Data[0][2] <= 5 || AreSet(mp.Data[0][10], (int)TransportHeader_e.FIR))
             {
             for (int nthSegment = 0; nthSegment < mp.FrameIndex; nthSegment++)
                 {
@@ -981,7 +981,7 @@ public class DNP3
     private void FinalizeReturnMessage(ref MsgReturn_t Msg)
         {
         Msg.DLFunction = Msg.DataLinkMessage[3];
-        Msg.IsRequest = AreSet(Msg.DLFunction, 128);
+        Msg.IsRequest = AreSet(Msg.DLFunction, (int)DataLinkControls.DIR);
         Msg.IsToBroadcastAddress = ((ushort)Msg.Destination >= 0xFFFD);
 
         // Finalize pushing the messages onto the queue at index head
@@ -1023,7 +1023,7 @@ public class DNP3
                         Msg.RecObjectTypeCount++;
                         }
                     index += (OctetsToNextObjectHeader(ref Msg.ApplicationMessage, index, Msg.ApplicationLength, Msg.IsRequest, Msg.AppFunction));
-                    } while ((index + 3 < Msg.ApplicationLength) && Msg.RecObjectTypeCount < 4);
+                    } while ((index + 3 < Msg.ApplicationLength) && Msg.RecObjectTypeCount < (int)Messages_enum.MaxNumberOfObjects);
                 if (Msg.IsRequest)
                     LastSentObject = Msg.RecObjType[0];
                 Msg.SentObjType = LastSentObject;
@@ -1048,7 +1048,7 @@ public class DNP3
                 {
                 MsgReturn[IncomingMsgReturnHead].DataLinkMessage[j] = TMsg.Frame[j];
                 }
-            if (AreSet(MsgReturn[IncomingMsgReturnHead].DataLinkMessage[3], 128))
+            if (AreSet(MsgReturn[IncomingMsgReturnHead].DataLinkMessage[3], (int)DataLinkControls.DIR))
                 {
                 MsgReturn[IncomingMsgReturnHead].Outstation = MsgReturn[IncomingMsgReturnHead].Destination;
                 }
@@ -1068,7 +1068,7 @@ public class DNP3
                 {
                 MsgReturn[IncomingMsgReturnHead].TransportLength = 1;
                 int transportHeader = MsgReturn[IncomingMsgReturnHead].TransportHeader = TMsg.Frame[10];
-                if (AreSet(transportHeader, 128))
+                if (AreSet(transportHeader, (int)TransportHeader_e.FIN))
                     {
                     // the fragment length has the header removed because it's being added automatically at transmission time
                     MsgReturn[IncomingMsgReturnHead].ApplicationLength = TMsg.FragmentIndex - 8;
@@ -1111,7 +1111,7 @@ public class DNP3
             {
             MsgReturn[IncomingMsgReturnHead].DataLinkMessage[i] = mp.Data[CurrentIndex][i];
             }
-        if (AreSet(MsgReturn[IncomingMsgReturnHead].DataLinkMessage[3], 128))
+        if (AreSet(MsgReturn[IncomingMsgReturnHead].DataLinkMessage[3], (int)DataLinkControls.DIR))
             {
             MsgReturn[IncomingMsgReturnHead].Outstation = mp.Destination;
             }
@@ -1132,14 +1132,14 @@ public class DNP3
             MsgReturn[IncomingMsgReturnHead].TransportLength = 1;
             MsgReturn[IncomingMsgReturnHead].TransportHeader = mp.TransportHeader;
             mp.TransportHeader = mp.Data[CurrentIndex][10];
-            if (!AreSet(mp.TransportHeader, 0x40))
+            if (!AreSet(mp.TransportHeader, (int)TransportHeader_e.FIR))
                 {
                 if (CurrentIndex == 0)
                     {
                     InsertError(ref mp, DNPErrorCode.TransportFIR, 10);
                     }
                 }
-            if (AreSet(mp.TransportHeader, 0x80))
+            if (AreSet(mp.TransportHeader, (int)TransportHeader_e.FIN))
                 {
                 CompileApplicationMessage(ref MsgReturn[IncomingMsgReturnHead], ref mp);
                 }
@@ -1155,7 +1155,7 @@ public class DNP3
             }
 
         FinalizeReturnMessage(ref MsgReturn[IncomingMsgReturnHead]);
-        if (mp.FrameIndex >= MaximumNumberOfMessages || AreSet(mp.TransportHeader, 128) || mp.FrameOctetIndex <= 10)
+        if (mp.FrameIndex >= MaximumNumberOfMessages || AreSet(mp.TransportHeader, (int)TransportHeader_e.FIN) || mp.FrameOctetIndex <= 10)
             PartiallyReinitializeOneMessage(ref mp);
         else
             mp.FrameOctetIndex = 0;
@@ -1185,14 +1185,14 @@ public class DNP3
                 {
                 // The value of NoAckConfirmedUserDataFlag is selected in outstation configuration.  Interoperability labs have differing perspectives
                 // as to how to respond to this function.
-                j = 0;
+                j = (int)DataLinkFunctionCodes.PRM0_Ack;
                 if (operationalMode == onlineMode.Master_Mode
                     || operationalMode == onlineMode.Connect_Mode
                     || operationalMode == onlineMode.DualEndpointAsMaster_Mode)
                     {
-                    if (!AreSet(i, 128) && (!NoAckConfirmedUserDataFlag)) // copy message and change direction bit
+                    if (!AreSet(i, (int)DataLinkControls.DIR) && (!NoAckConfirmedUserDataFlag)) // copy message and change direction bit
                         {
-                        j |= 128;
+                        j |= (int)DataLinkControls.DIR;
                         CreateDNPHeader(TransmitMessageIndex.Worker, (byte)j, mp.Destination, mp.Source);
                         TransmitMessage(TransmitMessageIndex.Worker, false, mp.MessageOrigination);
                         }
@@ -1226,16 +1226,16 @@ public class DNP3
                 else
                     {
                     // process
-                    if (AreSet(mp.TransportHeader, 64))
+                    if (AreSet(mp.TransportHeader, (int)TransportHeader_e.FIR))
                         {
                         if (operationalMode == onlineMode.Master_Mode
                             || operationalMode == onlineMode.Connect_Mode
                             || operationalMode == onlineMode.DualEndpointAsMaster_Mode)
                             {
-                            j = 1;
-                            if (!AreSet(i, 128)) // this is a message ack
+                            j = (int)DataLinkFunctionCodes.PRM0_Nack;
+                            if (!AreSet(i, (int)DataLinkControls.DIR)) // this is a message ack
                                 {
-                                j |= 128;
+                                j |= (int)DataLinkControls.DIR;
                                 CreateDNPHeader(TransmitMessageIndex.Worker, (byte)j, mp.Destination, mp.Source);
                                 TransmitMessage(TransmitMessageIndex.Worker, false, mp.MessageOrigination);
                                 }
@@ -1247,9 +1247,9 @@ public class DNP3
             }
         if (mp.ExpectedLength <= 10) // This is a data link layer function
             {
-            switch (i & 0x4F)
+            switch (i & (int)DataLinkControls.FunctionCodeAndPRM)
                 {
-                case 0x40:
+                case (int)DataLinkFunctionCodes.PRM1_ResetLink:
                 mp.ResetLinkProcessed = true;
                 if (source >= 0)
                     {
@@ -1259,31 +1259,31 @@ public class DNP3
                         || operationalMode == onlineMode.Connect_Mode
                         || operationalMode == onlineMode.DualEndpointAsMaster_Mode) // this is a message ack
                     {
-                    j = 0;
-                    if (!AreSet(i, 128))
+                    j = (int)DataLinkFunctionCodes.PRM0_Ack;
+                    if (!AreSet(i, (int)DataLinkControls.DIR))
                         {
-                        j |= 128;
+                        j |= (int)DataLinkControls.DIR;
                         CreateDNPHeader(TransmitMessageIndex.Worker, (byte)j, mp.Destination, mp.Source);
                         SendContinue = true;
                         }
                     }
                 break;
-                case 0x49:
+                case (int)DataLinkFunctionCodes.PRM1_Request_Link_Status:
                 mp.ExpectingLinkStatus = true;
                 break;
-                case 0x42:
+                case (int)DataLinkFunctionCodes.PRM1_TestLink:
                 mp.ExpectingACK = true;
                 break;
-                case 0:
+                case (int)DataLinkFunctionCodes.PRM0_Ack:
                 mp.ExpectingACK = false;
                 break;
-                case 0x01:
+                case (int)DataLinkFunctionCodes.PRM0_Nack:
                 InsertError(ref mp, DNPErrorCode.DataLinkNACK, 3);
                 break;
-                case 0x0B:
+                case (int)DataLinkFunctionCodes.PRM0_link_status:
                 mp.ExpectingLinkStatus = false;
                 break;
-                case 0x0F:
+                case (int)DataLinkFunctionCodes.PRM0_Not_Supported:
                 InsertError(ref mp, DNPErrorCode.DataLinkNotSupported, 3);
                 break;
                 }
@@ -1316,13 +1316,13 @@ public class DNP3
             i = mp.Data[mp.FrameIndex][10];
             if (mp.FrameIndex > 0)
                 {
-                if (AreSet(i, 64))
+                if (AreSet(i, (int)TransportHeader_e.FIR))
                     {
                     // FIR bit shouldn't be set off the first block
                     InsertError(ref mp, DNPErrorCode.TransportFIR, 10);
                     }
-                k = (mp.TransportHeader + 1) & 63;
-                if (k != (i & 63))
+                k = (mp.TransportHeader + 1) & (int)TransportHeader_e.SEQ;
+                if (k != (i & (int)TransportHeader_e.SEQ))
                     {
                     InsertError(ref mp, DNPErrorCode.TransportSEQ, 10);
                     }
@@ -1464,9 +1464,9 @@ public class DNP3
                 }
 
             // Each frame after the first of a confirmed user data message toggles the FCB bit.
-            if ((DNPStart != 8) && ((ApplicationMessageToTransmit[(int)index].Frame[3] & 0x4F) == 0x43))
+            if ((DNPStart != 8) && ((ApplicationMessageToTransmit[(int)index].Frame[3] & (int)DataLinkControls.FunctionCodeAndPRM) == (int)DataLinkFunctionCodes.PRM1_Confirmed_User_Data))
                 {
-                ApplicationMessageToTransmit[(int)index].Frame[3] ^= 0x20; // toggle the FCB bit
+                ApplicationMessageToTransmit[(int)index].Frame[3] ^= (int)DataLinkControls.FCB; // toggle the FCB bit
                 }
 
 
@@ -1480,7 +1480,7 @@ public class DNP3
                 {
                 if (DNPStart == 8)
                     {
-                    TransportHeader = 0x40;
+                    TransportHeader = (int)TransportHeader_e.FIR;
                     }
                 else
                     {
@@ -1489,7 +1489,7 @@ public class DNP3
                     }
                 if (frameLength <= 249)
                     {
-                    TransportHeader |= 0x80;
+                    TransportHeader |= (int)TransportHeader_e.FIN;
                     }
                 Crcindex = ApplicationMessageToTransmit[(int)index].FrameIndex;
                 ApplicationMessageToTransmit[(int)index].Frame[ApplicationMessageToTransmit[(int)index].FrameIndex++] = (byte)TransportHeader;
@@ -1524,7 +1524,7 @@ public class DNP3
     public string DataLinkFunctionName(ref MsgReturn_t mr)
         {
         int DataLinkFunction = mr.DataLinkMessage[3];
-        DataLinkFunction &= 0x4F;
+        DataLinkFunction &= (int)DataLinkControls.FunctionCodeAndPRM;
 
         switch (DataLinkFunction)
             {
@@ -1554,18 +1554,18 @@ public class DNP3
     public string DataLinkControlText(ref MsgReturn_t mr)
         {
         int datalinkcontrol = mr.DataLinkMessage[3];
-        string displayMessage = "DIR:" + (AreSet(datalinkcontrol, 0x80) ? "1" : "0") + " PRM:" + (AreSet(datalinkcontrol, 0x40) ? "1" : "0") +
-                                " FCV:" + (AreSet(datalinkcontrol, 0x10) ? "1" : "0");
-        if (AreSet(datalinkcontrol, 0x10))
+        string displayMessage = "DIR:" + (AreSet(datalinkcontrol, (int)DataLinkControls.DIR) ? "1" : "0") + " PRM:" + (AreSet(datalinkcontrol, (int)DataLinkControls.PRM) ? "1" : "0") +
+                                " FCV:" + (AreSet(datalinkcontrol, (int)DataLinkControls.FCV) ? "1" : "0");
+        if (AreSet(datalinkcontrol, (int)DataLinkControls.FCV))
             {
-            displayMessage += (" FCB:" + (AreSet(datalinkcontrol, 0x20) ? "1" : "0"));
+            displayMessage += (" FCB:" + (AreSet(datalinkcontrol, (int)DataLinkControls.FCB) ? "1" : "0"));
             }
         return displayMessage;
         }
 
     public string TransportHeadertext(int th)
         {
-        return ("FIN:" + (AreSet(th, 0x80) ? "1" : "0") + " FIR:" + (AreSet(th, 0x40) ? "1" : "0") + " SEQ:" + ((th & 0x3F).ToString()));
+        return ("FIN:" + (AreSet(th, (int)TransportHeader_e.FIN) ? "1" : "0") + " FIR:" + (AreSet(th, (int)TransportHeader_e.FIR) ? "1" : "0") + " SEQ:" + ((th & (int)TransportHeader_e.SEQ).ToString()));
         }
 
     public FreezeType isFreeze(ApplicationFunction apFunc)
@@ -1585,13 +1585,13 @@ public class DNP3
 
     public string ApplicationFuntionCodeName(int func)
         {
-        if (func <= 33)
+        if (func <= (int)ApplicationFunction.Highest_Function_Under_129)
             {
             return LowAPFunctionCodeNames[func];
             }
-        else if (func >= 129 && func <= 130)
+        else if (func >= (int)ApplicationFunction.Response && func <= (int)ApplicationFunction.Highest_Function)
             {
-            return (HighAPFunctionCodeNames[func - 129]);
+            return (HighAPFunctionCodeNames[func - (int)ApplicationFunction.Response]);
             }
         else
             {
@@ -1601,8 +1601,8 @@ public class DNP3
 
     public string ApplicationControlOctettext(int ah)
         {
-        return ("FIR:" + (AreSet(ah, 0x80) ? "1" : "0") + " FIN:" + (AreSet(ah, 0x40) ? "1" : "0") + " CON:" + (AreSet(ah, 0x20) ? "1" : "0") +
-                 " UNS:" + (AreSet(ah, 0x10) ? "1" : "0") + " SEQ:" + ((ah & 0x0F).ToString()));
+        return ("FIR:" + (AreSet(ah, (int)ApplicationHeader_enum.FIR) ? "1" : "0") + " FIN:" + (AreSet(ah, (int)ApplicationHeader_enum.FIN) ? "1" : "0") + " CON:" + (AreSet(ah, (int)ApplicationHeader_enum.CON) ? "1" : "0") +
+                 " UNS:" + (AreSet(ah, (int)ApplicationHeader_enum.UNS) ? "1" : "0") + " SEQ:" + ((ah & (int)ApplicationHeader_enum.SEQ).ToString()));
         }
 
     // Return a string for the operation of the packet for message labeling demo purposes
@@ -1618,14 +1618,14 @@ public class DNP3
         else
             {
             // This is an application message
-            if (!AreSet(mr.TransportHeader, 0x80))
+            if (!AreSet(mr.TransportHeader, (int)TransportHeader_e.FIN))
                 {
                 return "Not final transport block";
                 }
             else
                 {
                 retVal = mr.AppFunction.ToString();
-                if (!AreSet(mr.ApplicationHeader, 0x10))
+                if (!AreSet(mr.ApplicationHeader, (int)ApplicationHeader_enum.UNS))
                     {
                     if (mr.RecObjectTypeCount > 0)
                         {
@@ -1652,11 +1652,11 @@ public class DNP3
 
     public bool IsUnsolicitedMessage(ref MsgReturn_t mr)
         {
-        if (AreSet(mr.DataLinkMessage[3], 128))
+        if (AreSet(mr.DataLinkMessage[3], (int)DataLinkControls.DIR))
             return false;
-        else if (!AreSet(mr.TransportHeader, 128))
+        else if (!AreSet(mr.TransportHeader, (int)TransportHeader_e.FIN))
             return false;
         else
-            return AreSet(mr.ApplicationHeader, 0x10);
+            return AreSet(mr.ApplicationHeader, (int)ApplicationHeader_enum.UNS);
         }
     }

@@ -840,7 +840,7 @@ namespace DNPStack
 
         private string CROBOPTypeName(int code)
         {
-            code = code & 0x0F;
+            code = code & (int)CROB_mask_bits.Op_type;
             if (code > 5) code = 5;
             return CROB_OP_type_names[code];
         }
@@ -1265,7 +1265,7 @@ namespace DNPStack
                             break;
                     }
                     HighIndex = GetInt(ref data, ref dataIndex, dataLength, 1);
-                    if (HighIndex >= 0 && HighIndex <= 12)
+                    if (HighIndex >= 0 && HighIndex <= (int)ControlStatusCodes.Maximum_value)
                         pInfo.pText.flagText = HighIndex.ToString() + ":" + ControlStatusNames[HighIndex];
                     break;
                 case ObjectTypes.Analog_deadband:
@@ -1356,13 +1356,13 @@ namespace DNPStack
                             objInfo.ObjectCount--;
                             pInfo.pBinary[0].value = HighIndex = GetInt(ref data, ref dataIndex, dataLength, 1);
                             pInfo.pText.flagText = CROBOPTypeName(HighIndex);
-                            if (IsSet(HighIndex, 0x10))
+                            if (IsSet(HighIndex, (int)CROB_mask_bits.QU))
                                 pInfo.pText.flagText += ", QU";
-                            if (IsSet(HighIndex, 0x020))
+                            if (IsSet(HighIndex, (int)CROB_mask_bits.CR))
                                 pInfo.pText.flagText += ", CR";
-                            if (IsSet(HighIndex, 0x040))
+                            if (IsSet(HighIndex, (int)CROB_mask_bits.Close))
                                 pInfo.pText.flagText += ", Close";
-                            if (IsSet(HighIndex, 0x080))
+                            if (IsSet(HighIndex, (int)CROB_mask_bits.Trip))
                                 pInfo.pText.flagText += ", Trip";
                             HighIndex = GetInt(ref data, ref dataIndex, dataLength, 1);
                             if (HighIndex != 1)
@@ -1373,7 +1373,7 @@ namespace DNPStack
                                 pInfo.pText.timeText += ", Off:" + HighIndex.ToString();
 
                             HighIndex = GetInt(ref data, ref dataIndex, dataLength, 1);
-                            if (HighIndex < 0 || HighIndex > 12) break;
+                            if (HighIndex < 0 || HighIndex > (int)ControlStatusCodes.Maximum_value) break;
                             pInfo.pText.valueText = HighIndex.ToString() + ":" + ControlStatusNames[HighIndex];
                             break;
                         case CROB_variations.Pattern_mask:
@@ -1583,11 +1583,11 @@ namespace DNPStack
                             pInfo.pText.valueText = ((File_Status_Code)HighIndex).ToString();
                             break;
                           case File_Variations.Descriptor:
-                            File_Group_70_Variation_7 fileVar7 = ConvertByteToFileVar7(data, dataIndex, 20);
+                            File_Group_70_Variation_7 fileVar7 = ConvertByteToFileVar7(data, dataIndex, (int)File_Variations.SizeOfVariation7WithoutFileName);
                             if (fileVar7.TimeOfCreationHigh16Bits != 0)
                             {
                                 pInfo.pText.timeText =DnpTimeText(fileVar7.TimeOfCreationLow32Bits, fileVar7.TimeOfCreationHigh16Bits);
-                                if (fileVar7.FileType == 0)
+                                if (fileVar7.FileType == (int)File_Type.Directory)
                                     pInfo.pText.flagText = "Directory";
                                 else
                                     pInfo.pText.flagText = "Size " + fileVar7.FileSize.ToString();
@@ -1619,7 +1619,7 @@ namespace DNPStack
                     pInfo.pText.flagText = CounterFlagText(GetInt(ref data, ref dataIndex, dataLength, 1));
                     pInfo.pText.flagText += " ID" + GetInt(ref data, ref dataIndex, dataLength, 2).ToString();
                     pInfo.pText.valueText = GetInt(ref data, ref dataIndex, dataLength, 4).ToString();
-                    if (objInfo.variation == 2)
+                    if (objInfo.variation == (int)Security_statistics_events_variations.Time_32_bit)
                     {
                         HighIndex = GetInt(ref data, ref dataIndex, dataLength, 4);
                         value = GetInt(ref data, ref dataIndex, dataLength, 2);
@@ -1627,7 +1627,7 @@ namespace DNPStack
                     }
                     break;
                 case ObjectTypes.Device_attribute:
-                    if (objInfo.variation == 255)
+                    if (objInfo.variation == (int)Device_Attribute_Variations.List_of_supported_attributes)
                     {
                         if (objInfo.ObjectCount-- > 0)
                         {
