@@ -282,7 +282,7 @@ namespace DNPStack
 				{
 					if (--EverySoOften > 0)
 						return false;
-					EverySoOften = 6;  // processes RIN one out of every n times
+					EverySoOften = (int)misc_parameters.OccasionalErrorFrequency;  // processes RIN one out of every n times
 				}
 			}
 			return true;
@@ -348,7 +348,7 @@ namespace DNPStack
 				{
 					if (--EverySoOften > 0)
 						return;
-					EverySoOften = 6;  // processes RIN one out of every n times
+					EverySoOften = (int)misc_parameters.OccasionalErrorFrequency;  // processes RIN one out of every n times
 				}
 			}
 			if (UseSerial.Checked || AlwaysSyncSerial.Checked)
@@ -371,13 +371,13 @@ namespace DNPStack
 		private int ActiveMessageIndex = -1;
 		private TransmitStructure_s[] TransmitInfo;
 		private OutstationsForMaster_t[] OutstationsForMaster = new OutstationsForMaster_t[(int)Outstation_e.max];
-		private MessagesToSendInfo_t[] MessagesToSendInfo = new MessagesToSendInfo_t[57];
-		private string[] OldMessagesToSendRequestName = new string[57];
+		private MessagesToSendInfo_t[] MessagesToSendInfo = new MessagesToSendInfo_t[(int)MessagesToSendRequestType.DisplaySize];
+		private string[] OldMessagesToSendRequestName = new string[(int)MessagesToSendRequestType.DisplaySize];
 		private string[] QualifierSelections = { "N/A", "All Points", "Start-Stop", "Count", "Point Index", "Variable" };	// by QualifierStructures_e
 		private string LinkedText = "Linked";
 		private int TimeoutPeriod = (int)MasterConstants_e.timeout;
 		private DateTime RequestSentTime;
-		private byte[] CROBCodes = { 0, 0x01, 0x04, 0x03, 0x03, 0x04 };	// by CROBIndex_e: Momentary pulses on, Trip latches off, Close latches on
+		private byte[] CROBCodes = { (byte)CROB_Op_Type.Null, (byte)CROB_Op_Type.Pulse_on, (byte)CROB_Op_Type.Latch_off, (byte)CROB_Op_Type.Latch_on, (byte)CROB_Op_Type.Latch_on, (byte)CROB_Op_Type.Latch_off };	// by CROBIndex_e: Momentary pulses on, Trip latches off, Close latches on
 		private const int FileBlockSize = 230;
 
 		// the request types of the Master window, its edit menu, its right-click menu and its Again buttons
@@ -501,7 +501,7 @@ namespace DNPStack
 
 		private int MessagesToSendRequestIndex(string RequestName)
 		{
-			for (int i = 0; i < 57; i++)
+			for (int i = 0; i < (int)MessagesToSendRequestType.DisplaySize; i++)
 			{
 				if (MessagesToSendInfo[i].Name == RequestName)
 					return i;
@@ -771,7 +771,7 @@ namespace DNPStack
 		// file command (g70v3: open or delete) or file information (g70v7) naming a file of the outstation's read/write folder
 		private void AddFileCommand(ref byte[] Data, ref int Length, string Name, int Variation, int Mode, int Size)
 		{
-			int header = (Variation == (int)File_Variations.Descriptor) ? 20 : 26;
+			int header = (Variation == (int)File_Variations.Descriptor) ? (int)File_Variations.SizeOfVariation7WithoutFileName : (int)File_Variations.SizeOfVariation3WithoutFileName;
 
 			AddObjectHeader(ref Data, ref Length, ObjectTypes.File_control, Variation, ApplicationQualifierCodes.CountOfObjects, header + Name.Length, 0);
 			AddIntToAppMessage(header, 2, ref Data, ref Length);
@@ -970,7 +970,7 @@ namespace DNPStack
 					}
 					if (rt <= MessagesToSendRequestType.BinaryOperate)
 					{	// CROB: control code, count, on time (the Value column, ms), off time, status
-						AddObjectHeader(ref ad, ref n, ObjectTypes.Binary_output_command, 1, TransmitInfo[Index].qualifier, TransmitInfo[Index].index, 0);
+						AddObjectHeader(ref ad, ref n, ObjectTypes.Binary_output_command, (int)CROB_variations.Command, TransmitInfo[Index].qualifier, TransmitInfo[Index].index, 0);
 						ad[n++] = CROBCodes[TransmitInfo[Index].CROB];
 						ad[n++] = 1;
 						AddIntToAppMessage(TransmitInfo[Index].value, 4, ref ad, ref n);
@@ -1005,7 +1005,7 @@ namespace DNPStack
 					else
 					{
 						func = ApplicationFunction.Write;
-						AddObjectHeader(ref ad, ref n, ObjectTypes.Time_and_date, (rt == MessagesToSendRequestType.SerialTimeSync) ? 1 : 3, ApplicationQualifierCodes.Count1Octet, 1, 0);
+						AddObjectHeader(ref ad, ref n, ObjectTypes.Time_and_date, (rt == MessagesToSendRequestType.SerialTimeSync) ? (int)Time_and_date_variations.Absolute_time : (int)Time_and_date_variations.Absolute_time_at_last_recorded_time, ApplicationQualifierCodes.Count1Octet, 1, 0);
 						AddTime(ref ad, ref n, (rt == MessagesToSendRequestType.SerialTimeSync) ? CurrentTime().AddMilliseconds(TransmitInfo[Index].value) : RequestSentTime);
 					}
 					break;
@@ -1041,13 +1041,13 @@ namespace DNPStack
 					else if (step == (int)MasterConstants_e.StepToCloseFile)
 					{
 						func = ApplicationFunction.Close_file;
-						AddObjectHeader(ref ad, ref n, ObjectTypes.File_control, (int)File_Variations.Command_Status, ApplicationQualifierCodes.CountOfObjects, 13, 0);
+						AddObjectHeader(ref ad, ref n, ObjectTypes.File_control, (int)File_Variations.Command_Status, ApplicationQualifierCodes.CountOfObjects, (int)File_Variations.SizeOfVariation4, 0);
 						AddIntToAppMessage(OutstationsForMaster[o].FileHandle, 4, ref ad, ref n);
 						AddIntToAppMessage(0, 9, ref ad, ref n);
 					}
 					else if (OutstationsForMaster[o].fm == File_Operational_Mode.Read)
 					{
-						AddObjectHeader(ref ad, ref n, ObjectTypes.File_control, (int)File_Variations.Transport, ApplicationQualifierCodes.CountOfObjects, 8, 0);
+						AddObjectHeader(ref ad, ref n, ObjectTypes.File_control, (int)File_Variations.Transport, ApplicationQualifierCodes.CountOfObjects, (int)File_Variations.SizeOfVariation5WithoutData, 0);
 						AddIntToAppMessage(OutstationsForMaster[o].FileHandle, 4, ref ad, ref n);
 						AddIntToAppMessage(step - 1, 4, ref ad, ref n);
 					}
@@ -1056,7 +1056,7 @@ namespace DNPStack
 						byte[] block = new byte[FileBlockSize];
 						func = ApplicationFunction.Write;
 						i = OutstationsForMaster[o].fs.Read(block, 0, FileBlockSize);
-						AddObjectHeader(ref ad, ref n, ObjectTypes.File_control, (int)File_Variations.Transport, ApplicationQualifierCodes.CountOfObjects, 8 + i, 0);
+						AddObjectHeader(ref ad, ref n, ObjectTypes.File_control, (int)File_Variations.Transport, ApplicationQualifierCodes.CountOfObjects, (int)File_Variations.SizeOfVariation5WithoutData + i, 0);
 						AddIntToAppMessage(OutstationsForMaster[o].FileHandle, 4, ref ad, ref n);
 						AddIntToAppMessage((step - 1) | ((OutstationsForMaster[o].fs.Position == OutstationsForMaster[o].fs.Length) ? int.MinValue : 0), 4, ref ad, ref n);
 						AddBytesToAppMessage(block, i, ref ad, ref n);
@@ -1363,9 +1363,9 @@ namespace DNPStack
 		{
 			int row = CurrentMessageRow(), msgIndex;
 			string choice = RebuildRequestName(row);
-			string[] names = new string[56];
+			string[] names = new string[(int)MessagesToSendRequestType.DisplaySize - 1];
 
-			for (msgIndex = 1; msgIndex < 57; msgIndex++)
+			for (msgIndex = 1; msgIndex < (int)MessagesToSendRequestType.DisplaySize; msgIndex++)
 				names[msgIndex - 1] = MessagesToSendInfo[msgIndex].Name;
 			if (ChooseMessageSetting("New Request Type", names, ref choice) != DialogResult.OK)
 				return;
@@ -1479,13 +1479,13 @@ namespace DNPStack
 		}
 		public void InitAllEventQueues(int DeviceIndex, bool Allocate)
 		{
-			InitEventQueue(ref OutstationDevice[DeviceIndex].AnalogEvents, 100, Allocate, ConvertTextToInt32(AnalogClass.Text));
-			InitEventQueue(ref OutstationDevice[DeviceIndex].AnalogOutputEvents, 2, Allocate, ConvertTextToInt32(AnalogClass.Text));
-			InitEventQueue(ref OutstationDevice[DeviceIndex].BinaryOutputStatusEvents, 2, Allocate, ConvertTextToInt32(BinaryClass.Text));
-			InitEventQueue(ref OutstationDevice[DeviceIndex].BinaryEvents, 1000, Allocate, ConvertTextToInt32(BinaryClass.Text));
-			InitEventQueue(ref OutstationDevice[DeviceIndex].Binary2BitEvents, 100, Allocate, ConvertTextToInt32(BinaryClass.Text));
-			InitEventQueue(ref OutstationDevice[DeviceIndex].FrozenCounterEvents, 50, Allocate, ConvertTextToInt32(CounterClass.Text));
-			InitEventQueue(ref OutstationDevice[DeviceIndex].RunningCounterEvents, 20, Allocate, ConvertTextToInt32(CounterClass.Text));
+			InitEventQueue(ref OutstationDevice[DeviceIndex].AnalogEvents, (int)OutstationDeviceEquates.EventQueueSize_Analog, Allocate, ConvertTextToInt32(AnalogClass.Text));
+			InitEventQueue(ref OutstationDevice[DeviceIndex].AnalogOutputEvents, (int)OutstationDeviceEquates.EventQueueSize_AnalogOutput, Allocate, ConvertTextToInt32(AnalogClass.Text));
+			InitEventQueue(ref OutstationDevice[DeviceIndex].BinaryOutputStatusEvents, (int)OutstationDeviceEquates.EventQueueSize_BinaryOutputStatus, Allocate, ConvertTextToInt32(BinaryClass.Text));
+			InitEventQueue(ref OutstationDevice[DeviceIndex].BinaryEvents, (int)OutstationDeviceEquates.EventQueueSize_Binary, Allocate, ConvertTextToInt32(BinaryClass.Text));
+			InitEventQueue(ref OutstationDevice[DeviceIndex].Binary2BitEvents, (int)OutstationDeviceEquates.EventQueueSize_2BitBinary, Allocate, ConvertTextToInt32(BinaryClass.Text));
+			InitEventQueue(ref OutstationDevice[DeviceIndex].FrozenCounterEvents, (int)OutstationDeviceEquates.EventQueueSize_FrozenCounter, Allocate, ConvertTextToInt32(CounterClass.Text));
+			InitEventQueue(ref OutstationDevice[DeviceIndex].RunningCounterEvents, (int)OutstationDeviceEquates.EventQueueSize_RunningCounter, Allocate, ConvertTextToInt32(CounterClass.Text));
 
 
 			OutstationDevice[DeviceIndex].AnalogEvents.DNPEventObj = ObjectTypes.Analog_input_event;
@@ -1523,20 +1523,20 @@ namespace DNPStack
 			EventDNPObjectType[(int)OutstationSimulationPointTypes.OutSimCROB] = ObjectTypes.Binary_output_status_event;
 
 
-			for (int deviceNum = 0; deviceNum < 10; deviceNum++)
+			for (int deviceNum = 0; deviceNum < (int)OutstationDeviceEquates.MaximumDevices; deviceNum++)
 			{
 				OutstationDevice[deviceNum].UnsolicitedSequence = 0;
-				OutstationDevice[deviceNum].HighestIndexIntoPointArray = new int[8]  ;
-				OutstationDevice[deviceNum].LowestIndexIntoPointArray = new int[8]  ;
-				OutstationDevice[deviceNum].HighestDNPIndex = new int[8] ;
-				OutstationDevice[deviceNum].LowestDNPIndex = new int[8] ;
-				OutstationDevice[deviceNum].StaticVariation = new int[8] ;
-				OutstationDevice[deviceNum].EventVariation = new int[8] ;
-				OutstationDevice[deviceNum].LastApplicationMessage = new Byte[2051];
-				OutstationDevice[deviceNum].LastUnsolicitedMessage =  new Byte[2051];
-				OutstationDevice[deviceNum].FirstDNPPointIndexThisResponse = new int[8] ;
-				OutstationDevice[deviceNum].LastDNPPointIndexThisResponse = new int[8] ;
-				OutstationDevice[deviceNum].DeferredReadApplicationMessage = new Byte[2051];
+				OutstationDevice[deviceNum].HighestIndexIntoPointArray = new int[(int)OutstationSimulationPointTypes.OutSimPointTypes]  ;
+				OutstationDevice[deviceNum].LowestIndexIntoPointArray = new int[(int)OutstationSimulationPointTypes.OutSimPointTypes]  ;
+				OutstationDevice[deviceNum].HighestDNPIndex = new int[(int)OutstationSimulationPointTypes.OutSimPointTypes] ;
+				OutstationDevice[deviceNum].LowestDNPIndex = new int[(int)OutstationSimulationPointTypes.OutSimPointTypes] ;
+				OutstationDevice[deviceNum].StaticVariation = new int[(int)OutstationSimulationPointTypes.OutSimPointTypes] ;
+				OutstationDevice[deviceNum].EventVariation = new int[(int)OutstationSimulationPointTypes.OutSimPointTypes] ;
+				OutstationDevice[deviceNum].LastApplicationMessage = new Byte[(int)ApplicationFragments_enum.MaxSize];
+				OutstationDevice[deviceNum].LastUnsolicitedMessage =  new Byte[(int)ApplicationFragments_enum.MaxSize];
+				OutstationDevice[deviceNum].FirstDNPPointIndexThisResponse = new int[(int)OutstationSimulationPointTypes.OutSimPointTypes] ;
+				OutstationDevice[deviceNum].LastDNPPointIndexThisResponse = new int[(int)OutstationSimulationPointTypes.OutSimPointTypes] ;
+				OutstationDevice[deviceNum].DeferredReadApplicationMessage = new Byte[(int)ApplicationFragments_enum.MaxSize];
 				OutstationDevice[deviceNum].ClassEvents = new int[3];
 				OutstationDevice[deviceNum].TimeOFRecordCurrentTime = CurrentTime();
 				InitAllEventQueues(deviceNum, true);
@@ -1641,14 +1641,14 @@ namespace DNPStack
 				if (OutstationDevice[i].address == deviceID) return i;
 			}
 			if (!CreateIfNotFound) return -1;
-			if (DeviceCount == 10)
+			if (DeviceCount == (int)OutstationDeviceEquates.MaximumDevices)
 			{
 				MessageBox.Show("The maximum number of outstations allowed is " + DeviceCount.ToString() + ". Please delete a device before continuing.");
 				return -1;
 			}
 			int ind = DeviceCount++;
 			OutstationDevice[ind].address = deviceID;
-			for (i = 0; i < 8; ++i)
+			for (i = 0; i < (int)OutstationSimulationPointTypes.OutSimPointTypes; ++i)
 			{
 				OutstationDevice[ind].LowestDNPIndex[i] = PointCount;
 				OutstationDevice[ind].HighestDNPIndex[i] = -1;
@@ -1668,14 +1668,14 @@ namespace DNPStack
 			{
 				if (PointInfo[i].address != LastAddress)
 				{   // then this is a new device, so initialize the data fields for it
-					if (DeviceCount == 10)
+					if (DeviceCount == (int)OutstationDeviceEquates.MaximumDevices)
 					{
 						MessageBox.Show("The maximum number of outstations allowed is " + DeviceCount.ToString() + ". Please delete a device before continuing.");
 						return;
 					}
 					RTU = DeviceCount++;
 					OutstationDevice[RTU].address = LastAddress = PointInfo[i].address;
-					for (ind = 0; ind < 8; ++ind)
+					for (ind = 0; ind < (int)OutstationSimulationPointTypes.OutSimPointTypes; ++ind)
 					{
 						OutstationDevice[RTU].LowestIndexIntoPointArray[ind] = OutstationDevice[RTU].LowestDNPIndex[ind] = 65536;
 						OutstationDevice[RTU].HighestIndexIntoPointArray[ind] = OutstationDevice[RTU].HighestDNPIndex[ind] = -1;
@@ -1762,9 +1762,9 @@ namespace DNPStack
 				RTUSimulation[RTUOverrangeColumnIndex, rowIndex].Value = (false);
 				if (PointCount < RTUSimulation.Rows.Count)
 				{
-					if (PointCount >= 2500)
+					if (PointCount >= (int)OutstationSimulationPointTypes.MaxSimulationPoints)
 					{
-						MessageBox.Show("Maximum points supported are " + 2500.ToString());
+						MessageBox.Show("Maximum points supported are " + ((int)OutstationSimulationPointTypes.MaxSimulationPoints).ToString());
 						RTUSimulation.Rows.Remove(RTUSimulation.Rows[rowIndex]);
 						return; // skip the following increment
 					}

@@ -60,7 +60,7 @@ namespace DNPStack
             SavedMessages[SavedMessagesHead].Rtb.Clear();
             SavedMessages[SavedMessagesHead].FirstIndexIntoRichTextBox = M.TextLength;
 
-            if ((mr.DataLinkMessage[3] & 0x80) == 0)
+            if ((mr.DataLinkMessage[3] & (int)DataLinkControls.DIR) == 0)
             {
                 newLine = "\n  ";
                 MasterWasUsed = false;
@@ -70,7 +70,7 @@ namespace DNPStack
                 MainTitleFore = Color.White;
                 MainTitleBack = Color.Blue;
 
-                if ((mr.DLFunction & 0x4F) == 0x43)
+                if ((mr.DLFunction & (int)DataLinkControls.FunctionCodeAndPRM) == (int)DataLinkFunctionCodes.PRM1_Confirmed_User_Data)
                 {
                     ProcessForcedConfirmAckErrors(true);
                 }
@@ -99,7 +99,7 @@ namespace DNPStack
             {
                 HeaderBack = Color.LightGray;
                 HeaderFore = Color.Black;
-                MainTitleBack = ((mr.DataLinkMessage[3] & 0x80) == 0) ?
+                MainTitleBack = ((mr.DataLinkMessage[3] & (int)DataLinkControls.DIR) == 0) ?
                     Color.DarkGray : Color.Black;
                 MainTitleFore = Color.White;
                 BodyFore = Color.Black;
@@ -251,13 +251,13 @@ namespace DNPStack
 
                 if (mr.TransportLength <= 0)
                 {
-                    switch ((DataLinkFunctionCodes)(j & 0x4F))
+                    switch ((DataLinkFunctionCodes)(j & (int)DataLinkControls.FunctionCodeAndPRM))
                     {
                         case DataLinkFunctionCodes.PRM0_Nack:
                             bool temp = MessageActive;
                             RequestResponseTimer = WaitingForDataLinkAck = 0;
-                            if (temp && ((j & 0x80) == 0))
-                                DataLinkOnlyResponse(1, mr.Source);
+                            if (temp && ((j & (int)DataLinkControls.DIR) == 0))
+                                DataLinkOnlyResponse((int)DataLinkFunctionCodes.PRM0_Nack, mr.Source);
                             MessageActive = false;
                             if ((MessageActive == false) && (ActiveMessageIndex >= 0))
                                 TransmitInfo[ActiveMessageIndex].active = false;
@@ -269,13 +269,13 @@ namespace DNPStack
                                 case onlineMode.Master_Mode:
                                 case onlineMode.Connect_Mode:
                                 case onlineMode.DualEndpointAsMaster_Mode:
-                                    if ((j & 0x80) == 0)
+                                    if ((j & (int)DataLinkControls.DIR) == 0)
                                         WaitingForDataLinkAck = 0;
                                     break;
 
                                 case onlineMode.Outstation_Mode:
                                 case onlineMode.DualEndpointAsOutstation_Mode:
-                                    if ((j & 0x80) > 0)
+                                    if ((j & (int)DataLinkControls.DIR) > 0)
                                         WaitingForDataLinkAck = 0;
                                     break;
 
@@ -283,15 +283,15 @@ namespace DNPStack
                             break;
 
                         case DataLinkFunctionCodes.PRM1_Request_Link_Status:
-                            DataLinkOnlyResponse(j & 0x4F, mr.Source);
+                            DataLinkOnlyResponse(j & (int)DataLinkControls.FunctionCodeAndPRM, mr.Source);
                             break;
 
 
                     }
 
-                    if ((mr.DataLinkMessage[3] & 0x4F) != (byte)DataLinkFunctionCodes.PRM0_Nack)
+                    if ((mr.DataLinkMessage[3] & (int)DataLinkControls.FunctionCodeAndPRM) != (byte)DataLinkFunctionCodes.PRM0_Nack)
                     {
-                        if (MessageActive && ((j & 0x80) == 0))
+                        if (MessageActive && ((j & (int)DataLinkControls.DIR) == 0))
                         {
                             if (RequestIsOnlyDataLink)
                             {
@@ -300,7 +300,7 @@ namespace DNPStack
                                 if (ActiveMessageIndex >= 0)
                                     TransmitInfo[ActiveMessageIndex].active = false;
                             }
-                            DataLinkOnlyResponse(j & 0x4F, mr.Source);
+                            DataLinkOnlyResponse(j & (int)DataLinkControls.FunctionCodeAndPRM, mr.Source);
                         }
                     }
 
@@ -322,7 +322,7 @@ namespace DNPStack
                 // only the Outstation should increment the transport counter
                 if (MasterWasUsed == false)
                 {
-                    if ((mr.TransportHeader & 0x40) != 0)
+                    if ((mr.TransportHeader & (int)TransportHeader_e.FIR) != 0)
                         XCycle = (XCycle + 1) & (0x40000000 - 1);
                 }
 
@@ -365,7 +365,7 @@ namespace DNPStack
                 n = SavedMessages[SavedMessagesHead].Rtb.Text.Length;
                 s2 = " Function".PadRight(20);
                 s2 += "Control".PadRight(21);
-                if (!dnp.AreSet(mr.DataLinkMessage[3], 0x80))
+                if (!dnp.AreSet(mr.DataLinkMessage[3], (int)DataLinkControls.DIR))
                     s2 += "Internal Indications";
 
                 DisplayHeaderString(s2, mWidth, SecondaryHeaderBack, SecondaryHeaderFore);
@@ -379,7 +379,7 @@ namespace DNPStack
                         break;
 
                     case FreezeType.Local:
-                        if (dnp.AreSet(mr.DLFunction, 0x80))
+                        if (dnp.AreSet(mr.DLFunction, (int)DataLinkControls.DIR))
                             TrendFreeze(mr.Destination);
                         break;
                 }
@@ -400,18 +400,18 @@ namespace DNPStack
                     s1 = "";
                 }
 
-                if ((mr.DataLinkMessage[3] & 0x80) == 0)
+                if ((mr.DataLinkMessage[3] & (int)DataLinkControls.DIR) == 0)
                 {
                     bool skipDecoding = false;
 
                     IIN = mr.ApplicationMessage[2] & 0xFF | ((mr.ApplicationMessage[3] & 0xFF) << 8);
                     s2 += po.IINText(IIN);
                     k = 4;
-                    if (dnp.AreSet(IIN, 0x80))          // Restart detected
+                    if (dnp.AreSet(IIN, (int)ApplicationIIN.Device_Restart))          // Restart detected
                     {
                         skipDecoding = DetectedDeviceRestart(mr.Source);
                     }
-                    if (skipDecoding == false && dnp.AreSet(IIN, 0x10)) // need time
+                    if (skipDecoding == false && dnp.AreSet(IIN, (int)ApplicationIIN.Need_time)) // need time
                     {
                         int MasterIndex = OutstationIndexForAddress(mr.Source);
                         if (MasterIndex >= 0)
@@ -563,7 +563,7 @@ namespace DNPStack
                                             if (pointIndex >= 0)
                                             {
                                                 int t1 = 0;
-                                                if (PInfo.pBinary[0].value == 3)
+                                                if (PInfo.pBinary[0].value == (int)CROB_Op_Type.Latch_on)
                                                     t1 = 1;
                                                 PointInfo[pointIndex].LastValueSent = t1;
                                             }
@@ -619,18 +619,18 @@ namespace DNPStack
                     if ((((dnp.operationalMode == onlineMode.Master_Mode)
                              || (dnp.operationalMode == onlineMode.Connect_Mode)
                              || (dnp.operationalMode == onlineMode.DualEndpointAsMaster_Mode)))
-                        && (dnp.AreSet(mr.ApplicationHeader, 0x20) && (mr.ErrorCount <= 0)))
+                        && (dnp.AreSet(mr.ApplicationHeader, (int)ApplicationHeader_enum.CON) && (mr.ErrorCount <= 0)))
                         SendApplicationConfirm(ref mr);
                 }
                 else if (RequestResponseTimer > 0)
                 {
-                    if (((mr.DataLinkMessage[3] & 0x80) == 0))   // only if awaiting a request
+                    if (((mr.DataLinkMessage[3] & (int)DataLinkControls.DIR) == 0))   // only if awaiting a request
                     {
-                        if (dnp.AreSet(mr.TransportHeader, 0x80))
+                        if (dnp.AreSet(mr.TransportHeader, (int)TransportHeader_e.FIN))
                         {
-                            if (dnp.AreSet(mr.ApplicationHeader, 0x20) && (mr.ErrorCount <= 0))
+                            if (dnp.AreSet(mr.ApplicationHeader, (int)ApplicationHeader_enum.CON) && (mr.ErrorCount <= 0))
                                 SendApplicationConfirm(ref mr);
-                            if (dnp.AreSet(mr.ApplicationHeader, 0x40))
+                            if (dnp.AreSet(mr.ApplicationHeader, (int)ApplicationHeader_enum.FIN))
                             {
                                 RequestResponseTimer = 0;
                                 if (mr.IsRequest == false)
@@ -734,7 +734,7 @@ namespace DNPStack
             {
                 // Caller 100 is a data link only response: it has no application layer
                 ScriptSuccess = !sc.TimeoutRequired
-                    && ((sc.DLFuncCode == DataLinkFunctionCodes.Undefined) || ((mr.DataLinkMessage[3] & 0x4F) == (int)sc.DLFuncCode))
+                    && ((sc.DLFuncCode == DataLinkFunctionCodes.Undefined) || ((mr.DataLinkMessage[3] & (int)DataLinkControls.FunctionCodeAndPRM) == (int)sc.DLFuncCode))
                     && ((sc.ApFuncCode == ApplicationFunction.Undefined) || ((Caller != 100) && (mr.AppFunction == sc.ApFuncCode)))
                     && ((sc.ObjectType == ObjectTypes.NoObject) || ((Caller != 100)
                         && ((Array.IndexOf(mr.RecObjType, sc.ObjectType, 0, mr.RecObjectTypeCount) >= 0)
@@ -834,11 +834,11 @@ namespace DNPStack
                 if (M.Focused)
                     MasterDLLabel.Focus();
 
-                if (SavedMessagesShown > 30)
+                if (SavedMessagesShown > (int)misc_parameters.MaxMessages)
                 {
-                    n = SavedMessagesHead - 1 - 15;
+                    n = SavedMessagesHead - 1 - (int)misc_parameters.MinMessages;
                     if (n < 0)
-                        n += 100;
+                        n += (int)misc_parameters.NumberOfSavedMessages;
                     if (SavedMessages[n].Shown)
                     {
                         lastIndex = SavedMessages[n].LastIndexIntoRichTextBox;
@@ -847,7 +847,7 @@ namespace DNPStack
                             SavedMessages[n].Shown = false;
                             SavedMessagesShown--;
                             if (n == 0)
-                                kt1 = 99;
+                                kt1 = (int)misc_parameters.NumberOfSavedMessages - 1;
                             else
                                 kt1 = n - 1;
                             if ((SavedMessages[kt1].Shown == false) || (n == SavedMessagesTail))
@@ -860,13 +860,13 @@ namespace DNPStack
                         M.SelectedText = "";
                         n = SavedMessagesHead - 1;
                         if (n < 0)
-                            n += 100;
+                            n += (int)misc_parameters.NumberOfSavedMessages;
                         while (SavedMessages[n].Shown)
                         {
                             SavedMessages[n].FirstIndexIntoRichTextBox -= kt1;
                             SavedMessages[n].LastIndexIntoRichTextBox -= kt1;
                             if (n == 0)
-                                n = 99;
+                                n = (int)misc_parameters.NumberOfSavedMessages - 1;
                             else
                                 n--;
                         }
@@ -1100,7 +1100,7 @@ namespace DNPStack
             if (msg.length <= 3)
                 return false;
 
-            int n = msg.Data[3] & 0x4F;
+            int n = msg.Data[3] & (int)DataLinkControls.FunctionCodeAndPRM;
             switch (dnp.operationalMode)
             {
                 case onlineMode.Outstation_Mode:
@@ -1111,7 +1111,7 @@ namespace DNPStack
                 default:
                     break;
             }
-            return (n == 0x43);
+            return (n == (int)DataLinkFunctionCodes.PRM1_Confirmed_User_Data);
 
         }
 
