@@ -25,7 +25,7 @@ namespace DNPStack
             if (EventInfo.count <= 0)
                 return (0);
 
-            Message[0] |= 32;
+            Message[0] |= (byte)ApplicationHeader_enum.CON;
 
             if (EventInfo.overflow)
             {
@@ -47,7 +47,7 @@ namespace DNPStack
                 cnt = limit;
 
             // Restrict to as many events as fit into the remaining application buffer.
-            i = (dnp.MaximumApplicationSize - MLength) / 20;
+            i = (dnp.MaximumApplicationSize - MLength) / (int)ApplicationFragments_enum.MinimumSpaceForAnEvent;
             if (cnt > i)
                 cnt = i;
 
@@ -88,7 +88,7 @@ namespace DNPStack
                 // Need to ensure enough space for cnt points to be added otherwise we cannot finish writing the last event to the packet
                 // Message buffer and we end up with buffer overflow issues.
                 //
-                if (dnp.MaximumApplicationSize - MLength < 20)
+                if (dnp.MaximumApplicationSize - MLength < (int)ApplicationFragments_enum.MinimumSpaceForAnEvent)
                     break;
 
                 indexIntoPointArray = EventInfo.queue[i].IndexIntoPointArray;
@@ -235,14 +235,14 @@ namespace DNPStack
                                     //
                                     // Write a common time of occurrence object (51-01 or 51-02) to set a new origin
                                     //
-                                    Message[MLength++] = 51;
-                                    Message[MLength++] = (byte)(firstBadTimestampRecord ? 2 : 1);
+                                    Message[MLength++] = (byte)ObjectTypes.Common_time_of_occurrence;
+                                    Message[MLength++] = (byte)(firstBadTimestampRecord ? common_time_of_occurence_variations.Unsynchronized : common_time_of_occurence_variations.Synchronized);
                                     relativeTimeOrigin = EventInfo.queue[i].EventTime;
 
                                     //
                                     // Qualifier 0x07 with a count of one, followed by the origin time
                                     //
-                                    Message[MLength++] = 0x07;
+                                    Message[MLength++] = (byte)ApplicationQualifierCodes.Count1Octet;
                                     Message[MLength++] = 0x01;
                                     AddBytesToAppMessage(dnp.TimeToDNPTIme(ref relativeTimeOrigin), 6, ref Message, ref MLength);
 

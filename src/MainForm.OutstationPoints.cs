@@ -181,8 +181,8 @@ namespace DNPStack
                 if (addCount > 0)
                 {
                     int index, newRow;
-                    if ((addCount + RTUSimulation.Rows.Count) > 2500)
-                        MessageBox.Show("Maximum number of points is "+ 2500.ToString());
+                    if ((addCount + RTUSimulation.Rows.Count) > (int)OutstationSimulationPointTypes.MaxSimulationPoints)
+                        MessageBox.Show("Maximum number of points is "+ ((int)OutstationSimulationPointTypes.MaxSimulationPoints).ToString());
                     else 
                     {
                         inAdrsI = ConvertTextToInt32(inAdrs);
@@ -555,7 +555,7 @@ namespace DNPStack
                     flagsAsInt = flagsAsInt | (int)Analog_flag_bits.OverRange;
             } 
             else if (PointInfo[index].pointType == OutstationSimulationPointTypes.OutSimCounter
-                || PointInfo[index].pointType == OutstationSimulationPointTypes.OutSimPointTypesToDisplay)
+                || PointInfo[index].pointType == OutstationSimulationPointTypes.OutSimFrozen)
             {
                 if (PointInfo[index].HasNotBeenSentYet)
                     flagsAsInt = flagsAsInt | (int)Counter_flag_bits.Rollover;
@@ -773,7 +773,7 @@ namespace DNPStack
             else if (SetExtraIINsOccasionally.Checked)
             {
                 if (--EverySoOften <= 0)
-                    EverySoOften = 6;
+                    EverySoOften = (int)misc_parameters.OccasionalErrorFrequency;
                 else
                 {
                     return 0;

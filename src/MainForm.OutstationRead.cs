@@ -34,49 +34,49 @@ namespace DNPStack
                     OutstationDevice[deviceIndex].FirstDNPPointIndexThisResponse[(int)pt] = k;
                 }
 
-                if (PointInfo[i].lastFlagsSent != 1)  // ONLINE
+                if (PointInfo[i].lastFlagsSent != (int)Binary_flag_bits.Online)
                 {  // in this case we have a point whose current flags are different from those last transmitted in a static poll response.
                     switch (pt)
                     {
                         case OutstationSimulationPointTypes.OutSim2BitBinary:
                         case OutstationSimulationPointTypes.OutSimCROB:
-                            OutstationDevice[deviceIndex].StaticVariation[1] = 2;
+                            OutstationDevice[deviceIndex].StaticVariation[(int)OutstationSimulationPointTypes.OutSim2BitBinary] = (int)Binary_input_variations.With_flags;
                             break;
                         case OutstationSimulationPointTypes.OutSimBinary:
-                            OutstationDevice[deviceIndex].StaticVariation[0] = 2;
+                            OutstationDevice[deviceIndex].StaticVariation[(int)OutstationSimulationPointTypes.OutSimBinary] = (int)Binary_input_variations.With_flags;
                             break;
                         case OutstationSimulationPointTypes.OutSimAnalog:
                         case OutstationSimulationPointTypes.OutSimAnalogOutput:
-                            Analog_input_variations a = (Analog_input_variations)OutstationDevice[deviceIndex].StaticVariation[3];
+                            Analog_input_variations a = (Analog_input_variations)OutstationDevice[deviceIndex].StaticVariation[(int)OutstationSimulationPointTypes.OutSimAnalog];
                             switch (a)
                             {
                                 case Analog_input_variations.NoFlag_32_bit:
-                                    OutstationDevice[deviceIndex].StaticVariation[3] = 1;
+                                    OutstationDevice[deviceIndex].StaticVariation[(int)OutstationSimulationPointTypes.OutSimAnalog] = (int)Analog_input_variations.Flag_32_bit;
                                     break;
                                 case Analog_input_variations.NoFlag_16_bit:
-                                    OutstationDevice[deviceIndex].StaticVariation[3] = 2;
+                                    OutstationDevice[deviceIndex].StaticVariation[(int)OutstationSimulationPointTypes.OutSimAnalog] = (int)Analog_input_variations.Flag_16_bit;
                                     break;
                             }
                             break;
                         case OutstationSimulationPointTypes.OutSimCounter:
-                            Counter_variations c = (Counter_variations)OutstationDevice[deviceIndex].StaticVariation[2];
+                            Counter_variations c = (Counter_variations)OutstationDevice[deviceIndex].StaticVariation[(int)OutstationSimulationPointTypes.OutSimCounter];
                             switch (c)
                             {
                                 case Counter_variations.NoFlag_32_bit:
-                                    OutstationDevice[deviceIndex].StaticVariation[2] = 1;
+                                    OutstationDevice[deviceIndex].StaticVariation[(int)OutstationSimulationPointTypes.OutSimCounter] = (int)Counter_variations.Flag_32_bit;
                                     break;
                                 case Counter_variations.NoFlag_16_bit:
-                                    OutstationDevice[deviceIndex].StaticVariation[2] = 2;
+                                    OutstationDevice[deviceIndex].StaticVariation[(int)OutstationSimulationPointTypes.OutSimCounter] = (int)Counter_variations.Flag_16_bit;
                                     break;
                             }
-                            Frozen_counter_variations fc = (Frozen_counter_variations)OutstationDevice[deviceIndex].StaticVariation[7];
+                            Frozen_counter_variations fc = (Frozen_counter_variations)OutstationDevice[deviceIndex].StaticVariation[(int)OutstationSimulationPointTypes.OutSimFrozen];
                             switch (fc)
                             {
                                 case Frozen_counter_variations.NoFlag_32_bit:
-                                    OutstationDevice[deviceIndex].StaticVariation[7] = 1;
+                                    OutstationDevice[deviceIndex].StaticVariation[(int)OutstationSimulationPointTypes.OutSimFrozen] = (int)Frozen_counter_variations.Flag_32_bit;
                                     break;
                                 case Frozen_counter_variations.NoFlag_16_bit:
-                                    OutstationDevice[deviceIndex].StaticVariation[7] = 2;
+                                    OutstationDevice[deviceIndex].StaticVariation[(int)OutstationSimulationPointTypes.OutSimFrozen] = (int)Frozen_counter_variations.Flag_16_bit;
                                     break;
                             }
                             break;
@@ -111,8 +111,8 @@ namespace DNPStack
             }
 
             // and make sure that the group 23 and group 21 indices are the same as 20 and 22.
-            OutstationDevice[deviceIndex].FirstDNPPointIndexThisResponse[7] = OutstationDevice[deviceIndex].FirstDNPPointIndexThisResponse[(int)OutstationSimulationPointTypes.OutSimCounter];
-            OutstationDevice[deviceIndex].LastDNPPointIndexThisResponse[7] = OutstationDevice[deviceIndex].LastDNPPointIndexThisResponse[(int)OutstationSimulationPointTypes.OutSimCounter];
+            OutstationDevice[deviceIndex].FirstDNPPointIndexThisResponse[(int)OutstationSimulationPointTypes.OutSimFrozen] = OutstationDevice[deviceIndex].FirstDNPPointIndexThisResponse[(int)OutstationSimulationPointTypes.OutSimCounter];
+            OutstationDevice[deviceIndex].LastDNPPointIndexThisResponse[(int)OutstationSimulationPointTypes.OutSimFrozen] = OutstationDevice[deviceIndex].LastDNPPointIndexThisResponse[(int)OutstationSimulationPointTypes.OutSimCounter];
         }
 
         private int EventLimit(ref ObjectAndRange_t DNPObj)
@@ -169,9 +169,9 @@ namespace DNPStack
             }
             if (DNPobj.variation != 0)
             {
-                if ((pti == 2) && (DNPobj.DNPObject == ObjectTypes.Frozen_counter))
+                if ((pti == (int)OutstationSimulationPointTypes.OutSimCounter) && (DNPobj.DNPObject == ObjectTypes.Frozen_counter))
                 {
-                    OutstationDevice[deviceIndex].StaticVariation[7] = DNPobj.variation;
+                    OutstationDevice[deviceIndex].StaticVariation[(int)OutstationSimulationPointTypes.OutSimFrozen] = DNPobj.variation;
                 }
                 else
                 {
@@ -268,8 +268,8 @@ namespace DNPStack
             LIMIT = 65536;
 
             // in the very rare event that variation 0 is requested, we need to go back to default variation.
-            OutstationDevice[deviceIndex].StaticVariation[5] = 2;
-            OutstationDevice[deviceIndex].StaticVariation[4] = 2;
+            OutstationDevice[deviceIndex].StaticVariation[(int)OutstationSimulationPointTypes.OutSimAnalogOutput] = 2;
+            OutstationDevice[deviceIndex].StaticVariation[(int)OutstationSimulationPointTypes.OutSimCROB] = 2;
             OutstationDevice[deviceIndex].StaticVariation[(int)OutstationSimulationPointTypes.OutSimAnalog] = (AnalogWithFlags.Checked ? 2 : 4);
 
             // set the event sizes from the checkboxes and radio buttons.  Note the defaults are 16-bit events, so leave them like this, and just override.
@@ -300,11 +300,11 @@ namespace DNPStack
             
             if (FrozenStaticWithTime.Checked)
             {
-                OutstationDevice[deviceIndex].StaticVariation[7] = 6;
+                OutstationDevice[deviceIndex].StaticVariation[(int)OutstationSimulationPointTypes.OutSimFrozen] = 6;
             }
             else
             {
-                OutstationDevice[deviceIndex].StaticVariation[7] = FrozenWithFlags.Checked ? 2 : 10;
+                OutstationDevice[deviceIndex].StaticVariation[(int)OutstationSimulationPointTypes.OutSimFrozen] = FrozenWithFlags.Checked ? 2 : 10;
             }
 
             // then adjust the counters and analogs per the radiobuttons.
@@ -312,11 +312,11 @@ namespace DNPStack
             {
                 if (FrozenEventsWithTime.Checked)
                 {
-                    OutstationDevice[deviceIndex].EventVariation[7] = 5;
+                    OutstationDevice[deviceIndex].EventVariation[(int)OutstationSimulationPointTypes.OutSimFrozen] = 5;
                 }
                 else
                 {
-                    OutstationDevice[deviceIndex].EventVariation[7] = 1;
+                    OutstationDevice[deviceIndex].EventVariation[(int)OutstationSimulationPointTypes.OutSimFrozen] = 1;
                 }
                 if (CounterEventsWithTime.Checked)
                 {
@@ -328,17 +328,17 @@ namespace DNPStack
                 }
 
                 OutstationDevice[deviceIndex].StaticVariation[(int)OutstationSimulationPointTypes.OutSimCounter] = (CounterWithFlags.Checked ? 1 : 5);
-                OutstationDevice[deviceIndex].StaticVariation[7] = (FrozenStaticWithTime.Checked ? 5 : (FrozenWithFlags.Checked ? 1 : 9));
+                OutstationDevice[deviceIndex].StaticVariation[(int)OutstationSimulationPointTypes.OutSimFrozen] = (FrozenStaticWithTime.Checked ? 5 : (FrozenWithFlags.Checked ? 1 : 9));
             }
             else
             {
                 if (FrozenEventsWithTime.Checked)
                 {
-                    OutstationDevice[deviceIndex].EventVariation[7] = 6;
+                    OutstationDevice[deviceIndex].EventVariation[(int)OutstationSimulationPointTypes.OutSimFrozen] = 6;
                 }
                 else
                 {
-                    OutstationDevice[deviceIndex].EventVariation[7] = 2;
+                    OutstationDevice[deviceIndex].EventVariation[(int)OutstationSimulationPointTypes.OutSimFrozen] = 2;
                 }
                 if (CounterEventsWithTime.Checked)
                 {
@@ -350,7 +350,7 @@ namespace DNPStack
                 }
 
                 OutstationDevice[deviceIndex].StaticVariation[(int)OutstationSimulationPointTypes.OutSimCounter] = (CounterWithFlags.Checked ? 2 : 6);
-                OutstationDevice[deviceIndex].StaticVariation[7] = (FrozenStaticWithTime.Checked ? 6 : (FrozenWithFlags.Checked ? 2 : 10));
+                OutstationDevice[deviceIndex].StaticVariation[(int)OutstationSimulationPointTypes.OutSimFrozen] = (FrozenStaticWithTime.Checked ? 6 : (FrozenWithFlags.Checked ? 2 : 10));
             }
             if (OutstationAnalog32Bit.Checked)
             {
@@ -364,7 +364,7 @@ namespace DNPStack
                 }
 
                 OutstationDevice[deviceIndex].StaticVariation[(int)OutstationSimulationPointTypes.OutSimAnalog] = (AnalogWithFlags.Checked ? 1 : 3);
-                OutstationDevice[deviceIndex].StaticVariation[5] = 1;
+                OutstationDevice[deviceIndex].StaticVariation[(int)OutstationSimulationPointTypes.OutSimAnalogOutput] = 1;
             }
             else if (OutstationAnalogFloat.Checked)
             {
@@ -377,7 +377,7 @@ namespace DNPStack
                     OutstationDevice[deviceIndex].EventVariation[(int)OutstationSimulationPointTypes.OutSimAnalog] = 5;
                 }
 
-                OutstationDevice[deviceIndex].StaticVariation[5] = 3;
+                OutstationDevice[deviceIndex].StaticVariation[(int)OutstationSimulationPointTypes.OutSimAnalogOutput] = 3;
                 OutstationDevice[deviceIndex].StaticVariation[(int)OutstationSimulationPointTypes.OutSimAnalog] = 5;
             }
 
@@ -417,7 +417,7 @@ namespace DNPStack
                     }
                 case ObjectTypes.Class_data:
                     {
-                        for (int i=(int)OutstationSimulationPointTypes.OutSimBinary;i<8;i++)
+                        for (int i=(int)OutstationSimulationPointTypes.OutSimBinary;i<(int)OutstationSimulationPointTypes.OutSimPointTypes;i++)
                         {
                             OutstationDevice[deviceIndex].FirstDNPPointIndexThisResponse[i] = 0;
                             OutstationDevice[deviceIndex].LastDNPPointIndexThisResponse[i] = OutstationDevice[deviceIndex].HighestDNPIndex[i];
@@ -645,7 +645,7 @@ namespace DNPStack
                             {
                                 return ApplicationIIN.Parameter_Error;
                             }
-                            OutstationDevice[deviceIndex].EventVariation[7] = DNPobj.variation;
+                            OutstationDevice[deviceIndex].EventVariation[(int)OutstationSimulationPointTypes.OutSimFrozen] = DNPobj.variation;
                         }
                         addEventData(deviceIndex, ref OutstationDevice[deviceIndex].FrozenCounterEvents, ObjectTypes.Frozen_counter_event, EventLimit(ref DNPobj), ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                         return default(ApplicationIIN);
@@ -690,7 +690,7 @@ namespace DNPStack
                                 return OutstationSimulationPointTypes.OutSimCounter;
                 case ObjectTypes.Frozen_counter:
                 case ObjectTypes.Frozen_counter_event:
-                                return OutstationSimulationPointTypes.OutSimPointTypesToDisplay;
+                                return OutstationSimulationPointTypes.OutSimFrozen;
                 case ObjectTypes.Binary_output_status_event:
                             return OutstationSimulationPointTypes.OutSimCROB;
                 case ObjectTypes.Analog_output_event:
@@ -705,11 +705,11 @@ namespace DNPStack
         {
             if (indexSize == 2)
             {
-                Message[MLength++] = 0x28;
+                Message[MLength++] = (byte)ApplicationQualifierCodes.List2Octets;
                 AddIntToAppMessage(numberSent, 2, ref Message, ref MLength);
                 return;
             }
-            Message[MLength++] = 0x17;
+            Message[MLength++] = (byte)ApplicationQualifierCodes.List1Octet;
             Message[MLength++] = (byte)numberSent;
             return;
         }

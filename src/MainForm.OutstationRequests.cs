@@ -44,7 +44,7 @@ namespace DNPStack
                     }
                     if (iTemp < 1)
                     {                       
-                        recordLength = 5000;                   
+                        recordLength = (int)OutstationDeviceEquates.ColdRestartTime;                   
                         iTemp = (recordLength / 1000);
                     }
                     else
@@ -53,9 +53,9 @@ namespace DNPStack
                     }
 
                     buildNullResponse(ref mr, 0, deviceIndex);
-                    OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 0x34;
-                    OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 0x01;
-                    OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 0x07;
+                    OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)ObjectTypes.Time_delay;
+                    OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)time_delay_variations.Coarse;
+                    OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)ApplicationQualifierCodes.Count1Octet;
                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 0x01;
                     AddIntToAppMessage(recordLength, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                     dnp.AddApplicationData(TransmitMessageIndex.User, ref OutstationDevice[deviceIndex].LastApplicationMessage, OutstationDevice[deviceIndex].LastApplicationMessageLength);
@@ -93,7 +93,7 @@ namespace DNPStack
                         // it is not broadcast, just do addressed device
                         i = deviceIndex;
                         j = i + 1;
-                        if ((OutstationDevice[deviceIndex].HighestIndexIntoPointArray[2] - OutstationDevice[deviceIndex].LowestIndexIntoPointArray[2]) < 0)
+                        if ((OutstationDevice[deviceIndex].HighestIndexIntoPointArray[(int)OutstationSimulationPointTypes.OutSimCounter] - OutstationDevice[deviceIndex].LowestIndexIntoPointArray[(int)OutstationSimulationPointTypes.OutSimCounter]) < 0)
                         {
                             iin = ApplicationIIN.Object_Unknown;
                             SendNullResponse(ref mr, iin, deviceIndex);
@@ -102,7 +102,7 @@ namespace DNPStack
                     }
                     for (; i < j; i++)
                     {
-                        for (value = OutstationDevice[i].LowestIndexIntoPointArray[2]; value <= OutstationDevice[i].HighestIndexIntoPointArray[2]; value++)
+                        for (value = OutstationDevice[i].LowestIndexIntoPointArray[(int)OutstationSimulationPointTypes.OutSimCounter]; value <= OutstationDevice[i].HighestIndexIntoPointArray[(int)OutstationSimulationPointTypes.OutSimCounter]; value++)
                         {
                             PointInfo[value].LastValueSent = PointInfo[value].FrozenValue = PointInfo[value].RunningValue;
                             PointInfo[value].FreezeTime = CurrentTime();
@@ -122,7 +122,7 @@ namespace DNPStack
                         // set got broadcast for all devices that actually are mapped
                         for (i = 0; i < DeviceCount; i++)
                         {
-                            if (OutstationDevice[i].HighestIndexIntoPointArray[2] >= 0)
+                            if (OutstationDevice[i].HighestIndexIntoPointArray[(int)OutstationSimulationPointTypes.OutSimCounter] >= 0)
                             {
                                 OutstationDevice[i].GotBroadcast = true;
                                 OutstationDevice[i].SentBroadcastIIN = false;
@@ -137,7 +137,7 @@ namespace DNPStack
                     else
                     {
 
-                        if (OutstationDevice[deviceIndex].HighestIndexIntoPointArray[2] >= 0)
+                        if (OutstationDevice[deviceIndex].HighestIndexIntoPointArray[(int)OutstationSimulationPointTypes.OutSimCounter] >= 0)
                         {  iin = 0;
                       }
                         SendNullResponse(ref mr, iin, deviceIndex);
@@ -161,7 +161,7 @@ namespace DNPStack
                                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)File_Variations.Transport_Status;
                                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)ApplicationQualifierCodes.CountOfObjects;
                                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 1;
-                                    AddIntToAppMessage(9, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
+                                    AddIntToAppMessage((int)File_Variations.SizeOfVariation6, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                                     for (value = 0; value < 8; value++)
                                     {
                                         OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = mr.ApplicationMessage[appDatIndex + value];
@@ -172,7 +172,7 @@ namespace DNPStack
                                     {
                                         UInt32 blockNumber = 0;
                                         retStatus = File_Status_Code.Success;
-                                        if (po.GetInt(ref mr.ApplicationMessage, ref appDatIndex, mr.ApplicationLength, 4) != 1)
+                                        if (po.GetInt(ref mr.ApplicationMessage, ref appDatIndex, mr.ApplicationLength, 4) != (int)File_Variations.FileHandle)
                                         {
                                             retStatus = File_Status_Code.Invalid_Handle;
                                         }
@@ -218,8 +218,8 @@ namespace DNPStack
                                 break;
                             case ObjectTypes.Internal_indications:
                                 if ((oar.qualifier == ApplicationQualifierCodes.StartStop1Octet) &&
-                                    (oar.range1 == 7) &&
-                                    (oar.range2 == 7) &&
+                                    (oar.range1 == (int)ApplicationIINIndex.Device_Restart_index) &&
+                                    (oar.range2 == (int)ApplicationIINIndex.Device_Restart_index) &&
                                     (oar.variation == 1) &&
                                     (po.GetInt(ref mr.ApplicationMessage, ref appDatIndex, mr.ApplicationLength, 1) == 0))
                                 {
@@ -238,7 +238,7 @@ namespace DNPStack
                                         case Time_and_date_variations.Absolute_time:
                                             iin = 0;
                                             OutstationDevice[deviceIndex].TimeSync = false;
-                                            OutstationDevice[deviceIndex].TimeSyncCountdown = 300;
+                                            OutstationDevice[deviceIndex].TimeSyncCountdown = (int)OutstationDeviceEquates.TimeSyncRefreshPeriod;
                                             OutstationDevice[deviceIndex].TimeSyncOffset = (time - CurrentTime());
                                             break;
                                         case Time_and_date_variations.Absolute_time_at_last_recorded_time:
@@ -248,7 +248,7 @@ namespace DNPStack
                                             }
                                             time = time + (CurrentTime() - OutstationDevice[deviceIndex].TimeOFRecordCurrentTime);
                                             OutstationDevice[deviceIndex].TimeSyncOffset = (time - CurrentTime());
-                                            OutstationDevice[deviceIndex].TimeSyncCountdown = 300;
+                                            OutstationDevice[deviceIndex].TimeSyncCountdown = (int)OutstationDeviceEquates.TimeSyncRefreshPeriod;
                                             OutstationDevice[deviceIndex].TimeSync = false;
                                             iin = 0;
                                             break;
@@ -323,13 +323,13 @@ namespace DNPStack
                         return;
                     }
 
-                    fileVariation4 = po.ConvertByteToFileVar4(mr.ApplicationMessage, 8, 13);
+                    fileVariation4 = po.ConvertByteToFileVar4(mr.ApplicationMessage, 8, (int)File_Variations.SizeOfVariation4);
                     buildNullResponse(ref mr, 0, deviceIndex);
                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)ObjectTypes.File_control;
                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)File_Variations.Command_Status;
                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)ApplicationQualifierCodes.CountOfObjects;
                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 1;
-                    AddIntToAppMessage(13, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
+                    AddIntToAppMessage((int)File_Variations.SizeOfVariation4, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                     AddIntToAppMessage(fileVariation4.FileHandle, 4, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                     AddIntToAppMessage(0, 4, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength); // option field set to zero for request - not used
                     AddIntToAppMessage(0, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
@@ -364,7 +364,7 @@ namespace DNPStack
                     #region fileinfo
                     File_Group_70_Variation_7 fileVariation7;
                     buildNullResponse(ref mr, 0, deviceIndex);
-                    fileVariation7 = po.ConvertByteToFileVar7(mr.ApplicationMessage, 8, 20);
+                    fileVariation7 = po.ConvertByteToFileVar7(mr.ApplicationMessage, 8, (int)File_Variations.SizeOfVariation7WithoutFileName);
                     for (value = 0; value < fileVariation7.FileNameStringSize; value++)
                     {
                         fileName.Append((char)mr.ApplicationMessage[value + (8 + fileVariation7.FileNameStringOffset)]);
@@ -380,7 +380,7 @@ namespace DNPStack
                         AddIntToAppMessage(fileVariation7.FileNameStringOffset + fileVariation7.FileNameStringSize, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                         AddIntToAppMessage(fileVariation7.FileNameStringOffset, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                         AddIntToAppMessage(fileVariation7.FileNameStringSize, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
-                        AddIntToAppMessage((attr.HasFlag(FileAttributes.Directory) == false) ? 1 : 0, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
+                        AddIntToAppMessage((attr.HasFlag(FileAttributes.Directory) == false) ? (int)File_Type.Simple : (int)File_Type.Directory, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                         try
                         {
                             FileStream fileStream = File.OpenRead(fileNamePath);
@@ -413,13 +413,13 @@ namespace DNPStack
                         OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)File_Variations.Command_Status;
                         OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)ApplicationQualifierCodes.CountOfObjects;
                         OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 1;
-                        AddIntToAppMessage(13, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
+                        AddIntToAppMessage((int)File_Variations.SizeOfVariation4, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                         for (value = 0; value < 10; value++)
                         {
                             OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 0;
                         }
                         AddIntToAppMessage(fileVariation7.RequestID, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
-                        OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 3; // file not found
+                        OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)File_Status_Code.File_Not_Found;
                     }
                     dnp.AddApplicationData(TransmitMessageIndex.User, ref OutstationDevice[deviceIndex].LastApplicationMessage, OutstationDevice[deviceIndex].LastApplicationMessageLength);
                     dnp.TransmitMessage(TransmitMessageIndex.User, false, mr.MessageOrigination);
@@ -442,7 +442,7 @@ namespace DNPStack
                     }
 
                     // echo back like it says to
-                    fileVariation3 = po.ConvertByteToFileVar3(mr.ApplicationMessage, 8, 26);
+                    fileVariation3 = po.ConvertByteToFileVar3(mr.ApplicationMessage, 8, (int)File_Variations.SizeOfVariation3WithoutFileName);
                     for (value = 0; value < fileVariation3.FileNameStringSize; value++)
                     {
                         fileName.Append((char)mr.ApplicationMessage[value + (8 + fileVariation3.FileNameStringOffset)]);
@@ -452,8 +452,8 @@ namespace DNPStack
                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)File_Variations.Command_Status;
                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (Byte)ApplicationQualifierCodes.CountOfObjects;
                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 1;
-                    AddIntToAppMessage(13, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
-                    AddIntToAppMessage(1, 4, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
+                    AddIntToAppMessage((int)File_Variations.SizeOfVariation4, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
+                    AddIntToAppMessage((int)File_Variations.FileHandle, 4, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                     AddIntToAppMessage(0, 4, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength); // option field set to zero for request - not used
                     AddIntToAppMessage(0, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                     AddIntToAppMessage(fileVariation3.RequestID, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
@@ -579,11 +579,11 @@ namespace DNPStack
                 case ApplicationFunction.Delay_Measure:
                     #region Measure_Delay
                     buildNullResponse(ref mr, 0, deviceIndex);
-                    OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 0x34;
-                    OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 0x02;
-                    OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 0x07;
+                    OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)ObjectTypes.Time_delay;
+                    OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)time_delay_variations.Fine;
+                    OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)ApplicationQualifierCodes.Count1Octet;
                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 0x01;
-                    AddIntToAppMessage(10, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
+                    AddIntToAppMessage((int)OutstationDeviceEquates.DelayMeasurementTimeDelay, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                     dnp.AddApplicationData(TransmitMessageIndex.User, ref OutstationDevice[deviceIndex].LastApplicationMessage, OutstationDevice[deviceIndex].LastApplicationMessageLength);
                     dnp.TransmitMessage(TransmitMessageIndex.User, determineCRCError(), mr.MessageOrigination);
                     break;
@@ -759,7 +759,7 @@ namespace DNPStack
                             {
                                 break;
                             }
-                            if (++completeCount > 20)
+                            if (++completeCount > (int)Outstation_e.max_points_in_a_control)
                             {
                                 cs = ControlStatusCodes.Too_many_objs;
                             }
@@ -780,7 +780,7 @@ namespace DNPStack
                                 if (oar.DNPObject == ObjectTypes.Binary_output_command)
                                 {
                                     type = OutstationSimulationPointTypes.OutSimCROB;
-                                    if (address > OutstationDevice[deviceIndex].HighestDNPIndex[4])
+                                    if (address > OutstationDevice[deviceIndex].HighestDNPIndex[(int)OutstationSimulationPointTypes.OutSimCROB])
                                     {
                                         cs = ControlStatusCodes.Out_of_range;
                                     }
@@ -788,7 +788,7 @@ namespace DNPStack
                                 else if (oar.DNPObject == ObjectTypes.Analog_output)
                                 {
                                     type = OutstationSimulationPointTypes.OutSimAnalogOutput;
-                                    if (address > OutstationDevice[deviceIndex].HighestDNPIndex[5])
+                                    if (address > OutstationDevice[deviceIndex].HighestDNPIndex[(int)OutstationSimulationPointTypes.OutSimAnalogOutput])
                                     {
                                         cs = ControlStatusCodes.Out_of_range;
                                     }
@@ -898,10 +898,10 @@ namespace DNPStack
                 case ApplicationFunction.Confirm:
                     #region confirm
                     iin = 0;
-                    if (dnp.AreSet(mr.ApplicationHeader, (Byte)0x10))
+                    if (dnp.AreSet(mr.ApplicationHeader, (int)ApplicationHeader_enum.UNS))
                     {
                         #region incoming_confirm
-                        if ((OutstationDevice[deviceIndex].LastUnsolicitedMessage[0] & 0xF) == (mr.ApplicationHeader & 0xF)) // right sequence number confirmed
+                        if ((OutstationDevice[deviceIndex].LastUnsolicitedMessage[0] & (int)ApplicationHeader_enum.SEQ) == (mr.ApplicationHeader & (int)ApplicationHeader_enum.SEQ)) // right sequence number confirmed
                         {
                             OutstationDevice[deviceIndex].UnsolicitedStartupAckReceived = true;
                             OutstationDevice[deviceIndex].UnsolicitedCountdown = OutstationDevice[deviceIndex].UnsolicitedRetryCount = 0;
@@ -935,7 +935,7 @@ namespace DNPStack
                     else
                     {
                         #region outgoing_confirm
-                        if ((OutstationDevice[deviceIndex].LastApplicationMessage[0] & 0xF) == (mr.ApplicationHeader & 0xF))
+                        if ((OutstationDevice[deviceIndex].LastApplicationMessage[0] & (int)ApplicationHeader_enum.SEQ) == (mr.ApplicationHeader & (int)ApplicationHeader_enum.SEQ))
                         {
                             OKToProcessEvents = false;
                             RemoveSentEvents(ref OutstationDevice[deviceIndex].AnalogEvents);
@@ -980,7 +980,7 @@ namespace DNPStack
                     if (mr.ApplicationMessage[appDatIndex] == (Byte)ObjectTypes.File_control)
                     {
                         // standard file operation request
-                        Byte[] fileVarBytes = new Byte[230];
+                        Byte[] fileVarBytes = new Byte[(int)File_Variations.ReadFileBlockSize];
                         UInt32 blockNumber, fileHandle;
                         UInt32 bytesRead = 0;
                         Boolean lastRead = false;
@@ -1003,7 +1003,7 @@ namespace DNPStack
                         {
                             retStatus = File_Status_Code.Not_Opened;
                         }
-                        if (fileHandle != 1)
+                        if (fileHandle != (int)File_Variations.FileHandle)
                         {
                             retStatus = File_Status_Code.Invalid_Handle;
                         }
@@ -1017,7 +1017,7 @@ namespace DNPStack
                             {
                                 try
                                 {
-                                    bytesRead = (UInt32)OutstationDevice[deviceIndex].OutstationFileStream.Read(fileVarBytes, 0, 230);
+                                    bytesRead = (UInt32)OutstationDevice[deviceIndex].OutstationFileStream.Read(fileVarBytes, 0, (int)File_Variations.ReadFileBlockSize);
                                     lastRead = OutstationDevice[deviceIndex].OutstationFileStream.Position == OutstationDevice[deviceIndex].OutstationFileStream.Length;
                                 }
                                 catch
@@ -1030,9 +1030,9 @@ namespace DNPStack
                         if (retStatus == File_Status_Code.Success)
                         {
                             OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)File_Variations.Transport;
-                            OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 0x5B;
+                            OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)ApplicationQualifierCodes.CountOfObjects;
                             OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 1;
-                            AddIntToAppMessage(8 + (int)bytesRead, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
+                            AddIntToAppMessage((int)File_Variations.SizeOfVariation5WithoutData + (int)bytesRead, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                             AddIntToAppMessage((int)fileHandle, 4, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                             if (lastRead)
                             {
@@ -1044,9 +1044,9 @@ namespace DNPStack
                         else
                         {
                             OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)File_Variations.Transport_Status;
-                            OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 0x5B;
+                            OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)ApplicationQualifierCodes.CountOfObjects;
                             OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 1;
-                            AddIntToAppMessage(9, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
+                            AddIntToAppMessage((int)File_Variations.SizeOfVariation6, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                             AddIntToAppMessage((int)fileHandle, 4, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                             AddIntToAppMessage((int)blockNumber, 4, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                             OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)retStatus;
@@ -1057,7 +1057,7 @@ namespace DNPStack
                     }
                     iin = 0;
                     OKToProcessEvents = false;
-                    for (Int32 pointTypeIndex = 0; pointTypeIndex < 8; pointTypeIndex++)
+                    for (Int32 pointTypeIndex = 0; pointTypeIndex < (int)OutstationSimulationPointTypes.OutSimPointTypes; pointTypeIndex++)
                     {
                         OutstationDevice[deviceIndex].FirstDNPPointIndexThisResponse[pointTypeIndex] = 0xFFFF;
                         OutstationDevice[deviceIndex].LastDNPPointIndexThisResponse[pointTypeIndex] = -1;
@@ -1076,15 +1076,15 @@ namespace DNPStack
 
                     if (OutstationDevice[deviceIndex].ClassEvents[0] == 0) // indicate Class 1 data not available
                     {
-                        iinResponse &= ~2;
+                        iinResponse &= ~(int)ApplicationIIN.Class_1;
                     }
                     if (OutstationDevice[deviceIndex].ClassEvents[1] == 0) // indicate Class 2 data not available
                     {
-                        iinResponse &= ~4;
+                        iinResponse &= ~(int)ApplicationIIN.Class_2;
                     }
                     if (OutstationDevice[deviceIndex].ClassEvents[2] == 0) // indicate Class 3 data not available
                     {
-                        iinResponse &= ~8;
+                        iinResponse &= ~(int)ApplicationIIN.Class_3;
                     }
                     OutstationDevice[deviceIndex].LastApplicationMessage[iinByteIndex] = (byte)iinResponse;
 
@@ -1140,7 +1140,7 @@ namespace DNPStack
         private void OperatePoint(Int32 pointIndex, ref byte[] msg, Int32 at, Int32 variation)
         {
             if (PointInfo[pointIndex].pointType == OutstationSimulationPointTypes.OutSimCROB)
-                RTUSimulation[RTUValueColumnIndex, pointIndex].Value = ((((msg[at] & 0x0F) == 3) || ((msg[at] & 0xC0) == 0x40)) ? 1 : 0).ToString();
+                RTUSimulation[RTUValueColumnIndex, pointIndex].Value = ((((msg[at] & (int)CROB_mask_bits.Op_type) == (int)CROB_Op_Type.Latch_on) || ((msg[at] & 0xC0) == (int)CROB_mask_bits.Close)) ? 1 : 0).ToString();
             else if (variation == 3)
                 RTUSimulation[RTUValueColumnIndex, pointIndex].Value = BitConverter.ToSingle(msg, at).ToString();
             else if (variation == 4)

@@ -45,25 +45,25 @@ namespace DNPStack
                     continue;
                 }
                 PointInfo[i].SendFrozenStatic = false;
-                if (LastPointTypeUsed != OutstationSimulationPointTypes.OutSimPointTypesToDisplay)
+                if (LastPointTypeUsed != OutstationSimulationPointTypes.OutSimFrozen)
                 {
-                    LastPointTypeUsed = OutstationSimulationPointTypes.OutSimPointTypesToDisplay;
+                    LastPointTypeUsed = OutstationSimulationPointTypes.OutSimFrozen;
                     // Add the header
-                    OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)StaticDNPObjectType[(int)OutstationSimulationPointTypes.OutSimPointTypesToDisplay];
-                    OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)OutstationDevice[deviceIndex].StaticVariation[(int)OutstationSimulationPointTypes.OutSimPointTypesToDisplay];
+                    OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)StaticDNPObjectType[(int)OutstationSimulationPointTypes.OutSimFrozen];
+                    OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)OutstationDevice[deviceIndex].StaticVariation[(int)OutstationSimulationPointTypes.OutSimFrozen];
                     StartIndex = PointInfo[i].DNPIndex;
-                    StopIndex = OutstationDevice[deviceIndex].LastDNPPointIndexThisResponse[(int)OutstationSimulationPointTypes.OutSimPointTypesToDisplay];
+                    StopIndex = OutstationDevice[deviceIndex].LastDNPPointIndexThisResponse[(int)OutstationSimulationPointTypes.OutSimFrozen];
                     NumPointsInWholeObject = 0;
-                    NumCompletedThisTime = dnp.OctetsPerObject(StaticDNPObjectType[(int)OutstationSimulationPointTypes.OutSimPointTypesToDisplay], OutstationDevice[deviceIndex].StaticVariation[(int)OutstationSimulationPointTypes.OutSimPointTypesToDisplay], ref NumPointsInWholeObject);
+                    NumCompletedThisTime = dnp.OctetsPerObject(StaticDNPObjectType[(int)OutstationSimulationPointTypes.OutSimFrozen], OutstationDevice[deviceIndex].StaticVariation[(int)OutstationSimulationPointTypes.OutSimFrozen], ref NumPointsInWholeObject);
                     if (StopIndex > 255)
                     {
-                        OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 0x01;
+                        OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)ApplicationQualifierCodes.StartStop2Octets;
                         AddIntToAppMessage(StartIndex, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                         AddIntToAppMessage(StopIndex, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                     }
                     else
                     {
-                        OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 0x00;
+                        OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)ApplicationQualifierCodes.StartStop1Octet;
                         OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)StartIndex;
                         OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)StopIndex;
                     }
@@ -82,7 +82,7 @@ namespace DNPStack
                     }
                 }
 
-                switch ((Frozen_counter_variations)OutstationDevice[deviceIndex].StaticVariation[(int)OutstationSimulationPointTypes.OutSimPointTypesToDisplay])
+                switch ((Frozen_counter_variations)OutstationDevice[deviceIndex].StaticVariation[(int)OutstationSimulationPointTypes.OutSimFrozen])
                 {
                     case Frozen_counter_variations.Flag_16_bit_time:
                         OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)PointInfo[i].lastFlagsSent;
@@ -143,20 +143,20 @@ namespace DNPStack
                     LastPointTypeUsed = PointInfo[i].pointType;
                     // Add the header
                     OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)ObjectTypes.Analog_deadband;
-                    OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 0x01;
+                    OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)Analog_deadband_variations.NoFlag_16_bit;
                     StartIndex = PointInfo[i].DNPIndex;
                     StopIndex = OutstationDevice[deviceIndex].LastDNPPointIndexThisResponse[(int)OutstationSimulationPointTypes.OutSimAnalog];
                     NumPointsInWholeObject = 0;
                     NumCompletedThisTime = 2;
                     if (StopIndex > 255)
                     {
-                        OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 0x01;
+                        OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)ApplicationQualifierCodes.StartStop2Octets;
                         AddIntToAppMessage(StartIndex, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                         AddIntToAppMessage(StopIndex, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                     }
                     else
                     {
-                        OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 0x00;
+                        OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)ApplicationQualifierCodes.StartStop1Octet;
                         OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)StartIndex;
                         OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)StopIndex;
                     }
@@ -207,19 +207,19 @@ namespace DNPStack
                     {
                         MaximumObjectsThisTime = NumCompletedThisTime;
                         StopIndex = StartIndex + NumPointsInWholeObject - 1;
-                        OutstationDevice[deviceIndex].LastApplicationMessage[0] |= 0x20;
+                        OutstationDevice[deviceIndex].LastApplicationMessage[0] |= (byte)ApplicationHeader_enum.CON;
                         WholeObjectSent = false;
                     }
 
                     if (StopIndex > 255)
                     {
-                        OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 0x01;
+                        OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)ApplicationQualifierCodes.StartStop2Octets;
                         AddIntToAppMessage(StartIndex, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                         AddIntToAppMessage(StopIndex, 2, ref OutstationDevice[deviceIndex].LastApplicationMessage, ref OutstationDevice[deviceIndex].LastApplicationMessageLength);
                     }
                     else
                     {
-                        OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 0x00;
+                        OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)ApplicationQualifierCodes.StartStop1Octet;
                         OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)StartIndex;
                         OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)StopIndex;
                     }
@@ -412,19 +412,19 @@ namespace DNPStack
             }
             else
             {
-                OutstationDevice[deviceIndex].LastApplicationMessage[0] |= 0x80;
+                OutstationDevice[deviceIndex].LastApplicationMessage[0] |= (byte)ApplicationHeader_enum.FIR;
             }
 
             OutstationDevice[deviceIndex].MoreStaticToSend = !WholeObjectSent;
 
             if (WholeObjectSent)
             {
-                OutstationDevice[deviceIndex].LastApplicationMessage[0] |= 0x40;
+                OutstationDevice[deviceIndex].LastApplicationMessage[0] |= (byte)ApplicationHeader_enum.FIN;
             }
             else
             {
                 OutstationDevice[deviceIndex].LastApplicationMessage[0] &= 0xBF;
-                OutstationDevice[deviceIndex].LastApplicationMessage[0] |= 0x20;
+                OutstationDevice[deviceIndex].LastApplicationMessage[0] |= (byte)ApplicationHeader_enum.CON;
             }
 
             dnp.AddApplicationData(TransmitMessageIndex.User, ref OutstationDevice[deviceIndex].LastApplicationMessage, OutstationDevice[deviceIndex].LastApplicationMessageLength);
@@ -630,9 +630,9 @@ namespace DNPStack
         //----------------------------------------------------------------------
         private void AddDeviceAttributeStart(int deviceIndex, Device_Attribute_Variations Attribute)
         {
-            OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 0x00;
+            OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)ObjectTypes.Device_attribute;
             OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)Attribute;
-            OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 0x00;
+            OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)ApplicationQualifierCodes.StartStop1Octet;
             OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 0x00;
             OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 0x00;
 
@@ -655,7 +655,7 @@ namespace DNPStack
                 return false;
             }
             AddDeviceAttributeStart(deviceIndex, Attribute);
-            OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = 0x01;
+            OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)Device_Attribute_type.ASCII_Attribute;
             OutstationDevice[deviceIndex].LastApplicationMessage[OutstationDevice[deviceIndex].LastApplicationMessageLength++] = (byte)text.Length;
             foreach (char c in text)
             {
