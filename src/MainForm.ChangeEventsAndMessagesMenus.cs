@@ -530,7 +530,7 @@ namespace DNPStack {
 		}
 		// The next function is for backwards compatibility after changing names of commands
 		private string ConvertOldStringNames(string name) {
-			for (int i = 0; i < 57; i++) {
+			for (int i = 0; i < (int)MessagesToSendRequestType.DisplaySize; i++) {
 				if (OldMessagesToSendRequestName[i] == name) return MessagesToSendInfo[i].Name;
 			}
 			return name;

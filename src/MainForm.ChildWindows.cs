@@ -590,10 +590,10 @@ namespace DNPStack
 
         private void SetRegions()
         {
-            if ((Size.Width >= 500) && (Size.Height >= 500))
+            if ((Size.Width >= (int)FormRegion.minimumSize) && (Size.Height >= (int)FormRegion.minimumSize))
             {
-                UpperLeft = new System.Drawing.Point(5, BRAVIRAMenuStrip.Location.Y+ BRAVIRAMenuStrip.Size.Height + 5);
-                CalculatedMaximumSize = new System.Drawing.Size(Size.Width - UpperLeft.X - 5 - 15, PageTab.Location.Y - UpperLeft.Y - 10);
+                UpperLeft = new System.Drawing.Point((int)FormRegion.margin, BRAVIRAMenuStrip.Location.Y+ BRAVIRAMenuStrip.Size.Height + (int)FormRegion.margin);
+                CalculatedMaximumSize = new System.Drawing.Size(Size.Width - UpperLeft.X - (int)FormRegion.margin - (int)FormRegion.adjutmentForBorder, PageTab.Location.Y - UpperLeft.Y - 10);
             }
         }
 

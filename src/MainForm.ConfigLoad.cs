@@ -450,7 +450,7 @@ namespace DNPStack {
                     if (savedMessage == RemoveBlanksAndConvertToLower("CONTROL Binary and Analog SBO")) {
                         binaryControlSBODirect = true;
                     }
-                    for (int messageInfoIndex = 0; messageInfoIndex < 57; messageInfoIndex++) {
+                    for (int messageInfoIndex = 0; messageInfoIndex < (int)MessagesToSendRequestType.DisplaySize; messageInfoIndex++) {
                         if (savedMessage == RemoveBlanksAndConvertToLower(MessagesToSendInfo[messageInfoIndex].Name)) {
                             BreakApartRequest(MessagesToSendInfo[messageInfoIndex].Name, curRow);
                         }
@@ -506,8 +506,7 @@ namespace DNPStack {
                     if (!binaryControlSBODirect || ignoreReadingMessages) {
                         break;
                     }
-                    int requestInfoIndex = 34;
-                    BreakApartRequest(MessagesToSendInfo[requestInfoIndex].Name, curRow);
+                    BreakApartRequest(MessagesToSendInfo[(int)MessagesToSendRequestType.BinarySBO].Name, curRow);
                     MessagesToSend.Rows.Add();
                     msgRowOffset = msgRowOffset + 1;
                     curRow = curRow + 1;
@@ -516,8 +515,7 @@ namespace DNPStack {
                             MessagesToSend[column, curRow].Value = MessagesToSend[column, curRow - 1].Value;
                         }
                     }
-                    requestInfoIndex = 39;
-                    BreakApartRequest(MessagesToSendInfo[requestInfoIndex].Name, curRow);
+                    BreakApartRequest(MessagesToSendInfo[(int)MessagesToSendRequestType.AnalogSBO].Name, curRow);
                     MessagesToSend["Var", curRow].Value = "";
                     MessagesToSend["Var", curRow - 1].Value = "";
                     MessagesToSend["Continuation", curRow].Value = "1";
@@ -611,25 +609,25 @@ namespace DNPStack {
                     break;
                 case "TrendNameText":
                     getString(reader, ref token);
-                    if (curTrendIndex >= 0 && curTrendIndex < 4) {
+                    if (curTrendIndex >= 0 && curTrendIndex < (int)TrendEquates.number) {
                         TrendNameText[curTrendIndex].Text = token;
                     }
                     break;
                 case "TrendIndexText":
                     getString(reader, ref token);
-                    if (curTrendIndex >= 0 && curTrendIndex < 4) {
+                    if (curTrendIndex >= 0 && curTrendIndex < (int)TrendEquates.number) {
                         TrendIndexText[curTrendIndex].Text = token;
                     }
                     break;
                 case "TrendOutstationText":
                     getString(reader, ref token);
-                    if (curTrendIndex >= 0 && curTrendIndex < 4) {
+                    if (curTrendIndex >= 0 && curTrendIndex < (int)TrendEquates.number) {
                         TrendOutstationText[curTrendIndex].Text = token;
                     }
                     break;
                 case "TrendPointTypeCombo":
                     getString(reader, ref token);
-                    if (curTrendIndex >= 0 && curTrendIndex < 4) {
+                    if (curTrendIndex >= 0 && curTrendIndex < (int)TrendEquates.number) {
                         TrendPointTypeCombo[curTrendIndex].Text = token;
                     }
                     break;

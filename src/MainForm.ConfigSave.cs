@@ -518,7 +518,7 @@ namespace DNPStack
 
 				cfile.WriteLine(" ");
 
-				for (int i = 0; i < 4; i++)
+				for (int i = 0; i < (int)TrendEquates.number; i++)
 				{
 					cfile.Write("<TrendIndex::" + i + "> ");
 					cfile.Write("<TrendNameText::" + TrendNameText[i].Text + "> ");

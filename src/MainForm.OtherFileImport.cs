@@ -668,7 +668,7 @@ namespace DNPStack
         {
             int index;
 
-            for (index = 0; index < 2500; index++)
+            for (index = 0; index < (int)PointTabularEquates.MaxPoints; index++)
             {
                 Trendlinkage[index].Attempted = false;
                 Trendlinkage[index].TrendColor = Color.White;

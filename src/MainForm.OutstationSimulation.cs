@@ -46,7 +46,7 @@ namespace DNPStack
 			MsgReturn_t mr;
 
 			mr = new MsgReturn_t();
-			mr.ApplicationMessage = new byte[2051];
+			mr.ApplicationMessage = new byte[(int)ApplicationFragments_enum.MaxSize];
 			ReturnUnconfirmedEvents(DevIndex);
 			OutstationDevice[DevIndex].WaitingForApplicationConfirmForUnsolicitedEvents = false;
 			OutstationDevice[DevIndex].GotADeferredReadRequest = false;
@@ -98,7 +98,7 @@ namespace DNPStack
 						OutstationDevice[Index].KeepAliveTimer = ConvertTextToInt32(KeepAliveTimer.Text);
 						if ((dnp.operationalMode == onlineMode.DualEndpointAsOutstation_Mode) || (ConnectionListeningMode == ConnectionListeningState.Active))
 						{
-							dnp.CreateDNPHeader(TransmitMessageIndex.User, 0x49, (short)OutstationDevice[Index].address, masterDestination);
+							dnp.CreateDNPHeader(TransmitMessageIndex.User, (byte)DataLinkFunctionCodes.PRM1_Request_Link_Status, (short)OutstationDevice[Index].address, masterDestination);
 							dnp.TransmitMessage(TransmitMessageIndex.User, determineCRCError(), MessageOrigination_e.Unknown);
 						}
 					}
@@ -115,14 +115,14 @@ namespace DNPStack
 						if (Tint == 0)
 						{
 							WriteToCommView("\nNo Application Confirm for unsolicited message\n");
-							if (OutstationDevice[Index].UnsolicitedRetryCount >= 3)
+							if (OutstationDevice[Index].UnsolicitedRetryCount >= (int)OutstationDeviceEquates.UnsolicitedResponseDegradedLimit)
 							{
-								OutstationDevice[Index].UnsolicitedCountdown = 10;
+								OutstationDevice[Index].UnsolicitedCountdown = (int)OutstationDeviceEquates.UnsolicitedResponseDegradedTimeout;
 							}
 							else
 							{
 								OutstationDevice[Index].UnsolicitedRetryCount++;
-								OutstationDevice[Index].UnsolicitedCountdown = 3;
+								OutstationDevice[Index].UnsolicitedCountdown = (int)OutstationDeviceEquates.UnsolicitedResponseTimeout;
 							}
 							if (OutstationDevice[Index].UnsolicitedStartupAckReceived)
 							{
@@ -317,7 +317,7 @@ namespace DNPStack
 						if (NeedToResponse)
 						{
 							OutstationDevice[Index].WaitingForApplicationConfirmForUnsolicitedEvents = true;
-							OutstationDevice[Index].UnsolicitedCountdown = 3;
+							OutstationDevice[Index].UnsolicitedCountdown = (int)OutstationDeviceEquates.UnsolicitedResponseTimeout;
 							OutstationDevice[Index].UnsolicitedRetryCount = 0;
 							dnp.AddApplicationData(TransmitMessageIndex.User, ref OutstationDevice[Index].LastUnsolicitedMessage, OutstationDevice[Index].LastUnsolicitedMessageLength);
 							dnp.TransmitMessage(TransmitMessageIndex.User, determineCRCError(), MessageOrigination_e.Unknown);
@@ -362,7 +362,7 @@ namespace DNPStack
 
 			if (mr.IsToBroadcastAddress)
 			{
-				specificFunction = mr.DLFunction & 0x4F;
+				specificFunction = mr.DLFunction & (int)DataLinkControls.FunctionCodeAndPRM;
 				switch (specificFunction)
 				{
 					case CONFIRMED_USERDATA:
@@ -415,7 +415,7 @@ namespace DNPStack
 			OutstationDevice[Index].ProcessingSolicitedRequest = true;
 			OutstationDevice[Index].KeepAliveTimer = ConvertTextToInt32(KeepAliveTimer.Text);
 
-			specificFunction = mr.DLFunction & 0x4F;
+			specificFunction = mr.DLFunction & (int)DataLinkControls.FunctionCodeAndPRM;
 			switch (specificFunction)
 			{
 				case RESETLINK:
@@ -423,14 +423,14 @@ namespace DNPStack
 					dnp.TransmitMessage(TransmitMessageIndex.User, determineCRCError(), mr.MessageOrigination);
 					
 					OutstationDevice[Index].GotResetLink = true;
-					OutstationDevice[Index].ExpectedFCB = 0x20;
+					OutstationDevice[Index].ExpectedFCB = (int)DataLinkControls.FCB;
 					break;
 
 				case TESTLINK:
-					if ((OutstationDevice[Index].GotResetLink) && (OutstationDevice[Index].ExpectedFCB == (mr.DLFunction & 0x20)))
+					if ((OutstationDevice[Index].GotResetLink) && (OutstationDevice[Index].ExpectedFCB == (mr.DLFunction & (int)DataLinkControls.FCB)))
 					{
-						TestLinkReply = 0;
-						OutstationDevice[Index].ExpectedFCB ^= 0x20;
+						TestLinkReply = ACK;
+						OutstationDevice[Index].ExpectedFCB ^= (int)DataLinkControls.FCB;
 					}
 					else
 					{
@@ -441,15 +441,15 @@ namespace DNPStack
 					dnp.TransmitMessage(TransmitMessageIndex.User, determineCRCError(), mr.MessageOrigination);
 					break;
 
-				case 0x49:
-					dnp.CreateDNPHeader(TransmitMessageIndex.User, 11, mr.Destination, mr.Source);
+				case (int)DataLinkFunctionCodes.PRM1_Request_Link_Status:
+					dnp.CreateDNPHeader(TransmitMessageIndex.User, (byte)DataLinkFunctionCodes.PRM0_link_status, mr.Destination, mr.Source);
 					dnp.TransmitMessage(TransmitMessageIndex.User, determineCRCError(), mr.MessageOrigination);
 					break;
 
 				case CONFIRMED_USERDATA:
 					if (OutstationDevice[Index].GotResetLink)
 					{
-						if (OutstationDevice[Index].ExpectedFCB == (mr.DLFunction & 0x20))
+						if (OutstationDevice[Index].ExpectedFCB == (mr.DLFunction & (int)DataLinkControls.FCB))
 						{
 							if ((ConfirmedUserData.Checked)&&(!OutstationDevice[Index].SentResetLink))
 							{   // need to reset the sequence number before confirming so next confirmed request SEQ = 0
@@ -462,7 +462,7 @@ namespace DNPStack
 							{
 								dnp.CreateDNPHeader(TransmitMessageIndex.User, ACK, mr.Destination, mr.Source);
 								dnp.TransmitMessage(TransmitMessageIndex.User, determineCRCError(), mr.MessageOrigination);
-								OutstationDevice[Index].ExpectedFCB ^= 0x20;
+								OutstationDevice[Index].ExpectedFCB ^= (int)DataLinkControls.FCB;
 								RequestUserData(ref mr, Index);
 							}
 						}
@@ -491,8 +491,8 @@ namespace DNPStack
 
 					break;
 
-				case 0:					// data link ack ... ignore
-					OutstationDevice[Index].FCBToSend ^= 0x20;	// Non-standard
+				case ACK:					// data link ack ... ignore
+					OutstationDevice[Index].FCBToSend ^= (int)DataLinkControls.FCB;	// Non-standard
 					if (OutstationDevice[Index].GotADeferredReadRequest)
 					{
 						processDeferredRead(Index);
@@ -550,9 +550,9 @@ namespace DNPStack
 			{
 				tmpVal = 256;
 			}
-			else if(tmpVal > 2048)
+			else if(tmpVal > (int)ApplicationFragments_enum.MaxApplFragmentSize)
 			{
-				tmpVal = 2048;
+				tmpVal = (int)ApplicationFragments_enum.MaxApplFragmentSize;
 			}
 			dnp.MaximumApplicationSize = tmpVal;
 			ApplSizeText.Text = tmpVal.ToString();

@@ -80,7 +80,7 @@ namespace DNPStack
                 GB2.Controls.Add(CSVColumnHeaders[x0]);
                 CSVColumnChoice[x0].Location = new Point(x1, 25 + 30);
                 GB2.Controls.Add(CSVColumnChoice[x0]);
-                x1 += 130;
+                x1 += (int)PTCon.ImportChoiceColumnWidth;
             }
             GB2.Size = new Size(x1 + 20, 100);
             GB2.Location = new Point(10, y);
@@ -96,7 +96,7 @@ namespace DNPStack
             Info.Location = new Point(110, y);
             Info.BackColor = Color.White;
             Info.BorderStyle = BorderStyle.Fixed3D;
-            ImportForm.Size = new Size(1300, 600);
+            ImportForm.Size = new Size((int)PTCon.ImportFormWidth, (int)PTCon.ImportFormHeight);
             Info.Size = new Size(GB2.Width-110, ImportForm.Height - y - 50);
 
             ImportForm.Controls.AddRange(new Control[] { GB1, GB2,Info, CB, IB });
@@ -206,9 +206,9 @@ namespace DNPStack
                         x0 = x1 + 1;
                     }
                     
-                    if (PointNameDataGrid.Rows.Count >= 2500)
+                    if (PointNameDataGrid.Rows.Count >= (int)PointTabularEquates.MaxPoints)
                     {
-                        ImportErrors.AppendText("Too many point, maximum is " + 2500.ToString() + "\n");
+                        ImportErrors.AppendText("Too many point, maximum is " + ((int)PointTabularEquates.MaxPoints).ToString() + "\n");
                         break;
                     }
                     int NewRow = PointNameDataGrid.Rows.Add();
@@ -409,8 +409,8 @@ namespace DNPStack
                 
                 RBHideArray[x].Name = RBShowArray[x].Name = PointView.Columns[x].Name;
 
-                RBShowArray[x].Size = new Size(70, 20);
-                RBHideArray[x].Size = new Size(70, 20);
+                RBShowArray[x].Size = new Size((int)PTCon.ShowHideWidth, 20);
+                RBHideArray[x].Size = new Size((int)PTCon.ShowHideWidth, 20);
                 RBShowArray[x].Location = new Point(10, 20);
                 RBHideArray[x].Location = new Point(80, 20);
                 RBShowArray[x].Click += new System.EventHandler(ShowColumnClicked);
@@ -504,7 +504,7 @@ namespace DNPStack
             Form.Controls.AddRange(new Control[] { GB, PointNameDataGrid, B1, B2, B6, B3, B5, B4, ImportErrors });
             x0 = PointNameDataGrid.Location.X * 2 + PointNameDataGrid.Width;
 
-            ImportErrors.Size = new Size(x0, 200);
+            ImportErrors.Size = new Size(x0, (int)PTCon.ImportErrorsHeight);
             Form.Size = new Size(x0 + 50, 50 + ImportErrors.Location.Y + ImportErrors.Height);
             Form.Location = System.Windows.Forms.Control.MousePosition;
             Form.MinimizeBox = false;

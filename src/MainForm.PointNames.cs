@@ -7,8 +7,8 @@ namespace DNPStack
 {
     public partial class MainForm : Form
     {
-        private TrendLinkage_t[] Trendlinkage = new TrendLinkage_t[2500]; // one per point view row
-        private PointNameInfo_t[] PointNameInfo = new PointNameInfo_t[2500]; // one per point name row
+        private TrendLinkage_t[] Trendlinkage = new TrendLinkage_t[(int)PointTabularEquates.MaxPoints]; // one per point view row
+        private PointNameInfo_t[] PointNameInfo = new PointNameInfo_t[(int)PointTabularEquates.MaxPoints]; // one per point name row
 
         // add a point to the point view
         // if the point name is in the list, we insert the name.  the column is originally
@@ -122,7 +122,7 @@ namespace DNPStack
                 }
             }
 
-            if (insertHere >= 2500 || (PointsShownInTabular >= 2500 && Trendlinkage[insertHere].PointSortKey != SortKey))
+            if (insertHere >= (int)PointTabularEquates.MaxPoints || (PointsShownInTabular >= (int)PointTabularEquates.MaxPoints && Trendlinkage[insertHere].PointSortKey != SortKey))
             {
                 return(false);
             }
@@ -495,9 +495,9 @@ namespace DNPStack
             int i;
             string n = "";
 
-            if (PointNameDataGrid.Rows.Count >= 2500)
+            if (PointNameDataGrid.Rows.Count >= (int)PointTabularEquates.MaxPoints)
             {
-                MessageBox.Show("Cannot add another point name, maximum points are " + 2500.ToString());
+                MessageBox.Show("Cannot add another point name, maximum points are " + ((int)PointTabularEquates.MaxPoints).ToString());
                 return; 
             }
 
@@ -550,21 +550,21 @@ namespace DNPStack
         {
             if (PointType == NameForBinaries)
             {
-                return(1);
+                return (int)ObjectTypes.Binary_input;
             }
             if (PointType == NameForCounters)
             {
-                return (20);
+                return (int)ObjectTypes.Running_counter;
             }
              if (PointType == NameForDoubles)
             {
-                return (3);
+                return (int)ObjectTypes.Double_input;
             }
 
              if (PointType == NameForAnalogs)
 
             {
-                return (30);
+                return (int)ObjectTypes.Analog_input;
             }
 
             return ( 0 );
@@ -700,48 +700,48 @@ namespace DNPStack
             NameOnTB.Text = PointNameDataGrid[PointNameDataGridNameOnIndex, Row].Value.ToString();
             NameOffTB.Text = PointNameDataGrid[PointNameDataGridNameOffIndex, Row].Value.ToString();
   
-            AdrsL.Location = new Point(10, tp);
-            AdrsTB.Location = new Point(100, tp);
+            AdrsL.Location = new Point((int)PTCon.FirstColumnLabel, tp);
+            AdrsTB.Location = new Point((int)PTCon.FirstColumnText, tp);
             AdrsTB.Text = PointNameDataGrid[PointNameDataGridOutstationIndex, Row].Value.ToString();
 
-            EUL.Location = new Point(250, tp);
-            EUTB.Location = new Point(450, tp);
+            EUL.Location = new Point((int)PTCon.SecondColumnLabel, tp);
+            EUTB.Location = new Point((int)PTCon.SecondColumnText, tp);
             EUTB.Text = PointNameDataGrid[PointNameDataGridEUIndex, Row].Value.ToString();
             
             tp += 25;
 
-            IndexL.Location = new Point(10, tp);
-            IndexTB.Location = new Point(100, tp);
+            IndexL.Location = new Point((int)PTCon.FirstColumnLabel, tp);
+            IndexTB.Location = new Point((int)PTCon.FirstColumnText, tp);
             IndexTB.Text = PointNameDataGrid[PointNameDataGridIndexIndex, Row].Value.ToString();
 
-            EngMinL.Location = new Point(250, tp);
-            EngMinTB.Location = new Point(450, tp);
+            EngMinL.Location = new Point((int)PTCon.SecondColumnLabel, tp);
+            EngMinTB.Location = new Point((int)PTCon.SecondColumnText, tp);
             EngMinTB.Text = PointNameDataGrid[PointNameDataGridEngMinIndex, Row].Value.ToString();
             
             tp += 25;
 
-            EngMaxL.Location = new Point(250, tp);
-            EngMaxTB.Location = new Point(450, tp);
+            EngMaxL.Location = new Point((int)PTCon.SecondColumnLabel, tp);
+            EngMaxTB.Location = new Point((int)PTCon.SecondColumnText, tp);
             EngMaxTB.Text = PointNameDataGrid[PointNameDataGridEngMaxIndex, Row].Value.ToString();
 
             PointTypeGroupBox.Location = new Point(10, tp);
 
             tp += 35;
-            NameOffL.Location = new Point(250, tp);
-            NameOffTB.Location = new Point(450, tp);
+            NameOffL.Location = new Point((int)PTCon.SecondColumnLabel, tp);
+            NameOffTB.Location = new Point((int)PTCon.SecondColumnText, tp);
             NameOffTB.Text = PointNameDataGrid[PointNameDataGridNameOffIndex, Row].Value.ToString();
 
             tp += 25;
-            NameOnL.Location = new Point(250, tp);
-            NameOnTB.Location = new Point(450, tp);
+            NameOnL.Location = new Point((int)PTCon.SecondColumnLabel, tp);
+            NameOnTB.Location = new Point((int)PTCon.SecondColumnText, tp);
             NameOnTB.Text = PointNameDataGrid[PointNameDataGridNameOnIndex, Row].Value.ToString();
 
             tp += 35;
            
-            NameL.Location = new Point(10, tp);
-            NameTB.Location = new Point(100, tp);
+            NameL.Location = new Point((int)PTCon.FirstColumnLabel, tp);
+            NameTB.Location = new Point((int)PTCon.FirstColumnText, tp);
             NameTB.Text = PointNameDataGrid[PointNameDataGridNameIndex, Row].Value.ToString();
-            NameTB.Width = 400;
+            NameTB.Width = (int)PTCon.NameTextBoxWidth;
             tp += 35;
 
             OK.Location = new Point(10, tp);

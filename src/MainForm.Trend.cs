@@ -94,7 +94,7 @@ namespace DNPStack
         }
         public void TrendFreeze(int outstation)
 		{
-			for (int i = 0; i < 4; i++)
+			for (int i = 0; i < (int)TrendEquates.number; i++)
 			{
 				if (TrendPointInfo[i].Enabled && TrendPointInfo[i].objType == ObjectTypes.Frozen_counter)
 				{
@@ -107,7 +107,7 @@ namespace DNPStack
 		}
         private void ConfigureTrendPanel()
 		{
-			for (int w = 0; w < 4; w++)
+			for (int w = 0; w < (int)TrendEquates.number; w++)
 			{
 				TrendForm.Controls.Add(NameLabel[w]);
 				TrendForm.Controls.Add(TrendNameText[w]);
@@ -125,21 +125,21 @@ namespace DNPStack
 		}
 		private string TimeOfBottomPlot()
 		{
-			TimeSpan LastTime = new TimeSpan(0,0,5*(TrendPanel.Height-5));
+			TimeSpan LastTime = new TimeSpan(0,0,(int)TrendEquates.SecondsPerSample*(TrendPanel.Height-5));
 			return LastTime.ToString("g");
 		}
 		public void PositionTopOfTrendForm()
 		{
 			int w;
 			int y = 0;
-			int minx = (TrendPanel.Width-20)/4;
+			int minx = (TrendPanel.Width-20)/(int)TrendEquates.number;
       
 			xAdjustment = IndexLabel[0].Size.Width + 20 + TrendPointTypeCombo[0].Width;
 			if (xAdjustment < minx)
                 xAdjustment = minx;
 			int width = IndexLabel[0].Size.Width;
 			int x = 10;
-			for (w = 0; w < 4; w++)
+			for (w = 0; w < (int)TrendEquates.number; w++)
             {
                 TrendPointInfo[w].x = x;
                 /* set up form */
@@ -147,15 +147,15 @@ namespace DNPStack
                 NameLabel[w].Location = new Point(x, y);
                 TrendNameText[w].Width = TrendPointTypeCombo[0].Width;
                 TrendNameText[w].Location = new Point(x + width, y);
-                y += 25;
+                y += (int)TrendEquates.height;
                 OutstationLabel[w].Location = new Point(x, y);
                 TrendOutstationText[w].Width = TrendPointTypeCombo[0].Width;
                 TrendOutstationText[w].Location = new Point(x + width, y);
-                y += 25;
+                y += (int)TrendEquates.height;
                 IndexLabel[w].Location = new Point(x, y);
                 TrendIndexText[w].Width = TrendPointTypeCombo[0].Width;
                 TrendIndexText[w].Location = new Point(x + width, y);
-                y += 25;
+                y += (int)TrendEquates.height;
                 PointTypeLabel[w].Location = new Point(x, y);
                 TrendPointTypeCombo[w].Location = new Point(x + width, y);
 
@@ -164,8 +164,8 @@ namespace DNPStack
                 x += xAdjustment;
             }
 				TimeDurationLabel.Location = new Point(x+width/2,y);
-				topY = y + 25;
-				for (w = 0; w < 4; w++)
+				topY = y + (int)TrendEquates.height;
+				for (w = 0; w < (int)TrendEquates.number; w++)
 				{
 					TrendPointInfo[w].y = topY+10;
 				}
@@ -190,39 +190,39 @@ namespace DNPStack
 		public void InitTrend()
 		{
 			int i,w;
-			TrendPointInfo = new TrendPoint_t[4];
+			TrendPointInfo = new TrendPoint_t[(int)TrendEquates.number];
 			TrendSecond = 0;
-			SamplesUntilPlot = 3;
+			SamplesUntilPlot = (int)TrendEquates.SamplesPerPlot;
 			TrendColor[0] = Color.Red;
 			TrendColor[1] = Color.Blue;
 			TrendColor[2] = Color.Green;
 			TrendColor[3] = Color.Purple;
-			for (w = 0; w < 4; w++)
+			for (w = 0; w < (int)TrendEquates.number; w++)
 			{
 				i = w + 1;
-				TrendPointInfo[w].Values = new int[800];/* maximum values on one plot is 200 x 4 */
+				TrendPointInfo[w].Values = new int[(int)TrendEquates.Samples];/* maximum values on one plot is 200 x 4 */
 				TrendPointInfo[w].Enabled = TrendPointInfo[w].ForceChange = TrendPointInfo[w].OKToPlot = false;
 				TrendPointInfo[w].ValueIndex = TrendPointInfo[w].ValueCount = 0;
 				/* The following are labels, mostly for initial position reasons */
 				NameLabel[w] = new Label();
 				NameLabel[w].Text = "Name";
 				NameLabel[w].ForeColor = TrendColor[w];
-				NameLabel[w].Width = 75; /* Name is short, so will not mess up the difference in column widths */
+				NameLabel[w].Width = (int)TrendEquates.LabelWidth; /* Name is short, so will not mess up the difference in column widths */
 				OutstationLabel[w] = new Label();
 				OutstationLabel[w].Text = "Outstation";
 				OutstationLabel[w].ForeColor = TrendColor[w];
-				OutstationLabel[w].Width = 75; /* Name is short, so will not mess up the difference in column widths */
+				OutstationLabel[w].Width = (int)TrendEquates.LabelWidth; /* Name is short, so will not mess up the difference in column widths */
 				IndexLabel[w] = new Label();
 				IndexLabel[w].Text = "Point Index " + i.ToString();
 				IndexLabel[w].ForeColor = TrendColor[w];
-				IndexLabel[w].Width = 75; /* Name is short, so will not mess up the difference in column widths */
+				IndexLabel[w].Width = (int)TrendEquates.LabelWidth; /* Name is short, so will not mess up the difference in column widths */
 				PointTypeLabel[w] = new Label();
-				PointTypeLabel[w].Width = 75; /* Name is short, so will not mess up the difference in column widths */
+				PointTypeLabel[w].Width = (int)TrendEquates.LabelWidth; /* Name is short, so will not mess up the difference in column widths */
 				PointTypeLabel[w].ForeColor = TrendColor[w];
                 PointTypeLabel[w].Text = "Point Type";
 				/****************************/
 				TrendOutstationText[w] = new TextBox(); /* Destination for trending info */
-				TrendOutstationText[w].Width = 100;
+				TrendOutstationText[w].Width = (int)TrendEquates.TextWidth;
 				TrendOutstationText[w].ForeColor = TrendColor[w];
                 TrendOutstationText[w].TextChanged += new EventHandler(TrendTextChanged);
 				TrendOutstationText[w].MouseUp += new MouseEventHandler(TrendTextMouseUp);
@@ -230,20 +230,20 @@ namespace DNPStack
 				/*****************************/
 				TrendNameText[w] = new TextBox();/* Destination for trending info */
 				TrendNameText[w].ForeColor = TrendColor[w];
-				TrendNameText[w].Width = 100;
+				TrendNameText[w].Width = (int)TrendEquates.TextWidth;
                 TrendNameText[w].MouseUp += new MouseEventHandler(TrendTextMouseUp);
                 this.tp.SetToolTip(this.TrendNameText[w], "Trend point name, for display only");
 
                 TrendIndexText[w] = new TextBox();/* Destination for trending info  */
-				TrendIndexText[w].Width = 100;
+				TrendIndexText[w].Width = (int)TrendEquates.TextWidth;
 				TrendIndexText[w].ForeColor = TrendColor[w];
                 TrendIndexText[w].TextChanged += new EventHandler(TrendTextChanged);
 				TrendIndexText[w].MouseUp += new MouseEventHandler(TrendTextMouseUp);
 
 				TrendPointTypeCombo[w] = new ComboBox();  /* Destination for trending info  */
-                for (i=0;i<5;i++)
+                for (i=0;i<(int)TrendEquates.SupportedPointTypes;i++)
                     TrendPointTypeCombo[w].Items.Add(PointTypeNames[i]);
-                TrendPointTypeCombo[w].Width = 100;
+                TrendPointTypeCombo[w].Width = (int)TrendEquates.TextWidth;
                 TrendPointTypeCombo[w].SelectedIndex = 0;
 				TrendPointTypeCombo[w].ForeColor = TrendColor[w];
                 TrendPointTypeCombo[w].TextChanged += new EventHandler(TrendComboChanged);
@@ -273,7 +273,7 @@ namespace DNPStack
 		}
         private int findEntryBasedOnX(int x)
         {
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < (int)TrendEquates.number; i++)
             {
                 if (this.TrendNameText[i].Location.X == x) return i;
             }
@@ -331,17 +331,17 @@ namespace DNPStack
             int firstAvailable = -1;
             /* find point type, must be one of the supported vars */
             int w;
-            for (w = 1; w < 5; w++)
+            for (w = 1; w < (int)TrendEquates.SupportedPointTypes; w++)
             {
                 if (PointObjectTypes[w] == objType) break;
             }
-            if (w == 5)
+            if (w == (int)TrendEquates.SupportedPointTypes)
             {
                 terr = TrendActivationErrorCodes.CannotTrendThisPointType;
                 return -1;
             }
             /* first see if already active */
-            for (i = 0; i < 4; i++)
+            for (i = 0; i < (int)TrendEquates.number; i++)
             {
                 if (TrendPointInfo[i].Enabled)
                 {
@@ -404,7 +404,7 @@ namespace DNPStack
         }
         public void SetupTrendPoints(bool Restart)
         {
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < (int)TrendEquates.number; i++)
             {
                 if (Restart) TrendPointInfo[i].OKToPlot = TrendPointInfo[i].ForceChange = TrendPointInfo[i].Enabled = false;
                 SetupTrendPoint(i);
@@ -420,7 +420,7 @@ namespace DNPStack
             ThisColor = Color.White;
             if (index < 0)
             {
-                for (int i = 0; i < 4; i++)
+                for (int i = 0; i < (int)TrendEquates.number; i++)
                 {
                     if (TrendPointInfo[i].Enabled && TrendPointInfo[i].objType == objType && TrendPointInfo[i].Outstation == Outstation && TrendPointInfo[i].PointIndex == PointIndex)
                     {
@@ -514,15 +514,15 @@ namespace DNPStack
             this.TimeDurationLabel.Text = TimeOfBottomPlot();
             TimeDurationLabel.Location = new Point((TrendPanel.Width - this.TimeDurationLabel.Width) / 2, TrendPanel.Height - 10 - this.TimeDurationLabel.Height);
 
-            SamplesUntilPlot = 3;/*  reinitialize back to where it was */
-            for (TrendIndex = 0; TrendIndex < 4; TrendIndex++)
+            SamplesUntilPlot = (int)TrendEquates.SamplesPerPlot;/*  reinitialize back to where it was */
+            for (TrendIndex = 0; TrendIndex < (int)TrendEquates.number; TrendIndex++)
             {
                 if (TrendPointInfo[TrendIndex].Enabled && TrendPointInfo[TrendIndex].ValueCount > 0)
                 {
                     LeftEdge = TrendPointInfo[TrendIndex].x;
                     RightEdge = LeftEdge + xAdjustment - 10;/* fits between where the next one starts - some elbow room */
                     xinc = TrendPointInfo[TrendIndex].ValueIndex - 1;
-                    if (xinc < 0) xinc = 799;
+                    if (xinc < 0) xinc = (int)TrendEquates.Samples - 1;
                     y0 = yinc = 1;
                     v = TrendPointInfo[TrendIndex].Values[xinc];/* initial x on line */
                     leftx = x0 = x = HorizontalPlotPosition(v, TrendIndex, LeftEdge, RightEdge);
@@ -535,7 +535,7 @@ namespace DNPStack
                     {
                         xinc--;
                         yinc++;
-                        if (xinc < 0) xinc = 799;
+                        if (xinc < 0) xinc = (int)TrendEquates.Samples - 1;
                         nextV = TrendPointInfo[TrendIndex].Values[xinc];
                         if (nextV != v)/* write line */
                         {
@@ -557,15 +557,15 @@ namespace DNPStack
             int i, TrendSample;
             if (++TrendSecond >= (int)TrendEquates.SecondsPerSample)
             {
-                for (i = 0; i < 4; i++)
+                for (i = 0; i < (int)TrendEquates.number; i++)
                 {
                     if (TrendPointInfo[i].Enabled && TrendPointInfo[i].SomethingWritten && TrendPointInfo[i].OKToPlot)
                     {
                         TrendPointInfo[i].AccumulatedValue = (TrendPointInfo[i].AccumulatedValue * TrendPointInfo[i].AccumulatedValueTimer +
                                                                   TrendPointInfo[i].LastValue * (TrendSecond - TrendPointInfo[i].AccumulatedValueTimer)) / TrendSecond;
                         TrendSample = TrendPointInfo[i].ValueIndex++;
-                        if (TrendPointInfo[i].ValueIndex >= 800) TrendPointInfo[i].ValueIndex = 0;
-                        if (TrendPointInfo[i].ValueCount < 800)
+                        if (TrendPointInfo[i].ValueIndex >= (int)TrendEquates.Samples) TrendPointInfo[i].ValueIndex = 0;
+                        if (TrendPointInfo[i].ValueCount < (int)TrendEquates.Samples)
                             TrendPointInfo[i].ValueCount++;
                         TrendPointInfo[i].Values[TrendSample] = TrendPointInfo[i].AccumulatedValue;
                         TrendPointInfo[i].AccumulatedValue = TrendPointInfo[i].LastValue;
