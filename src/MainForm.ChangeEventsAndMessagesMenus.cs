@@ -43,7 +43,7 @@ namespace DNPStack {
 			string Adrs;
 			string Value;
 			string Type;
-			string Index2;
+			string PointIndex;
 			string Flags;
 			string Time;
 			string TimeStampCell;
@@ -69,7 +69,7 @@ namespace DNPStack {
 			Lw = CSVLastWord.NotSignificant;
 			using (CSVSw)	// closed also when a line fails to parse
 			while (Index < ChangeEvents.TextLength) {
-				Adrs = Value = Type = Index2 = Flags = Time = TimeStampCell = "";
+				Adrs = Value = Type = PointIndex = Flags = Time = TimeStampCell = "";
 				SawInput = SawCommon = false;
 				LongWord = "";
 
@@ -116,7 +116,7 @@ namespace DNPStack {
 									Lw = CSVLastWord.NotSignificant;  // We may think we got flags on the next line
 								break;
 								case CSVLastWord.WasIndex:
-									Index2 = LongWord;
+									PointIndex = LongWord;
 									Lw = CSVLastWord.NotSignificant;
 								break;
 								case CSVLastWord.WasFlags:
@@ -155,19 +155,19 @@ namespace DNPStack {
 								Time = CommonDateTime.AddMilliseconds(Double.Parse(Time) * 1000).ToString("HH:mm:ss.fff");
 							}
 							if (!WithMilliseconds) {
-								int TestIndex;
+								int DotIndex;
 								if (TimeStampCell.IndexOf(':') > 0) {
-									TestIndex = TimeStampCell.IndexOf('.');
-									if (TestIndex > 0) TimeStampCell = TimeStampCell.Substring(0, TestIndex);
+									DotIndex = TimeStampCell.IndexOf('.');
+									if (DotIndex > 0) TimeStampCell = TimeStampCell.Substring(0, DotIndex);
 								}
 								if (Time.IndexOf(':') > 0) {
-									TestIndex = Time.IndexOf('.');
-									if (TestIndex > 0) Time = Time.Substring(0, TestIndex);
+									DotIndex = Time.IndexOf('.');
+									if (DotIndex > 0) Time = Time.Substring(0, DotIndex);
 								}
 							}
-							CSVSw.WriteLine(TimeStampCell + "," + Adrs + "," + Type + "," + Index2 + "," + Value + "," + Flags + "," + Time);
+							CSVSw.WriteLine(TimeStampCell + "," + Adrs + "," + Type + "," + PointIndex + "," + Value + "," + Flags + "," + Time);
 						}
-						Adrs = Value = Type = Index2 = Flags = TimeStampCell = Time = "";
+						Adrs = Value = Type = PointIndex = Flags = TimeStampCell = Time = "";
 						SawInput = false;
 						Ps = CSVParseState.Starting;
 						break;

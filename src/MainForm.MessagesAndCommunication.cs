@@ -254,9 +254,9 @@ namespace DNPStack
                     switch ((DataLinkFunctionCodes)(j & (int)DataLinkControls.FunctionCodeAndPRM))
                     {
                         case DataLinkFunctionCodes.PRM0_Nack:
-                            bool temp = MessageActive;
+                            bool wasActive = MessageActive;
                             RequestResponseTimer = WaitingForDataLinkAck = 0;
-                            if (temp && ((j & (int)DataLinkControls.DIR) == 0))
+                            if (wasActive && ((j & (int)DataLinkControls.DIR) == 0))
                                 DataLinkOnlyResponse((int)DataLinkFunctionCodes.PRM0_Nack, mr.Source);
                             MessageActive = false;
                             if ((MessageActive == false) && (ActiveMessageIndex >= 0))
@@ -562,10 +562,10 @@ namespace DNPStack
                                             pointIndex = findPointIndex(FindDeviceIndex(mr.Outstation, false), PInfo.pBinary[0].index, OutstationSimulationPointTypes.OutSimCROB);
                                             if (pointIndex >= 0)
                                             {
-                                                int t1 = 0;
+                                                int newValue = 0;
                                                 if (PInfo.pBinary[0].value == (int)CROB_Op_Type.Latch_on)
-                                                    t1 = 1;
-                                                PointInfo[pointIndex].LastValueSent = t1;
+                                                    newValue = 1;
+                                                PointInfo[pointIndex].LastValueSent = newValue;
                                             }
                                             break;
                                         case ObjectTypes.Analog_output:

@@ -531,7 +531,7 @@ namespace DNPStack
             bool SyncUp = false;
             bool EndOfMessage = false;
             int InputCount = 0;
-            int PacketCount = 0;
+            int OctetsToGo = 0;
             int PacketIndex = 0;
             int val = 0;
 
@@ -548,13 +548,13 @@ namespace DNPStack
                 {
                     if (--InputCount <= 0)
                     {
-                        EndOfMessage = AddValue(val, ref PacketIndex, ref PacketCount, ref Packet);
+                        EndOfMessage = AddValue(val, ref PacketIndex, ref OctetsToGo, ref Packet);
                         InputCount = Delta;
                     }
                 }
                 else if (val == 0x05)
                 {
-                    AddValue(val, ref PacketIndex, ref PacketCount, ref Packet);
+                    AddValue(val, ref PacketIndex, ref OctetsToGo, ref Packet);
                     SyncUp = true;
                     InputCount = Delta;
                 }

@@ -270,7 +270,7 @@ namespace DNPStack
 			if (Unsolicited.Checked)
 			{
 				bool NeedToResponse;
-				int MaxBufSize = 170;
+				int MaxEvents = 170;
 
 				OKToProcessEvents = false;
 				for (Index = 0; Index < DeviceCount; Index++)
@@ -292,7 +292,7 @@ namespace DNPStack
 								NeedToResponse = true;
 								buildUnsolicitedResponse(Index);
 							}
-							InsertClassEvents(Index, 1, MaxBufSize, ref OutstationDevice[Index].LastUnsolicitedMessage, ref OutstationDevice[Index].LastUnsolicitedMessageLength);
+							InsertClassEvents(Index, 1, MaxEvents, ref OutstationDevice[Index].LastUnsolicitedMessage, ref OutstationDevice[Index].LastUnsolicitedMessageLength);
 						}
 						if ((OutstationDevice[Index].ClassEvents[1] > 0) && (OutstationDevice[Index].UnsolicitedClass2Enabled))
 						{
@@ -301,7 +301,7 @@ namespace DNPStack
 								NeedToResponse = true;
 								buildUnsolicitedResponse(Index);
 							}
-							InsertClassEvents(Index, 2, MaxBufSize, ref OutstationDevice[Index].LastUnsolicitedMessage, ref OutstationDevice[Index].LastUnsolicitedMessageLength);
+							InsertClassEvents(Index, 2, MaxEvents, ref OutstationDevice[Index].LastUnsolicitedMessage, ref OutstationDevice[Index].LastUnsolicitedMessageLength);
 						}
 						if ((OutstationDevice[Index].ClassEvents[2] > 0) && (OutstationDevice[Index].UnsolicitedClass3Enabled))
 						{
@@ -310,7 +310,7 @@ namespace DNPStack
 								NeedToResponse = true;
 								buildUnsolicitedResponse(Index);
 							}
-							InsertClassEvents(Index, 3, MaxBufSize, ref OutstationDevice[Index].LastUnsolicitedMessage, ref OutstationDevice[Index].LastUnsolicitedMessageLength);
+							InsertClassEvents(Index, 3, MaxEvents, ref OutstationDevice[Index].LastUnsolicitedMessage, ref OutstationDevice[Index].LastUnsolicitedMessageLength);
 						}
 
 						NowItsOKToProcessEvents(Index);

@@ -309,9 +309,9 @@ namespace DNPStack
         }
         private void TrendComboChanged(object Sender, EventArgs e)
         {
-            ComboBox text = Sender as ComboBox;
-            text.BackColor = Color.LightGray;
-            DisableTrendColumnBasedOnX(text.Location.X);
+            ComboBox combo = Sender as ComboBox;
+            combo.BackColor = Color.LightGray;
+            DisableTrendColumnBasedOnX(combo.Location.X);
         }
         private void TrendTextChanged(object Sender, EventArgs e)
         {
