@@ -156,7 +156,6 @@ namespace DNPStack
         {
             int y, yy;
             System.Drawing.Pen myPen = new System.Drawing.Pen(System.Drawing.SystemColors.InfoText, 3);
-            System.Drawing.Pen redPen = new System.Drawing.Pen(System.Drawing.Color.Red, 3);
             System.Drawing.Graphics dnpGraphics;
 
             dnpGraphics = DNPPanel.CreateGraphics();
@@ -185,7 +184,6 @@ namespace DNPStack
             dnpGraphics.DrawLine(myPen, TopLine.Location.X - 2, y, TopLine.Location.X + TopLine.Width + 1, y);
             dnpGraphics.Dispose();
             myPen.Dispose();
-            redPen.Dispose();
 
             ss1.Location = new System.Drawing.Point(ssnone.Location.X + ssnone.Width + 10, ssnone.Location.Y);
             ss2.Location = new System.Drawing.Point(ss1.Location.X + ss1.Width + 10, ssnone.Location.Y);

@@ -319,7 +319,6 @@ namespace DNPStack
                         break;
                 }
             }
-            ;
             Monitor.Exit(EventInsertionLock);
             return (i);
         }
