@@ -43,7 +43,7 @@ namespace DNPStack {
 			string Adrs;
 			string Value;
 			string Type;
-			string PointIndex;
+			string IndexText;
 			string Flags;
 			string Time;
 			string TimeStampCell;
@@ -69,7 +69,7 @@ namespace DNPStack {
 			Lw = CSVLastWord.NotSignificant;
 			using (CSVSw)	// closed also when a line fails to parse
 			while (Index < ChangeEvents.TextLength) {
-				Adrs = Value = Type = PointIndex = Flags = Time = TimeStampCell = "";
+				Adrs = Value = Type = IndexText = Flags = Time = TimeStampCell = "";
 				SawInput = SawCommon = false;
 				LongWord = "";
 
@@ -116,7 +116,7 @@ namespace DNPStack {
 									Lw = CSVLastWord.NotSignificant;  // We may think we got flags on the next line
 								break;
 								case CSVLastWord.WasIndex:
-									PointIndex = LongWord;
+									IndexText = LongWord;
 									Lw = CSVLastWord.NotSignificant;
 								break;
 								case CSVLastWord.WasFlags:
@@ -165,9 +165,9 @@ namespace DNPStack {
 									if (DotIndex > 0) Time = Time.Substring(0, DotIndex);
 								}
 							}
-							CSVSw.WriteLine(TimeStampCell + "," + Adrs + "," + Type + "," + PointIndex + "," + Value + "," + Flags + "," + Time);
+							CSVSw.WriteLine(TimeStampCell + "," + Adrs + "," + Type + "," + IndexText + "," + Value + "," + Flags + "," + Time);
 						}
-						Adrs = Value = Type = PointIndex = Flags = TimeStampCell = Time = "";
+						Adrs = Value = Type = IndexText = Flags = TimeStampCell = Time = "";
 						SawInput = false;
 						Ps = CSVParseState.Starting;
 						break;
